@@ -1,0 +1,28 @@
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using Android.Graphics;
+
+
+namespace FitnessBandAndroid
+{
+    [Activity (Label = "FoodSearchScreen")]			
+    public class FoodSearchScreen : Activity
+    {
+        protected override void OnCreate (Bundle bundle)
+        {
+            base.OnCreate (bundle);
+
+            SetContentView (Resource.Layout.FoodSearchScreen);
+        }
+
+        protected override void OnResume ()
+        {
+            base.OnResume ();
+        }
+
+    }
+}

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using bellalio;
+
+namespace FitnessBandCore
+{
+    public class CountryPickerProvider : PickerProvider
+    {
+        private List<IfitCountry> countries;
+
+        public CountryPickerProvider()
+        {
+            countries = IfitCountry.SupportedCountries();
+        }
+
+        public String StartCountryCode { get; set; }
+
+        public override int GetComponentCount()
+        {
+            return 1;
+        }
+
+        public override int GetRowCount(int component)
+        {
+            return countries.Count;
+        }
+
+        public override String GetTitleForRow(int component, int row)
+        {
+            return countries[row].Name;
+        }
+
+        public override int GetStartingIndexForComponent(int component)
+        {
+            return IndexOfCountry(StartCountryCode);
+        }
+
+        public IfitCountry CountryAtRow(int row)
+        {
+            return countries[row];
+        }
+
+        private int IndexOfCountry(String countryCode)
+        {
+            List<IfitCountry> countries = IfitCountry.SupportedCountries();
+            for (int i=0; i<countries.Count; i++) {
+                if (countries[i].Code.Equals(countryCode)) 
+                {
+                    return(i);
+                }
+            }
+
+            return(-1);
+        }
+
+
+        public override string GetFormatForComponent (int component)
+        {
+            return null;
+        }
+    }
+}

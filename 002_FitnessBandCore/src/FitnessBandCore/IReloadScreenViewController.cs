@@ -1,0 +1,7 @@
+namespace FitnessBandCore
+{
+	public interface IReloadScreenViewController
+	{
+		void SyncStateChanged (object obj);
+	}
+}

@@ -1,0 +1,8 @@
+namespace FitnessBandCore
+{
+    public interface IStatsSectionViewContainer
+	{
+		float FrameX{ get; }
+		float FrameY{ get; }
+	}
+}

@@ -1,0 +1,9 @@
+namespace FitnessBandCore
+{
+	public interface LeaderboardListCallbacks
+	{
+		LeaderboardListProvider GetProvider ();
+		ProfileImageCache GetProfileImageCache ();
+		BusinessLayer GetBusinessLayer ();
+	}
+}

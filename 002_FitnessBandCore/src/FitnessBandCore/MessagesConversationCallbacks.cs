@@ -1,0 +1,7 @@
+namespace FitnessBandCore
+{
+	public interface MessagesConversationCallbacks
+	{
+		MessagesConversationListProvider GetProvider ();
+	}
+}

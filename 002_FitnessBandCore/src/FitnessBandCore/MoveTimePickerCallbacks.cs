@@ -1,0 +1,7 @@
+namespace FitnessBandCore
+{
+	public interface MoveTimePickerCallbacks
+	{
+		void MoveTimePicked(int hours, int minutes);
+	}
+}

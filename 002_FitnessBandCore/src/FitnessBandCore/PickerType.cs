@@ -1,0 +1,9 @@
+namespace FitnessBandCore
+{
+	public enum PickerType
+	{
+		Birthday,
+		Height,
+		Weight
+	}
+}

@@ -1,0 +1,21 @@
+using System;
+
+namespace FitnessBandCore
+{
+    public class StoredFood
+    {
+        public String FoodUserID { get; set; }
+
+        public String FoodName { get; set; }
+
+        public String FoodID { get; set; }
+
+        public Double HoursSinceServerSync { get; set; }
+
+        public Double LastLoggedInUTC { get; set; }
+
+        public int NumberOfTimesLogged { get; internal set; }
+
+        public Boolean existsOnServer { get; set; }
+    }
+}

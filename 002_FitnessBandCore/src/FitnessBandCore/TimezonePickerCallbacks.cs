@@ -1,0 +1,10 @@
+using bellalio;
+
+namespace FitnessBandCore
+{
+	public interface TimeZonePickerCallbacks
+	{
+		void TimeZonePicked (IfitTimeZone timeZone);
+
+	}
+}

@@ -1,0 +1,14 @@
+namespace FitnessBandCore
+{
+	public class UserSettingsScreenModel
+	{
+		public UserSettingsScreenModel ()
+		{
+		}
+
+		public bool IsConnectedToFacebook{
+			get;
+			set;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace FitnessBandCore
+{
+	public interface WakeUpWindowPickerCallbacks
+	{
+		void WakeUpWindowPicked(int minutes);
+	}
+}

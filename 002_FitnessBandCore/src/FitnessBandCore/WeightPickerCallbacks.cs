@@ -1,0 +1,7 @@
+namespace FitnessBandCore
+{
+	public interface WeightPickerCallbacks
+	{
+		void WeightPickedKg(double weightKg);
+	}
+}

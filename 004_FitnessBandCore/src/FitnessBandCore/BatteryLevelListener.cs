@@ -1,0 +1,7 @@
+namespace FitnessBandCore
+{
+    public interface BatteryLevelListener
+    {
+        void BatteryLevelChange(int newLevel);
+    }
+}

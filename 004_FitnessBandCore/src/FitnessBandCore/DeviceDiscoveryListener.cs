@@ -1,0 +1,7 @@
+namespace FitnessBandCore
+{
+    public interface DeviceDiscoveryListener
+    {
+        void DeviceDiscovered();
+    }
+}

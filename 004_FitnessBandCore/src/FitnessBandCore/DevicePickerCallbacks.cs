@@ -1,0 +1,7 @@
+namespace FitnessBandCore
+{
+    public interface DevicePickerCallbacks
+    {
+        void DevicePicked(int index);
+    }
+}

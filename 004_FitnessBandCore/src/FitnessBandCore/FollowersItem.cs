@@ -1,0 +1,14 @@
+/*
+ * A FriendsItem extended with an IsFollowing flag.
+ */
+namespace FitnessBandCore
+{
+	public class FollowersItem : FriendsItem
+	{
+		public FollowersItem ()
+		{
+		}
+
+		public bool 	IsFollowing	 	{ get; set; }
+	}
+}

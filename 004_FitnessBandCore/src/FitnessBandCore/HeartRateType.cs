@@ -1,0 +1,7 @@
+namespace FitnessBandCore
+{
+	public enum HeartRateType
+	{
+		None, Resting, Active, Sleep
+	}
+}

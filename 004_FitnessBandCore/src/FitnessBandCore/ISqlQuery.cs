@@ -1,0 +1,8 @@
+namespace FitnessBandCore
+{
+	public interface ISqlQuery
+	{
+		bool ShouldDeleteOnFail ();
+		string ColumnToKeep ();
+	}
+}

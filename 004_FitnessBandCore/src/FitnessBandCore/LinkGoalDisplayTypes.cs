@@ -1,0 +1,7 @@
+namespace FitnessBandCore
+{
+	public enum LinkGoalDisplayTypes
+	{
+		Steps, Distance, CaloriesOut
+	}
+}

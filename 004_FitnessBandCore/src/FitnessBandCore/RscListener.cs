@@ -1,0 +1,9 @@
+using Bluetooth;
+
+namespace FitnessBandCore
+{
+	public interface RscListener
+	{
+		void RscUpdate (RscMeasurement measurement);
+	}
+}

@@ -1,0 +1,70 @@
+namespace FitnessBandCore
+{
+	public static class SyncMessageManagerConsts
+	{
+		public const string ON_APP_TO_BACKGROUND = "ON_APP_TO_BACKGROUND";
+		public const string FENREVIO_NEW_NOTIFICATION_MESSAGE = "FENREVIO_NEW_NOTIFICATION_MESSAGE";
+		public const string REFRESH_FENREVIO_NOTIFICATIONS = "REFRESH_FENREVIO_NOTIFICATIONS";
+		public const string FIRMWARE_UPDATE_AVAILABLE = "FIRMWARE_UPDATE_AVAILABLE";
+		public const string BAND_CALIBRATION_DATA = "BAND_CALIBRATION_DATA";
+		public const string USER_DETAILS_RESPONSE = "USER_DETAILS_RESPONSE";
+
+		public const string BLE_DEVICE_DISCOVERED = "BLE_DEVICE_DISCOVERED";
+		public const string BLE_DEVICE_CONNECTING = "BLE_DEVICE_CONNECTING";
+		public const string BLE_DEVICE_CONNECTED = "BLE_DEVICE_CONNECTED";
+		public const string BLE_DEVICE_CONNECT_FAILED = "BLE_DEVICE_CONNECT_FAILED";
+		public const string BLE_DEVICE_DISCONNECTED = "BLE_DEVICE_DISCONNECTED";
+		public const string AUTO_CONNECT_BLE_DEVICE_REMOVED = "AUTO_CONNECT_BLE_DEVICE_REMOVED";
+		public const string STARTED_SYNC_WITH_CONNECTED_DEVICE = "STARTED_SYNC_WITH_CONNECTED_DEVICE";
+
+		public const string SYNCING_FROM_WEB = "SYNCING_FROM_WEB";
+		public const string SYNCING_TO_WEB = "SYNCING_TO_WEB";
+		public const string FINISHED_WEB_SYNC = "FINISHED_WEB_SYNC";
+		public const string FETCHING_INITIAL_WEB_DATA = "FETCHING_INITIAL_WEB_DATA";
+
+		public const string STARTED_SYNCING_DAILY_DATA = "STARTED_SYNCING_DAILY_DATA";
+		public const string SYNC_SENDING_DAILY_GET = "SYNC_SENDING_DAILY_GET";
+		public const string SYNC_RETURN_DAILY_GET = "SYNC_RETURN_DAILY_GET";
+		public const string SYNC_HOURLY_RECEIVED = "SYNC_HOURLY_RECEIVED";
+
+		public const string START_SYNCING_NON_DAILY_DATA = "START_SYNCING_NON_DAILY_DATA";
+		public const string SYNC_SENDING_CURRENT_CALORIE_GET = "SYNC_SENDING_CURRENT_CALORIE_GET";
+		public const string SYNC_RETURN_CURRENT_CALORIE_GET = "SYNC_RETURN_CURRENT_CALORIE_GET";
+
+		public const string STARTED_UPDATING_CHART_DATA = "STARTED_UPDATING_CHART_DATA";
+		public const string FINISHED_UPDATING_CHART_DATA = "FINISHED_UPDATING_CHART_DATA";
+		public const string RECEIVED_BAND_DATA_FOR_TODAY = "RECEIVED_BAND_DATA_FOR_TODAY";
+
+
+		public const string FINISHED_SYNC = "FINISHED_SYNC";
+		public const string SYNC_SUCCESSFUL = "SYNC_SUCCESSFUL";
+
+		public const string SYNC_FAILED = "SYNC_FAILED";
+		public const string SYNC_ATTEMPTED_BLUETOOTH_OFF = "SYNC_ATTEMPTED_BLUETOOTH_OFF";
+		public const string BLUETOOTH_TURNED_ON = "BLUETOOTH_TURNED_ON";
+
+		public const string UPDATE_VIEW_DATA = "UPDATE_VIEW_DATA";
+		public const string REFRESH_DATA_CACHE = "REFRESH_DATA_CACHE";
+
+		public const string GOT_SETTINGS_FROM_DEVICE = "GOT_SETTINGS_FROM_DEVICE";
+		public const string SET_SETTINGS_TO_DEVICE = "SET_SETTINGS_TO_DEVICE";
+
+		public const string SYNC_STATE_CHANGED = "SYNC_STATE_CHANGED";
+		public const string QUEUE_IS_ZERO = "QUEUE_IS_ZERO";
+		public const string USER_SIGNED_OUT = "USER_SIGNED_OUT";
+
+
+		public const string BLE_SCAN_STARTED = "BLE_SCAN_STARTED";
+		public const string BLE_SCAN_ENDED = "BLE_SCAN_TIMEOUT";
+
+		public const string BLE_DEVICE_CONNECTION_ABORTED = "BLE_DEVICE_CONNECTION_ABORTED";
+
+		public const string DEVICE_LINK_FAIL = "DEVICE_LINK_FAIL";
+
+		public const string LOGOUT_CLEANUP_PRELOGIN = "LOGOUT_CLEANUP_PRELOGIN";
+
+		public const string HideDevicePicker = "HideDevicePicker";
+		public const string SyncCancelled = "SyncCancelled";
+	
+	}
+}

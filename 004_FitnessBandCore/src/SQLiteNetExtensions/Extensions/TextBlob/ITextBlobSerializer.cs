@@ -1,0 +1,10 @@
+using System;
+
+namespace SQLiteNetExtensions.Extensions.TextBlob
+{
+    public interface ITextBlobSerializer
+    {
+        string Serialize(object element);
+        object Deserialize(string text, Type type);
+    }
+}

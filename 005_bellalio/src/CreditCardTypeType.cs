@@ -1,0 +1,12 @@
+namespace bellalio
+{
+    public enum CreditCardTypeType
+    {
+        Visa,
+        MasterCard,
+        Discover,
+        Amex,
+        Switch,
+        Solo
+    }
+}

@@ -1,0 +1,8 @@
+namespace bellalio
+{
+    public enum CrossButtonState
+    {
+        Normal, 
+        Highlighted
+    }
+}

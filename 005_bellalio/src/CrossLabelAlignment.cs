@@ -1,0 +1,11 @@
+namespace bellalio
+{
+    public enum CrossLabelAlignment
+    {
+        Left,
+        Right,
+        Center,
+        Justified,
+        Natural,
+    }
+}

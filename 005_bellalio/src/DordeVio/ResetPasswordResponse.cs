@@ -1,0 +1,7 @@
+namespace DordeVio
+{
+    public class ResetPasswordResponse : bellalio.BaseResponse
+    {
+        public bool success { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace bellalio
+{
+    public interface FenrevioDbEntity
+    {
+        string UserId { get; set; }
+        bool SyncedToWeb { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace bellalio
+{
+    public interface IBusinessEntity
+    {
+        int ID { get; set; }
+    }
+}

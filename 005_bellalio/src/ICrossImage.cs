@@ -1,0 +1,9 @@
+namespace bellalio
+{
+    public interface ICrossImage
+    {
+        float GetWidth();
+        float GetHeight();
+        float GetImageHeight();
+    }
+}

@@ -1,0 +1,7 @@
+namespace bellalio
+{
+	public interface ICrossListViewCallback
+	{
+		void ListRowSelected(int section, int row);
+	}
+}

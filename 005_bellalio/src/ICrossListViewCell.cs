@@ -1,0 +1,7 @@
+namespace bellalio
+{
+	public interface ICrossListViewCell
+	{
+        void UpdateCell (int position, object obj);
+	}
+}

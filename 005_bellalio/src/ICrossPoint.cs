@@ -1,0 +1,7 @@
+namespace bellalio
+{
+    public interface ICrossPoint
+    {
+        void CreatePoint(float x, float y);
+    }
+}

@@ -1,0 +1,9 @@
+using Android.Text;
+
+namespace bellalio
+{
+    public interface ICrossTextView
+    {
+        void SetAttributedString(SpannableString text);
+    }
+}

@@ -1,0 +1,9 @@
+using Android.Views;
+
+namespace bellalio
+{
+    public interface ICrossView
+    {
+        View GetContainedView(int index = -1);
+    }
+}

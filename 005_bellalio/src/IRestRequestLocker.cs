@@ -1,0 +1,7 @@
+namespace bellalio
+{
+    public interface IRestRequestLocker
+    {
+        void ReleaseLockAndSendMessage(string messageType, object messageObj);
+    }
+}

@@ -1,0 +1,32 @@
+using RestSharp;
+using System;
+
+namespace bellalio
+{
+    public class ManualLogCaloriesRequest : NewPostRequest
+    {
+        public ManualLogCaloriesRequest(string accessToken, int calories, DateTime date, WebMeal meal)
+            : base(accessToken, "/v1/foods/calories", "Bearer")
+        {
+            this.RequestFormat = DataFormat.Json;
+            this.AddBody(new
+            {
+                date = date.ToString("yyyy-MM-dd"),
+                meal = meal.ToString(),
+                source = "Core",
+                calories = calories
+            });
+        }
+
+        public void Execute(Action<ManualLogCaloriesResponse> callback)
+        {
+            Execute<ManualLogCaloriesResponse>(response =>
+            {
+                if (callback != null)
+                {
+                    callback(response);
+                }
+            });
+        }
+    }
+}

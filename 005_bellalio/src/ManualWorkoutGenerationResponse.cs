@@ -1,0 +1,9 @@
+namespace bellalio
+{
+	public class ManualWorkoutGenerationResponse: FenrevioResponse
+	{
+		public ManualWorkoutGenerationResponse()
+		{
+		}
+	}
+}

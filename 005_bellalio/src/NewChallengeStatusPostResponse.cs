@@ -1,0 +1,7 @@
+namespace bellalio
+{
+    public class NewChallengeStatusPostResponse : BaseResponse
+    {
+        public NewChallengeStatusPostResponse() { }
+    }
+}

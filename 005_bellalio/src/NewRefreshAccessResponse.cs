@@ -1,0 +1,8 @@
+namespace bellalio
+{
+	public class NewRefreshAccessResponse : NewAuthResponse
+	{
+		public NewRefreshAccessResponse() {
+		}
+	}
+}

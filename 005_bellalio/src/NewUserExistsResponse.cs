@@ -1,0 +1,12 @@
+using bellalio;
+
+
+namespace bellalio
+{
+	public class NewUserExistsResponse : BaseResponse
+	{
+		public NewUserExistsResponse ()
+		{
+		}
+	}
+}

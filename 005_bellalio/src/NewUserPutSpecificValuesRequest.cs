@@ -1,0 +1,96 @@
+using System;
+
+
+namespace bellalio
+{
+	/// <summary>
+	/// A User put request send's a user's updated credentials through a put request. The user is identified via their
+	/// access token.
+	/// </summary>
+	public class NewUserPutSpecificValuesRequest : NewPutRequest
+	{
+		/// <summary>
+		/// Constructor builds request with headers for the url of the given user
+		/// </summary>
+		/// <param name="access_token">Access_token - the token that represents the authorized user, the access specifier for the request</param>
+		/// <param name="id">Id - the id of the user whose values are updated</param>
+		public NewUserPutSpecificValuesRequest (string access_token, string id) : base(access_token, "v1/users/" + id) { }
+
+		/// <summary>
+		/// Constructor gives the user credentials that will be sent through a PUT request
+		/// </summary>
+		/// <param name="access_token">Access_token - the token that represents the authorized user, the access specifier for the request</param>
+		public NewUserPutSpecificValuesRequest (string access_token, string gender, string email, 
+			double height, string timeZone, string birthday, string userId, string interest,
+			string userName, string oldPassword, string newPassword,double goalWeight = 0) : this(access_token , userId){
+			if (access_token == null || access_token.Length == 0) {
+				throw new System.ArgumentException ("access_token cannot be null or empty");
+			}
+
+            var data = "{";
+            if (!string.IsNullOrEmpty(gender))
+            {
+                data += "\"gender\": \"" + gender + "\",";
+            }
+            if (!string.IsNullOrEmpty(email))
+            {
+                data += "\"email\": \"" + email + "\",";
+            }
+            if (height > 0)
+            {
+                data += "\"height\": " + height + ",";
+            }
+            if (!string.IsNullOrEmpty(timeZone))
+            {
+                data += "\"timeZone\": \"" + timeZone + "\",";
+            }
+            if (!string.IsNullOrEmpty(birthday))
+            {
+                data += "\"birthday\": \"" + birthday + "\",";
+            }
+            if (!string.IsNullOrEmpty(interest))
+            {
+                data += "\"interest\": \"" + interest + "\",";
+            }
+            if (!string.IsNullOrEmpty(userName))
+            {
+                data += "\"username\": \"" + userName + "\",";
+            }
+            if (!string.IsNullOrEmpty(oldPassword))
+            {
+                data += "\"oldpassword\": \"" + oldPassword + "\",";
+            }
+            if (!string.IsNullOrEmpty(newPassword))
+            {
+                data += "\"password\": \"" + newPassword + "\",";
+            }
+            if (goalWeight != 0)
+            {
+                data += "\"goal_weight\": \"" + goalWeight + "\",";
+            }
+            if (data.Length > 1) { 
+            data = data.Substring(0, data.Length - 1);
+            }
+            data += "}";
+            AddParameter("application/json", data, RestSharp.ParameterType.RequestBody);
+        }
+
+        public void Execute(Action<NewUserPutSpecificValuesResponse> callback) {
+			Execute<NewUserPutSpecificValuesResponse> ( 
+				(NewUserPutSpecificValuesResponse response) => {
+				if (callback != null) {
+					callback(response);
+				}
+			},
+				null
+			);
+
+        }
+		public bool CheckStringForNullOrEmpty(object s) {
+			if (s != null) {
+				return true;
+			}
+				return false;
+		}
+	}
+}

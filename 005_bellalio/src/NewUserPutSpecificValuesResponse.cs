@@ -1,0 +1,9 @@
+namespace bellalio
+{
+	public class NewUserPutSpecificValuesResponse : NewUserInfoGetResponse
+	{
+		public NewUserPutSpecificValuesResponse ()
+		{
+		}
+	}
+}

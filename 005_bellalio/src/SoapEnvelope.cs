@@ -1,0 +1,7 @@
+namespace bellalio
+{
+    public interface SoapEnvelope
+    {
+        string ToXmlString();
+    }
+}

@@ -1,0 +1,10 @@
+namespace bellalio
+{
+    public enum UserActivityLevel
+    {
+        low,
+        moderate,
+        high,
+        veryhigh
+    }
+}

@@ -1,0 +1,11 @@
+namespace bellalio
+{
+    public enum UserFollowActionTypes
+    {
+        FOLLOW,
+        UNFOLLOW,
+        APPROVE,
+        IGNORE,
+        REMOVE
+    }
+}

@@ -1,0 +1,15 @@
+namespace bellalio
+{
+    public enum UserPreferenceAllergies
+    {
+        dairy,
+        egg,
+        gluten,
+        peanut,
+        seafood,
+        sesame,
+        soy,
+        treenut,
+        wheat
+    }
+}

@@ -1,0 +1,9 @@
+namespace bellalio
+{
+    public enum UserPreferenceDiet
+    {
+        paleo,
+        vegan,
+        vegetarian
+    }
+}

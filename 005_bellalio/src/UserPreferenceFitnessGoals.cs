@@ -1,0 +1,10 @@
+namespace bellalio
+{
+    public enum UserPreferenceFitnessGoals
+    {
+        leanandtone,
+        strengthandpower,
+        weightloss,
+        happyandhealthy
+    }
+}

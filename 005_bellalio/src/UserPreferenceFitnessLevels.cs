@@ -1,0 +1,9 @@
+namespace bellalio
+{
+    public enum UserPreferenceFitnessLevels
+    {
+        beginner,
+        intermediate,
+        advanced
+    }
+}

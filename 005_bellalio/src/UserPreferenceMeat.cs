@@ -1,0 +1,12 @@
+namespace bellalio
+{
+    public enum UserPreferenceMeat
+    {
+        beef,
+        chicken,
+        fish,
+        pork,
+        shellfish,
+        turkey
+    }
+}

@@ -1,0 +1,14 @@
+namespace bellalio
+{
+    public enum UserPreferenceWorkoutTypes
+    {
+        walk,
+        run,
+        cycle,
+        strengthtraning,
+        crosstraining,
+        intervaltraining,
+        pilates,
+        yoga
+    }
+}

@@ -1,0 +1,11 @@
+namespace bellalio
+{
+	public class UserRestingMetabolicRateResponse : FenrevioResponse
+	{
+		public UserRestingMetabolicRateResponse ()
+		{
+		}
+
+		public int daily_resting_metabolic_rate { get; set; }
+	}
+}
