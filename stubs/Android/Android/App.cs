@@ -1,0 +1,145 @@
+// Stand-in for Android.App: the application object and activities. StartActivity makes the
+// activity that the intent names and runs its lifecycle; Finish pops it.
+using System;
+using System.Collections.Generic;
+using Android.Content;
+using Android.OS;
+
+namespace Android.App
+{
+	public class Application : ContextWrapper
+	{
+		public static Context Context { get; internal set; }
+		public Application () { Context = this; }
+		public Application (IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : this () { }
+		public virtual void OnCreate () { }
+	}
+
+	public class Activity : ContextWrapper
+	{
+		public virtual Intent Intent { get; set; }
+		public bool IsFinishing { get; private set; }
+
+		Android.Views.View content;
+		public Android.Views.View ContentView { get { return content; } }
+		public virtual void SetContentView (int layoutResID) { SetContentView (Android.Views.LayoutInflater.From (this).Inflate (layoutResID, null, false)); }
+		public virtual void SetContentView (Android.Views.View view) { content = view; }
+		public Android.Views.View FindViewById (int id) { return content?.FindViewById (id); }
+		public T FindViewById<T> (int id) where T : Android.Views.View { return FindViewById (id) as T; }
+		public Android.Views.LayoutInflater LayoutInflater { get { return Android.Views.LayoutInflater.From (this); } }
+
+		public void RunOnUiThread (Action action) { new Handler ().Post (action); }
+		public void RunOnUiThread (Java.Lang.IRunnable action) { new Handler ().Post (action); }
+
+		protected virtual void OnCreate (Bundle savedInstanceState) { }
+		protected virtual void OnStart () { }
+		protected virtual void OnResume () { }
+		protected virtual void OnPause () { }
+		protected virtual void OnStop () { }
+		protected virtual void OnDestroy () { }
+
+		public virtual void Finish ()
+		{
+			IsFinishing = true;
+			ActivityStack.Finish (this);
+		}
+
+		internal void PerformCreate (Bundle state) { OnCreate (state); }
+		internal void PerformStart () { OnStart (); }
+		internal void PerformResume () { OnResume (); }
+		internal void PerformPause () { OnPause (); }
+		internal void PerformStop () { OnStop (); }
+		internal void PerformDestroy () { OnDestroy (); }
+	}
+
+	/// <summary>The task's activities, newest last; the host reads the top one.</summary>
+	public static class ActivityStack
+	{
+		static readonly List<Activity> stack = new List<Activity> ();
+		public static IReadOnlyList<Activity> Activities { get { return stack; } }
+		public static Activity Top { get { return stack.Count == 0 ? null : stack [stack.Count - 1]; } }
+		/// <summary>The last intent sent to another app (browser, mail…).</summary>
+		public static Intent LastOutsideIntent { get; internal set; }
+
+		internal static void Start (Context from, Intent intent)
+		{
+			if (intent.Component == null) {
+				LastOutsideIntent = intent;
+				return;
+			}
+			var activity = (Activity)Activator.CreateInstance (intent.Component);
+			activity.Intent = intent;
+			Top?.PerformPause ();
+			stack.Add (activity);
+			activity.PerformCreate (null);
+			activity.PerformStart ();
+			activity.PerformResume ();
+		}
+
+		internal static void Finish (Activity activity)
+		{
+			bool wasTop = Top == activity;
+			if (!stack.Remove (activity))
+				return;
+			activity.PerformPause ();
+			activity.PerformStop ();
+			activity.PerformDestroy ();
+			if (wasTop && Top != null) {
+				Top.PerformStart ();
+				Top.PerformResume ();
+			}
+		}
+	}
+}
+
+namespace Android.Content
+{
+	public class ContextWrapper : Context
+	{
+		public virtual void StartActivity (Intent intent) { Android.App.ActivityStack.Start (this, intent); }
+	}
+
+	public class Intent : Java.Lang.Object
+	{
+		readonly Bundle extras = new Bundle ();
+		public Intent () { }
+		public Intent (string action) { Action = action; }
+		public Intent (string action, Android.Net.Uri uri) { Action = action; Data = uri; }
+		public Intent (Context context, Type type) { Component = type; }
+		public string Action { get; set; }
+		public Android.Net.Uri Data { get; set; }
+		public Type Component { get; set; }
+		public ActivityFlags Flags { get; set; }
+		public Bundle Extras { get { return extras; } }
+		public Intent SetFlags (ActivityFlags flags) { Flags = flags; return this; }
+		public Intent AddFlags (ActivityFlags flags) { Flags |= flags; return this; }
+		public Intent PutExtra (string name, string value) { extras.PutString (name, value); return this; }
+		public Intent PutExtra (string name, int value) { extras.PutInt (name, value); return this; }
+		public Intent PutExtra (string name, long value) { extras.PutLong (name, value); return this; }
+		public Intent PutExtra (string name, bool value) { extras.PutBoolean (name, value); return this; }
+		public Intent PutExtra (string name, double value) { extras.PutDouble (name, value); return this; }
+		public string GetStringExtra (string name) { return extras.GetString (name); }
+		public int GetIntExtra (string name, int defaultValue) { return extras.GetInt (name, defaultValue); }
+		public long GetLongExtra (string name, long defaultValue) { return extras.GetLong (name, defaultValue); }
+		public bool GetBooleanExtra (string name, bool defaultValue) { return extras.GetBoolean (name, defaultValue); }
+		public double GetDoubleExtra (string name, double defaultValue) { return extras.GetDouble (name, defaultValue); }
+		public bool HasExtra (string name) { return extras.ContainsKey (name); }
+		public const string ActionView = "android.intent.action.VIEW";
+		public const string ActionSend = "android.intent.action.SEND";
+		public override string ToString () { return Action + " " + Data; }
+	}
+
+	[Flags]
+	public enum ActivityFlags { NewTask = 0x10000000, ClearTop = 0x4000000, ClearTask = 0x8000, NoHistory = 0x40000000, SingleTop = 0x20000000 }
+}
+
+namespace Android.Net
+{
+	public class Uri : Java.Lang.Object
+	{
+		readonly string value;
+		Uri (string value) { this.value = value; }
+		public static Uri Parse (string value) { return new Uri (value); }
+		public override string ToString () { return value; }
+	}
+}

@@ -1,0 +1,219 @@
+// Stand-in for Android.Content and Android.Content.PM / Res: the context, intents and shared
+// preferences (one JSON file per name in the app's data folder).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Android.App;
+using Android.Content.PM;
+using Android.Content.Res;
+using Newtonsoft.Json;
+
+namespace Android.Content
+{
+	public abstract class Context : Java.Lang.Object
+	{
+		/// <summary>The app's private folder; the host sets it from --data.</summary>
+		public static string DataDirectory { get; set; } = Path.Combine (Directory.GetCurrentDirectory (), "appdata");
+
+		public virtual Context ApplicationContext { get { return Application.Context ?? this; } }
+		public virtual Resources Resources { get { return Resources.Instance; } }
+		public virtual AssetManager Assets { get { return AssetManager.Instance; } }
+		public virtual PackageManager PackageManager { get { return PackageManager.Instance; } }
+		public virtual string PackageName { get { return "com.fenrevio.fitnessband"; } }
+		public virtual Java.IO.File FilesDir { get { Directory.CreateDirectory (DataDirectory); return new Java.IO.File (DataDirectory); } }
+		public virtual Java.IO.File CacheDir { get { var d = Path.Combine (DataDirectory, "cache"); Directory.CreateDirectory (d); return new Java.IO.File (d); } }
+
+		public const string InputMethodService = "input_method";
+		public const string AlarmService = "alarm";
+		public const string BluetoothService = "bluetooth";
+		public const string NotificationService = "notification";
+
+		/// <summary>The system services the app asks for, made once a name.</summary>
+		public virtual Java.Lang.Object GetSystemService (string name)
+		{
+			return SystemServices.Get (name);
+		}
+
+		public virtual ISharedPreferences GetSharedPreferences (string name, FileCreationMode mode)
+		{
+			return SharedPreferences.Get (name);
+		}
+
+		public virtual string GetString (int resId) { return Resources.GetString (resId); }
+	}
+
+	public static class SystemServices
+	{
+		static readonly Dictionary<string, Java.Lang.Object> services = new Dictionary<string, Java.Lang.Object> ();
+		/// <summary>Makers of the services by name; each library part of the stand-in adds its own.</summary>
+		public static readonly Dictionary<string, Func<Java.Lang.Object>> Makers = new Dictionary<string, Func<Java.Lang.Object>> {
+			{ Context.InputMethodService, () => new Android.Views.InputMethods.InputMethodManager () },
+		};
+
+		public static Java.Lang.Object Get (string name)
+		{
+			lock (services) {
+				if (!services.TryGetValue (name, out var service) && Makers.TryGetValue (name, out var make))
+					services [name] = service = make ();
+				return service;
+			}
+		}
+	}
+
+	public enum FileCreationMode { Private = 0, WorldReadable = 1, WorldWriteable = 2, Append = 32768, MultiProcess = 4 }
+
+	public interface ISharedPreferences
+	{
+		bool Contains (string key);
+		string GetString (string key, string defValue);
+		int GetInt (string key, int defValue);
+		long GetLong (string key, long defValue);
+		float GetFloat (string key, float defValue);
+		bool GetBoolean (string key, bool defValue);
+		IDictionary<string, object> All { get; }
+		ISharedPreferencesEditor Edit ();
+	}
+
+	public interface ISharedPreferencesEditor
+	{
+		ISharedPreferencesEditor PutString (string key, string value);
+		ISharedPreferencesEditor PutInt (string key, int value);
+		ISharedPreferencesEditor PutLong (string key, long value);
+		ISharedPreferencesEditor PutFloat (string key, float value);
+		ISharedPreferencesEditor PutBoolean (string key, bool value);
+		ISharedPreferencesEditor Remove (string key);
+		ISharedPreferencesEditor Clear ();
+		bool Commit ();
+		void Apply ();
+	}
+
+	/// <summary>One JSON file per preferences name, under the data folder.</summary>
+	class SharedPreferences : ISharedPreferences
+	{
+		static readonly Dictionary<string, SharedPreferences> all = new Dictionary<string, SharedPreferences> ();
+		readonly string file;
+		readonly Dictionary<string, object> values;
+		readonly object sync = new object ();
+
+		SharedPreferences (string file)
+		{
+			this.file = file;
+			values = File.Exists (file)
+				? JsonConvert.DeserializeObject<Dictionary<string, object>> (File.ReadAllText (file)) ?? new Dictionary<string, object> ()
+				: new Dictionary<string, object> ();
+		}
+
+		public static ISharedPreferences Get (string name)
+		{
+			var path = Path.Combine (Context.DataDirectory, "shared_prefs", name + ".json");
+			lock (all) {
+				if (!all.TryGetValue (path, out var prefs))
+					all [path] = prefs = new SharedPreferences (path);
+				return prefs;
+			}
+		}
+
+		T Read<T> (string key, T defValue)
+		{
+			lock (sync) {
+				if (!values.TryGetValue (key, out var v) || v == null)
+					return defValue;
+				return (T)Convert.ChangeType (v, typeof (T), System.Globalization.CultureInfo.InvariantCulture);
+			}
+		}
+
+		public bool Contains (string key) { lock (sync) return values.ContainsKey (key); }
+		public string GetString (string key, string defValue) { return Read (key, defValue); }
+		public int GetInt (string key, int defValue) { return Read (key, defValue); }
+		public long GetLong (string key, long defValue) { return Read (key, defValue); }
+		public float GetFloat (string key, float defValue) { return Read (key, defValue); }
+		public bool GetBoolean (string key, bool defValue) { return Read (key, defValue); }
+		public IDictionary<string, object> All { get { lock (sync) return new Dictionary<string, object> (values); } }
+		public ISharedPreferencesEditor Edit () { return new Editor (this); }
+
+		class Editor : ISharedPreferencesEditor
+		{
+			readonly SharedPreferences prefs;
+			readonly Dictionary<string, object> changes = new Dictionary<string, object> ();
+			readonly List<string> removals = new List<string> ();
+			bool clear;
+
+			public Editor (SharedPreferences prefs) { this.prefs = prefs; }
+			ISharedPreferencesEditor Put (string key, object value) { changes [key] = value; return this; }
+			public ISharedPreferencesEditor PutString (string key, string value) { return Put (key, value); }
+			public ISharedPreferencesEditor PutInt (string key, int value) { return Put (key, value); }
+			public ISharedPreferencesEditor PutLong (string key, long value) { return Put (key, value); }
+			public ISharedPreferencesEditor PutFloat (string key, float value) { return Put (key, value); }
+			public ISharedPreferencesEditor PutBoolean (string key, bool value) { return Put (key, value); }
+			public ISharedPreferencesEditor Remove (string key) { removals.Add (key); return this; }
+			public ISharedPreferencesEditor Clear () { clear = true; return this; }
+			public void Apply () { Commit (); }
+
+			public bool Commit ()
+			{
+				lock (prefs.sync) {
+					if (clear)
+						prefs.values.Clear ();
+					foreach (var key in removals)
+						prefs.values.Remove (key);
+					foreach (var change in changes)
+						prefs.values [change.Key] = change.Value;
+					Directory.CreateDirectory (Path.GetDirectoryName (prefs.file));
+					File.WriteAllText (prefs.file, JsonConvert.SerializeObject (prefs.values));
+				}
+				return true;
+			}
+		}
+	}
+}
+
+namespace Android.Content.PM
+{
+	public class PackageInfo : Java.Lang.Object
+	{
+		public string VersionName { get; set; } = "1.0";
+		public int VersionCode { get; set; } = 1;
+		public string PackageName { get; set; }
+	}
+
+	public class PackageManager : Java.Lang.Object
+	{
+		internal static readonly PackageManager Instance = new PackageManager ();
+		public virtual PackageInfo GetPackageInfo (string packageName, PackageInfoFlags flags) { return new PackageInfo { PackageName = packageName }; }
+		public virtual PackageInfo GetPackageInfo (string packageName, int flags) { return GetPackageInfo (packageName, (PackageInfoFlags)flags); }
+	}
+
+	[Flags]
+	public enum PackageInfoFlags { Activities = 1, MetaData = 128 }
+}
+
+namespace Android.Content.Res
+{
+	public class Resources : Java.Lang.Object
+	{
+		internal static readonly Resources Instance = new Resources ();
+		/// <summary>Looks a string resource up by id; the host fills it from Resources/values.</summary>
+		public static Func<int, string> StringLookup { get; set; } = id => null;
+
+		public virtual string GetString (int id) { return StringLookup (id) ?? throw new NotFoundException ("String resource ID #0x" + id.ToString ("x")); }
+				public virtual Android.Util.DisplayMetrics DisplayMetrics { get { return Android.Util.DisplayMetrics.Default; } }
+
+		public class NotFoundException : Java.Lang.Exception
+		{
+			public NotFoundException (string message) : base (message) { }
+		}
+	}
+
+	public class AssetManager : Java.Lang.Object
+	{
+		internal static readonly AssetManager Instance = new AssetManager ();
+		/// <summary>The folder that holds the app's Assets; the host sets it.</summary>
+		public static string Root { get; set; } = Path.Combine (AppContext.BaseDirectory, "Assets");
+		public virtual Stream Open (string fileName) { return File.OpenRead (Path.Combine (Root, fileName)); }
+		public virtual string[] List (string path)
+		{
+			var dir = Path.Combine (Root, path);
+			return Directory.Exists (dir) ? Array.ConvertAll (Directory.GetFileSystemEntries (dir), Path.GetFileName) : new string[0];
+		}
+	}
+}

@@ -1,0 +1,122 @@
+// Stand-in for Android.Views.LayoutInflater: reads Resources/layout/<name>.axml and builds the
+// view tree, creating each element's class with (Context, IAttributeSet).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
+using Android.Content;
+using Android.Util;
+
+namespace Android.Views
+{
+	public class LayoutInflater : Java.Lang.Object
+	{
+		const string AndroidNs = "http://schemas.android.com/apk/res/android";
+		readonly Context context;
+
+		/// <summary>The folder that holds layout/, values/…; the host sets it.</summary>
+		public static string ResourceRoot { get; set; } = Path.Combine (AppContext.BaseDirectory, "Resources");
+		/// <summary>Finds the name of a Resource.Layout/Id member from its value and back (set by the host).</summary>
+		public static Func<string, int, string> ResourceName { get; set; } = (kind, id) => null;
+		public static Func<string, string, int> ResourceId { get; set; } = (kind, name) => 0;
+
+		LayoutInflater (Context context) { this.context = context; }
+		public static LayoutInflater From (Context context) { return new LayoutInflater (context); }
+
+		public View Inflate (int resource, ViewGroup root) { return Inflate (resource, root, root != null); }
+
+		public View Inflate (int resource, ViewGroup root, bool attachToRoot)
+		{
+			var name = ResourceName ("layout", resource) ?? throw new Android.Content.Res.Resources.NotFoundException ("Layout resource ID #0x" + resource.ToString ("x"));
+			var file = Path.Combine (ResourceRoot, "layout", name + ".axml");
+			if (!File.Exists (file))
+				file = Path.Combine (ResourceRoot, "layout", name + ".xml");
+			var view = Create (XDocument.Load (file).Root);
+			if (root != null && attachToRoot) {
+				root.AddView (view);
+				return root;
+			}
+			return view;
+		}
+
+		View Create (XElement element)
+		{
+			var attrs = new AttributeSet (element);
+			var type = FindType (element.Name.LocalName);
+			var view = (View)Activator.CreateInstance (type, context, attrs);
+			var id = attrs.GetAttributeValue (AndroidNs, "id");
+			if (id != null)
+				view.Id = ResourceId ("id", id.Substring (id.IndexOf ('/') + 1));
+			var text = attrs.GetAttributeValue (AndroidNs, "text");
+			if (text != null && view is Android.Widget.TextView tv)
+				tv.Text = text.StartsWith ("@string/") ? context.GetString (ResourceId ("string", text.Substring (8))) : text;
+			var hint = attrs.GetAttributeValue (AndroidNs, "hint");
+			if (hint != null && view is Android.Widget.TextView hv)
+				hv.Hint = hint.StartsWith ("@string/") ? context.GetString (ResourceId ("string", hint.Substring (8))) : hint;
+			switch (attrs.GetAttributeValue (AndroidNs, "visibility")) {
+			case "gone": view.Visibility = ViewStates.Gone; break;
+			case "invisible": view.Visibility = ViewStates.Invisible; break;
+			}
+			if (view is Android.Widget.LinearLayout ll && attrs.GetAttributeValue (AndroidNs, "orientation") == "vertical")
+				ll.Orientation = Android.Widget.Orientation.Vertical;
+			if (view is ViewGroup group)
+				foreach (var child in element.Elements ())
+					group.AddView (child.Name.LocalName == "include"
+						? Inflate (ResourceId ("layout", child.Attribute ("layout").Value.Substring (8)), null, false)
+						: Create (child));
+			return view;
+		}
+
+		static readonly Dictionary<string, Type> types = new Dictionary<string, Type> ();
+
+		/// <summary>Android widget names are looked up in the stand-in; full names in every loaded assembly.</summary>
+		static Type FindType (string name)
+		{
+			lock (types) {
+				if (types.TryGetValue (name, out var known))
+					return known;
+				var candidates = name.Contains ('.')
+					? new[] { name, name.Replace ("android.support.v4.widget", "Android.Support.V4.Widget").Replace ("android.support.v4.view", "Android.Support.V4.View") }
+					: new[] { "Android.Widget." + name, "Android.Views." + name, "Android.Webkit." + name };
+				foreach (var asm in AppDomain.CurrentDomain.GetAssemblies ())
+					foreach (var candidate in candidates) {
+						var t = asm.GetType (candidate, false, true);
+						if (t != null)
+							return types [name] = t;
+					}
+				throw new InvalidOperationException ("No view class for layout element " + name);
+			}
+		}
+
+		class AttributeSet : Java.Lang.Object, IAttributeSet
+		{
+			readonly List<XAttribute> attributes;
+			public AttributeSet (XElement element) { attributes = element.Attributes ().Where (a => !a.IsNamespaceDeclaration).ToList (); }
+			public int AttributeCount { get { return attributes.Count; } }
+			public string GetAttributeName (int index) { return attributes [index].Name.LocalName; }
+			public string GetAttributeValue (int index) { return attributes [index].Value; }
+			public string GetAttributeValue (string namespaceUri, string name)
+			{
+				return attributes.FirstOrDefault (a => a.Name.LocalName == name && (namespaceUri == null || a.Name.NamespaceName == namespaceUri))?.Value;
+			}
+			public int GetAttributeIntValue (string namespaceUri, string name, int defaultValue)
+			{
+				return int.TryParse (GetAttributeValue (namespaceUri, name), out var v) ? v : defaultValue;
+			}
+			public bool GetAttributeBooleanValue (string namespaceUri, string name, bool defaultValue)
+			{
+				return bool.TryParse (GetAttributeValue (namespaceUri, name), out var v) ? v : defaultValue;
+			}
+			public int GetAttributeResourceValue (string namespaceUri, string name, int defaultValue)
+			{
+				var v = GetAttributeValue (namespaceUri, name);
+				if (v == null || !v.StartsWith ("@"))
+					return defaultValue;
+				var parts = v.Substring (1).Replace ("+", "").Split ('/');
+				return ResourceId (parts [0], parts [1]);
+			}
+		}
+	}
+}

@@ -1,0 +1,140 @@
+// Stand-in for Android.OS: the one UI thread (a looper that runs posted work in order on a
+// dedicated thread), handlers and bundles.
+using System;
+using System.Collections.Generic;
+using System.Threading;
+
+namespace Android.OS
+{
+	public sealed class Looper : Java.Lang.Object
+	{
+		static readonly Looper main = new Looper ();
+		readonly List<(DateTime due, long seq, Action action)> queue = new List<(DateTime, long, Action)> ();
+		long sequence;
+		System.Threading.Thread thread;
+		int busy;
+
+		public static Looper MainLooper { get { main.EnsureStarted (); return main; } }
+		public static Looper MyLooper () { return main.IsCurrentThread ? main : null; }
+		internal bool IsCurrentThread { get { return thread == System.Threading.Thread.CurrentThread; } }
+		public Java.Lang.Thread Thread { get { return null; } }
+
+		void EnsureStarted ()
+		{
+			lock (queue) {
+				if (thread != null)
+					return;
+				thread = new System.Threading.Thread (Loop) { IsBackground = true, Name = "main" };
+				thread.Start ();
+			}
+		}
+
+		internal void Post (Action action, long delayMillis = 0)
+		{
+			EnsureStarted ();
+			lock (queue) {
+				queue.Add ((DateTime.UtcNow.AddMilliseconds (delayMillis), sequence++, action));
+				queue.Sort ((a, b) => a.due != b.due ? a.due.CompareTo (b.due) : a.seq.CompareTo (b.seq));
+				Monitor.PulseAll (queue);
+			}
+		}
+
+		/// <summary>Runs the action on the UI thread and waits for it (the host's way in).</summary>
+		public static void Run (Action action)
+		{
+			if (main.IsCurrentThread) {
+				action ();
+				return;
+			}
+			System.Exception error = null;
+			using (var done = new ManualResetEventSlim ()) {
+				main.Post (() => { try { action (); } catch (System.Exception e) { error = e; } finally { done.Set (); } });
+				done.Wait ();
+			}
+			if (error != null)
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture (error).Throw ();
+		}
+
+		/// <summary>True while nothing is due now and nothing runs.</summary>
+		public static bool IsIdle {
+			get {
+				lock (main.queue)
+					return main.busy == 0 && (main.queue.Count == 0 || main.queue [0].due > DateTime.UtcNow);
+			}
+		}
+
+		void Loop ()
+		{
+			while (true) {
+				Action next;
+				lock (queue) {
+					while (queue.Count == 0 || queue [0].due > DateTime.UtcNow) {
+						if (queue.Count == 0)
+							Monitor.Wait (queue);
+						else
+							Monitor.Wait (queue, Math.Max (1, (int)(queue [0].due - DateTime.UtcNow).TotalMilliseconds));
+					}
+					next = queue [0].action;
+					queue.RemoveAt (0);
+					busy = 1;
+				}
+				try {
+					next ();
+				} catch (System.Exception e) {
+					Console.Error.WriteLine ("Uncaught exception on the UI thread: " + e);
+				} finally {
+					lock (queue)
+						busy = 0;
+				}
+			}
+		}
+	}
+
+	public class Handler : Java.Lang.Object
+	{
+		public Handler () { }
+		public Handler (Looper looper) { }
+		public bool Post (Action action) { Looper.MainLooper.Post (action); return true; }
+		public bool Post (Java.Lang.IRunnable runnable) { return Post (runnable.Run); }
+		public bool PostDelayed (Action action, long delayMillis) { Looper.MainLooper.Post (action, delayMillis); return true; }
+		public bool PostDelayed (Java.Lang.IRunnable runnable, long delayMillis) { return PostDelayed (runnable.Run, delayMillis); }
+	}
+
+	public class Bundle : Java.Lang.Object
+	{
+		readonly Dictionary<string, object> values = new Dictionary<string, object> ();
+		public Bundle () { }
+		public bool ContainsKey (string key) { return values.ContainsKey (key); }
+		public void PutString (string key, string value) { values [key] = value; }
+		public void PutInt (string key, int value) { values [key] = value; }
+		public void PutLong (string key, long value) { values [key] = value; }
+		public void PutBoolean (string key, bool value) { values [key] = value; }
+		public void PutDouble (string key, double value) { values [key] = value; }
+		public void PutFloat (string key, float value) { values [key] = value; }
+		public string GetString (string key) { return values.TryGetValue (key, out var v) ? v as string : null; }
+		public string GetString (string key, string defaultValue) { return values.TryGetValue (key, out var v) ? v as string : defaultValue; }
+		public int GetInt (string key, int defaultValue = 0) { return values.TryGetValue (key, out var v) ? Convert.ToInt32 (v) : defaultValue; }
+		public long GetLong (string key, long defaultValue = 0) { return values.TryGetValue (key, out var v) ? Convert.ToInt64 (v) : defaultValue; }
+		public bool GetBoolean (string key, bool defaultValue = false) { return values.TryGetValue (key, out var v) ? Convert.ToBoolean (v) : defaultValue; }
+		public double GetDouble (string key, double defaultValue = 0) { return values.TryGetValue (key, out var v) ? Convert.ToDouble (v) : defaultValue; }
+		public float GetFloat (string key, float defaultValue = 0) { return values.TryGetValue (key, out var v) ? Convert.ToSingle (v) : defaultValue; }
+		public void PutAll (Bundle other) { foreach (var kv in other.values) values [kv.Key] = kv.Value; }
+		public ICollection<string> KeySet () { return values.Keys; }
+		internal object Get (string key) { return values.TryGetValue (key, out var v) ? v : null; }
+		internal void Put (string key, object value) { values [key] = value; }
+	}
+
+	public static class Build
+	{
+		public static string Model { get { return "Stand-in"; } }
+		public static string Manufacturer { get { return "Stand-in"; } }
+		public static string Serial { get { return "0000"; } }
+		public static class VERSION
+		{
+			public static BuildVersionCodes SdkInt { get { return BuildVersionCodes.Lollipop; } }
+			public static string Release { get { return "5.0"; } }
+		}
+	}
+
+	public enum BuildVersionCodes { IceCreamSandwich = 14, JellyBean = 16, JellyBeanMr2 = 18, Kitkat = 19, Lollipop = 21 }
+}

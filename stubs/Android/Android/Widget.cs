@@ -1,0 +1,360 @@
+// Stand-in for Android.Widget: plain widgets that hold their values (a TextView its text, a
+// CompoundButton its checked state) and raise their events when the host acts on them.
+using System;
+using System.Collections.Generic;
+using Android.Content;
+using Android.Util;
+using Android.Views;
+
+namespace Android.Widget
+{
+	public class FrameLayout : ViewGroup
+	{
+		public FrameLayout (Context context) : base (context) { }
+		public FrameLayout (Context context, IAttributeSet attrs) : base (context, attrs) { }
+		public FrameLayout (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+	}
+
+	public class LinearLayout : ViewGroup
+	{
+		public LinearLayout (Context context) : base (context) { }
+		public LinearLayout (Context context, IAttributeSet attrs) : base (context, attrs) { }
+		public LinearLayout (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+		public Orientation Orientation { get; set; }
+	}
+
+	public enum Orientation { Horizontal = 0, Vertical = 1 }
+
+	public class RelativeLayout : ViewGroup
+	{
+		public RelativeLayout (Context context) : base (context) { }
+		public RelativeLayout (Context context, IAttributeSet attrs) : base (context, attrs) { }
+		public RelativeLayout (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+	}
+
+	public class TextView : View
+	{
+		string text = "";
+		public TextView (Context context) : base (context) { }
+		public TextView (Context context, IAttributeSet attrs) : base (context, attrs) { }
+		public TextView (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+
+		public virtual string Text {
+			get { return text; }
+			set {
+				var before = text;
+				text = value ?? "";
+				if (before != text)
+					OnTextChanged (text, 0, before.Length, text.Length);
+			}
+		}
+		public Java.Lang.ICharSequence TextFormatted { get { return new Java.Lang.String (text); } set { Text = value?.ToString (); } }
+		public void SetText (int resId) { Text = Context.GetString (resId); }
+		public void SetText (string value, BufferType type) { Text = value; }
+		public void SetText (Java.Lang.ICharSequence value, BufferType type) { Text = value?.ToString (); }
+		public virtual float TextSize { get; set; } = 14f;
+		public virtual void SetTextSize (ComplexUnitType unit, float size) { TextSize = size; }
+		public Android.Graphics.Typeface Typeface { get; set; }
+		public virtual void SetTypeface (Android.Graphics.Typeface tf, Android.Graphics.TypefaceStyle style) { Typeface = tf; }
+		public Android.Graphics.Color CurrentTextColor { get; private set; }
+		public virtual void SetTextColor (Android.Graphics.Color color) { CurrentTextColor = color; }
+		public GravityFlags Gravity { get; set; }
+		public string Hint { get; set; }
+		public Android.Text.InputTypes InputType { get; set; }
+		public Android.Text.Method.ITransformationMethod TransformationMethod { get; set; }
+		public Android.Text.TextPaint Paint { get; } = new Android.Text.TextPaint ();
+		public int LineCount { get { return 1; } }
+		public void SetSingleLine (bool singleLine) { }
+		public void SetMaxLines (int maxlines) { }
+		public void SetLines (int lines) { }
+		public void SetLineSpacing (float add, float mult) { }
+		public void SetIncludeFontPadding (bool includepad) { }
+		public Android.Text.TextUtils.TruncateAt Ellipsize { get; set; }
+		public event EventHandler<Android.Text.TextChangedEventArgs> TextChanged;
+		public event EventHandler<Android.Text.AfterTextChangedEventArgs> AfterTextChanged;
+		public event EventHandler<EditorActionEventArgs> EditorAction;
+		protected virtual void OnTextChanged (Java.Lang.ICharSequence text, int start, int lengthBefore, int lengthAfter) { }
+		void OnTextChanged (string value, int start, int before, int after)
+		{
+			OnTextChanged (new Java.Lang.String (value), start, before, after);
+			TextChanged?.Invoke (this, new Android.Text.TextChangedEventArgs (new Java.Lang.String (value), start, before, after));
+			AfterTextChanged?.Invoke (this, new Android.Text.AfterTextChangedEventArgs (null));
+		}
+		public void OnEditorAction (Android.Views.InputMethods.ImeAction action) { EditorAction?.Invoke (this, new EditorActionEventArgs (true, action)); }
+
+		public enum BufferType { Normal = 0, Spannable = 1, Editable = 2 }
+
+		public class EditorActionEventArgs : EventArgs
+		{
+			public EditorActionEventArgs (bool handled, Android.Views.InputMethods.ImeAction actionId) { Handled = handled; ActionId = actionId; }
+			public bool Handled { get; set; }
+			public Android.Views.InputMethods.ImeAction ActionId { get; }
+		}
+	}
+
+	public class EditText : TextView
+	{
+		public EditText (Context context) : base (context) { }
+		public EditText (Context context, IAttributeSet attrs) : base (context, attrs) { }
+		public EditText (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+		public void SetSelection (int index) { }
+	}
+
+	public class Button : TextView
+	{
+		public Button (Context context) : base (context) { }
+		public Button (Context context, IAttributeSet attrs) : base (context, attrs) { }
+		public Button (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+	}
+
+	public class ImageView : View
+	{
+		public ImageView (Context context) : base (context) { }
+		public ImageView (Context context, IAttributeSet attrs) : base (context, attrs) { }
+		public ImageView (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+		public Android.Graphics.Drawables.Drawable Drawable { get; private set; }
+		public virtual void SetImageBitmap (Android.Graphics.Bitmap bm) { Drawable = bm == null ? null : new Android.Graphics.Drawables.BitmapDrawable (bm); }
+		public virtual void SetImageResource (int resId) { Drawable = new Android.Graphics.Drawables.ResourceDrawable (resId); }
+		public virtual void SetImageDrawable (Android.Graphics.Drawables.Drawable drawable) { Drawable = drawable; }
+		public void SetScaleType (ScaleType scaleType) { }
+		public enum ScaleType { Center, CenterCrop, CenterInside, FitCenter, FitXy, Matrix }
+	}
+
+	public class ProgressBar : View
+	{
+		public ProgressBar (Context context) : base (context) { }
+		public ProgressBar (Context context, IAttributeSet attrs) : base (context, attrs) { }
+		public ProgressBar (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+		public virtual int Progress { get; set; }
+		public virtual int Max { get; set; } = 100;
+		public Android.Graphics.Drawables.Drawable ProgressDrawable { get; set; }
+	}
+
+	public class SeekBar : ProgressBar
+	{
+		public SeekBar (Context context) : base (context) { }
+		public SeekBar (Context context, IAttributeSet attrs) : base (context, attrs) { }
+		public SeekBar (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+		public override int Progress {
+			get { return base.Progress; }
+			set { base.Progress = Math.Max (0, Math.Min (Max, value)); ProgressChanged?.Invoke (this, new ProgressChangedEventArgs (this, base.Progress, false)); }
+		}
+		public Android.Graphics.Drawables.Drawable Thumb { get; set; }
+		public event EventHandler<ProgressChangedEventArgs> ProgressChanged;
+		public event EventHandler<StartTrackingTouchEventArgs> StartTrackingTouch;
+		public event EventHandler<StopTrackingTouchEventArgs> StopTrackingTouch;
+
+		public class ProgressChangedEventArgs : EventArgs
+		{
+			public ProgressChangedEventArgs (SeekBar seekBar, int progress, bool fromUser) { SeekBar = seekBar; Progress = progress; FromUser = fromUser; }
+			public SeekBar SeekBar { get; }
+			public int Progress { get; }
+			public bool FromUser { get; }
+		}
+
+		public class StartTrackingTouchEventArgs : EventArgs
+		{
+			public StartTrackingTouchEventArgs (SeekBar seekBar) { SeekBar = seekBar; }
+			public SeekBar SeekBar { get; }
+		}
+
+		public class StopTrackingTouchEventArgs : EventArgs
+		{
+			public StopTrackingTouchEventArgs (SeekBar seekBar) { SeekBar = seekBar; }
+			public SeekBar SeekBar { get; }
+		}
+	}
+
+	public class HorizontalScrollView : FrameLayout
+	{
+		public HorizontalScrollView (Context context) : base (context) { }
+		public HorizontalScrollView (Context context, IAttributeSet attrs) : base (context, attrs) { }
+		public HorizontalScrollView (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+		public void SmoothScrollTo (int x, int y) { ScrollTo (x, y); }
+	}
+
+	public class ScrollView : FrameLayout
+	{
+		public ScrollView (Context context) : base (context) { }
+		public ScrollView (Context context, IAttributeSet attrs) : base (context, attrs) { }
+		public ScrollView (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+		public void SmoothScrollTo (int x, int y) { ScrollTo (x, y); }
+	}
+
+	public class NumberPicker : LinearLayout
+	{
+		int value;
+		public NumberPicker (Context context) : base (context) { }
+		public NumberPicker (Context context, IAttributeSet attrs) : base (context, attrs) { }
+		public int MinValue { get; set; }
+		public int MaxValue { get; set; }
+		public int Value {
+			get { return value; }
+			set { var old = this.value; this.value = Math.Max (MinValue, Math.Min (MaxValue, value)); if (old != this.value) ValueChanged?.Invoke (this, new ValueChangeEventArgs (old, this.value)); }
+		}
+		public bool WrapSelectorWheel { get; set; }
+		public string[] GetDisplayedValues () { return displayed; }
+		public void SetDisplayedValues (string[] values) { displayed = values; }
+		string[] displayed;
+		public NumberPickerDescendantFocusability DescendantFocusability { get; set; }
+		public event EventHandler<ValueChangeEventArgs> ValueChanged;
+
+		public class ValueChangeEventArgs : EventArgs
+		{
+			public ValueChangeEventArgs (int oldVal, int newVal) { OldVal = oldVal; NewVal = newVal; }
+			public int OldVal { get; }
+			public int NewVal { get; }
+		}
+	}
+
+	public enum NumberPickerDescendantFocusability { BeforeDescendants = 0x20000, AfterDescendants = 0x40000, BlockDescendants = 0x60000 }
+
+	public interface IAdapter
+	{
+		int Count { get; }
+		Java.Lang.Object GetItem (int position);
+		long GetItemId (int position);
+		View GetView (int position, View convertView, ViewGroup parent);
+	}
+
+	public interface IListAdapter : IAdapter { }
+
+	public abstract class BaseAdapter : Java.Lang.Object, IListAdapter
+	{
+		public event EventHandler DataSetChanged;
+		public abstract int Count { get; }
+		public abstract Java.Lang.Object GetItem (int position);
+		public abstract long GetItemId (int position);
+		public abstract View GetView (int position, View convertView, ViewGroup parent);
+		public virtual int ViewTypeCount { get { return 1; } }
+		public virtual int GetItemViewType (int position) { return 0; }
+		public virtual bool IsEnabled (int position) { return true; }
+		public virtual void NotifyDataSetChanged () { DataSetChanged?.Invoke (this, EventArgs.Empty); }
+	}
+
+	public abstract class BaseAdapter<T> : BaseAdapter
+	{
+		public abstract T this [int position] { get; }
+		public override Java.Lang.Object GetItem (int position) { return null; }
+	}
+
+	public class AdapterView : ViewGroup
+	{
+		public AdapterView (Context context) : base (context) { }
+		public AdapterView (Context context, IAttributeSet attrs) : base (context, attrs) { }
+		public AdapterView (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+		public event EventHandler<ItemClickEventArgs> ItemClick;
+		public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
+
+		/// <summary>The host's "row N": clicks row N as a person would.</summary>
+		public virtual bool PerformItemClick (View view, int position, long id)
+		{
+			if (ItemClick == null)
+				return false;
+			ItemClick (this, new ItemClickEventArgs (this, view, position, id));
+			return true;
+		}
+
+		public class ItemClickEventArgs : EventArgs
+		{
+			public ItemClickEventArgs (AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; }
+			public AdapterView Parent { get; }
+			public View View { get; }
+			public int Position { get; }
+			public long Id { get; }
+		}
+
+		public class ItemLongClickEventArgs : EventArgs
+		{
+			public ItemLongClickEventArgs (bool handled, AdapterView parent, View view, int position, long id) { Handled = handled; Parent = parent; View = view; Position = position; Id = id; }
+			public bool Handled { get; set; }
+			public AdapterView Parent { get; }
+			public View View { get; }
+			public int Position { get; }
+			public long Id { get; }
+		}
+	}
+
+	public class AbsListView : AdapterView
+	{
+		public AbsListView (Context context) : base (context) { }
+		public AbsListView (Context context, IAttributeSet attrs) : base (context, attrs) { }
+		public AbsListView (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+		public event EventHandler<ScrollEventArgs> Scroll;
+		public event EventHandler<ScrollStateChangedEventArgs> ScrollStateChanged;
+
+		public class ScrollEventArgs : EventArgs
+		{
+			public ScrollEventArgs (AbsListView view, int firstVisibleItem, int visibleItemCount, int totalItemCount) { View = view; FirstVisibleItem = firstVisibleItem; VisibleItemCount = visibleItemCount; TotalItemCount = totalItemCount; }
+			public AbsListView View { get; }
+			public int FirstVisibleItem { get; }
+			public int VisibleItemCount { get; }
+			public int TotalItemCount { get; }
+		}
+
+		public class ScrollStateChangedEventArgs : EventArgs
+		{
+			public ScrollStateChangedEventArgs (AbsListView view, ScrollState scrollState) { View = view; ScrollState = scrollState; }
+			public AbsListView View { get; }
+			public ScrollState ScrollState { get; }
+		}
+	}
+
+	public enum ScrollState { Idle = 0, TouchScroll = 1, Fling = 2 }
+
+	/// <summary>A list: GetView is called for each row whenever the adapter is set or changes.</summary>
+	public class ListView : AbsListView
+	{
+		IListAdapter adapter;
+		public ListView (Context context) : base (context) { }
+		public ListView (Context context, IAttributeSet attrs) : base (context, attrs) { }
+		public ListView (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+
+		public IListAdapter Adapter {
+			get { return adapter; }
+			set {
+				if (adapter is BaseAdapter old)
+					old.DataSetChanged -= Refresh;
+				adapter = value;
+				if (adapter is BaseAdapter now)
+					now.DataSetChanged += Refresh;
+				Refresh (this, EventArgs.Empty);
+			}
+		}
+
+		public Android.Graphics.Drawables.Drawable Divider { get; set; }
+		public int DividerHeight { get; set; }
+
+		void Refresh (object sender, EventArgs e)
+		{
+			var old = new List<View> ();
+			for (int i = 0; i < ChildCount; i++)
+				old.Add (GetChildAt (i));
+			RemoveAllViews ();
+			if (adapter == null)
+				return;
+			for (int i = 0; i < adapter.Count; i++)
+				AddView (adapter.GetView (i, i < old.Count ? old [i] : null, this));
+		}
+
+		public override bool PerformItemClick (View view, int position, long id)
+		{
+			if (adapter is BaseAdapter b && !b.IsEnabled (position))
+				return false;
+			return base.PerformItemClick (view ?? GetChildAt (position), position, id);
+		}
+	}
+
+	public enum ToastLength { Short = 0, Long = 1 }
+
+	public class Toast : Java.Lang.Object
+	{
+		/// <summary>The latest toast shown; the host prints it.</summary>
+		public static string LastShown { get; private set; }
+		readonly string text;
+		Toast (string text) { this.text = text; }
+		public static Toast MakeText (Context context, string text, ToastLength duration) { return new Toast (text); }
+		public static Toast MakeText (Context context, int resId, ToastLength duration) { return new Toast (context.GetString (resId)); }
+		public void Show () { LastShown = text; }
+	}
+}

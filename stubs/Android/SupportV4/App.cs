@@ -1,0 +1,287 @@
+// Stand-in for Android.Support.V4.App (the Support library's fragments): transactions
+// (Add/Replace/Remove/AddToBackStack/Commit, pop) run the fragment lifecycle and put the
+// fragment's view into the container id.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.Content;
+using Android.OS;
+using Android.Views;
+
+namespace Android.Support.V4.App
+{
+	public class Fragment : Java.Lang.Object
+	{
+		public Fragment () { }
+		public FragmentActivity Activity { get; internal set; }
+		public View View { get; internal set; }
+		public string Tag { get; internal set; }
+		public int Id { get; internal set; }
+		public Bundle Arguments { get; set; }
+		public bool IsAdded { get { return Activity != null; } }
+		public bool IsVisible { get { return IsAdded && View != null && View.Parent != null && resumed; } }
+		public bool IsResumed { get { return resumed; } }
+		public bool IsDetached { get; internal set; }
+		public bool HasOptionsMenu { get; private set; }
+		public Android.Content.Res.Resources Resources { get { return Activity?.Resources ?? Android.Content.Res.Resources.Instance; } }
+		public FragmentManager FragmentManager { get { return Activity?.SupportFragmentManager; } }
+		public FragmentManager ChildFragmentManager { get { return childManager ?? (childManager = new FragmentManager (Activity)); } }
+		public bool RetainInstance { get; set; }
+		FragmentManager childManager;
+		bool resumed;
+
+		public void SetHasOptionsMenu (bool hasMenu) { HasOptionsMenu = hasMenu; }
+		public string GetString (int resId) { return Resources.GetString (resId); }
+		public void StartActivity (Intent intent) { Activity.StartActivity (intent); }
+
+		public virtual void OnAttach (Android.App.Activity activity) { }
+		public virtual void OnCreate (Bundle savedInstanceState) { }
+		public virtual View OnCreateView (LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) { return null; }
+		public virtual void OnViewCreated (View view, Bundle savedInstanceState) { }
+		public virtual void OnActivityCreated (Bundle savedInstanceState) { }
+		public virtual void OnStart () { }
+		public virtual void OnResume () { }
+		public virtual void OnPause () { }
+		public virtual void OnStop () { }
+		public virtual void OnDestroyView () { }
+		public virtual void OnDestroy () { }
+		public virtual void OnDetach () { }
+		public virtual void OnHiddenChanged (bool hidden) { }
+
+		internal void Attach (FragmentActivity activity, ViewGroup container)
+		{
+			Activity = activity;
+			OnAttach (activity);
+			OnCreate (null);
+			View = OnCreateView (LayoutInflater.From (activity), container, null);
+			if (View != null) {
+				container?.AddView (View);
+				OnViewCreated (View, null);
+			}
+			OnActivityCreated (null);
+			OnStart ();
+			resumed = true;
+			OnResume ();
+		}
+
+		internal void Detach ()
+		{
+			resumed = false;
+			OnPause ();
+			OnStop ();
+			if (View?.Parent is ViewGroup parent)
+				parent.RemoveView (View);
+			OnDestroyView ();
+			OnDestroy ();
+			OnDetach ();
+			View = null;
+			Activity = null;
+		}
+
+		internal void Pause () { if (resumed) { resumed = false; OnPause (); OnStop (); } }
+		internal void Resume () { if (!resumed && Activity != null) { OnStart (); resumed = true; OnResume (); } }
+	}
+
+	public class DialogFragment : Fragment
+	{
+		public virtual void Dismiss () { FragmentManager?.BeginTransaction ().Remove (this).Commit (); }
+		public void Show (FragmentManager manager, string tag) { manager.BeginTransaction ().Add (0, this, tag).Commit (); }
+	}
+
+	public class FragmentActivity : Android.App.Activity
+	{
+		FragmentManager manager;
+		public FragmentManager SupportFragmentManager { get { return manager ?? (manager = new FragmentManager (this)); } }
+
+		protected override void OnResume () { base.OnResume (); SupportFragmentManager.ResumeAll (); }
+		protected override void OnPause () { SupportFragmentManager.PauseAll (); base.OnPause (); }
+
+		public virtual void OnBackPressed ()
+		{
+			if (SupportFragmentManager.BackStackEntryCount > 0)
+				SupportFragmentManager.PopBackStackImmediate ();
+			else
+				Finish ();
+		}
+	}
+
+	public class FragmentManager : Java.Lang.Object
+	{
+		readonly FragmentActivity activity;
+		readonly List<Fragment> added = new List<Fragment> ();
+		readonly List<BackStackRecord> backStack = new List<BackStackRecord> ();
+		readonly List<FragmentTransaction> pending = new List<FragmentTransaction> ();
+
+		internal FragmentManager (FragmentActivity activity) { this.activity = activity; }
+
+		public interface IBackStackEntry
+		{
+			string Name { get; }
+			int Id { get; }
+		}
+
+		class BackStackRecord : Java.Lang.Object, IBackStackEntry
+		{
+			public string Name { get; set; }
+			public int Id { get; set; }
+			public List<(FragmentTransaction.Op op, int container, Fragment fragment)> Done = new List<(FragmentTransaction.Op, int, Fragment)> ();
+		}
+
+		public IList<Fragment> Fragments { get { return added.ToList (); } }
+		public int BackStackEntryCount { get { return backStack.Count; } }
+		public IBackStackEntry GetBackStackEntryAt (int index) { return backStack [index]; }
+		public event EventHandler BackStackChanged;
+
+		public FragmentTransaction BeginTransaction () { return new FragmentTransaction (this); }
+		public Fragment FindFragmentByTag (string tag) { return added.LastOrDefault (f => f.Tag == tag); }
+		public Fragment FindFragmentById (int id) { return added.LastOrDefault (f => f.Id == id); }
+
+		internal void Enqueue (FragmentTransaction transaction)
+		{
+			lock (pending)
+				pending.Add (transaction);
+			new Handler ().Post (() => ExecutePendingTransactions ());
+		}
+
+		public bool ExecutePendingTransactions ()
+		{
+			bool any = false;
+			while (true) {
+				FragmentTransaction next;
+				lock (pending) {
+					if (pending.Count == 0)
+						return any;
+					next = pending [0];
+					pending.RemoveAt (0);
+				}
+				Run (next);
+				any = true;
+			}
+		}
+
+		ViewGroup Container (int id) { return id == 0 ? null : activity.FindViewById (id) as ViewGroup; }
+
+		void AddFragment (int container, Fragment fragment)
+		{
+			fragment.Id = container;
+			added.Add (fragment);
+			fragment.Attach (activity, Container (container));
+		}
+
+		void RemoveFragment (Fragment fragment)
+		{
+			if (added.Remove (fragment))
+				fragment.Detach ();
+		}
+
+		void Run (FragmentTransaction t)
+		{
+			var record = t.BackStackName == null && !t.AddedToBackStack ? null : new BackStackRecord { Name = t.BackStackName, Id = backStack.Count };
+			foreach (var op in t.Ops) {
+				switch (op.op) {
+				case FragmentTransaction.Op.Add:
+					op.fragment.Tag = op.tag;
+					AddFragment (op.container, op.fragment);
+					record?.Done.Add ((FragmentTransaction.Op.Add, op.container, op.fragment));
+					break;
+				case FragmentTransaction.Op.Remove:
+					RemoveFragment (op.fragment);
+					record?.Done.Add ((FragmentTransaction.Op.Remove, op.fragment.Id, op.fragment));
+					break;
+				case FragmentTransaction.Op.Replace:
+					foreach (var old in added.Where (f => f.Id == op.container && f != op.fragment).ToList ()) {
+						RemoveFragment (old);
+						record?.Done.Add ((FragmentTransaction.Op.Remove, op.container, old));
+					}
+					if (!added.Contains (op.fragment)) {
+						op.fragment.Tag = op.tag;
+						AddFragment (op.container, op.fragment);
+						record?.Done.Add ((FragmentTransaction.Op.Add, op.container, op.fragment));
+					}
+					break;
+				}
+			}
+			if (record != null) {
+				backStack.Add (record);
+				BackStackChanged?.Invoke (this, EventArgs.Empty);
+			}
+		}
+
+		void Reverse (BackStackRecord record)
+		{
+			for (int i = record.Done.Count - 1; i >= 0; i--) {
+				var (op, container, fragment) = record.Done [i];
+				if (op == FragmentTransaction.Op.Add)
+					RemoveFragment (fragment);
+				else
+					AddFragment (container, fragment);
+			}
+		}
+
+		public void PopBackStack () { new Handler ().Post (() => PopBackStackImmediate ()); }
+		public void PopBackStack (string name, int flags) { new Handler ().Post (() => PopBackStackImmediate (name, flags)); }
+
+		public bool PopBackStackImmediate ()
+		{
+			ExecutePendingTransactions ();
+			if (backStack.Count == 0)
+				return false;
+			var last = backStack [backStack.Count - 1];
+			backStack.RemoveAt (backStack.Count - 1);
+			Reverse (last);
+			BackStackChanged?.Invoke (this, EventArgs.Empty);
+			return true;
+		}
+
+		/// <summary>Pops down to the entry named (flags 1: that entry too; a null name with 1: all).</summary>
+		public bool PopBackStackImmediate (string name, int flags)
+		{
+			ExecutePendingTransactions ();
+			int index;
+			if (name == null)
+				index = (flags & 1) != 0 ? 0 : backStack.Count;
+			else {
+				index = backStack.FindLastIndex (r => r.Name == name);
+				if (index < 0)
+					return false;
+				if ((flags & 1) == 0)
+					index++;
+			}
+			if (index >= backStack.Count)
+				return false;
+			while (backStack.Count > index) {
+				var last = backStack [backStack.Count - 1];
+				backStack.RemoveAt (backStack.Count - 1);
+				Reverse (last);
+			}
+			BackStackChanged?.Invoke (this, EventArgs.Empty);
+			return true;
+		}
+
+		internal void ResumeAll () { foreach (var f in added.ToList ()) f.Resume (); }
+		internal void PauseAll () { foreach (var f in added.ToList ()) f.Pause (); }
+	}
+
+	public class FragmentTransaction : Java.Lang.Object
+	{
+		internal enum Op { Add, Remove, Replace }
+		readonly FragmentManager manager;
+		internal readonly List<(Op op, int container, Fragment fragment, string tag)> Ops = new List<(Op, int, Fragment, string)> ();
+		internal string BackStackName;
+		internal bool AddedToBackStack;
+
+		internal FragmentTransaction (FragmentManager manager) { this.manager = manager; }
+
+		public FragmentTransaction Add (int containerViewId, Fragment fragment) { return Add (containerViewId, fragment, null); }
+		public FragmentTransaction Add (int containerViewId, Fragment fragment, string tag) { Ops.Add ((Op.Add, containerViewId, fragment, tag)); return this; }
+		public FragmentTransaction Replace (int containerViewId, Fragment fragment) { return Replace (containerViewId, fragment, null); }
+		public FragmentTransaction Replace (int containerViewId, Fragment fragment, string tag) { Ops.Add ((Op.Replace, containerViewId, fragment, tag)); return this; }
+		public FragmentTransaction Remove (Fragment fragment) { Ops.Add ((Op.Remove, 0, fragment, null)); return this; }
+		public FragmentTransaction AddToBackStack (string name) { BackStackName = name; AddedToBackStack = true; return this; }
+		public FragmentTransaction SetCustomAnimations (int enter, int exit) { return this; }
+		public FragmentTransaction SetCustomAnimations (int enter, int exit, int popEnter, int popExit) { return this; }
+		public FragmentTransaction SetTransition (int transit) { return this; }
+		public int Commit () { manager.Enqueue (this); return 0; }
+		public int CommitAllowingStateLoss () { return Commit (); }
+	}
+}
