@@ -63,7 +63,7 @@ namespace bellalio
 			Instance.InstRemoveListener(listener, messageType);
 		}
 
-		static public void SendMessage(string messageType, object messageObj)
+		static public void SendMessage(string messageType, object messageObj = null)
 		{
 			Instance.InstSendMessage(messageType, messageObj);
 		}

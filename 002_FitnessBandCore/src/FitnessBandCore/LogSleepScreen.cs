@@ -319,7 +319,7 @@ namespace FitnessBandCore
 
                 // mark all minutes as light sleep
                 for (int i = 0; i <= samples; i++)
-                    sleepData.SleepTypesPer5Mins.Add((int)SleepData.SleepType.Light);
+                    sleepData.SleepTypesPer5Mins.Add((int)BleConnectionManager.SleepType.TYPE_LIGHT);
 
                 // send sleep data to the db
                 BusinessLayer.SleepDataReceived(sleepData);

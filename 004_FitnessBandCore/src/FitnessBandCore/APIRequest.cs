@@ -403,18 +403,18 @@ namespace FitnessBandCore
 			}
 			return await tcs.Task;
 		}
-		public static async Task<IfitResponse> UnsubscribeFromMessage(string conversationId)
+		public static async Task<FenrevioResponse> UnsubscribeFromMessage(string conversationId)
 		{
-			var tcs = new TaskCompletionSource<IfitResponse>();
+			var tcs = new TaskCompletionSource<FenrevioResponse>();
 			SyncingLayer.Instance.UnsubscribeFromConversation(conversationId, (response) => 
 				{
 					tcs.SetResult(response);
 				});
 			return await tcs.Task;
 		}
-		public static async Task<IfitResponse> NewUnsubscribeFromMessage(string conversationId)
+		public static async Task<FenrevioResponse> NewUnsubscribeFromMessage(string conversationId)
 		{
-			var tcs = new TaskCompletionSource<IfitResponse>();
+			var tcs = new TaskCompletionSource<FenrevioResponse>();
 			SyncingLayer.Instance.NewUnsubscribeFromConversation(conversationId, (response) => 
 				{
 					tcs.SetResult(response);
@@ -427,7 +427,7 @@ namespace FitnessBandCore
 			if (SyncingLayer.Instance.IsAuthenticated ()) {
 				//Get the access token...
 				var accessToken = SyncingLayer.Instance.UserSession.AccessToken;
-				var tcs = new TaskCompletionSource<IfitResponse>();
+				var tcs = new TaskCompletionSource<FenrevioResponse>();
 				//Push this info to the web...
 				new OtherProductsSettingsRequest(accessToken, key, value).Execute((response) => tcs.SetResult(response));
 				//Await the result...
@@ -487,7 +487,7 @@ namespace FitnessBandCore
 				return null;
 			}
 			var tcs = new TaskCompletionSource<NewEventsResponse>();
-			var request = new EventPostRequest(SyncingLayer.Instance.UserSession.AccessToken, date, id);
+			var request = new EventPostRequest(SyncingLayer.Instance.UserSession.AccessToken, date, id, EventPostRequest.EventType.WORKOUT);
 			request.Execute(tcs.SetResult);
 			return await tcs.Task;
 		}

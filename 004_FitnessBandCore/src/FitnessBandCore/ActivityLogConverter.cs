@@ -3,7 +3,6 @@ using Newtonsoft.Json;
 using System.Collections.Generic;
 using alriNor;
 using Newtonsoft.Json.Linq;
-using string_constants = WebConsts;
 using bellalio;
 
 /*

@@ -4,7 +4,7 @@ using SQLite;
 
 namespace FitnessBandCore
 {
-    public class CalendarItem : IfitDbEntity
+    public class CalendarItem : FenrevioDbEntity
     {
         [PrimaryKey, AutoIncrement]
         public int Id { get; set; }

@@ -6,7 +6,7 @@ using bellalio;
 
 namespace FitnessBandCore
 {
-	public class CoreConversationItem : IfitDbEntity
+	public class CoreConversationItem : FenrevioDbEntity
 	{
 		public CoreConversationItem ()
 		{

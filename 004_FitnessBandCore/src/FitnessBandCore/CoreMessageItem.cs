@@ -6,7 +6,7 @@ using bellalio;
 
 namespace FitnessBandCore
 {
-	public class CoreMessageItem : IfitDbEntity
+	public class CoreMessageItem : FenrevioDbEntity
 	{
 		public CoreMessageItem ()
 		{

@@ -6,7 +6,7 @@ using bellalio;
 
 namespace FitnessBandCore
 {
-	public class CoreMessageParticipants : IfitDbEntity
+	public class CoreMessageParticipants : FenrevioDbEntity
 	{
 		public CoreMessageParticipants ()
 		{

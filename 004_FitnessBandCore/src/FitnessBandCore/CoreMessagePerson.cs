@@ -6,7 +6,7 @@ using bellalio;
 
 namespace FitnessBandCore
 {
-	public class CoreMessagePerson : IfitDbEntity
+	public class CoreMessagePerson : FenrevioDbEntity
 	{
 		public CoreMessagePerson ()
 		{

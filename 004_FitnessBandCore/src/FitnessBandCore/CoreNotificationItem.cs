@@ -2,7 +2,7 @@ using SQLite;
 using System;
 namespace FitnessBandCore
 {
-	public class CoreNotificationItem :  bellalio.IfitDbEntity
+	public class CoreNotificationItem :  bellalio.FenrevioDbEntity
 	{
 		public CoreNotificationItem (string currentUser, bellalio.NewNotificationsResponse response)
 		{

@@ -116,7 +116,7 @@ namespace FitnessBandCore
                     DailyActivitiesResponse response = null;
                     try
                     {
-                        response = await new IFitClient().GetDailyActivities(currentRequestStartDate, currentRequestEndDate);
+                        response = await APIRequest.GetDailyActivitiesRequestAsync(SyncingLayer.Instance.UserSession.AccessToken, currentRequestStartDate, currentRequestEndDate);
                         if (response != null && response.success && !DailyActivitiesHelper.ResponseHasData(response))
                         {
                             numberOfEmptyResponses++;

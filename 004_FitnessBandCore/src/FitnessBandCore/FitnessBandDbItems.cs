@@ -3,7 +3,7 @@ using bellalio;
 
 namespace FitnessBandCore
 {
-    public class Achievement : IfitDbEntity, ISqlQuery
+    public class Achievement : FenrevioDbEntity, ISqlQuery
     {
         [SQLite.AutoIncrement, SQLite.PrimaryKey]
         public int Id { get; set; }
@@ -27,7 +27,7 @@ namespace FitnessBandCore
         }
     }
 
-    public class ActiveTimeItem : IfitDbEntity, ISqlQuery
+    public class ActiveTimeItem : FenrevioDbEntity, ISqlQuery
     {
         public ActiveTimeItem()
         {
@@ -102,7 +102,7 @@ namespace FitnessBandCore
         }
     }
 
-    public class CalorieBurnedItem : IfitDbEntity
+    public class CalorieBurnedItem : FenrevioDbEntity
     {
         public static readonly string TYPE_METABOLIC = "metabolic";
         public static readonly string TYPE_EXCISE = "excise";
@@ -184,7 +184,7 @@ namespace FitnessBandCore
         }
     }
 
-    public class CalorieConsumedItem : IfitDbEntity, ISqlQuery
+    public class CalorieConsumedItem : FenrevioDbEntity, ISqlQuery
     {
         public CalorieConsumedItem()
         {
@@ -297,7 +297,7 @@ namespace FitnessBandCore
         }
     }
 
-    public class Comment : IfitDbEntity, ISqlQuery
+    public class Comment : FenrevioDbEntity, ISqlQuery
     {
         public Comment()
         {
@@ -352,7 +352,7 @@ namespace FitnessBandCore
         }
     }
 
-    public class DeviceGoals : IfitDbEntity, ISqlQuery
+    public class DeviceGoals : FenrevioDbEntity, ISqlQuery
     {
         public DeviceGoals()
         {
@@ -436,7 +436,7 @@ namespace FitnessBandCore
         public int Steps { get; set; }
     }
 
-    public class DistanceItem : IfitDbEntity, ISqlQuery
+    public class DistanceItem : FenrevioDbEntity, ISqlQuery
     {
         public DistanceItem()
         {
@@ -602,7 +602,7 @@ namespace FitnessBandCore
         }
     }
 
-    public class FriendsItem : IfitDbEntity
+    public class FriendsItem : FenrevioDbEntity
     {
         public FriendsItem()
         {

@@ -3,7 +3,7 @@ using SQLite;
 
 namespace FitnessBandCore
 {
-	public class GoalData : IfitDbEntity
+	public class GoalData : FenrevioDbEntity
 	{
 		public GoalData()
 		{

@@ -6,7 +6,7 @@ namespace FitnessBandCore {
 
 	using bellalio;
 
-    public class HeartRateItem : IfitDbEntity, ISqlQuery
+    public class HeartRateItem : FenrevioDbEntity, ISqlQuery
 	{
 		// constructors & variables
 

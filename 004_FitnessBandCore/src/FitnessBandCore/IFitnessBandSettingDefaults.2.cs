@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Bluetooth;
 using SQLiteNetExtensions.Attributes;
 using SQLite;
 

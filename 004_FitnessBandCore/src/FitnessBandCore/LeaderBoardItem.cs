@@ -7,7 +7,7 @@ namespace FitnessBandCore {
 
 	using bellalio;
 
-    public class LeaderBoardItem : IfitDbEntity
+    public class LeaderBoardItem : FenrevioDbEntity
     {
         public const string RecordType_Daily = "daily";
         public const string RecordType_Alltime = "alltime";

@@ -7,7 +7,7 @@ namespace FitnessBandCore {
 
 	using bellalio;
 
-    public class SimpleMessageItem : IfitDbEntity
+    public class SimpleMessageItem : FenrevioDbEntity
     {
         public SimpleMessageItem() {
 			// do nothing

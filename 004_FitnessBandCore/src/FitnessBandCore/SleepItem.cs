@@ -4,7 +4,7 @@ namespace FitnessBandCore {
     using SQLite;
     using bellalio;
 
-    public class SleepItem : IfitDbEntity, ISqlQuery
+    public class SleepItem : FenrevioDbEntity, ISqlQuery
     {
         public const int MaximumAllowedDuration = 12 * 60 * 60; // 12 hours.
         public static readonly string TYPE_DEEP = "deep";

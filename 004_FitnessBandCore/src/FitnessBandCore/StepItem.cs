@@ -6,7 +6,7 @@ using System;
 
 namespace FitnessBandCore
 {
-	public class StepItem : IfitDbEntity, ISqlQuery
+	public class StepItem : FenrevioDbEntity, ISqlQuery
 	{
 		public StepItem() {
 			// do nothing

@@ -129,28 +129,28 @@ namespace FitnessBandCore {
 
 				var type = CrossPrefs.getString(PrefConsts.CONNECTED_DEVICE_TYPE);
 
-				DeviceIdPostRequest.DeviceType deviceType = DeviceIdPostRequest.DeviceType.ACTIVE;
+				DeviceIdPostRequest.DeviceType deviceType = DeviceIdPostRequest.DeviceType.Active;
 				if (type != null) {
 					switch (type) {
 						case "act":
-							deviceType = DeviceIdPostRequest.DeviceType.ACTFITNESS_TRACKER;
+							deviceType = DeviceIdPostRequest.DeviceType.Act;
 							break;
 						case "active":
-							deviceType = DeviceIdPostRequest.DeviceType.ACTIVE;
+							deviceType = DeviceIdPostRequest.DeviceType.Active;
 							break;
 						case "classic":
-							deviceType = DeviceIdPostRequest.DeviceType.CLASSIC;
+							deviceType = DeviceIdPostRequest.DeviceType.Classic;
 							break;
 						case "link":
-							deviceType = DeviceIdPostRequest.DeviceType.LINK_ACTIVITY_TRACKER;
+							deviceType = DeviceIdPostRequest.DeviceType.Link;
 							break;
 						case "vue":
-							deviceType = DeviceIdPostRequest.DeviceType.VUE_FITNESS_TRACKER;
+							deviceType = DeviceIdPostRequest.DeviceType.Vue;
 							break;
 					}
 				}
 				else {
-					deviceType = DeviceIdPostRequest.DeviceType.ACTIVE;
+					deviceType = DeviceIdPostRequest.DeviceType.Active;
 				}
 				
 				string accessToken = UserSession.AccessToken;
@@ -1430,7 +1430,7 @@ namespace FitnessBandCore {
 					else
 					{
 						SyncDataToWeb(
-								delegate(IfitResponse toResp) {
+								delegate(FenrevioResponse toResp) {
 							SyncDataToWebCallback(callback);
 						});
 					}
@@ -1463,7 +1463,7 @@ namespace FitnessBandCore {
                 }
             }
 
-            SyncDataToWeb(delegate(IfitResponse toResp) { 
+            SyncDataToWeb(delegate(FenrevioResponse toResp) { 
                 SyncDataToWebCallback(callback); 
             });
 		}
@@ -1539,7 +1539,7 @@ namespace FitnessBandCore {
                         item.HasMixedValues = true;
                     }
 
-                    FitnessBandDataManager.SaveCalorieBurnedItem(item, true, updateWebDiff: false);
+                    FitnessBandDataManager.SaveCalorieBurnedItem(item, true, isFromDevice: false);
                 }
             }
 		}
@@ -2194,7 +2194,7 @@ namespace FitnessBandCore {
 								SyncingLayer.FacebookAppId,
 								SyncingLayer.FacebookClientSecret,
 								fbToken);
-			fbRequest.Execute((Action<IfitResponse>)(response => {
+			fbRequest.Execute((Action<FenrevioResponse>)(response => {
 				Logger.L("SyncingLayer", "ExtendFacebookToken");
 			}));
 		}
@@ -2652,7 +2652,7 @@ namespace FitnessBandCore {
 			});
 		}
 
-		public void LogWeight(double kg, Action<IfitResponse> callback, DateTime? dateLogged = null)
+		public void LogWeight(double kg, Action<FenrevioResponse> callback, DateTime? dateLogged = null)
 		{
 			if(IsAuthenticated())
 			{
@@ -2664,13 +2664,13 @@ namespace FitnessBandCore {
                 {
                     new NewUserLogRequest(
                         accessToken,
-                        NewUserLogRequest.Type.WEIGHT,
+                        NewUserLogRequest.Type.Weight,
                         (ulong) DateTimeUtils.DateTimeToUnixTimeMilli(date),
                         kg).Execute(callback);
                 }
                 else if (callback != null)
                 {
-                    callback(new IfitResponse { success = true });
+                    callback(new FenrevioResponse { success = true });
                 }
 			} 
 		}
@@ -2686,7 +2686,7 @@ namespace FitnessBandCore {
 			return false;
 		}
 
-		public void SyncDataToWeb (Action<IfitResponse> callback)
+		public void SyncDataToWeb (Action<FenrevioResponse> callback)
 		{
 			MessageManager.SendMessage ("SYNCING_TO_WEB");
 			Logger.L ("SyncingLayer", "SENDING SYNCING_TO_WEB");
@@ -3716,7 +3716,7 @@ namespace FitnessBandCore {
 			return FitnessBandDataManager.SaveCoreMessageParticipant (item);
 		}
 
-		public void UnsubscribeFromConversation (string conversationId, Action<IfitResponse> callback)
+		public void UnsubscribeFromConversation (string conversationId, Action<FenrevioResponse> callback)
 		{
 			if (IsAuthenticated ()) {
 				string accessToken = UserSession.AccessToken;
@@ -3726,7 +3726,7 @@ namespace FitnessBandCore {
 			}
 		}
 		
-		public void NewUnsubscribeFromConversation (string conversationId, Action<IfitResponse> callback)
+		public void NewUnsubscribeFromConversation (string conversationId, Action<FenrevioResponse> callback)
 		{
 			if (IsAuthenticated ()) {
 				string accessToken = UserSession.AccessToken;
@@ -3815,33 +3815,33 @@ namespace FitnessBandCore {
 			request.Execute (callback);
 		}
 
-		public void FollowUser (string id, Action<IfitResponse> callback)
+		public void FollowUser (string id, Action<FenrevioResponse> callback)
 		{
-			var request = new UserFollowRequest (UserSession.AccessToken, id, UserFollowActionTypes.Follow);
+			var request = new UserFollowRequest (UserSession.AccessToken, id, UserFollowActionTypes.FOLLOW);
 			request.Execute (callback);
 		}
 
-		public void UnfollowUser (string id, Action<IfitResponse> callback)
+		public void UnfollowUser (string id, Action<FenrevioResponse> callback)
 		{
-			var request = new UserFollowRequest (UserSession.AccessToken, id, UserFollowActionTypes.Unfollow);
+			var request = new UserFollowRequest (UserSession.AccessToken, id, UserFollowActionTypes.UNFOLLOW);
 			request.Execute (callback);
 		}
 
-		public void ApproveUser (string id, Action<IfitResponse> callback)
+		public void ApproveUser (string id, Action<FenrevioResponse> callback)
 		{
-			var request = new UserFollowRequest (UserSession.AccessToken, id, UserFollowActionTypes.Approve);
+			var request = new UserFollowRequest (UserSession.AccessToken, id, UserFollowActionTypes.APPROVE);
 			request.Execute (callback);
 		}
 
-		public void IgnoreUser (string id, Action<IfitResponse> callback)
+		public void IgnoreUser (string id, Action<FenrevioResponse> callback)
 		{
-			var request = new UserFollowRequest (UserSession.AccessToken, id, UserFollowActionTypes.Ignore);
+			var request = new UserFollowRequest (UserSession.AccessToken, id, UserFollowActionTypes.IGNORE);
 			request.Execute (callback);
 		}
 
-		public void RemoveUser (string id, Action<IfitResponse> callback)
+		public void RemoveUser (string id, Action<FenrevioResponse> callback)
 		{
-			var request = new UserFollowRequest (UserSession.AccessToken, id, UserFollowActionTypes.Remove);
+			var request = new UserFollowRequest (UserSession.AccessToken, id, UserFollowActionTypes.REMOVE);
 			request.Execute (callback);
 		}
 
@@ -3851,7 +3851,7 @@ namespace FitnessBandCore {
 			request.Execute (callback);
 		}
 
-		public void StartNewConversationMessage (string text, List<string> recipients, Action<IfitResponse> callback)
+		public void StartNewConversationMessage (string text, List<string> recipients, Action<FenrevioResponse> callback)
 		{
 			if (IsAuthenticated ()) {
 				GAUtil.LogMessageSentFromTheUser ();
@@ -3976,7 +3976,7 @@ namespace FitnessBandCore {
 				var cItemToSync = cItemsFoodToSync [i];
 				var request = new LogFoodItemRequest (accessToken, userId, foodItem.ServingId, foodItem.Servings, foodItem.Meal, foodItem.FoodId, foodItem.Timestamp, foodItem.Date);
 				request.Execute (
-					delegate(IfitResponse response) {
+					delegate(FenrevioResponse response) {
 						if (response != null) {
 							if (response.success) {
 								cItemToSync.SyncedToWeb = true;
@@ -4033,13 +4033,13 @@ namespace FitnessBandCore {
 			});
 		}
 
-		public void ConnectUserToFacebook(string facebookAccessToken, Action<IfitResponse> callback)
+		public void ConnectUserToFacebook(string facebookAccessToken, Action<FenrevioResponse> callback)
 		{
 			var request = new FacebookConnectRequest(UserSession.AccessToken, facebookAccessToken);
 			request.Execute(callback);
 		} 
 
-		public void DisconnectUserFromFacebook(Action<IfitResponse> callback)
+		public void DisconnectUserFromFacebook(Action<FenrevioResponse> callback)
 		{
 			var request = new FacebookDisconnectRequest(UserSession.AccessToken);
 			request.Execute(callback);
@@ -4283,10 +4283,10 @@ namespace FitnessBandCore {
 
 		#endregion
 
-        public void UpdatePassword(string accessToken, string userId, String oldPassword, String newPassword, Action<IfitResponse> callback)
+        public void UpdatePassword(string accessToken, string userId, String oldPassword, String newPassword, Action<FenrevioResponse> callback)
         {
             var request = new NewPasswordChangeRequest(accessToken, oldPassword, newPassword, userId);
-            request.Execute((Action<IfitResponse>)(response => {
+            request.Execute((Action<FenrevioResponse>)(response => {
                 if (callback != null)
                 {
                     callback(response);

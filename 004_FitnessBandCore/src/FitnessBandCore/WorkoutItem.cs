@@ -7,7 +7,7 @@ using bellalio;
 
 namespace FitnessBandCore
 {
-	public class WorkoutItem : IfitDbEntity
+	public class WorkoutItem : FenrevioDbEntity
 	{
 		public WorkoutItem() {
 			// do nothing

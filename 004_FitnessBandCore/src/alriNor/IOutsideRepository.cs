@@ -1,6 +1,4 @@
-using Bluetooth;
 using System;
-using Utilities;
 
 namespace alriNor {
     /// <summary>
