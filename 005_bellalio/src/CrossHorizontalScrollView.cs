@@ -37,6 +37,10 @@ namespace bellalio
 			get { return ScrollView.ScrollY; }
 		}
 
+		public float ContentWidth {
+			get { return ScrollView.ChildCount > 0 ? ScrollView.GetChildAt (0).MeasuredWidth : 0; }
+		}
+
 		public float FrameWidth {
 			// Measured sizes stay zero until the view has gone through a measure pass.
 			get { return ScrollView.MeasuredWidth; }

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
 using System.IO;
+using FitnessBandCore;
 
 using Android.Content;
 using Android.Graphics;

@@ -12,12 +12,12 @@ namespace bellalio
             this.Timeout = 30000;
             this.AddHeader("Accept", "*/*");
             this.AddHeader("Authorization", this.Authorization);
-            this.AddHeader("Host", DefaultFenrevioUrl);
+            this.AddHeader("Host", new Uri(DefaultFenrevioUrl).Authority);
         }
 
         public void Execute(Action<NewCardioMachineResponse> callback)
         {
-            this.Execute(
+            this.Execute<NewCardioMachineResponse>(
                 response =>
                 {
                     if (callback != null)

@@ -31,7 +31,7 @@ namespace bellalio
 
         public void Execute(Action<List<NewChallengeStatusResponse>> callback)
         {
-            this.Execute(
+            this.Execute<List<NewChallengeStatusResponse>>(
                 response =>
                 {
                     if (callback != null)

@@ -37,7 +37,7 @@ namespace bellalio
 
         public void Execute(Action<NewChallengeStatusPostResponse> callback)
         {
-            this.Execute(
+            this.Execute<NewChallengeStatusPostResponse>(
                 response =>
                 {
                     if (callback != null)

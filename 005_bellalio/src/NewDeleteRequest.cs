@@ -9,7 +9,7 @@ namespace bellalio
 			Timeout = 30000;
 			AddHeader ("Accept", "*/*");
 			AddHeader ("Authorization", string.Format ("{0} {1}", auth_type, access_token));
-			AddHeader ("Host", DefaultFenrevioUrl);
+			AddHeader ("Host", new System.Uri (DefaultFenrevioUrl).Authority);
 		}
 	}
 }

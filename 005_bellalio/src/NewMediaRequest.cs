@@ -19,7 +19,7 @@ namespace bellalio
 
         public void Execute(Action<List<NewMediaResponse>> callback)
         {
-            this.Execute(
+            this.Execute<List<NewMediaResponse>>(
                 response =>
                 {
                     if (callback != null)

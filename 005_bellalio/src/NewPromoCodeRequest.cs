@@ -10,7 +10,7 @@ namespace bellalio
 
         public void Execute(Action<NewPromoCodeResponse> callback)
         {
-            this.Execute(
+            this.Execute<NewPromoCodeResponse>(
                 response =>
                 {
                     if (callback != null)

@@ -1,6 +1,6 @@
 using System.Net;
 using RestSharp;
-using xamarinifit;
+using bellalio;
 
 namespace bellalio
 {
@@ -15,7 +15,7 @@ namespace bellalio
 		/// 1. Timeout -> 30000
 		/// 2.Accept -> * / * (* for .net to allow anything)
 		/// 3. Authorization -> Bearer {accessToken}
-		/// 4. Host -> the default Fenrevio url
+		/// 4. Host -> the host of the default Fenrevio url
 		/// </summary>
 		/// <param name="access_token">Access_token - the token that represents the authorized user, the access specifier for the request</param>
 		/// <param name="api">a specific FENREVIO api that specializes the request</param>
@@ -23,7 +23,7 @@ namespace bellalio
 			Timeout = 30000;
 			AddHeader ("Accept", "*/*");
 			AddHeader ("Authorization", string.Format ("Bearer {0}", access_token));
-			AddHeader ("Host", BaseRestRequest.DefaultFenrevioUrl);
+			AddHeader ("Host", new System.Uri (BaseRestRequest.DefaultFenrevioUrl).Authority);
 		}
 	}
 }

@@ -22,7 +22,7 @@ namespace bellalio
         /// <param name="callback">callback</param>
         public void Execute(Action<NewUpdateUserSettingsResponse> callback)
         {
-            this.Execute(
+            this.Execute<NewUpdateUserSettingsResponse>(
                 response =>
                 {
                     if (null != callback)

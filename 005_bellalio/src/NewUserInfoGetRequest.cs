@@ -29,7 +29,7 @@ namespace bellalio
 
         public void Execute(Action<NewUserInfoGetResponse> callback)
         {
-            this.Execute(
+            this.Execute<NewUserInfoGetResponse>(
                 response =>
                 {
                     if (callback != null)

@@ -84,7 +84,7 @@ namespace bellalio
 
         public void Execute(Action<NewWorkoutOfTheDayResponse> callback)
         {
-            this.Execute(
+            this.Execute<NewWorkoutOfTheDayResponse>(
                 response =>
                 {
                     if (callback != null)

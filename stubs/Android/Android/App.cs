@@ -17,6 +17,8 @@ namespace Android.App
 
 	public class Activity : ContextWrapper
 	{
+		public Activity () { }
+		public Activity (IntPtr handle, Android.Runtime.JniHandleOwnership transfer) { }
 		public virtual Intent Intent { get; set; }
 		public bool IsFinishing { get; private set; }
 

@@ -19,7 +19,8 @@ namespace Android.Content
 		public virtual Resources Resources { get { return Resources.Instance; } }
 		public virtual AssetManager Assets { get { return AssetManager.Instance; } }
 		public virtual PackageManager PackageManager { get { return PackageManager.Instance; } }
-		public virtual string PackageName { get { return "com.fenrevio.fitnessband"; } }
+		public const string DefaultPackageName = "com.fenrevio.fitnessband";
+		public virtual string PackageName { get { return DefaultPackageName; } }
 		public virtual Java.IO.File FilesDir { get { Directory.CreateDirectory (DataDirectory); return new Java.IO.File (DataDirectory); } }
 		public virtual Java.IO.File CacheDir { get { var d = Path.Combine (DataDirectory, "cache"); Directory.CreateDirectory (d); return new Java.IO.File (d); } }
 
@@ -40,6 +41,13 @@ namespace Android.Content
 		}
 
 		public virtual string GetString (int resId) { return Resources.GetString (resId); }
+		public virtual Android.OS.Looper MainLooper { get { return Android.OS.Looper.MainLooper; } }
+
+		/// <summary>Reads the styleable's attributes (ids of Resource.Attribute members) from the layout's attributes.</summary>
+		public TypedArray ObtainStyledAttributes (Android.Util.IAttributeSet set, int[] attrs)
+		{
+			return new TypedArray (set, attrs);
+		}
 	}
 
 	public static class SystemServices
@@ -88,7 +96,7 @@ namespace Android.Content
 	}
 
 	/// <summary>One JSON file per preferences name, under the data folder.</summary>
-	class SharedPreferences : ISharedPreferences
+	public class SharedPreferences : ISharedPreferences
 	{
 		static readonly Dictionary<string, SharedPreferences> all = new Dictionary<string, SharedPreferences> ();
 		readonly string file;
@@ -196,12 +204,43 @@ namespace Android.Content.Res
 		public static Func<int, string> StringLookup { get; set; } = id => null;
 
 		public virtual string GetString (int id) { return StringLookup (id) ?? throw new NotFoundException ("String resource ID #0x" + id.ToString ("x")); }
-				public virtual Android.Util.DisplayMetrics DisplayMetrics { get { return Android.Util.DisplayMetrics.Default; } }
+				public static Resources System { get { return Instance; } }
+
+		/// <summary>The id of the Resource member of that kind and name, or 0.</summary>
+		public virtual int GetIdentifier (string name, string defType, string defPackage)
+		{
+			return Android.Views.LayoutInflater.ResourceId (defType, name);
+		}
+
+		public virtual Android.Util.DisplayMetrics DisplayMetrics { get { return Android.Util.DisplayMetrics.Default; } }
 
 		public class NotFoundException : Java.Lang.Exception
 		{
 			public NotFoundException (string message) : base (message) { }
 		}
+	}
+
+	public class ColorStateList : Java.Lang.Object
+	{
+		public ColorStateList (int defaultColor) { DefaultColor = defaultColor; }
+		public int DefaultColor { get; }
+	}
+
+	public class TypedArray : Java.Lang.Object
+	{
+		readonly Android.Util.IAttributeSet set;
+		readonly int[] attrs;
+		internal TypedArray (Android.Util.IAttributeSet set, int[] attrs) { this.set = set; this.attrs = attrs ?? new int[0]; }
+
+		public int GetInt (int index, int defValue)
+		{
+			if (set == null || index < 0 || index >= attrs.Length)
+				return defValue;
+			var name = Android.Views.LayoutInflater.ResourceName ("attr", attrs [index]);
+			return name == null ? defValue : set.GetAttributeIntValue (null, name, defValue);
+		}
+
+		public void Recycle () { }
 	}
 
 	public class AssetManager : Java.Lang.Object

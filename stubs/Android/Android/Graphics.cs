@@ -136,7 +136,7 @@ namespace Android.Graphics
 			Array.Copy (data, offset, slice, 0, length);
 			return Decode (slice, opts);
 		}
-		public static System.Threading.Tasks.Task<Bitmap> DecodeByteArrayAsync (byte[] data, int offset, int length) { return System.Threading.Tasks.Task.Run (() => DecodeByteArray (data, offset, length)); }
+		public static System.Threading.Tasks.Task<Bitmap> DecodeByteArrayAsync (byte[] data, int offset, int length, Options opts) { return System.Threading.Tasks.Task.Run (() => DecodeByteArray (data, offset, length, opts)); }
 		public static Bitmap DecodeFile (string pathName) { return DecodeFile (pathName, null); }
 		public static Bitmap DecodeFile (string pathName, Options opts) { return File.Exists (pathName) ? Decode (File.ReadAllBytes (pathName), opts) : null; }
 		public static Bitmap DecodeStream (Stream stream) { return DecodeStream (stream, null, null); }
@@ -247,7 +247,9 @@ namespace Android.Graphics
 		}
 	}
 
-	public class PorterDuffXfermode : Java.Lang.Object
+	public class Xfermode : Java.Lang.Object { }
+
+	public class PorterDuffXfermode : Xfermode
 	{
 		public PorterDuffXfermode (PorterDuff.Mode mode) { }
 	}
@@ -282,6 +284,8 @@ namespace Android.Graphics
 		public void Set (Paint src) { Color = src.Color; AntiAlias = src.AntiAlias; Dither = src.Dither; StrokeWidth = src.StrokeWidth; TextSize = src.TextSize; Typeface = src.Typeface; TextAlign = src.TextAlign; PaintStyle = src.PaintStyle; }
 		/// <summary>A plain width: 0.55 of the text size a character.</summary>
 		public float MeasureText (string text) { return (text ?? "").Length * TextSize * 0.55f; }
+		public float MeasureText (string text, int start, int end) { return MeasureText (text.Substring (start, end - start)); }
+		public Xfermode SetXfermode (Xfermode xfermode) { return xfermode; }
 		public void GetTextBounds (string text, int start, int end, Rect bounds) { bounds.Set (0, 0, (int)MeasureText (text.Substring (start, end - start)), (int)TextSize); }
 
 		public sealed class Style
@@ -328,6 +332,7 @@ namespace Android.Graphics
 		public bool ClipRect (RectF rect) { return true; }
 		public bool ClipRect (float left, float top, float right, float bottom) { return true; }
 		public void DrawColor (Color color) { }
+		public void DrawARGB (int a, int r, int g, int b) { }
 		public void DrawColor (Color color, PorterDuff.Mode mode) { }
 		public void DrawRect (RectF rect, Paint paint) { }
 		public void DrawRect (Rect rect, Paint paint) { }
@@ -352,7 +357,8 @@ namespace Android.Graphics.Drawables
 
 	public abstract class Drawable : Java.Lang.Object
 	{
-		public Rect Bounds { get; private set; } = new Rect ();
+		Rect bounds = new Rect ();
+		public Rect Bounds { get { return bounds; } set { bounds = value; OnBoundsChange (value); } }
 		public virtual int IntrinsicWidth { get { return -1; } }
 		public virtual int IntrinsicHeight { get { return -1; } }
 		public virtual int Opacity { get { return -3; } }
@@ -360,7 +366,7 @@ namespace Android.Graphics.Drawables
 		public virtual void SetAlpha (int alpha) { }
 		public virtual void SetColorFilter (ColorFilter cf) { }
 		public void SetColorFilter (Color color, PorterDuff.Mode mode) { SetColorFilter (new PorterDuffColorFilter (color, mode)); }
-		public void SetBounds (int left, int top, int right, int bottom) { Bounds = new Rect (left, top, right, bottom); OnBoundsChange (Bounds); }
+		public void SetBounds (int left, int top, int right, int bottom) { Bounds = new Rect (left, top, right, bottom); }
 		protected virtual void OnBoundsChange (Rect bounds) { }
 		protected virtual bool OnLevelChange (int level) { return false; }
 		public int Level { get; private set; }
@@ -395,7 +401,7 @@ namespace Android.Graphics.Drawables
 
 	public class ClipDrawable : Drawable
 	{
-		public ClipDrawable (Drawable drawable, int gravity, ClipDrawableOrientation orientation) { Drawable = drawable; }
+		public ClipDrawable (Drawable drawable, Android.Views.GravityFlags gravity, ClipDrawableOrientation orientation) { Drawable = drawable; }
 		public Drawable Drawable { get; }
 	}
 
@@ -409,8 +415,11 @@ namespace Android.Graphics.Drawables
 
 	public class LayerDrawable : Drawable
 	{
-		public LayerDrawable (Drawable[] layers) { Layers = layers; }
+		readonly int[] ids;
+		public LayerDrawable (Drawable[] layers) { Layers = layers; ids = new int[layers.Length]; }
 		public Drawable[] Layers { get; }
+		public void SetId (int index, int id) { ids [index] = id; }
+		public Drawable FindDrawableByLayerId (int id) { int i = Array.IndexOf (ids, id); return i < 0 ? null : Layers [i]; }
 	}
 }
 

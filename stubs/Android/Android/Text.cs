@@ -50,6 +50,7 @@ namespace Android.Text
 		internal readonly List<(object span, int start, int end)> spans = new List<(object, int, int)> ();
 		public SpannableStringBuilder () { }
 		public SpannableStringBuilder (string text) { this.text.Append (text); }
+		public SpannableStringBuilder (ICharSequence text) { Append (text); }
 		public SpannableStringBuilder Append (string value) { text.Append (value); return this; }
 		public SpannableStringBuilder Append (ICharSequence value)
 		{
@@ -62,8 +63,47 @@ namespace Android.Text
 			return this;
 		}
 		public void SetSpan (Java.Lang.Object what, int start, int end, SpanTypes flags) { spans.Add ((what, start, end)); }
+		public SpannableStringBuilder Insert (int where, string value)
+		{
+			text.Insert (where, value);
+			for (int i = 0; i < spans.Count; i++) {
+				var (span, start, end) = spans [i];
+				spans [i] = (span, start >= where ? start + value.Length : start, end > where ? end + value.Length : end);
+			}
+			return this;
+		}
 		public int Length () { return text.Length; }
 		public override string ToString () { return text.ToString (); }
+	}
+
+	/// <summary>Lays text out in lines no wider than the width, breaking at spaces.</summary>
+	public abstract class Layout : Java.Lang.Object
+	{
+		protected readonly List<float> lineWidths = new List<float> ();
+		public int LineCount { get { return lineWidths.Count; } }
+		public float GetLineWidth (int line) { return lineWidths [line]; }
+		public enum Alignment { AlignNormal = 0, AlignOpposite = 1, AlignCenter = 2 }
+	}
+
+	public class StaticLayout : Layout
+	{
+		public StaticLayout (string source, TextPaint paint, int width, Alignment align, float spacingmult, float spacingadd, bool includepad)
+		{
+			foreach (var paragraph in (source ?? "").Split ('\n')) {
+				float line = 0;
+				foreach (var word in paragraph.Split (' ')) {
+					float w = paint.MeasureText (line == 0 ? word : " " + word);
+					if (line > 0 && line + w > width) {
+						lineWidths.Add (line);
+						line = paint.MeasureText (word);
+					} else
+						line += w;
+				}
+				lineWidths.Add (line);
+			}
+		}
+		public StaticLayout (ICharSequence source, TextPaint paint, int width, Alignment align, float spacingmult, float spacingadd, bool includepad)
+			: this (source?.ToString (), paint, width, align, spacingmult, spacingadd, includepad) { }
 	}
 
 	public class TextChangedEventArgs : EventArgs
@@ -104,6 +144,14 @@ namespace Android.Text.Style
 		public override void UpdateMeasureState (Android.Text.TextPaint paint) { }
 	}
 
+	public class ScaleXSpan : MetricAffectingSpan
+	{
+		public ScaleXSpan (float proportion) { ScaleX = proportion; }
+		public float ScaleX { get; }
+		public override void UpdateDrawState (Android.Text.TextPaint ds) { }
+		public override void UpdateMeasureState (Android.Text.TextPaint paint) { }
+	}
+
 	public class ForegroundColorSpan : CharacterStyle
 	{
 		public ForegroundColorSpan (Android.Graphics.Color color) { ForegroundColor = color; }
@@ -120,10 +168,22 @@ namespace Android.Text.Style
 
 namespace Android.Text.Method
 {
-	public interface ITransformationMethod { }
+	public interface ITransformationMethod
+	{
+		Java.Lang.ICharSequence GetTransformation (Java.Lang.ICharSequence source, Android.Views.View view);
+	}
+	public static class ITransformationMethodExtensions
+	{
+		public static string GetTransformation (this ITransformationMethod self, string source, Android.Views.View view)
+		{
+			return self.GetTransformation (new Java.Lang.String (source), view)?.ToString ();
+		}
+	}
+
 	public class PasswordTransformationMethod : Java.Lang.Object, ITransformationMethod
 	{
 		public static PasswordTransformationMethod Instance { get; } = new PasswordTransformationMethod ();
+		public Java.Lang.ICharSequence GetTransformation (Java.Lang.ICharSequence source, Android.Views.View view) { return new Java.Lang.String (new string ('•', source?.Length () ?? 0)); }
 	}
 }
 

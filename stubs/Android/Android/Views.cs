@@ -7,6 +7,10 @@ using Android.Util;
 
 namespace Android.Views
 {
+	public enum TextAlignment { Inherit = 0, Gravity = 1, TextStart = 2, TextEnd = 3, Center = 4, ViewStart = 5, ViewEnd = 6 }
+
+	public enum DescendantFocusability { BeforeDescendants = 0x20000, AfterDescendants = 0x40000, BlockDescendants = 0x60000 }
+
 	public enum ViewStates { Visible = 0, Invisible = 4, Gone = 8 }
 
 	[Flags]
@@ -59,6 +63,12 @@ namespace Android.Views
 		public int PaddingRight { get; private set; }
 		public int PaddingBottom { get; private set; }
 		public float TranslationX { get; set; }
+		public TextAlignment TextAlignment { get; set; }
+		float x, y;
+		public float GetX () { return x; }
+		public float GetY () { return y; }
+		public void SetX (float value) { x = value; }
+		public void SetY (float value) { y = value; }
 		public float TranslationY { get; set; }
 		public int ScrollX { get; protected set; }
 		public int ScrollY { get; protected set; }
@@ -97,6 +107,7 @@ namespace Android.Views
 		}
 
 		public virtual bool OnTouchEvent (MotionEvent e) { return false; }
+		public bool IsInEditMode { get { return false; } }
 		protected virtual void OnDraw (Android.Graphics.Canvas canvas) { }
 		public virtual void Draw (Android.Graphics.Canvas canvas) { OnDraw (canvas); }
 		protected virtual void OnMeasure (int widthMeasureSpec, int heightMeasureSpec) { }
@@ -174,10 +185,12 @@ namespace Android.Views
 	{
 		readonly List<View> children = new List<View> ();
 		public ViewGroup (Context context) : base (context) { }
+		public ViewGroup (IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base (handle, transfer) { }
+		public DescendantFocusability DescendantFocusability { get; set; }
 		public ViewGroup (Context context, IAttributeSet attrs) : base (context, attrs) { }
 		public ViewGroup (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
 
-		public int ChildCount { get { return children.Count; } }
+		public virtual int ChildCount { get { return children.Count; } }
 		public View GetChildAt (int index) { return index >= 0 && index < children.Count ? children [index] : null; }
 		public virtual void AddView (View child) { AddView (child, -1); }
 		public virtual void AddView (View child, LayoutParams layoutParams) { child.LayoutParameters = layoutParams; AddView (child, -1); }
@@ -209,6 +222,8 @@ namespace Android.Views
 			}
 			return null;
 		}
+
+		public virtual bool OnInterceptTouchEvent (MotionEvent ev) { return false; }
 
 		public class LayoutParams : Java.Lang.Object
 		{

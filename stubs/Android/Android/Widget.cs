@@ -18,9 +18,26 @@ namespace Android.Widget
 	public class LinearLayout : ViewGroup
 	{
 		public LinearLayout (Context context) : base (context) { }
+		public LinearLayout (IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base (handle, transfer) { }
 		public LinearLayout (Context context, IAttributeSet attrs) : base (context, attrs) { }
 		public LinearLayout (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
 		public Orientation Orientation { get; set; }
+
+		public new class LayoutParams : MarginLayoutParams
+		{
+			public LayoutParams (int width, int height) : base (width, height) { }
+			public float Weight { get; set; }
+		}
+	}
+
+	public class HeaderViewListAdapter : Java.Lang.Object, IListAdapter
+	{
+		public HeaderViewListAdapter (IListAdapter adapter) { WrappedAdapter = adapter; }
+		public IListAdapter WrappedAdapter { get; }
+		public int Count { get { return WrappedAdapter.Count; } }
+		public Java.Lang.Object GetItem (int position) { return WrappedAdapter.GetItem (position); }
+		public long GetItemId (int position) { return WrappedAdapter.GetItemId (position); }
+		public View GetView (int position, View convertView, ViewGroup parent) { return WrappedAdapter.GetView (position, convertView, parent); }
 	}
 
 	public enum Orientation { Horizontal = 0, Vertical = 1 }
@@ -28,6 +45,7 @@ namespace Android.Widget
 	public class RelativeLayout : ViewGroup
 	{
 		public RelativeLayout (Context context) : base (context) { }
+		public RelativeLayout (IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base (handle, transfer) { }
 		public RelativeLayout (Context context, IAttributeSet attrs) : base (context, attrs) { }
 		public RelativeLayout (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
 	}
@@ -57,7 +75,10 @@ namespace Android.Widget
 		public Android.Graphics.Typeface Typeface { get; set; }
 		public virtual void SetTypeface (Android.Graphics.Typeface tf, Android.Graphics.TypefaceStyle style) { Typeface = tf; }
 		public Android.Graphics.Color CurrentTextColor { get; private set; }
+		public Android.Content.Res.ColorStateList TextColors { get { return new Android.Content.Res.ColorStateList (CurrentTextColor); } }
 		public virtual void SetTextColor (Android.Graphics.Color color) { CurrentTextColor = color; }
+		public void SetShadowLayer (float radius, float dx, float dy, Android.Graphics.Color color) { }
+		public Android.Text.Layout Layout { get { return new Android.Text.StaticLayout (text, Paint, Math.Max (1, Width - PaddingLeft - PaddingRight), Android.Text.Layout.Alignment.AlignNormal, 1, 0, true); } }
 		public GravityFlags Gravity { get; set; }
 		public string Hint { get; set; }
 		public Android.Text.InputTypes InputType { get; set; }
@@ -65,8 +86,9 @@ namespace Android.Widget
 		public Android.Text.TextPaint Paint { get; } = new Android.Text.TextPaint ();
 		public int LineCount { get { return 1; } }
 		public void SetSingleLine (bool singleLine) { }
-		public void SetMaxLines (int maxlines) { }
-		public void SetLines (int lines) { }
+		public virtual int MaxLines { get; private set; } = int.MaxValue;
+		public virtual void SetMaxLines (int maxlines) { MaxLines = maxlines; }
+		public virtual void SetLines (int lines) { MaxLines = lines; }
 		public void SetLineSpacing (float add, float mult) { }
 		public void SetIncludeFontPadding (bool includepad) { }
 		public Android.Text.TextUtils.TruncateAt Ellipsize { get; set; }
@@ -140,6 +162,7 @@ namespace Android.Widget
 			set { base.Progress = Math.Max (0, Math.Min (Max, value)); ProgressChanged?.Invoke (this, new ProgressChangedEventArgs (this, base.Progress, false)); }
 		}
 		public Android.Graphics.Drawables.Drawable Thumb { get; set; }
+		public void SetThumb (Android.Graphics.Drawables.Drawable thumb) { Thumb = thumb; }
 		public event EventHandler<ProgressChangedEventArgs> ProgressChanged;
 		public event EventHandler<StartTrackingTouchEventArgs> StartTrackingTouch;
 		public event EventHandler<StopTrackingTouchEventArgs> StopTrackingTouch;
@@ -196,7 +219,6 @@ namespace Android.Widget
 		public string[] GetDisplayedValues () { return displayed; }
 		public void SetDisplayedValues (string[] values) { displayed = values; }
 		string[] displayed;
-		public NumberPickerDescendantFocusability DescendantFocusability { get; set; }
 		public event EventHandler<ValueChangeEventArgs> ValueChanged;
 
 		public class ValueChangeEventArgs : EventArgs
@@ -207,7 +229,6 @@ namespace Android.Widget
 		}
 	}
 
-	public enum NumberPickerDescendantFocusability { BeforeDescendants = 0x20000, AfterDescendants = 0x40000, BlockDescendants = 0x60000 }
 
 	public interface IAdapter
 	{
@@ -244,14 +265,21 @@ namespace Android.Widget
 		public AdapterView (Context context, IAttributeSet attrs) : base (context, attrs) { }
 		public AdapterView (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
 		public event EventHandler<ItemClickEventArgs> ItemClick;
+		public IOnItemClickListener OnItemClickListener { get; set; }
+
+		public interface IOnItemClickListener
+		{
+			void OnItemClick (AdapterView parent, View view, int position, long id);
+		}
 		public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
 
 		/// <summary>The host's "row N": clicks row N as a person would.</summary>
 		public virtual bool PerformItemClick (View view, int position, long id)
 		{
-			if (ItemClick == null)
+			if (ItemClick == null && OnItemClickListener == null)
 				return false;
-			ItemClick (this, new ItemClickEventArgs (this, view, position, id));
+			ItemClick?.Invoke (this, new ItemClickEventArgs (this, view, position, id));
+			OnItemClickListener?.OnItemClick (this, view, position, id);
 			return true;
 		}
 
@@ -323,6 +351,7 @@ namespace Android.Widget
 		}
 
 		public Android.Graphics.Drawables.Drawable Divider { get; set; }
+		public void SmoothScrollToPositionFromTop (int position, int offset) { }
 		public int DividerHeight { get; set; }
 
 		void Refresh (object sender, EventArgs e)
