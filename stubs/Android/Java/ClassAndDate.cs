@@ -1,0 +1,15 @@
+// Stand-in for java.lang.Class and java.util.Date, as far as the binding code (003_HockeyApp) names
+// them (return types of UpdateManagerListener). Partial, so other parts of the stand-in may add to them.
+namespace Java.Lang
+{
+	public sealed partial class Class : Object
+	{
+	}
+}
+
+namespace Java.Util
+{
+	public partial class Date : Java.Lang.Object
+	{
+	}
+}
