@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using bellalio;
+using Xunit;
+
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+namespace FitnessBand.Tests
+{
+	/// <summary>A loopback web server whose answer each test sets, recording what it was sent.</summary>
+	public sealed class LoopbackServer : IDisposable
+	{
+		readonly HttpListener listener = new HttpListener ();
+		public readonly ConcurrentQueue<HttpListenerRequest> Requests = new ConcurrentQueue<HttpListenerRequest> ();
+		public Func<HttpListenerRequest, (int status, string body)> Answer = r => (200, "{}");
+		public string Url { get; }
+
+		public LoopbackServer ()
+		{
+			var probe = new TcpListener (IPAddress.Loopback, 0);
+			probe.Start ();
+			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop ();
+			Url = "http://127.0.0.1:" + port + "/";
+			listener.Prefixes.Add (Url);
+			listener.Start ();
+			new Thread (Serve) { IsBackground = true }.Start ();
+		}
+
+		void Serve ()
+		{
+			while (listener.IsListening) {
+				HttpListenerContext context;
+				try { context = listener.GetContext (); } catch { return; }
+				Requests.Enqueue (context.Request);
+				var (status, body) = Answer (context.Request);
+				context.Response.StatusCode = status;
+				context.Response.ContentType = "application/json";
+				var bytes = Encoding.UTF8.GetBytes (body);
+				context.Response.OutputStream.Write (bytes, 0, bytes.Length);
+				context.Response.Close ();
+			}
+		}
+
+		public void Dispose () { listener.Close (); }
+	}
+
+	/// <summary>The app's private folder in a temp folder, and the web service on a loopback server.</summary>
+	public static class TestApp
+	{
+		public static readonly LoopbackServer Server = new LoopbackServer ();
+
+		static TestApp ()
+		{
+			Android.Content.Context.DataDirectory = Path.Combine (Path.GetTempPath (), "fitnessband-tests-" + Guid.NewGuid ().ToString ("N"));
+			CrossPrefs.putString ("api:baseUrl", Server.Url);
+		}
+
+		public static void Init () { }
+
+		public static T Wait<T> (Action<Action<T>> start, int millis = 10000) where T : class
+		{
+			T result = null;
+			using (var done = new ManualResetEventSlim ()) {
+				start (r => { result = r; done.Set (); });
+				Assert.True (done.Wait (millis), "no callback");
+			}
+			return result;
+		}
+	}
+
+	public class WebServiceClientTests
+	{
+		readonly LoopbackServer server = TestApp.Server;
+
+		public WebServiceClientTests ()
+		{
+			TestApp.Init ();
+			while (server.Requests.TryDequeue (out _)) { }
+		}
+
+		[Fact]
+		public void ASuccessfulCallIsReadThroughTheJsonPropertyNames ()
+		{
+			server.Answer = r => (200, "{\"related_id\":\"w7\",\"related_model\":\"workouts\",\"users\":[\"u1\",\"u2\"]}");
+
+			var response = TestApp.Wait<KudoPostResponse> (cb => new KudoPostRequest ("token", "w7", KudoPostRequest.KudoRelatedModel.Workouts).Execute (cb));
+
+			Assert.Equal ("w7", response.related_id);
+			Assert.Equal (new[] { "u1", "u2" }, response.users);
+			server.Requests.TryDequeue (out var sent);
+			Assert.Equal ("/v1/workouts/w7/kudos", sent.Url.AbsolutePath);
+			Assert.Equal ("Bearer token", sent.Headers ["Authorization"]);
+		}
+
+		[Fact]
+		public void AnUnauthorizedBodyRenewsTheTokenTwiceThenGivesUp ()
+		{
+			server.Answer = r => (200, "Unauthorized");
+			int renewals = 0;
+			var gaveUp = new ManualResetEventSlim ();
+			var owner = new object ();
+			MessageManager.AddListener (owner, o => MessageManager.SendMessage (BaseRestRequest.UserInfoRenewed, "renewed" + (++renewals)), BaseRestRequest.RenewUserInfoRequest);
+			MessageManager.AddListener (owner, o => gaveUp.Set (), BaseRestRequest.UnauthorizedRequest);
+			try {
+				new WeightRangeRequest ("u1", "old", DateTime.Today, DateTime.Today).Execute (r => { });
+
+				Assert.True (gaveUp.Wait (10000));
+				var tokens = server.Requests.Select (r => r.QueryString ["access_token"] + "|" + r.Headers ["Authorization"]).ToList ();
+				Assert.Equal (new[] { "old|", "renewed1|Bearer renewed1", "renewed2|Bearer renewed2" }, tokens);
+			} finally {
+				MessageManager.RemoveListener (owner, BaseRestRequest.RenewUserInfoRequest);
+				MessageManager.RemoveListener (owner, BaseRestRequest.UnauthorizedRequest);
+			}
+		}
+
+		[Fact]
+		public void AnErrorInTheResponseNullsTheData ()
+		{
+			server.Answer = r => (200, "{\"success\":false,\"error\":\"no such user\",\"range\":[]}");
+
+			var response = TestApp.Wait<WeightRangeResponse> (cb => new WeightRangeRequest ("u1", "t", DateTime.Today, DateTime.Today).Execute (cb));
+
+			Assert.Null (response);
+		}
+
+		[Fact]
+		public void AThrottledRequestStartedTwiceWithin15SecondsRunsOnce ()
+		{
+			server.Answer = r => (200, "{\"success\":true}");
+			var first = new UserDetailsRequest ("u1");
+			var second = new UserDetailsRequest ("u1");
+			int callbacks = 0;
+			var done = new ManualResetEventSlim ();
+			first.ExecuteWithLock ((r, locker) => { Interlocked.Increment (ref callbacks); done.Set (); });
+			second.ExecuteWithLock ((r, locker) => Interlocked.Increment (ref callbacks));
+
+			Assert.True (done.Wait (10000));
+			Thread.Sleep (300);
+			Assert.Equal (1, callbacks);
+			Assert.Single (server.Requests);
+			first.ReleaseLockAndSendMessage ("TEST_RELEASED", null);
+		}
+
+		[Fact]
+		public void AnEmptyBodyOnADatalessRequestIsASuccess ()
+		{
+			server.Answer = r => (204, "");
+
+			var response = TestApp.Wait<FenrevioResponse> (cb => new NewPasswordChangeRequest ("t", "old", "new", "u1").Execute (cb));
+
+			Assert.True (response.success);
+			Assert.Equal (HttpStatusCode.NoContent, response.responseCode);
+		}
+	}
+}
