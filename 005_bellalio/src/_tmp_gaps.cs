@@ -1,1 +1,0 @@
-namespace Vernacular { public static class Catalog { public static string GetString(string s, string c = null) => s; public static string Format(string f, params object[] a) => string.Format(f,a); } }
