@@ -23,9 +23,9 @@ namespace bellalio
             AddParameter("access_token", accessToken);
             // The value from DateTimeToUnixTime is scaled by 1000, so 1,500 becomes 1,500,000; the
             // end bound is scaled the same way.
-            long startTime = DateTimeUtils.DateTimeToUnixTime(start) * 1000;
+            long startTime = DateTimeUtils.DateTimeToUnixTime(start) * 1000L;
             AddParameter("startTime", startTime);
-            long endTime = DateTimeUtils.DateTimeToUnixTime(end) * 1000;
+            long endTime = DateTimeUtils.DateTimeToUnixTime(end) * 1000L;
             AddParameter("endTime", endTime);
             AddParameter("unique", true);
             // Each call with the same name adds a separate parameter, so the query carries nine
