@@ -98,7 +98,6 @@ namespace Android.Content
 {
 	public class ContextWrapper : Context
 	{
-		public virtual void StartActivity (Intent intent) { Android.App.ActivityStack.Start (this, intent); }
 	}
 
 	public class Intent : Java.Lang.Object
@@ -113,6 +112,9 @@ namespace Android.Content
 		public Type Component { get; set; }
 		public ActivityFlags Flags { get; set; }
 		public Bundle Extras { get { return extras; } }
+		readonly List<string> categories = new List<string> ();
+		public const string CategoryLauncher = "android.intent.category.LAUNCHER";
+		public Intent AddCategory (string category) { categories.Add (category); return this; }
 		public Intent SetFlags (ActivityFlags flags) { Flags = flags; return this; }
 		public Intent AddFlags (ActivityFlags flags) { Flags |= flags; return this; }
 		public Intent PutExtra (string name, string value) { extras.PutString (name, value); return this; }

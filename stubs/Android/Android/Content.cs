@@ -35,6 +35,8 @@ namespace Android.Content
 			return SystemServices.Get (name);
 		}
 
+		public virtual void StartActivity (Intent intent) { Android.App.ActivityStack.Start (this, intent); }
+
 		public virtual ISharedPreferences GetSharedPreferences (string name, FileCreationMode mode)
 		{
 			return SharedPreferences.Get (name);
@@ -66,6 +68,11 @@ namespace Android.Content
 				return service;
 			}
 		}
+	}
+
+	public class ActivityNotFoundException : Java.Lang.RuntimeException
+	{
+		public ActivityNotFoundException (string message) : base (message) { }
 	}
 
 	public enum FileCreationMode { Private = 0, WorldReadable = 1, WorldWriteable = 2, Append = 32768, MultiProcess = 4 }
@@ -187,8 +194,20 @@ namespace Android.Content.PM
 	public class PackageManager : Java.Lang.Object
 	{
 		internal static readonly PackageManager Instance = new PackageManager ();
-		public virtual PackageInfo GetPackageInfo (string packageName, PackageInfoFlags flags) { return new PackageInfo { PackageName = packageName }; }
-		public virtual PackageInfo GetPackageInfo (string packageName, int flags) { return GetPackageInfo (packageName, (PackageInfoFlags)flags); }
+		/// <summary>Only the app itself is installed on this device.</summary>
+		public virtual PackageInfo GetPackageInfo (string packageName, PackageInfoFlags flags)
+		{
+			if (packageName != Android.App.Application.Context?.PackageName && packageName != Context.DefaultPackageName)
+				throw new NameNotFoundException (packageName);
+			return new PackageInfo { PackageName = packageName };
+		}
+
+		public virtual Android.Content.Intent GetLaunchIntentForPackage (string packageName) { return null; }
+
+		public class NameNotFoundException : Java.Lang.Exception
+		{
+			public NameNotFoundException (string name) : base (name) { }
+		}
 	}
 
 	[Flags]

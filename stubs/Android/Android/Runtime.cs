@@ -23,6 +23,12 @@ namespace Android.Runtime
 		public int ApiSince { get; set; }
 	}
 
+	public static class ResourceIdManager
+	{
+		/// <summary>Ids keep the values the designer pieces hold: nothing to update.</summary>
+		public static void UpdateIdValues () { }
+	}
+
 	[AttributeUsage (AttributeTargets.All)]
 	public class PreserveAttribute : Attribute
 	{
