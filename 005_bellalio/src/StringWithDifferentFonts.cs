@@ -1,18 +1,27 @@
-using bellalio;
-
-namespace FitnessBandCore
+/*
+ * One segment of a label whose parts differ in font: the text, the font name, the size, the
+ * colour (0xRRGGBB) with its alpha, and whether a space follows it. CrossAttributedString joins
+ * a list of them into one styled string.
+ */
+namespace bellalio
 {
-	internal class StringDifferentFonts
+	public class StringWithDifferentFonts
 	{
-		internal string text;
-		internal string font;
-		internal CrossColor color;
+		public string stringSegment;
+		public string stringSegmentFont;
+		public float stringSegmentSize;
+		public bool spaceInfrontOfStringSegment;
+		public int stringSegmentColor;
+		public int alpha;
 
-		public StringDifferentFonts(string text, string font, float textSize, int color)
+		public StringWithDifferentFonts(string text, string font, float textSize, bool spaceAfter, int color, int alpha)
 		{
-			this.text = text;
-			this.font = font;
-			this.color = (CrossColor)color;
+			this.stringSegment = text;
+			this.stringSegmentFont = font;
+			this.stringSegmentSize = textSize;
+			this.spaceInfrontOfStringSegment = spaceAfter;
+			this.stringSegmentColor = color;
+			this.alpha = alpha;
 		}
 	}
 }
