@@ -27,6 +27,11 @@ namespace bellalio
 			get { return Folder("logs"); }
 		}
 
+		public static string GetPathForFileName(string fileName)
+		{
+			return Path.Combine(TmpDirectoryPath, fileName);
+		}
+
 		static string Folder(string name)
 		{
 			var path = Path.Combine(Context.DataDirectory, name);

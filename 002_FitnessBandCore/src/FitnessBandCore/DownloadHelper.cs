@@ -16,7 +16,7 @@ namespace FitnessBandCore
 			var imgFileName = UrlToFileName (uri);
 			var imgPath = GetPathForImage (imgFileName);
 			string filename = UrlToFileName (uri);
-			filename = Helper.GetPathForFileName (filename);
+			filename = FilePathHelper.GetPathForFileName (filename);
 
 			byte[] cached = null;
 			using (var reader = new FileStream(filename, FileMode.OpenOrCreate, FileAccess.Read, FileShare.Read, FilePathHelper.DefaultBufferSize, true)){
