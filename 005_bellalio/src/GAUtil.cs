@@ -93,7 +93,7 @@ namespace bellalio
 			LogEvent ("APP_USAGE", eventName, string.Empty, val);
 		}
 
-		public static void LogEvent (string category, string action, string label, int val)
+		public static void LogEvent (string category, string action, string label, int val = 0)
 		{
 			if (trackingId == null) {
 				return;

@@ -782,7 +782,7 @@ namespace FitnessBandAndroid
 				}
 
 				var type = CrossPrefs.getString(PrefConsts.CONNECTED_DEVICE_TYPE);
-				if("classic".Equals(type) || FitnessBandService.IsIfitDuo()){
+				if("classic".Equals(type) || FitnessBandService.IsFenrevioDuo()){
 					Provider.FirmwareUpdater = new FirmwareUpdater (btService, btService.GetBleScanner (), btService.GetBandVersion());
 				} else {
 					Provider.FirmwareUpdater = new FirmwareUpdater (btService.GetBleConnectionWearable(), btService.GetBleScanner(), btService.GetBandVersion());

@@ -47,7 +47,7 @@ namespace FitnessBandAndroid
                 var sub_text = result.FindViewById<Android.Widget.TextView>(Resource.Id.tvSubText);
                 sub_text.Text = Vernacular.Catalog.GetString("Set up move time, and sleep settings to\ncomplete your iFit Active setup process.", "\\n is a line break, keep where the break should be");
             }
-            else if (FitnessBandService.IsIfitDuo() ||
+            else if (FitnessBandService.IsFenrevioDuo() ||
                 PrefConsts.VUE.Equals(CrossPrefs.getString(PrefConsts.CONNECTED_DEVICE_TYPE)) ||
                 PrefConsts.CLASSIC.Equals(CrossPrefs.getString(PrefConsts.CONNECTED_DEVICE_TYPE)) ||
                 PrefConsts.LINK.Equals(CrossPrefs.getString(PrefConsts.CONNECTED_DEVICE_TYPE)) ||
@@ -147,7 +147,7 @@ namespace FitnessBandAndroid
                 {
                     screen.MyModel = new LinkStartupScreenModel();
                 }
-                else if (FitnessBandService.IsIfitDuo())
+                else if (FitnessBandService.IsFenrevioDuo())
                 {
                     screen.MyModel = new DuoStartupScreenModel();
                 }

@@ -152,7 +152,7 @@ namespace FitnessBandCore
 				this.LblDescription.Text = Catalog.GetString("We’ve recommended some daily goals for you below.  Feel free to adjust them using the sliders.  As you complete each goal, the Link will celebrate your accomplishments throughout the day.");
 				this.LblTitle.Text = Catalog.GetString("BE A GOAL-GETTER");
 			}
-			else if(DeviceType != null && FitnessBandService.IsIfitDuo())
+			else if(DeviceType != null && FitnessBandService.IsFenrevioDuo())
 			{
 				this.LblDescription.Text = Catalog.GetString("We’ve recommended some daily goals for you below.  Feel free to adjust them using the sliders.  As you complete each goal, the Duo will celebrate your accomplishments throughout the day.");
 				this.LblTitle.Text = Catalog.GetString("BE A GOAL-GETTER");

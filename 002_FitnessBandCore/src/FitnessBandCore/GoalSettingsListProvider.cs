@@ -21,7 +21,7 @@ namespace FitnessBandCore
 			
 		public static GoalSettingsListProvider GetProvider(BusinessLayer businessLayer)
 		{
-			if (FitnessBandService.IsIfitLink() || FitnessBandService.IsIfitExecutive()) {
+			if (FitnessBandService.IsFenrevioLink() || FitnessBandService.IsFenrevioExecutive()) {
 				return new LinkGoalSettingsListProvider (businessLayer);
 			} else {
 				return new GoalSettingsListProvider (businessLayer);

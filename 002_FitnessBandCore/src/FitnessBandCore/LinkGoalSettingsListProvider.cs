@@ -48,7 +48,7 @@ namespace FitnessBandCore
 		public override string GetSectionFooterText (int section)
 		{
 			if (section == 1) {
-				string ifitLink = FitnessBandService.IsIfitLink() ? "Link" : "Executive";
+				string ifitLink = FitnessBandService.IsFenrevioLink() ? "Link" : "Executive";
 
 				return Catalog.Format("This setting will change which goal is represented by the LEDs on your {0}", ifitLink);
 			}

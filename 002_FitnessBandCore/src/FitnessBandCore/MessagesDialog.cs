@@ -120,7 +120,7 @@ namespace FitnessBandCore
 
         public void CreateNotificationEquipment()
         {
-            if (FitnessBandService.IsIfitAxis())
+            if (FitnessBandService.IsFenrevioAxis())
             {
                 return;
             }

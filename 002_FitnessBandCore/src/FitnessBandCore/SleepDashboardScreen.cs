@@ -152,7 +152,7 @@ namespace FitnessBandCore
 			this.sleepSettingsButton.Button.SetBackgroundColor (Android.Graphics.Color.Transparent);
 			this.sleepSettingsButton.Button.SetTextSize (ComplexUnitType.Sp, 12);
 
-			if (FitnessBandService.IsIfitAxis ()) { 
+			if (FitnessBandService.IsFenrevioAxis ()) { 
 				this.sleepSettingsButton.Hidden = true;
 			}
 

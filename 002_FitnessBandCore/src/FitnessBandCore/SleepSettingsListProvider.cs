@@ -31,7 +31,7 @@ namespace FitnessBandCore
         public override int GetRowCount(int section)
         {
 			string deviceType = CrossPrefs.getString (PrefConsts.CONNECTED_DEVICE_TYPE);
-			if ("classic".Equals (deviceType) || FitnessBandService.IsIfitDuo ()) {
+			if ("classic".Equals (deviceType) || FitnessBandService.IsFenrevioDuo ()) {
 				return 4;
 			} else {
 				return 5;
@@ -50,9 +50,9 @@ namespace FitnessBandCore
 
         public override String GetSectionFooterText(int section)
         {
-			if (section == 0 && FitnessBandService.IsIfitAxis()) {
+			if (section == 0 && FitnessBandService.IsFenrevioAxis()) {
 				return Catalog.GetString ("Move alerts and other band notifications are turned off during this time.");
-			} else if (section == 0 && !"classic".Equals (CrossPrefs.getString (PrefConsts.CONNECTED_DEVICE_TYPE)) && !FitnessBandService.IsIfitDuo ()) {
+			} else if (section == 0 && !"classic".Equals (CrossPrefs.getString (PrefConsts.CONNECTED_DEVICE_TYPE)) && !FitnessBandService.IsFenrevioDuo ()) {
 				return Catalog.GetString ("Set a Smart Sleep Window to wake you at the ideal time each morning. For example, if you set your Wake Up Time at 5 am and your Smart Sleep Window at 15 minutes, the device will buzz you if it detects light sleep anywhere from 4:45 am to 5:00 am. By waking up while in light sleep, your body will feel fresh and well rested in the morning.");
 			} else {
 				return string.Empty;

@@ -20,17 +20,17 @@ namespace FitnessBandCore
     public static string SupportUrl {
       get {
         string supportUrl = "https://support.example/hc/en-us/categories/200127570";
-        if (FitnessBandService.IsIfitVue ())
+        if (FitnessBandService.IsFenrevioVue ())
           supportUrl = "https://support.example/hc/en-us/categories/200341254";
-        else if (FitnessBandService.IsIfitLink ())
+        else if (FitnessBandService.IsFenrevioLink ())
           supportUrl = "https://support.example/hc/en-us/categories/200341274";
-        else if (FitnessBandService.IsIfitAct ())
+        else if (FitnessBandService.IsFenrevioAct ())
           supportUrl = "https://support.example/hc/en-us/categories/200209870";
-        else if (FitnessBandService.IsIfitClassic() )
+        else if (FitnessBandService.IsFenrevioClassic() )
           supportUrl = "https://support.example/hc/en-us/categories/200832198";
-        else if (FitnessBandService.IsIfitDuo() )
+        else if (FitnessBandService.IsFenrevioDuo() )
           supportUrl = "https://support.example/hc/en-us/categories/202590848";
-        else if (FitnessBandService.IsIfitAxis() )
+        else if (FitnessBandService.IsFenrevioAxis() )
           supportUrl = "https://support.example/hc/en-us/articles/225599908";
 
         return supportUrl;
@@ -48,13 +48,13 @@ namespace FitnessBandCore
       SupportVideoFile supportVideoUrlFile = JsonConvert.DeserializeObject<SupportVideoFile>(downloadedFile);
 
       string supportVideoUrl = null;
-      if (FitnessBandService.IsIfitVue ())
+      if (FitnessBandService.IsFenrevioVue ())
         supportVideoUrl = supportVideoUrlFile.vueUrl;
-      else if (FitnessBandService.IsIfitLink ())
+      else if (FitnessBandService.IsFenrevioLink ())
         supportVideoUrl = supportVideoUrlFile.linkUrl;
-      else if (FitnessBandService.IsIfitAct ())
+      else if (FitnessBandService.IsFenrevioAct ())
         supportVideoUrl = supportVideoUrlFile.actUrl;
-      else if (FitnessBandService.IsIfitClassic ())
+      else if (FitnessBandService.IsFenrevioClassic ())
         supportVideoUrl = supportVideoUrlFile.classicUrl;
       else
         supportVideoUrl = supportVideoUrlFile.activeUrl;

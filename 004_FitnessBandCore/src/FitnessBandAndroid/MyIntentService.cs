@@ -110,7 +110,7 @@ namespace FitnessBandAndroid
 
         private void SendMessageToDeviceIfNecessary(object ignored)
         {
-            if (FitnessBandService.IsIfitAct() || FitnessBandService.IsIfitLink())
+            if (FitnessBandService.IsFenrevioAct() || FitnessBandService.IsFenrevioLink())
             {
                 CleanUp();
                 return;

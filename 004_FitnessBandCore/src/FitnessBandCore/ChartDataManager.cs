@@ -1320,7 +1320,7 @@ namespace FitnessBandCore
         public float GetDailyTotalForToday(float normalValue, DateTime currentDate, string itemType)
         {
             DateTime now = DateTime.Now;
-            bool useDailyTotal = !FitnessBandService.IsIfitAct();
+            bool useDailyTotal = !FitnessBandService.IsFenrevioAct();
 
             if (useDailyTotal && todaysDailyData != null && todaysDailyData.Day == now.Day &&
                 todaysDailyData.Month == now.Month && todaysDailyData.Year == (now.Year - 2000) &&

@@ -540,7 +540,7 @@ namespace FitnessBandCore
       FirmwareUpdater.InProgress = true;
 
       if (this.deviceType == "axis") {
-        CrossPrefs.clearPrefForKey(FitnessBandService.BLUETOOTH_IDENTIFIER, null);
+        CrossPrefs.clearPrefForKey(FitnessBandService.BLUETOOTH_IDENTIFIER);
       }
 
       // Fail cleanly instead of crashing when no firmware file is available

@@ -15,14 +15,14 @@ namespace FitnessBandCore
 		void AddRscListener(RscListener listener);
 		void RemoveRscListener(RscListener listener);
 
-		void LinkCommand(Action callback);
+		void LinkCommand(Action callback = null);
 		void EndConnection ();
 		void RequestEraseData (ISyncCommGrouper syncer = null);
 		FitnessBandSetting GetFitnessBandSetting ();
-		void RequestWatchSetting(Action callback);
+		void RequestWatchSetting(Action callback = null);
 		bool SetWatchSetting (FitnessBandSetting setting, bool skipToFrontOfQueue);
 		void RequestVersion ();
-		void RequestAllRunData (Action callback, Action receivedPacketCallback, Action badCallback, bool shouldAddLinkCommand, ISyncCommGrouper syncer = null);
+		void RequestAllRunData (Action callback = null, Action receivedPacketCallback = null, Action badCallback = null, bool shouldAddLinkCommand = false, ISyncCommGrouper syncer = null);
 		void RequestSleepData (Action callback, Action receivedPacketCallback, Action badCallback, bool shouldAddLinkCommand, Action startedCallback = null, ISyncCommGrouper syncer = null);
 		void RequestDailyData (Action<DailyData> callback, Action receivedPacketCallback, bool skipToFrontOfQueue, Action startedCallback = null, ISyncCommGrouper syncer = null);
 		void RequestStride ();
@@ -31,7 +31,7 @@ namespace FitnessBandCore
 		void RegulateStride(int walkStride, int runStride);
 
 		void SetInCalories (int inCalories, int weightKg, int outCalories, int distanceMeters, int steps, ISyncCommGrouper syncer = null);
-		void RequestCurrentCalorieData (Action<int, int, int, int, int> callback, Action finishCallBack, bool shouldAddLinkCommand, bool shouldSendSyncStateMessages = true, ISyncCommGrouper syncer = null);
+		void RequestCurrentCalorieData (Action<int, int, int, int, int> callback, Action finishCallBack = null, bool shouldAddLinkCommand = false, bool shouldSendSyncStateMessages = true, ISyncCommGrouper syncer = null);
 		void RemoveRequestCallbacks ();
 		void RemoveDailyDataCallback ();
 		void RemoveRunDataCallbacks ();

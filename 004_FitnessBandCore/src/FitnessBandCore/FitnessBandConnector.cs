@@ -27,7 +27,7 @@ namespace FitnessBandCore
 		string ConnectedDeviceName ();
 		string ConnectedDeviceIdentifier ();
 		string SavedDeviceIdentifier ();
-		void AutoConnect (Action callback);
+		void AutoConnect (Action callback = null);
 		void GetBatteryLevelAgain ();
 		bool PhoneHasConnectedDeviceUnknownToApp();
 		bool TryConnectToKnownDeviceWithoutScanning ();

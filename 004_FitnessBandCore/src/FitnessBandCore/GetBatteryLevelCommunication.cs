@@ -1,4 +1,3 @@
-using zenderel.FitnessBandCore;
 using bellalio;
 
 namespace FitnessBandCore

@@ -34,7 +34,7 @@ namespace FitnessBandCore
 				string band = CrossPrefs.getString (PrefConsts.CONNECTED_DEVICE_TYPE);
 				VersionData v;
 
-				if ("classic".Equals (band) || FitnessBandService.IsIfitDuo ()) {
+				if ("classic".Equals (band) || FitnessBandService.IsFenrevioDuo ()) {
 					v = new VersionData {
 						Version = SyncingLayer.Instance.FitnessBandConnection.GetBandVersion ()
 					};

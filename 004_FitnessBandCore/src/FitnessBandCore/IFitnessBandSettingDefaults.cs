@@ -83,7 +83,7 @@ namespace FitnessBandCore
         {
             get
             {
-                return !FitnessBandService.IsIfitAct();            
+                return !FitnessBandService.IsFenrevioAct();            
             }
         }
 
@@ -259,7 +259,7 @@ namespace FitnessBandCore
         {
             get
             {
-                return !FitnessBandService.IsIfitAct();
+                return !FitnessBandService.IsFenrevioAct();
             }
         }
 

@@ -7,7 +7,7 @@ using Android.Util;
 using Android.Widget;
 using System.Timers;
 using bellalio;
-using static FitnessBandCore.BleConnectionManager;
+using BleConnectionManager;
 
 
 

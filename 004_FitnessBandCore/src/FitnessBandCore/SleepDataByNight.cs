@@ -23,7 +23,7 @@ namespace FitnessBandCore
 
         public static SleepDataByNight GetNightData(ChartDataManager ChartDataManager, DateTime currentDate)
 		{
-		    if (FitnessBandService.IsIfitAxis())
+		    if (FitnessBandService.IsFenrevioAxis())
 		    {
 		        return SleepDataByNightWithNaps.GetNightDataWithNaps(ChartDataManager, currentDate);
 		    }

@@ -132,7 +132,7 @@ namespace FitnessBandCore
             if (hour < 0)
             	return 0;
             
-            if (FitnessBandService.IsIfitAxis())
+            if (FitnessBandService.IsFenrevioAxis())
             {
                 for (var i = hour; i < totalSleepHours.Count; i++)
                 {

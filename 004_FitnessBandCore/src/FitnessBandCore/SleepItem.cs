@@ -7,10 +7,10 @@ namespace FitnessBandCore {
     public class SleepItem : FenrevioDbEntity, ISqlQuery
     {
         public const int MaximumAllowedDuration = 12 * 60 * 60; // 12 hours.
-        public static readonly string TYPE_DEEP = "deep";
-        public static readonly string TYPE_LIGHT = "light";
-        public static readonly string TYPE_AWAKE = "awake";
-        public static readonly string TYPE_OTHER = "other";
+        public const string TYPE_DEEP = "deep";
+        public const string TYPE_LIGHT = "light";
+        public const string TYPE_AWAKE = "awake";
+        public const string TYPE_OTHER = "other";
 
         public SleepItem() { }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Xamarin.Ifit;
 using bellalio;
 
 using System.Threading.Tasks;
@@ -1319,7 +1318,7 @@ namespace FitnessBandCore {
 				Logger.L("DEBUG SYNC - SyncDeviceData syncer != null && syncer.isSyncing", "SyncDeviceData");
 				Logger.L("SyncingLayer", "SyncDeviceData -- Is Syncer null? -" + (syncer == null ? "yes" : "no") + "- syncer.isSyncing = " + (syncer.isSyncing ? "true" : "false"));
 				isSyncingAllWeb = false;
-				syncer.Cancel();
+				syncer.Cancel(null);
 			}
 
 			if (IsAuthenticated())

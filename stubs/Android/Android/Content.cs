@@ -28,6 +28,7 @@ namespace Android.Content
 		public const string AlarmService = "alarm";
 		public const string BluetoothService = "bluetooth";
 		public const string NotificationService = "notification";
+		public const string PowerService = "power";
 
 		/// <summary>The system services the app asks for, made once a name.</summary>
 		public virtual Java.Lang.Object GetSystemService (string name)
@@ -36,6 +37,8 @@ namespace Android.Content
 		}
 
 		public virtual void StartActivity (Intent intent) { Android.App.ActivityStack.Start (this, intent); }
+		public virtual ComponentName StartService (Intent intent) { return Android.App.Service.Start (intent); }
+		public virtual bool StopService (Intent intent) { return Android.App.Service.Stop (intent.Component); }
 
 		public virtual ISharedPreferences GetSharedPreferences (string name, FileCreationMode mode)
 		{
@@ -58,6 +61,8 @@ namespace Android.Content
 		/// <summary>Makers of the services by name; each library part of the stand-in adds its own.</summary>
 		public static readonly Dictionary<string, Func<Java.Lang.Object>> Makers = new Dictionary<string, Func<Java.Lang.Object>> {
 			{ Context.InputMethodService, () => new Android.Views.InputMethods.InputMethodManager () },
+			{ Context.NotificationService, () => new Android.App.NotificationManager () },
+			{ Context.PowerService, () => new Android.OS.PowerManager () },
 		};
 
 		public static Java.Lang.Object Get (string name)

@@ -1,6 +1,6 @@
 // Stand-in for Android.Support.V4.App (the Support library's fragments): transactions
 // (Add/Replace/Remove/AddToBackStack/Commit, pop) run the fragment lifecycle and put the
-// fragment's view into the container id.
+// fragment's view into the container id; NotificationCompat.Builder builds a plain notification.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -283,5 +283,27 @@ namespace Android.Support.V4.App
 		public FragmentTransaction SetTransition (int transit) { return this; }
 		public int Commit () { manager.Enqueue (this); return 0; }
 		public int CommitAllowingStateLoss () { return Commit (); }
+	}
+}
+
+namespace Android.Support.V4.App
+{
+	/// <summary>Builds the plain Notification that the NotificationManager stand-in keeps.</summary>
+	public class NotificationCompat : Java.Lang.Object
+	{
+		public class Builder : Java.Lang.Object
+		{
+			readonly Android.App.Notification notification = new Android.App.Notification ();
+
+			public Builder (Android.Content.Context context) { }
+			public Builder SetAutoCancel (bool autoCancel) { return this; }
+			public Builder SetContentIntent (Android.App.PendingIntent intent) { notification.ContentIntent = intent; return this; }
+			public Builder SetContentTitle (string title) { notification.Title = title; return this; }
+			public Builder SetContentText (string text) { notification.Text = text; return this; }
+			public Builder SetContentInfo (string info) { return this; }
+			public Builder SetLargeIcon (Android.Graphics.Bitmap icon) { return this; }
+			public Builder SetSmallIcon (int icon) { return this; }
+			public Android.App.Notification Build () { return notification; }
+		}
 	}
 }
