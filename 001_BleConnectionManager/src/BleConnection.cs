@@ -29,7 +29,7 @@ namespace BleConnectionManager
         protected bool IsTurningOnNotifications { get; set;}
         private List<DeviceReadCallback> receiveListeners;
 
-        private Thread writeTimeout;
+        private CancellationTokenSource writeTimeout;
         private bool isConnected;
         private bool isCanceled,
                      isDeviceReadyToCommunicate;
@@ -45,31 +45,31 @@ namespace BleConnectionManager
         private void StartWriteTimeout()
         {
             StopWriteTimeout ();
-            writeTimeout = new Thread(() =>
+            // .NET cannot abort a thread: a stopped timeout is cancelled instead.
+            CancellationTokenSource cancel = writeTimeout = new CancellationTokenSource();
+            new Thread(() =>
             {
-                try
+                if (cancel.Token.WaitHandle.WaitOne(5*1000))
                 {
-                    Thread.Sleep(5*1000);
+                    return;
+                }
+                lock (writeQueue)
+                {
                     if (writeQueue.Count > 0)
                     {
                         WriteBytes w = writeQueue.Dequeue();
                         
+                        isWriting = false;
                         SendBytesToDevice(w.bytes, w.characteristic, WriteWithResponse);
                     }
                 }
-                catch (ThreadAbortException)
-                {
-                    //ignore
-                }
-            });
-
-            writeTimeout.Start ();    
+            }).Start ();    
         }
 
         private void StopWriteTimeout()
         {
             if (writeTimeout != null)
-                writeTimeout.Abort ();
+                writeTimeout.Cancel ();
         }
 
         public void Dispose()
@@ -166,6 +166,9 @@ namespace BleConnectionManager
         }
         public bool SendBytesToDevice(byte[] bytes, BluetoothGattCharacteristic c, GattWriteType writeType = WriteWithResponse)
         {
+            // The GATT callback thread sends queued writes too: one thread at a time.
+            lock (writeQueue)
+            {
             if (btGatt != null && device != null && device.Device != null && c != null)
             {
                 if (writeType == WriteWithResponse)
@@ -203,6 +206,7 @@ namespace BleConnectionManager
 				Log ("Sending bytes failed. Null: btGatt: " + (btGatt==null)+" Device: "+(device == null)+" Characteristic: "+(c == null));
             }
             return false;
+            }
         }
 
         public void TurnOnNotificationsForCharacteristic(BluetoothGattCharacteristic c)
@@ -431,6 +435,7 @@ namespace BleConnectionManager
             }
 		}
 
+#if TREADMILL_CONSOLE // the treadmill console's commands come with the console (a later issue)
         public virtual void SetBasicInfoCmds(List<CorsolaCmd> cmds)
         {
         }
@@ -438,6 +443,7 @@ namespace BleConnectionManager
         public virtual void SetBasicInfoCmds(params CorsolaCmd[] cmds)
         {
         }
+#endif
 
         class FitnessBandGattCallback : BluetoothGattCallback
         {
@@ -486,6 +492,8 @@ namespace BleConnectionManager
 
             public override void OnCharacteristicWrite(BluetoothGatt gatt, BluetoothGattCharacteristic characteristic, GattStatus status)
             {
+                lock (Connection.writeQueue)
+                {
                 Connection.isWriting = false;
                 Connection.StopWriteTimeout();
                 if (status == GattStatus.Success)
@@ -500,6 +508,7 @@ namespace BleConnectionManager
                 {
                     WriteBytes w = Connection.writeQueue.Dequeue();
                     Connection.SendBytesToDevice(w.bytes, w.characteristic, WriteWithResponse);
+                }
                 }
             }
 

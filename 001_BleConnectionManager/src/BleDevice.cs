@@ -1,6 +1,5 @@
 using System;
 using Android.Bluetooth;
-using Android.Media;
 
 namespace BleConnectionManager
 {

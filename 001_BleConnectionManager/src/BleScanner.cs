@@ -76,7 +76,7 @@ namespace BleConnectionManager
             {
                 throw new ArgumentNullException("val cannot be null");
             }
-            whiteList.Add(val.ToString());
+            whiteList.Add(val.ToString().ToUpper());
         }
 
         public void OnLeScan(BluetoothDevice device, int rssi, byte[] scanRecord)

@@ -9,19 +9,19 @@ namespace BleConnectionManager
     {
         public enum UpdateError
         {
-            CONNECTION_ERROR,
-            INIT_ERROR,
-            TRANSFER_ERROR,
-            VALIDATION_ERROR,
+            NullControlPointCharacteristic,
+            ErrorWhileInitializing,
+            ErrorWhileTransferring,
+            ErrorWhileValidating,
         };
 
         public enum UpdateEvent
         {
-            START_DFU,
-            SEND_INIT_PACKET,
-            TRANSFER,
-            TRANSFER_COMPLETE,
-            ACTIVATE_AND_RESET,
+            Enabling,
+            Initializing,
+            StartingTransfer,
+            TransferComplete,
+            UpdateComplete,
         }
 
 
@@ -114,7 +114,7 @@ namespace BleConnectionManager
         private async void DfuInitPackets()
         {
             System.Console.WriteLine("Majora 2");
-            updateListener.OnUpdateEvent(UpdateEvent.SEND_INIT_PACKET);
+            updateListener.OnUpdateEvent(UpdateEvent.Initializing);
             connection.SendBytesToDevice(new byte[] { INITIALIZE_DFU_PARAMETERS_REQUEST, START_INIT_PACKET }, connection.dfuControlPointCharacteristic, GattWriteType.Default);
             await Task.Delay(4500); // wait for start init send
             SendDFUPacketBytesToDevice(connection, metaData);
@@ -137,7 +137,7 @@ namespace BleConnectionManager
             }
             packetCt = 0;
 			bootCt = 0;
-            updateListener.OnUpdateEvent(UpdateEvent.TRANSFER);
+            updateListener.OnUpdateEvent(UpdateEvent.StartingTransfer);
             packetIsTransferring = false;
             packetIsPending = false;
             DfuPacketNextStart(); // kick off the chain
@@ -256,7 +256,7 @@ namespace BleConnectionManager
 
         private void DfuActivateAndReset()
         {
-            updateListener.OnUpdateEvent(UpdateEvent.ACTIVATE_AND_RESET);
+            updateListener.OnUpdateEvent(UpdateEvent.UpdateComplete);
             System.Console.WriteLine("Majora 5");
             connection.SendBytesToDevice(new byte[] { ACTIVATE_AND_RESET_REQUEST }, connection.dfuControlPointCharacteristic, GattWriteType.Default);
             System.Console.WriteLine("Majora end");
@@ -272,7 +272,7 @@ namespace BleConnectionManager
                     if (bytes[2] > 0x01)
                     {
                         Console.WriteLine("DFU FAILURE on START DFU");
-                        updateListener.OnError(UpdateError.INIT_ERROR);
+                        updateListener.OnError(UpdateError.ErrorWhileInitializing);
                     }
                     else if (bytes[2] == 0x01)
                     {
@@ -284,7 +284,7 @@ namespace BleConnectionManager
                     if (bytes[2] > 0x01)
                     {
                         Console.WriteLine("DFU FAILURE on INIT PACKETS");
-                        updateListener.OnError(UpdateError.INIT_ERROR);
+                        updateListener.OnError(UpdateError.ErrorWhileInitializing);
                     }
                     else if (bytes[2] == 0x01)
                     {
@@ -298,11 +298,11 @@ namespace BleConnectionManager
                     if (bytes[2] > 0x01)
                     {
                         Console.WriteLine("DFU FAILURE on PACKETS");
-                        updateListener.OnError(UpdateError.INIT_ERROR);
+                        updateListener.OnError(UpdateError.ErrorWhileTransferring);
                     }
                     else if (bytes[2] == 0x01)
                     {
-                        updateListener.OnUpdateEvent(UpdateEvent.TRANSFER_COMPLETE);
+                        updateListener.OnUpdateEvent(UpdateEvent.TransferComplete);
                         DfuValidateFirmware();
                     }
                 } else if (bytes.Length >= 3 && bytes[0] == RESPONSE_CODE && bytes[1] == VALIDATE_FIRMWARE_REQUEST)
@@ -310,7 +310,7 @@ namespace BleConnectionManager
                     if (bytes[2] > 0x01)
                     {
                         Console.WriteLine("DFU FAILURE on VALIDATE FIRMWARE");
-                        updateListener.OnError(UpdateError.VALIDATION_ERROR);
+                        updateListener.OnError(UpdateError.ErrorWhileValidating);
                     }
                     else if (bytes[2] == 0x01)
                     {
@@ -344,14 +344,14 @@ namespace BleConnectionManager
             await Task.Delay(4500);
             if (!connection.IsConnected || connection.dfuControlPointCharacteristic == null)
             {
-                updateListener.OnError(UpdateError.CONNECTION_ERROR);
+                updateListener.OnError(UpdateError.NullControlPointCharacteristic);
                 return;
             }
             connection.TurnOnNotificationsForCharacteristic(connection.dfuControlPointCharacteristic);
             await Task.Delay(4500);
             if (!connection.IsConnected)
             {
-                updateListener.OnError(UpdateError.CONNECTION_ERROR);
+                updateListener.OnError(UpdateError.NullControlPointCharacteristic);
                 return;
             }
             System.Console.WriteLine("uploading to wearable BAM BABY!!!");
@@ -360,7 +360,7 @@ namespace BleConnectionManager
             {
                 type = SOFTDEVICE_AND_BOOTLOADER;
             }
-            updateListener.OnUpdateEvent(UpdateEvent.START_DFU);
+            updateListener.OnUpdateEvent(UpdateEvent.Enabling);
             connection.SendBytesToDevice(new byte[] { START_DFU_REQUEST, type }, connection.dfuControlPointCharacteristic, GattWriteType.Default);
             await Task.Delay(2000);
             // Total length of image files.

@@ -62,6 +62,16 @@ namespace BleConnectionManager
             /// </summary>
             public int sleepState;
 
+            /// <summary>
+            /// The valid sleepState values by name.
+            /// </summary>
+            public enum SleepStates
+            {
+                Awake = 0,
+                Light = 1,
+                Asleep = 2
+            }
+
             public Sleep()
             {
             }

@@ -9,7 +9,7 @@ namespace Android.OS
 	public sealed class Looper : Java.Lang.Object
 	{
 		static readonly Looper main = new Looper ();
-		readonly List<(DateTime due, long seq, Action action)> queue = new List<(DateTime, long, Action)> ();
+		readonly List<(DateTime due, long seq, Action action, object owner)> queue = new List<(DateTime, long, Action, object)> ();
 		long sequence;
 		System.Threading.Thread thread;
 		int busy;
@@ -29,14 +29,21 @@ namespace Android.OS
 			}
 		}
 
-		internal void Post (Action action, long delayMillis = 0)
+		internal void Post (Action action, long delayMillis = 0, object owner = null)
 		{
 			EnsureStarted ();
 			lock (queue) {
-				queue.Add ((DateTime.UtcNow.AddMilliseconds (delayMillis), sequence++, action));
+				queue.Add ((DateTime.UtcNow.AddMilliseconds (delayMillis), sequence++, action, owner));
 				queue.Sort ((a, b) => a.due != b.due ? a.due.CompareTo (b.due) : a.seq.CompareTo (b.seq));
 				Monitor.PulseAll (queue);
 			}
+		}
+
+		/// <summary>Drops the work that owner posted and that has not run yet.</summary>
+		internal void Remove (object owner)
+		{
+			lock (queue)
+				queue.RemoveAll (q => q.owner == owner);
 		}
 
 		/// <summary>Runs the action on the UI thread and waits for it (the host's way in).</summary>
@@ -94,10 +101,12 @@ namespace Android.OS
 	{
 		public Handler () { }
 		public Handler (Looper looper) { }
-		public bool Post (Action action) { Looper.MainLooper.Post (action); return true; }
+		public bool Post (Action action) { Looper.MainLooper.Post (action, 0, this); return true; }
 		public bool Post (Java.Lang.IRunnable runnable) { return Post (runnable.Run); }
-		public bool PostDelayed (Action action, long delayMillis) { Looper.MainLooper.Post (action, delayMillis); return true; }
+		public bool PostDelayed (Action action, long delayMillis) { Looper.MainLooper.Post (action, delayMillis, this); return true; }
 		public bool PostDelayed (Java.Lang.IRunnable runnable, long delayMillis) { return PostDelayed (runnable.Run, delayMillis); }
+		/// <summary>With a null token, drops everything this handler posted that has not run yet (nothing is posted with a token).</summary>
+		public void RemoveCallbacksAndMessages (Java.Lang.Object token) { if (token == null) Looper.MainLooper.Remove (this); }
 	}
 
 	public class Bundle : Java.Lang.Object
