@@ -307,7 +307,7 @@ namespace BleConnectionManager
             Request request = new Request();
             lock (sync)
             {
-                if (reply == null)
+                if (replyComms == null)
                     NumPacketsReturned = 0;
                 pending[Key(op, (byte)fileType, (byte)arg)] = request;
                 MessageSizeManager splitter = new MessageSizeManager();
@@ -411,7 +411,7 @@ namespace BleConnectionManager
             Action deliver = null;
             lock (sync)
             {
-                if (reply == null && replyComms == null)
+                if (replyComms == null)
                 {
                     NumPacketsReturned = 0;
                     replyComms = new List<WearableBaseData.Comm>();
