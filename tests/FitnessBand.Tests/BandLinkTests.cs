@@ -61,7 +61,7 @@ namespace FitnessBand.Tests
 
 	public class BandLinkTests
 	{
-		static string SampleBand ()
+		internal static string SampleBand ()
 		{
 			var dir = new DirectoryInfo (AppContext.BaseDirectory);
 			while (!File.Exists (Path.Combine (dir.FullName, "FitnessBand.sln")))

@@ -65,6 +65,13 @@ namespace FitnessBandCore
 			RequestNextDay ();
 		}
 
+		/// <summary>
+		/// The band files a day's hours and heart rates under its weekday (0 is Sunday).
+		/// </summary>
+		int Weekday {
+			get { return (int)days [dayIndex].GetDate ().DayOfWeek; }
+		}
+
 		void RequestNextDay ()
 		{
 			if (dayIndex >= days.Count) {
@@ -72,7 +79,7 @@ namespace FitnessBandCore
 				Finish ();
 				return;
 			}
-			BleConnectionWearable.GetHourForDay (dayIndex);
+			BleConnectionWearable.GetHourForDay (Weekday);
 		}
 
 		public override void OnHoursReceived (BleConnectionManager.WearableHours hours)
@@ -93,7 +100,7 @@ namespace FitnessBandCore
 					HeartRateBpm = hour.heartRateBpm
 				};
 			}
-			BleConnectionWearable.GetHeartRateForDay (dayIndex);
+			BleConnectionWearable.GetHeartRateForDay (Weekday);
 		}
 
 		public override void OnHeartRateReceived (BleConnectionManager.WearableHeartRate heartRate)
