@@ -63,12 +63,12 @@ namespace BleConnectionManager
         public const string CHAR_DFU_PACKET = "00001532-1212-efde-1523-785feabcd123";
         public const string CHAR_DFU_VERSION = "00001534-1212-efde-1523-785feabcd123";
 
-        public const byte OP_READ = 0x01;
-        public const byte OP_WRITE = 0x02;
-        public const byte OP_ERROR = 0x03;
-        public const byte ALL_DAYS = 0xFF;
-        public const int HEADER_SIZE = 5;
-        public const int PART_SIZE = MessageSizeManager.MAX_TOTAL_MSG_SIZE - HEADER_SIZE;
+        private const byte OP_READ = 0x01;
+        private const byte OP_WRITE = 0x02;
+        private const byte OP_ERROR = 0x03;
+        private const byte ALL_DAYS = 0xFF;
+        private const int HEADER_SIZE = 5;
+        private const int PART_SIZE = MessageSizeManager.MAX_TOTAL_MSG_SIZE - HEADER_SIZE;
 
         /// <summary>
         /// A request waiting for its reply: when it went and the packets it took.
@@ -366,7 +366,10 @@ namespace BleConnectionManager
             if (IsTurningOnNotifications && replyCharacteristic != null && descriptor.Characteristic.Uuid.Equals(replyCharacteristic.Uuid))
             {
                 IsTurningOnNotifications = false;
-                GetIndex();
+                if (status == GattStatus.Success)
+                    GetIndex();
+                else
+                    LogError(ErrorCode.GattError);
             }
         }
 
