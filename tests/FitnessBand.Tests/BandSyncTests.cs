@@ -16,14 +16,17 @@ namespace FitnessBand.Tests
 		static SimulatedBand SignedInWithSavedBand ()
 		{
 			TestApp.Init ();
+			TestApp.Server.Answer = r => (200, "{}");
 			if (Android.App.Application.Context == null)
 				new Android.App.Application ();
 			var band = SimulatedBand.Load (BandLinkTests.SampleBand ());
 			var layer = SyncingLayer.Instance;
-			layer.FitnessBandConnection.DisconnectDevice ();
+			if (layer.FitnessBandConnection.IsConnected ())
+				WaitFor ("BLE_DEVICE_DISCONNECTED", () => layer.FitnessBandConnection.DisconnectDevice ());
 			layer.UserSession.AccessToken = "token";
 			layer.UserSession.UserId = UserId;
-			layer.UserSession.User = new UserDetailsResponse.User { UserId = UserId, WeightKg = 70, HeightMeters = 1.75 };
+			layer.UserSession.User = new UserDetailsResponse.User { UserId = UserId, WeightKg = 75, HeightMeters = 1.75, fitnessBand = new UserDetailsResponse.Fitnessband () };
+			layer.FitnessBandDataManager.SaveUser (layer.UserSession.User);
 			layer.hasCompletedSetup = true;
 			layer.FitnessBandDataManager.SaveWebSyncLog (new WebSyncLog { UserId = UserId, SyncFromWeb = true, SyncTime = DateTimeUtils.UnixTimeNow () });
 			CrossPrefs.putString (FitnessBandService.BLUETOOTH_IDENTIFIER, band.Address);
@@ -46,18 +49,71 @@ namespace FitnessBand.Tests
 		}
 
 		[Fact]
-		public void ASyncStoresTheBandsDaysAndSetsItsClock ()
+		public void ASyncStoresTheBandsDaysSleepAndHeartRatesAndSetsItsClockAndUser ()
 		{
 			var band = SignedInWithSavedBand ();
 			var today = band.Days.Single (d => d.DaysAgo == 0);
 			var layer = SyncingLayer.Instance;
 
-			WaitFor ("FINISHED_SYNC", () => layer.SyncDeviceData ());
+			WaitFor ("FINISHED_WEB_SYNC", () => WaitFor ("FINISHED_SYNC", () => layer.SyncDeviceData ()));
 
 			var start = DateTimeUtils.BeginningOfDayLocal (DateTime.Today);
-			var end = DateTimeUtils.EndOfDayLocal (DateTime.Today);
-			var steps = layer.FitnessBandDataManager.GetStepItems (UserId, start, end);
-			Assert.Equal (today.Hours.Where (h => h.At < DateTime.Now.Hour).Sum (h => h.WalkSteps + h.RunSteps), steps.Where (s => s.EndTime <= DateTimeUtils.UnixTimeNow ()).Sum (s => s.Steps));
+			var now = DateTimeUtils.UnixTimeNow ();
+			var steps = layer.FitnessBandDataManager.GetStepItems (UserId, start, now);
+			Assert.Equal (today.Hours.Where (h => h.At < DateTime.Now.Hour).Sum (h => h.WalkSteps + h.RunSteps), steps.Where (s => s.EndTime <= now).Sum (s => s.Steps));
+			Assert.NotEmpty (layer.FitnessBandDataManager.GetSleepItems (UserId));
+			Assert.NotEmpty (layer.FitnessBandDataManager.GetHeartRateItems (UserId, start, now));
+			var goalCaloriesConsumed = layer.GetDeviceGoals ().CaloriesConsumed;
+			SpinWait.SpinUntil (() => band.GoalSettings.CaloriesConsumed == goalCaloriesConsumed, 10000);
+			Assert.Equal (goalCaloriesConsumed, band.GoalSettings.CaloriesConsumed);
+			Assert.Equal (750, band.UserSettings.WeightKgTenths);
+			Assert.InRange ((band.Clock - DateTime.Now).TotalSeconds, -5, 5);
+		}
+
+		[Fact]
+		public void ABandThatDropsTheLinkMidSyncEndsTheSync ()
+		{
+			var band = SignedInWithSavedBand ();
+			var layer = SyncingLayer.Instance;
+			var owner = new object ();
+			MessageManager.AddListener (owner, m => band.DropLink (), "STARTED_SYNCING_DAILY_DATA");
+			try {
+				WaitFor ("FINISHED_SYNC", () => WaitFor ("BLE_DEVICE_DISCONNECTED", () => layer.SyncDeviceData ()));
+			} finally {
+				MessageManager.RemoveListener (owner, "STARTED_SYNCING_DAILY_DATA");
+			}
+			Assert.False (layer.FitnessBandConnection.IsConnected ());
+		}
+
+		[Fact]
+		public void ARequestTheBandNeverAnswersTimesOutAndCancelsTheSync ()
+		{
+			var band = SignedInWithSavedBand ();
+			var layer = SyncingLayer.Instance;
+			layer.UserSession.AccessToken = "";
+			WaitFor ("BLE_DEVICE_CONNECTED", () => layer.FitnessBandConnection.AutoConnect ());
+			layer.UserSession.AccessToken = "token";
+			band.Silent = true;
+			var syncer = new FitnessBandSyncer (layer.FitnessBandConnection, layer, DateTime.Now);
+			using (var ended = new ManualResetEventSlim ()) {
+				layer.FitnessBandConnection.RequestCurrentCalorieData ((caloriesIn, caloriesOut, distance, steps, bpm) => { }, ended.Set, false, false, syncer);
+				Assert.True (ended.Wait (45000));
+			}
+			Assert.True (syncer.IsSyncCancelled);
+		}
+
+		[Fact]
+		public void ADayWithABadYearOrAMissingHourIsNotValid ()
+		{
+			var day = new DailyData { Year = 26, Month = 12, Day = 1 };
+			for (int i = 0; i < 24; i++)
+				day.Hourlies [i] = new DailyData.HourlyData { Hour = i };
+			Assert.True (day.IsValid);
+			day.Year = 39;
+			Assert.False (day.IsValid);
+			day.Year = 26;
+			day.Hourlies [5] = null;
+			Assert.False (day.IsValid);
 		}
 	}
 }

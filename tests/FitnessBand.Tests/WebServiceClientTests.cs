@@ -95,8 +95,7 @@ namespace FitnessBand.Tests
 
 			Assert.Equal ("w7", response.related_id);
 			Assert.Equal (new[] { "u1", "u2" }, response.users);
-			server.Requests.TryDequeue (out var sent);
-			Assert.Equal ("/v1/workouts/w7/kudos", sent.Url.AbsolutePath);
+			var sent = server.Requests.First (r => r.Url.AbsolutePath == "/v1/workouts/w7/kudos");
 			Assert.Equal ("Bearer token", sent.Headers ["Authorization"]);
 		}
 
@@ -113,8 +112,11 @@ namespace FitnessBand.Tests
 				new WeightRangeRequest ("u1", "old", DateTime.Today, DateTime.Today).Execute (r => { });
 
 				Assert.True (gaveUp.Wait (10000));
-				var tokens = server.Requests.Select (r => r.QueryString ["access_token"] + "|" + r.Headers ["Authorization"]).ToList ();
-				Assert.Equal (new[] { "old|", "renewed1|Bearer renewed1", "renewed2|Bearer renewed2" }, tokens);
+				// The app's own renewer (SyncingLayer, once it runs) may answer first with the session's token.
+				var tokens = server.Requests.Where (r => r.Url.AbsolutePath.Contains ("weight/range")).Select (r => r.QueryString ["access_token"] + "|" + r.Headers ["Authorization"]).ToList ();
+				Assert.Equal (3, tokens.Count);
+				Assert.Equal ("old|", tokens [0]);
+				Assert.All (tokens.Skip (1), t => Assert.Matches (@"^(\w+)\|Bearer \1$", t));
 			} finally {
 				MessageManager.RemoveListener (owner, BaseRestRequest.RenewUserInfoRequest);
 				MessageManager.RemoveListener (owner, BaseRestRequest.UnauthorizedRequest);
@@ -145,7 +147,7 @@ namespace FitnessBand.Tests
 			Assert.True (done.Wait (10000));
 			Thread.Sleep (300);
 			Assert.Equal (1, callbacks);
-			Assert.Single (server.Requests);
+			Assert.Single (server.Requests, r => r.Url.AbsolutePath.EndsWith ("user/u1/detail"));
 			first.ReleaseLockAndSendMessage ("TEST_RELEASED", null);
 		}
 

@@ -31,6 +31,10 @@ namespace FitnessBandCore
 			else
 			{
 				workoutsExpected = BleConnectionWearable.NumWorkoutFiles;
+				if (workoutsExpected == 0) {
+					Finish ();
+					return;
+				}
 
 				Logger.L ("Bluetooth", "SendGetRunCommunication");
 				BleConnectionWearable.GetWorkouts ();

@@ -77,9 +77,15 @@ namespace Android.Bluetooth
 
 	public class BluetoothDevice : Java.Lang.Object
 	{
-		internal BluetoothDevice (SimulatedBand band) { Band = band; }
+		readonly SimulatedBand band;
 
-		internal SimulatedBand Band { get; }
+		internal BluetoothDevice (SimulatedBand band) { this.band = band; }
+
+		/// <summary>A device is its address, as on Android: the band in range with that address, else the one it was found as.</summary>
+		internal SimulatedBand Band
+		{
+			get { var inRange = SimulatedBand.InRange; return inRange != null && inRange.Address == band.Address ? inRange : band; }
+		}
 		internal ProfileState ConnectionState { get; set; }
 
 		public string Name { get { return Band.Name; } }
