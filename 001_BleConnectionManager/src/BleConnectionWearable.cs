@@ -53,7 +53,7 @@ using Android.Bluetooth;
 
 namespace BleConnectionManager
 {
-    public class BleConnectionWearable : BleConnection
+    public partial class BleConnectionWearable : BleConnection
     {
         public const string SRVC_FIT_PRO = "00001533-1412-efde-1523-785feabcd123";
         public const string CHAR_FIT_PRO_REQUEST = "00001534-1412-efde-1523-785feabcd123";

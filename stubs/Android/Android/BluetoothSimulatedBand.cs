@@ -14,7 +14,7 @@ using Newtonsoft.Json;
 
 namespace Android.Bluetooth
 {
-	public class SimulatedBand
+	public partial class SimulatedBand
 	{
 		const string FitProService = "00001533-1412-efde-1523-785feabcd123";
 		const string RequestCharacteristic = "00001534-1412-efde-1523-785feabcd123";
