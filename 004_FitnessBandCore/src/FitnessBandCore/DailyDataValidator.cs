@@ -124,7 +124,8 @@ namespace FitnessBandCore
         {
             var webStride = (SyncingLayer.Instance.FitnessBandConnection as FitnessBandService).GetWalkStride();
 
-            var stride = webStride == 0 ? ActiveCalorieCalculations.GetActiveStrideLength(user.HeightMeters) : webStride;
+            // the band keeps its stride in cm
+            var stride = webStride == 0 ? ActiveCalorieCalculations.GetActiveStrideLength(user.HeightMeters) : webStride / 100.0;
 
             return stride;
         }
