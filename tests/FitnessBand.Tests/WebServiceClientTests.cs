@@ -107,6 +107,8 @@ namespace FitnessBand.Tests
 			int renewals = 0;
 			var gaveUp = new ManualResetEventSlim ();
 			var owner = new object ();
+			var appRenewer = FitnessBandCore.SyncingLayer.Instance;    // the app's own renewer sits out this test
+			MessageManager.RemoveListener (appRenewer, BaseRestRequest.RenewUserInfoRequest);
 			MessageManager.AddListener (owner, o => MessageManager.SendMessage (BaseRestRequest.UserInfoRenewed, "renewed" + (++renewals)), BaseRestRequest.RenewUserInfoRequest);
 			MessageManager.AddListener (owner, o => gaveUp.Set (), BaseRestRequest.UnauthorizedRequest);
 			try {
@@ -118,6 +120,7 @@ namespace FitnessBand.Tests
 			} finally {
 				MessageManager.RemoveListener (owner, BaseRestRequest.RenewUserInfoRequest);
 				MessageManager.RemoveListener (owner, BaseRestRequest.UnauthorizedRequest);
+				MessageManager.AddListener (appRenewer, appRenewer.HandleRenewUserInfoRequest, BaseRestRequest.RenewUserInfoRequest);
 			}
 		}
 
