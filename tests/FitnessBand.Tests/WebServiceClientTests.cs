@@ -114,11 +114,8 @@ namespace FitnessBand.Tests
 				new WeightRangeRequest ("u1", "old", DateTime.Today, DateTime.Today).Execute (r => { });
 
 				Assert.True (gaveUp.Wait (10000));
-				// The app's own renewer (SyncingLayer, once it runs) may answer first with the session's token.
 				var tokens = server.Requests.Where (r => r.Url.AbsolutePath.Contains ("weight/range")).Select (r => r.QueryString ["access_token"] + "|" + r.Headers ["Authorization"]).ToList ();
-				Assert.Equal (3, tokens.Count);
-				Assert.Equal ("old|", tokens [0]);
-				Assert.All (tokens.Skip (1), t => Assert.Matches (@"^(\w+)\|Bearer \1$", t));
+				Assert.Equal (new[] { "old|", "renewed1|Bearer renewed1", "renewed2|Bearer renewed2" }, tokens);
 			} finally {
 				MessageManager.RemoveListener (owner, BaseRestRequest.RenewUserInfoRequest);
 				MessageManager.RemoveListener (owner, BaseRestRequest.UnauthorizedRequest);
