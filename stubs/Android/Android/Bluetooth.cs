@@ -88,7 +88,7 @@ namespace Android.Bluetooth
 		}
 		internal ProfileState ConnectionState { get; set; }
 
-		public string Name { get { return Band.Name; } }
+		public string Name { get { return Band.AdvertisedName; } }
 		public string Address { get { return Band.Address; } }
 
 		public BluetoothGatt ConnectGatt (Context context, bool autoConnect, BluetoothGattCallback callback)
