@@ -531,6 +531,19 @@ namespace FitnessBandCore
 			return bandVersion;
 		}
 
+		/// <summary>
+		/// The FitPro band's link (null for a classic band), for FirmwareUpdater to put the band into DFU mode.
+		/// </summary>
+		public BleConnectionWearable GetBleConnectionWearable ()
+		{
+			return Wearable;
+		}
+
+		public BleScanner GetBleScanner ()
+		{
+			return BleScanner.Instance;
+		}
+
 		public bool SendBytesToFitnessBand (byte[] bytes)
 		{
 			return connection != null && connection.SendBytesToDevice (bytes);
@@ -682,7 +695,7 @@ namespace FitnessBandCore
 
 		public void NotifyFirmwareRevision (VersionData versionData)
 		{
-			bandVersion = versionData.ToString ();
+			bandVersion = versionData.Version;
 			bleVersionData = bandVersion;
 			if (translationClient != null) {
 				translationClient.NotifyFirmwareRevision (versionData);
