@@ -46,6 +46,7 @@ namespace BleConnectionManager
 
         public const int DEFAULT_TRANSFER_DELAY = 25;
         public const int LONG_TRANSFER_DELAY = 75;
+        public const int REPLY_TIMEOUT = 10000;
         
         private FirmwareDownloader.File file;
         private BleConnectionWearable connection;
@@ -68,6 +69,7 @@ namespace BleConnectionManager
         private object packetLock = new object();
         private bool packetIsTransferring = false;
         private bool packetIsPending = false;
+        private int replies = 0;
 
         public FirmwareUploader(FirmwareDownloader.File file, BleConnectionWearable connection,
             byte[] binData, byte[] metaData, byte[] bootloaderData)
@@ -102,6 +104,22 @@ namespace BleConnectionManager
 
         }
 
+        /// <summary>
+        /// A band that stops answering the control point fails the update: with no reply within
+        /// REPLY_TIMEOUT the error is reported and the link dropped, as for an error reply.
+        /// </summary>
+        private async void ExpectReply(UpdateError error)
+        {
+            int before = replies;
+            await Task.Delay(REPLY_TIMEOUT);
+            if (replies == before && connection.IsConnected)
+            {
+                updateListener.OnError(error);
+                connection.RemoveReceiveListener(this);
+                connection.Disconnect();
+            }
+        }
+
         private static void SetIntBackwards(byte[] data, int index, int length, int value)
         {
             for (int i = 0; i < length; ++i)
@@ -120,6 +138,7 @@ namespace BleConnectionManager
             SendDFUPacketBytesToDevice(connection, metaData);
             await Task.Delay(4500); // wait for end init send
             connection.SendBytesToDevice(new byte[] { INITIALIZE_DFU_PARAMETERS_REQUEST, END_INIT_PACKET }, connection.dfuControlPointCharacteristic, GattWriteType.Default);
+            ExpectReply(UpdateError.ErrorWhileInitializing);
         }
 
         private async void DfuPacketStart()
@@ -245,6 +264,7 @@ namespace BleConnectionManager
                         bootCt++;
                     }
                 }
+                ExpectReply(UpdateError.ErrorWhileTransferring);
                 DfuPacketNextEnd();
         }
 
@@ -252,6 +272,7 @@ namespace BleConnectionManager
         {
             System.Console.WriteLine("Majora 4");
             connection.SendBytesToDevice(new byte[]{VALIDATE_FIRMWARE_REQUEST}, connection.dfuControlPointCharacteristic, GattWriteType.Default);
+            ExpectReply(UpdateError.ErrorWhileValidating);
         }
 
         private void DfuActivateAndReset()
@@ -267,6 +288,7 @@ namespace BleConnectionManager
         {
             if (characteristicUuid.ToUpper() == "00001531-1212-EFDE-1523-785FEABCD123")
             {
+                replies++;
                 if (bytes.Length >= 3 && bytes[0] == RESPONSE_CODE && bytes[1] == START_DFU_REQUEST)
                 {
                     if (bytes[2] > 0x01)
@@ -379,6 +401,7 @@ namespace BleConnectionManager
                 SetIntBackwards(dataBuffer, 4, 4, bootLength);
             }
             SendDFUPacketBytesToDevice(connection, dataBuffer);
+            fwUploader.ExpectReply(UpdateError.ErrorWhileInitializing);
             await Task.Delay(4500);
             connection.ReadCharacteristic(connection.dfuVersionCharacteristic);
         }
