@@ -13,7 +13,7 @@ namespace FitnessBand.Tests
 	{
 		const string UserId = "user-1";
 
-		static SimulatedBand SignedInWithSavedBand ()
+		internal static SimulatedBand SignedInWithSavedBand ()
 		{
 			TestApp.Init ();
 			TestApp.Server.Answer = r => (200, "{}");
@@ -34,7 +34,7 @@ namespace FitnessBand.Tests
 			return band;
 		}
 
-		static object WaitFor (string message, Action start, int millis = 30000)
+		internal static object WaitFor (string message, Action start, int millis = 30000)
 		{
 			object got = null;
 			var listener = new object ();
