@@ -304,6 +304,8 @@ namespace BleConnectionManager
             {
                 return new BleConnectionWearable(bleDevice, callbacks, logger, bandDb);
             }
+            if (bleDevice.DeviceType == BleDeviceType.National)
+                return new BleConnectionNational(bleDevice, callbacks, logger);
             return new BleConnection(bleDevice, callbacks, logger);
         }
 

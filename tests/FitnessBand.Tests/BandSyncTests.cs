@@ -11,26 +11,33 @@ namespace FitnessBand.Tests
 	/// <summary>A sync as the app runs it: SyncingLayer finds the saved band, connects and reads it.</summary>
 	public class BandSyncTests
 	{
-		const string UserId = "user-1";
+		/// <summary>Each test's own user, so that one test's days are not another's.</summary>
+		readonly string UserId = "sync-" + Guid.NewGuid ().ToString ("N");
 
-		static SimulatedBand SignedInWithSavedBand ()
+		SimulatedBand SignedInWithSavedBand (bool classic = false)
 		{
 			TestApp.Init ();
 			TestApp.Server.Answer = r => (200, "{}");
 			if (Android.App.Application.Context == null)
 				new Android.App.Application ();
 			var band = SimulatedBand.Load (BandLinkTests.SampleBand ());
+			if (classic) {
+				band.Model = "classic";
+				band.Name = "Vantor Classic";
+				band.Address = "F0:0D:1A:2B:00:02";
+			}
 			var layer = SyncingLayer.Instance;
 			if (layer.FitnessBandConnection.IsConnected ())
 				WaitFor ("BLE_DEVICE_DISCONNECTED", () => layer.FitnessBandConnection.DisconnectDevice ());
 			layer.UserSession.AccessToken = "token";
 			layer.UserSession.UserId = UserId;
 			layer.UserSession.User = new UserDetailsResponse.User { UserId = UserId, WeightKg = 75, HeightMeters = 1.75, fitnessBand = new UserDetailsResponse.Fitnessband () };
+			layer.FitnessBandDataManager.DeleteUsers ();
 			layer.FitnessBandDataManager.SaveUser (layer.UserSession.User);
 			layer.hasCompletedSetup = true;
 			layer.FitnessBandDataManager.SaveWebSyncLog (new WebSyncLog { UserId = UserId, SyncFromWeb = true, SyncTime = DateTimeUtils.UnixTimeNow () });
 			CrossPrefs.putString (FitnessBandService.BLUETOOTH_IDENTIFIER, band.Address);
-			CrossPrefs.putString (PrefConsts.CONNECTED_DEVICE_TYPE, "link");
+			CrossPrefs.putString (PrefConsts.CONNECTED_DEVICE_TYPE, classic ? "classic" : "link");
 			return band;
 		}
 
@@ -68,6 +75,23 @@ namespace FitnessBand.Tests
 			Assert.Equal (goalCaloriesConsumed, band.GoalSettings.CaloriesConsumed);
 			Assert.Equal (750, band.UserSettings.WeightKgTenths);
 			Assert.InRange ((band.Clock - DateTime.Now).TotalSeconds, -5, 5);
+		}
+
+		[Fact]
+		public void AClassicBandsSyncStoresItsDaysSleepAndRuns ()
+		{
+			var band = SignedInWithSavedBand (classic: true);
+			var today = band.Days.Single (d => d.DaysAgo == 0);
+			var layer = SyncingLayer.Instance;
+
+			WaitFor ("FINISHED_WEB_SYNC", () => WaitFor ("FINISHED_SYNC", () => layer.SyncDeviceData ()));
+
+			var start = DateTimeUtils.BeginningOfDayLocal (DateTime.Today);
+			var now = DateTimeUtils.UnixTimeNow ();
+			var steps = layer.FitnessBandDataManager.GetStepItems (UserId, start, now);
+			Assert.Equal (today.Hours.Where (h => h.At < DateTime.Now.Hour).Sum (h => h.WalkSteps + h.RunSteps), steps.Where (s => s.EndTime <= now).Sum (s => s.Steps));
+			Assert.NotEmpty (layer.FitnessBandDataManager.GetSleepItems (UserId));
+			Assert.NotEmpty (layer.FitnessBandDataManager.GetWorkoutItems (UserId, false));
 		}
 
 		[Fact]

@@ -11,16 +11,16 @@ namespace FitnessBandCore
 		public void Start()
 		{
 			byte[] data = { 0x07, 0x1e, 0x00, 0x64, 0x6f, 0x00, 0x00, 0x00, 0x01, 0x00 };
-			Bluetooth.TranslateBluetoothData(Uuids.CHAR_RSC_MEASUREMENT, data, this);
+			Bluetooth.Bluetooth.TranslateBluetoothData(Uuids.CHAR_RSC_MEASUREMENT, data, this);
 			
 			data = new byte[] { 0x02, 0x71, 0x01, 0xb4, 0x01, 0x02, 0x03, 0x04};
-			Bluetooth.TranslateBluetoothData(Uuids.CHAR_RSC_MEASUREMENT, data, this);
+			Bluetooth.Bluetooth.TranslateBluetoothData(Uuids.CHAR_RSC_MEASUREMENT, data, this);
 
 			data = new byte[] { 0x05, 0x00, 0x00, 0x00, 0x00, 0x6f};
-			Bluetooth.TranslateBluetoothData(Uuids.CHAR_RSC_MEASUREMENT, data, this);
+			Bluetooth.Bluetooth.TranslateBluetoothData(Uuids.CHAR_RSC_MEASUREMENT, data, this);
 
 			data = new byte[] { 0x00, 0x11, 0x00, 0x9f};
-			Bluetooth.TranslateBluetoothData(Uuids.CHAR_RSC_MEASUREMENT, data, this);
+			Bluetooth.Bluetooth.TranslateBluetoothData(Uuids.CHAR_RSC_MEASUREMENT, data, this);
 		}
 			
 		public void NotifyLinkCommand(string modelNo, int customer, int product, int year, string date, string serialNo)

@@ -1,7 +1,9 @@
 /*
- * The classic band's command packets. Every packet is 20 bytes and opens with a two-byte header:
- * 0x5A and the command for what the phone sends, 0xA5 and the same command for the band's reply.
- * Byte 17 marks the last packet of a reply (2) and byte 18 holds the packet's index.
+ * The classic band's command packets. Every packet is 20 bytes and opens with a two-byte header,
+ * 0xA5 and the command, the same both ways: the band answers a command under its header (a watch
+ * setting packet is echoed whole). Byte 17 marks the last packet of a reply (2) and byte 18 holds
+ * the packet's index. The band's data come as packets of their own kinds (DAILY_DATA ... RUN_DATA,
+ * read by Bluetooth.TranslateBluetoothData), the transfer closed by GET_DATA_END.
  */
 namespace FitnessBandCore
 {
@@ -9,8 +11,7 @@ namespace FitnessBandCore
 	{
 		public const int PACKET_SIZE = 20;
 
-		const byte SEND = 0x5A;
-		const byte RETURN = 0xA5;
+		const byte HEADER = 0xA5;
 
 		public const byte LINK_COMMAND = 0x01;
 		public const byte WATCH_SETTING = 0x02;
@@ -26,37 +27,39 @@ namespace FitnessBandCore
 		public const byte PUSH_MESSAGE = 0x0C;
 		public const byte DELETE_DATA = 0x0D;
 		public const byte DFU_MODE = 0x0E;
+		public const byte GET_DAILY_DATA = 0x0F;
+		public const byte DAILY_DATA = 0x10;
+		public const byte HOURLY_DATA = 0x11;
+		public const byte SLEEP_DATA = 0x12;
+		public const byte SLEEP_TYPES = 0x13;
+		public const byte RUN_DATA = 0x14;
 
-		public static readonly byte[] SEND_LINK_COMMAND = Packet (SEND, LINK_COMMAND);
-		public static readonly byte[] SEND_GET_RUN_DATA = Packet (SEND, GET_RUN_DATA);
-		public static readonly byte[] SEND_GET_SLEEP_DATA = Packet (SEND, GET_SLEEP_DATA);
-		public static readonly byte[] SEND_GET_IN_CALORIES = Packet (SEND, GET_IN_CALORIES);
-		public static readonly byte[] SEND_DELETE_DATA = Packet (SEND, DELETE_DATA);
-		public static readonly byte[] CLASSIC_DFU_MODE = Packet (SEND, DFU_MODE);
+		public static readonly byte[] SEND_LINK_COMMAND = Packet (LINK_COMMAND);
+		public static readonly byte[] SEND_GET_RUN_DATA = Packet (GET_RUN_DATA);
+		public static readonly byte[] SEND_GET_DAILY_DATA = Packet (GET_DAILY_DATA);
+		public static readonly byte[] SEND_GET_SLEEP_DATA = Packet (GET_SLEEP_DATA);
+		public static readonly byte[] SEND_GET_IN_CALORIES = Packet (GET_IN_CALORIES);
+		public static readonly byte[] SEND_DELETE_DATA = Packet (DELETE_DATA);
+		public static readonly byte[] CLASSIC_DFU_MODE = Packet (DFU_MODE);
 
-		public static readonly byte[] RETURN_LINK_COMMAND = { RETURN, LINK_COMMAND };
-		public static readonly byte[] RETURN_WATCH_SETTING = { RETURN, WATCH_SETTING };
-		public static readonly byte[] RETURN_GET_SETTING = { RETURN, GET_SETTING };
-		public static readonly byte[] RETURN_REGULATE_STRIDE = { RETURN, REGULATE_STRIDE };
-		public static readonly byte[] RETURN_GET_DATA_END = { RETURN, GET_DATA_END };
-		public static readonly byte[] RETURN_GET_SLEEP_NO_DATA = { RETURN, GET_SLEEP_NO_DATA };
-		public static readonly byte[] RETURN_SET_IN_CALORIES = { RETURN, SET_IN_CALORIES };
-		public static readonly byte[] RETURN_GET_IN_CALORIES = { RETURN, GET_IN_CALORIES };
-		public static readonly byte[] RETURN_SET_VIBRATION = { RETURN, SET_VIBRATION };
-		public static readonly byte[] RETURN_PUSH_MESSAGE = { RETURN, PUSH_MESSAGE };
-		public static readonly byte[] RETURN_DELETE_DATA = { RETURN, DELETE_DATA };
+		public static readonly byte[] RETURN_LINK_COMMAND = { HEADER, LINK_COMMAND };
+		public static readonly byte[] RETURN_WATCH_SETTING = { HEADER, WATCH_SETTING };
+		public static readonly byte[] RETURN_GET_SETTING = { HEADER, GET_SETTING };
+		public static readonly byte[] RETURN_REGULATE_STRIDE = { HEADER, REGULATE_STRIDE };
+		public static readonly byte[] RETURN_GET_DATA_END = { HEADER, GET_DATA_END };
+		public static readonly byte[] RETURN_GET_SLEEP_NO_DATA = { HEADER, GET_SLEEP_NO_DATA };
+		public static readonly byte[] RETURN_SET_IN_CALORIES = { HEADER, SET_IN_CALORIES };
+		public static readonly byte[] RETURN_GET_IN_CALORIES = { HEADER, GET_IN_CALORIES };
+		public static readonly byte[] RETURN_SET_VIBRATION = { HEADER, SET_VIBRATION };
+		public static readonly byte[] RETURN_PUSH_MESSAGE = { HEADER, PUSH_MESSAGE };
+		public static readonly byte[] RETURN_DELETE_DATA = { HEADER, DELETE_DATA };
 
-		public static byte[] Packet (byte direction, byte command)
+		public static byte[] Packet (byte command)
 		{
 			var packet = new byte[PACKET_SIZE];
-			packet [0] = direction;
+			packet [0] = HEADER;
 			packet [1] = command;
 			return packet;
-		}
-
-		public static byte[] SendPacket (byte command)
-		{
-			return Packet (SEND, command);
 		}
 	}
 }

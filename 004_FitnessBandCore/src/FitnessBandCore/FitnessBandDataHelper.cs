@@ -40,7 +40,7 @@ namespace FitnessBandCore
 
 		static byte[] NumberedPacket (byte command, int index, bool last)
 		{
-			var packet = FitnessBandConsts.SendPacket (command);
+			var packet = FitnessBandConsts.Packet (command);
 			packet [LAST_PACKET_INDEX] = (byte)(last ? 2 : 0);
 			packet [PACKET_INDEX] = (byte)index;
 			return packet;
@@ -95,7 +95,7 @@ namespace FitnessBandCore
 
 		public static byte[] CreateInCaloriePacket (int inCalories, int weightKg, int outCalories, int distanceMeters, int steps)
 		{
-			var packet = FitnessBandConsts.SendPacket (FitnessBandConsts.SET_IN_CALORIES);
+			var packet = FitnessBandConsts.Packet (FitnessBandConsts.SET_IN_CALORIES);
 			PutInt (packet, 2, 2, inCalories);
 			PutInt (packet, 4, 2, weightKg);
 			PutInt (packet, 6, 2, outCalories);
@@ -121,7 +121,7 @@ namespace FitnessBandCore
 
 		public static byte[] CreateRegulateStridePacket (int walkStrideCm, int runStrideCm)
 		{
-			var packet = FitnessBandConsts.SendPacket (FitnessBandConsts.REGULATE_STRIDE);
+			var packet = FitnessBandConsts.Packet (FitnessBandConsts.REGULATE_STRIDE);
 			PutInt (packet, 2, 2, walkStrideCm);
 			PutInt (packet, 4, 2, runStrideCm);
 			return packet;

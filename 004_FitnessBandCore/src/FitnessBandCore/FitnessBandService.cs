@@ -4,6 +4,8 @@
  * connection's wearable protocol (FitPro bands) or the classic packets. It tells the app what
  * happens through MessageManager (BLE_SCAN_*, BLE_DEVICE_*, DEVICE_LINK_FAIL, SET_SETTINGS_TO_DEVICE,
  * SYNC_ATTEMPTED_BLUETOOTH_OFF) and hands received data to SyncingLayer's FitnessBandCommCallbacks.
+ * A classic band's packets are read by Bluetooth.TranslateBluetoothData with the service as the
+ * translation client (and passed on to a client set with SetBluetoothTranslationClient).
  * The saved band is kept in the preferences BLUETOOTH_IDENTIFIER and BLUETOOTH_DISPLAY_NAME; the
  * band model the user picked in CONNECTED_DEVICE_TYPE.
  */
@@ -18,7 +20,7 @@ using bellalio;
 
 namespace FitnessBandCore
 {
-	public class FitnessBandService : FitnessBandConnection, BluetoothCommManager, DeviceDiscoveryCallback, DeviceConnectionCallback, DeviceReadCallback
+	public class FitnessBandService : FitnessBandConnection, BluetoothCommManager, BluetoothTranslationClient, DeviceDiscoveryCallback, DeviceConnectionCallback, DeviceReadCallback
 	{
 		public const string TAG = "FitnessBandService";
 		public const string BLUETOOTH_IDENTIFIER = SyncingLayer.BLUETOOTH_IDENTIFIER;
@@ -646,6 +648,9 @@ namespace FitnessBandCore
 		{
 			batteryLevel = level;
 			batteryLevelListeners.ToList ().ForEach (x => x.BatteryLevelChange (level));
+			if (translationClient != null) {
+				translationClient.NotifyBatteryLevel (level);
+			}
 		}
 
 		public void NotifyWatchSetting (FitnessBandSetting setting)
@@ -658,6 +663,98 @@ namespace FitnessBandCore
 		{
 			if (callbacks != null) {
 				callbacks.RunDataReceived (run);
+			}
+			Forward (x => x.NotifyNewRunData (run));
+		}
+
+		/// <summary>
+		/// A classic band's day goes to the daily request that asked for it, else straight to the store.
+		/// </summary>
+		public void NotifyNewDailyData (DailyData dailyData)
+		{
+			GetDailyDataCommunication request;
+			lock (communicationQueue) {
+				request = communicationQueue.FirstOrDefault () as GetDailyDataCommunication;
+			}
+			if (request != null) {
+				request.Deliver (dailyData);
+			} else if (callbacks != null) {
+				callbacks.DailyDataReceived (dailyData);
+			}
+			Forward (x => x.NotifyNewDailyData (dailyData));
+		}
+
+		public void NotifyNewSleepData (SleepData sleepData)
+		{
+			if (callbacks != null) {
+				callbacks.SleepDataReceived (sleepData);
+			}
+			Forward (x => x.NotifyNewSleepData (sleepData));
+		}
+
+		/// <summary>
+		/// A bad run or sleep record fails the request that asked for it.
+		/// </summary>
+		public void NotifyBadRunData ()
+		{
+			BadDataFor<GetRunCommunication> ();
+			Forward (x => x.NotifyBadRunData ());
+		}
+
+		public void NotifyBadSleepData ()
+		{
+			BadDataFor<GetSleepCommunication> ();
+			Forward (x => x.NotifyBadSleepData ());
+		}
+
+		void BadDataFor<T> () where T : BluetoothCommunication
+		{
+			BluetoothCommunication head;
+			lock (communicationQueue) {
+				head = communicationQueue.FirstOrDefault ();
+			}
+			Tuple<Action, Action> actions;
+			if (head is T && finishActions.TryGetValue (head, out actions) && actions.Item2 != null) {
+				actions.Item2 ();
+			}
+		}
+
+		public void NotifyLinkCommand (string modelNo, int version, int customer, int product, string date, string serialNo)
+		{
+			linkCommandData = string.Format ("{0} v{1} customer {2} product {3} {4} #{5}", modelNo, version, customer, product, date, serialNo);
+			Forward (x => x.NotifyLinkCommand (modelNo, version, customer, product, date, serialNo));
+		}
+
+		public void NotifyNewCalibration (int walkStride, int runStride)
+		{
+			this.walkStride = walkStride;
+			this.runStride = runStride;
+			Forward (x => x.NotifyNewCalibration (walkStride, runStride));
+		}
+
+		public void NotifyRscMeasurement (Bluetooth.RscMeasurement measurement)
+		{
+			rscListeners.ToList ().ForEach (x => x.RscUpdate (measurement));
+			Forward (x => x.NotifyRscMeasurement (measurement));
+		}
+
+		public void NotifyAlertLevel (int alertLevel) { Forward (x => x.NotifyAlertLevel (alertLevel)); }
+		public void NotifyRscFeatures (Bluetooth.RscFeatures features) { Forward (x => x.NotifyRscFeatures (features)); }
+		public void NotifySensorLocation (Bluetooth.SensorLocation location) { Forward (x => x.NotifySensorLocation (location)); }
+		public void NotifyTxPowerLevel (int level) { Forward (x => x.NotifyTxPowerLevel (level)); }
+		public void NotifySerialNumber (string serial) { Forward (x => x.NotifySerialNumber (serial)); }
+		public void NotifyManufacturerName (string name) { Forward (x => x.NotifyManufacturerName (name)); }
+		public void NotifyNewRunDataPacket () { Forward (x => x.NotifyNewRunDataPacket ()); }
+		public void NotifyNewDailyDataPacket () { Forward (x => x.NotifyNewDailyDataPacket ()); }
+		public void NotifyNewSleepDataPacket () { Forward (x => x.NotifyNewSleepDataPacket ()); }
+		public void NotifyNewCalorieData (CalorieData calorieData) { Forward (x => x.NotifyNewCalorieData (calorieData)); }
+		public void NotifyNewCurrentCalorieData (int caloriesIn, int caloriesOut, int distance, int steps, int heartRateBpm) { Forward (x => x.NotifyNewCurrentCalorieData (caloriesIn, caloriesOut, distance, steps, heartRateBpm)); }
+
+		void Forward (Action<BluetoothTranslationClient> notify)
+		{
+			var client = translationClient;
+			if (client != null) {
+				notify (client);
 			}
 		}
 
@@ -682,7 +779,7 @@ namespace FitnessBandCore
 
 		public void NotifyFirmwareRevision (VersionData versionData)
 		{
-			bandVersion = versionData.ToString ();
+			bandVersion = versionData.Version;
 			bleVersionData = bandVersion;
 			if (translationClient != null) {
 				translationClient.NotifyFirmwareRevision (versionData);
@@ -755,13 +852,14 @@ namespace FitnessBandCore
 		}
 
 		/// <summary>
-		/// Classic packets go to the request at the head of the queue.
+		/// Classic packets are read for their data, then go to the request at the head of the queue.
 		/// </summary>
 		public void OnBytesReceivedFromDevice (BleConnection connection, byte[] bytes, string characteristicUuid)
 		{
 			if (Wearable != null) {
 				return;
 			}
+			Bluetooth.Bluetooth.TranslateBluetoothData (characteristicUuid, bytes, this);
 			BluetoothCommunication head;
 			lock (communicationQueue) {
 				head = communicationQueue.FirstOrDefault ();

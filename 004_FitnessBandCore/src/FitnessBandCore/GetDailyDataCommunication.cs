@@ -1,6 +1,7 @@
 /*
  * Reads the days the band holds: the daily totals, then each day's hours, then each day's heart
- * rates, and hands every day on as a DailyData (Year counted from 2000, 24 hourlies). Today's data
+ * rates, and hands every day on as a DailyData (Year counted from 2000, 24 hourlies). A classic band
+ * sends its days as data packets, read by the band service and handed to Deliver. Today's data
  * and heart rates stay in the statics that the syncer reads once the current totals come in.
  */
 using System;
@@ -32,12 +33,12 @@ namespace FitnessBandCore
 			if (startedCallback != null) {
 				startedCallback ();
 			}
+			MessageManager.SendMessage (SyncMessageManagerConsts.SYNC_SENDING_DAILY_GET, null);
 			if (BleConnectionWearable == null) {
-				Logger.L ("Bluetooth", "NO GETDAILYDATACOMMUNICATION ON NON-IFIT PRO DEVICES");
-				Finish ();
+				FitnessBandDataHelper.LogBytesSent (FitnessBandConsts.SEND_GET_DAILY_DATA);
+				BluetoothCommManager.SendBytesToFitnessBand (FitnessBandConsts.SEND_GET_DAILY_DATA);
 				return;
 			}
-			MessageManager.SendMessage (SyncMessageManagerConsts.SYNC_SENDING_DAILY_GET, null);
 			Logger.L ("Bluetooth", "SendGetDailyAll");
 			BleConnectionWearable.GetDailyAll ();
 		}
@@ -114,7 +115,19 @@ namespace FitnessBandCore
 			RequestNextDay ();
 		}
 
-		void Deliver (DailyData data)
+		/// <summary>
+		/// A classic band's days come as packets that the band service reads and hands here; the
+		/// transfer ends with GET_DATA_END.
+		/// </summary>
+		public override void CommunicationReceived (byte[] bytes)
+		{
+			base.CommunicationReceived (bytes);
+			if (BleConnectionWearable == null && FitnessBandDataHelper.HeadersMatch (bytes, FitnessBandConsts.RETURN_GET_DATA_END)) {
+				Finish ();
+			}
+		}
+
+		public void Deliver (DailyData data)
 		{
 			if (data.IsToday ()) {
 				TodaysSyncedData = data;

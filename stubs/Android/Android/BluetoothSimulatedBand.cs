@@ -196,6 +196,8 @@ namespace Android.Bluetooth
 
 		internal IDictionary<string, string[]> Services {
 			get {
+				if (IsClassic)
+					return ClassicServices;
 				return new Dictionary<string, string[]> {
 					{ FitProService, new [] { RequestCharacteristic, ReplyCharacteristic } },
 					{ BatteryService, new [] { BatteryLevelCharacteristic } },
@@ -207,6 +209,8 @@ namespace Android.Bluetooth
 		/// <summary>Flags, then the FitPro block [A5 01 02, DD pair key (little-endian), CC type revision], then the name.</summary>
 		internal byte[] ScanRecord ()
 		{
+			if (IsClassic)
+				return ClassicScanRecord ();
 			int key = Convert.ToInt32 (PairKey, 16);
 			var record = new List<byte> { 2, 0x01, 0x06, 10, 0xFF, 0xA5, 0x01, 0x02, 0xDD, (byte)key, (byte)(key >> 8), 0xCC, HardwareType, HardwareRevision };
 			byte[] name = Encoding.ASCII.GetBytes (Name);
@@ -272,6 +276,10 @@ namespace Android.Bluetooth
 		/// <summary>Takes one packet of a request: [0xFE, 2, length, count] opens a message, then packets 0, 1, ... and 0xFF.</summary>
 		internal void Write (string characteristicUuid, byte[] packet)
 		{
+			if (IsClassic) {
+				ClassicWrite (characteristicUuid, packet);
+				return;
+			}
 			if (characteristicUuid != RequestCharacteristic || packet.Length < 2)
 				return;
 			byte[] message = null;
