@@ -285,7 +285,7 @@ namespace FitnessBandAndroid
 			}
 		}
 
-		private void CountryPicked(IfitCountry c)
+		private void CountryPicked(FenrevioCountry c)
 		{
 			Provider.User.personal.country = "" + c.Code;
 

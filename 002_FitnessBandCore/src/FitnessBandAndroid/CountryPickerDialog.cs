@@ -15,14 +15,14 @@ namespace FitnessBandAndroid
 
 	public class CountryPickerDialog : Android.Support.V4.App.DialogFragment
 	{
-		Action<IfitCountry> Callback;
+		Action<FenrevioCountry> Callback;
 		public CountryPickerProvider Provider;
 
-		IfitCountry country;
+		FenrevioCountry country;
 
 		Spinner spinner;
 
-		public CountryPickerDialog(CountryPickerProvider provider, Action<IfitCountry> callback)
+		public CountryPickerDialog(CountryPickerProvider provider, Action<FenrevioCountry> callback)
 		{
 			Provider = provider;
 			Callback = callback;

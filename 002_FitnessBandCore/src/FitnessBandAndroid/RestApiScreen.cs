@@ -215,7 +215,7 @@ namespace FitnessBandAndroid
 		private void btnDeleteWorkoutFromHistoryPressed ()
 		{
 			DeleteWorkoutFromHistoryRequest req = new DeleteWorkoutFromHistoryRequest (historyWid, accessToken, userId);
-			req.Execute (delegate(IfitResponse response)
+			req.Execute (delegate(FenrevioResponse response)
 			{
 				if(response == null)
 				{
@@ -493,7 +493,7 @@ namespace FitnessBandAndroid
 		private void btnLogWeightPressed ()
 		{
 			LogWeightRequest request = new LogWeightRequest (accessToken, userId, 60, 20, 17, System.DateTime.Now, "notes");
-			request.Execute (delegate(IfitResponse response) {
+			request.Execute (delegate(FenrevioResponse response) {
 				if(response == null)
 				{
 					this.Toaster("LogWeightRequest failed");

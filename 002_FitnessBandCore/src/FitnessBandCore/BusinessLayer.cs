@@ -275,7 +275,7 @@ namespace FitnessBandCore
 	    }
 
         #region -- Weight Related -- 
-		public void LogWeight(double kg, Action<IfitResponse> callback)
+		public void LogWeight(double kg, Action<FenrevioResponse> callback)
 		{
 			SyncingLayer.LogWeight (kg, callback);
 		}
@@ -419,27 +419,27 @@ namespace FitnessBandCore
             SyncingLayer.RedeemPromoCode (userId, code, callback);
 		}
         #region -- Follow Related --
-		public void FollowUser(string id, Action<IfitResponse> callback)
+		public void FollowUser(string id, Action<FenrevioResponse> callback)
 	    {
 	        this.SyncingLayer.FollowUser (id, callback);
 	    }
 
-		public void UnfollowUser(string id, Action<IfitResponse> callback)
+		public void UnfollowUser(string id, Action<FenrevioResponse> callback)
 	    {
 	        this.SyncingLayer.UnfollowUser (id, callback);
 	    }
 
-		public void ApproveUser(string id, Action<IfitResponse> callback)
+		public void ApproveUser(string id, Action<FenrevioResponse> callback)
 	    {
 	        this.SyncingLayer.ApproveUser (id, callback);
 	    }
 
-		public void IgnoreUser(string id, Action<IfitResponse> callback)
+		public void IgnoreUser(string id, Action<FenrevioResponse> callback)
 		{
 			SyncingLayer.IgnoreUser (id, callback);
 		}
 
-		public void RemoveUser(string id, Action<IfitResponse> callback)
+		public void RemoveUser(string id, Action<FenrevioResponse> callback)
 		{
 			SyncingLayer.RemoveUser (id, callback);
 		}
@@ -451,7 +451,7 @@ namespace FitnessBandCore
 			this.SyncingLayer.UserLookupQuery (query, callback);
 		}
 
-		public void StartNewConversationMessage(string text, List<string> recipients, Action<IfitResponse> callback)
+		public void StartNewConversationMessage(string text, List<string> recipients, Action<FenrevioResponse> callback)
 		{
 			this.SyncingLayer.StartNewConversationMessage (text, recipients, callback);
 		}
@@ -461,7 +461,7 @@ namespace FitnessBandCore
 			this.SyncingLayer.ReplyToConversation (conversationId, message, callback);
 		}
 
-		public void UnsubscribeFromConversation(string conversationId, Action<IfitResponse> callback)
+		public void UnsubscribeFromConversation(string conversationId, Action<FenrevioResponse> callback)
 		{
 			this.SyncingLayer.UnsubscribeFromConversation (conversationId, callback);
 		}
@@ -524,12 +524,12 @@ namespace FitnessBandCore
 
 		#endregion
 
-		public void ConnectUserToFacebook(string facebookAccessToken, Action<IfitResponse> callback)
+		public void ConnectUserToFacebook(string facebookAccessToken, Action<FenrevioResponse> callback)
 		{
 			SyncingLayer.ConnectUserToFacebook (facebookAccessToken, callback);
 		}
 
-		public void DisconnectUserFromFacebook(Action<IfitResponse> callback)
+		public void DisconnectUserFromFacebook(Action<FenrevioResponse> callback)
 		{
 			SyncingLayer.DisconnectUserFromFacebook (callback);
 		}

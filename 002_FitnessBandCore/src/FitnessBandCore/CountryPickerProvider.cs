@@ -6,11 +6,11 @@ namespace FitnessBandCore
 {
     public class CountryPickerProvider : PickerProvider
     {
-        private List<IfitCountry> countries;
+        private List<FenrevioCountry> countries;
 
         public CountryPickerProvider()
         {
-            countries = IfitCountry.SupportedCountries();
+            countries = FenrevioCountry.SupportedCountries();
         }
 
         public String StartCountryCode { get; set; }
@@ -35,14 +35,14 @@ namespace FitnessBandCore
             return IndexOfCountry(StartCountryCode);
         }
 
-        public IfitCountry CountryAtRow(int row)
+        public FenrevioCountry CountryAtRow(int row)
         {
             return countries[row];
         }
 
         private int IndexOfCountry(String countryCode)
         {
-            List<IfitCountry> countries = IfitCountry.SupportedCountries();
+            List<FenrevioCountry> countries = FenrevioCountry.SupportedCountries();
             for (int i=0; i<countries.Count; i++) {
                 if (countries[i].Code.Equals(countryCode)) 
                 {

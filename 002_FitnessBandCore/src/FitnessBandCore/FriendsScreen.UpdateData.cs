@@ -402,13 +402,13 @@ namespace FitnessBandCore
 			});
 		}
 
-		public async Task<IfitResponse> UserFollowRequestWithTimeout (string id, UserFollowActionTypes actionType)
+		public async Task<FenrevioResponse> UserFollowRequestWithTimeout (string id, UserFollowActionTypes actionType)
 		{
 			// A null response from the request completes the task with null; every caller treats
 			// null as failure.
-			var tcsWithTimeout = new TaskCompletionSource<IfitResponse>();
+			var tcsWithTimeout = new TaskCompletionSource<FenrevioResponse>();
 
-			new UserFollowRequest (BusinessLayer.UserSession.AccessToken, id, actionType).Execute(delegate(IfitResponse response)
+			new UserFollowRequest (BusinessLayer.UserSession.AccessToken, id, actionType).Execute(delegate(FenrevioResponse response)
 				{
 					if (response != null)
 					{
@@ -429,7 +429,7 @@ namespace FitnessBandCore
 		{
 			// Progress shows first. On success it stays up through the follow-back dialog, and
 			// that dialog's choice later hides it; on failure it is hidden here.
-			IfitResponse response = null;
+			FenrevioResponse response = null;
 			RunOnMainThread (delegate {
 				ShowProgress ();
 			});
@@ -458,7 +458,7 @@ namespace FitnessBandCore
 		{
 			// Success re-downloads the list in followed mode, hides progress and confirms; failure
 			// shows an error and hides progress.
-			IfitResponse response = null;
+			FenrevioResponse response = null;
 
 			RunOnMainThread (delegate {
 				ShowProgress ();
@@ -502,7 +502,7 @@ namespace FitnessBandCore
 		{
 			// async void, so it returns before the request completes. Progress shows until the
 			// success or failure branch hides it.
-			IfitResponse response = null;
+			FenrevioResponse response = null;
 
 			RunOnMainThread (delegate {
 				ShowProgress ();
@@ -528,7 +528,7 @@ namespace FitnessBandCore
 			}
 		}
 
-		private void FollowedUserSuccess(IfitResponse response, string id)
+		private void FollowedUserSuccess(FenrevioResponse response, string id)
 		{
 			// Marks the user as followed in fModel, so the current rows show the change without a
 			// new search.
@@ -551,7 +551,7 @@ namespace FitnessBandCore
 		public async void UnfollowUser(string id)
 		{
 			// Mirrors FollowUser with the Unfollow action.
-			IfitResponse response = null;
+			FenrevioResponse response = null;
 
 			RunOnMainThread (delegate {
 				ShowProgress ();
@@ -577,7 +577,7 @@ namespace FitnessBandCore
 			}
 		}
 
-		private void UnfollowedUserSuccess(IfitResponse response, string id)
+		private void UnfollowedUserSuccess(FenrevioResponse response, string id)
 		{
 			// Clears the followed flag in fModel. It re-downloads the list in followed mode, and
 			// in every mode rebuilds the view from fModel.

@@ -6,11 +6,11 @@ namespace FitnessBandCore
 {
     public class TimeZonePickerProvider : PickerProvider
     {
-        private List<IfitTimeZone> timeZones;
+        private List<FenrevioTimeZone> timeZones;
 
         public TimeZonePickerProvider()
         {
-            timeZones = IfitTimeZone.SupportedTimeZones();
+            timeZones = FenrevioTimeZone.SupportedTimeZones();
         }
 
         public int StartTimeZoneHourOffset { get; set; }
@@ -37,7 +37,7 @@ namespace FitnessBandCore
 
         private int IndexOfTimeZone(int hourOffset)
         {
-            List<IfitTimeZone> timeZones = IfitTimeZone.SupportedTimeZones();
+            List<FenrevioTimeZone> timeZones = FenrevioTimeZone.SupportedTimeZones();
             for (int i = 0; i < timeZones.Count; i++)
             {
                 if (hourOffset == timeZones[i].HourOffset)
@@ -49,7 +49,7 @@ namespace FitnessBandCore
             return (-1);
         }
 
-        public IfitTimeZone TimeZoneAtRow(int row)
+        public FenrevioTimeZone TimeZoneAtRow(int row)
         {
             return timeZones[row];
         }

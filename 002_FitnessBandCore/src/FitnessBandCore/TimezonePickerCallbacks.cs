@@ -4,7 +4,7 @@ namespace FitnessBandCore
 {
 	public interface TimeZonePickerCallbacks
 	{
-		void TimeZonePicked (IfitTimeZone timeZone);
+		void TimeZonePicked (FenrevioTimeZone timeZone);
 
 	}
 }
