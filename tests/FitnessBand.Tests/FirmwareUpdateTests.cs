@@ -40,7 +40,7 @@ namespace FitnessBand.Tests
 		[Fact]
 		public void AnUpdateFromTheFirmwareListLeavesTheBandRunningTheNewVersion ()
 		{
-			var band = BandSyncTests.SignedInWithSavedBand ();
+			var band = new BandSyncTests ().SignedInWithSavedBand ();
 			var layer = SyncingLayer.Instance;
 			BandSyncTests.WaitFor ("FINISHED_SYNC", () => layer.SyncDeviceData ());
 			SpinWait.SpinUntil (() => layer.SyncStateManager.SyncState == SyncState.None, 10000);

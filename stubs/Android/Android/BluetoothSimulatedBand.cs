@@ -198,6 +198,8 @@ namespace Android.Bluetooth
 			get {
 				if (dfu != null)
 					return DfuServices ();
+				if (IsClassic)
+					return ClassicServices;
 				return new Dictionary<string, string[]> {
 					{ FitProService, new [] { RequestCharacteristic, ReplyCharacteristic } },
 					{ BatteryService, new [] { BatteryLevelCharacteristic } },
@@ -211,6 +213,8 @@ namespace Android.Bluetooth
 		{
 			if (dfu != null)
 				return DfuScanRecord ();
+			if (IsClassic)
+				return ClassicScanRecord ();
 			int key = Convert.ToInt32 (PairKey, 16);
 			var record = new List<byte> { 2, 0x01, 0x06, 10, 0xFF, 0xA5, 0x01, 0x02, 0xDD, (byte)key, (byte)(key >> 8), 0xCC, HardwareType, HardwareRevision };
 			byte[] name = Encoding.ASCII.GetBytes (Name);
@@ -278,6 +282,10 @@ namespace Android.Bluetooth
 		{
 			if (DfuWrite (characteristicUuid, packet))
 				return;
+			if (IsClassic) {
+				ClassicWrite (characteristicUuid, packet);
+				return;
+			}
 			if (characteristicUuid != RequestCharacteristic || packet.Length < 2)
 				return;
 			byte[] message = null;
