@@ -19,7 +19,7 @@ namespace Android.Bluetooth
 		const byte Header = 0xA5;
 		const byte LinkCommand = 0x01, WatchSetting = 0x02, GetSetting = 0x03, RegulateStride = 0x04, GetRunData = 0x05,
 			GetSleepData = 0x06, DataEnd = 0x07, SleepNoData = 0x08, SetInCalories = 0x09, GetInCalories = 0x0A,
-			SetVibration = 0x0B, PushMessage = 0x0C, DeleteData = 0x0D, GetDailyData = 0x0F, DailyData = 0x10, HourlyData = 0x11,
+			SetVibration = 0x0B, PushMessage = 0x0C, DeleteData = 0x0D, DfuMode = 0x0E, GetDailyData = 0x0F, DailyData = 0x10, HourlyData = 0x11,
 			SleepData = 0x12, SleepTypes = 0x13, RunData = 0x14;
 
 		/// <summary>"classic" for a classic band; anything else is a FitPro band.</summary>
@@ -145,6 +145,9 @@ namespace Android.Bluetooth
 						answer.Add (Packet (PushMessage));
 					}
 					break;
+				case DfuMode:
+					EnterDfuMode ();
+					return;
 				case DeleteData:
 					Sleeps.Clear ();
 					Workouts.Clear ();
