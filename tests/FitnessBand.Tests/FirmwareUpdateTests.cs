@@ -42,8 +42,8 @@ namespace FitnessBand.Tests
 		{
 			var band = new BandSyncTests ().SignedInWithSavedBand ();
 			var layer = SyncingLayer.Instance;
-			BandSyncTests.WaitFor ("FINISHED_SYNC", () => layer.SyncDeviceData ());
-			SpinWait.SpinUntil (() => layer.SyncStateManager.SyncState == SyncState.None, 10000);
+			BandSyncTests.WaitFor ("FINISHED_WEB_SYNC", () => BandSyncTests.WaitFor ("FINISHED_SYNC", () => layer.SyncDeviceData ()));
+			Assert.True (SpinWait.SpinUntil (() => layer.SyncStateManager.SyncState == SyncState.None, 30000), "the sync did not end");
 			var service = (FitnessBandService)layer.FitnessBandConnection;
 			Assert.Equal ("2.3.1", service.GetBandVersion ());
 
