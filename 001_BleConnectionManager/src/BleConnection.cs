@@ -304,6 +304,10 @@ namespace BleConnectionManager
             {
                 return new BleConnectionWearable(bleDevice, callbacks, logger, bandDb);
             }
+            if (bleDevice.DeviceType == BleDeviceType.FitProInsole)
+            {
+                return new BleConnectionShoe(bleDevice, callbacks, logger, bandDb);
+            }
             return new BleConnection(bleDevice, callbacks, logger);
         }
 
@@ -435,7 +439,6 @@ namespace BleConnectionManager
             }
 		}
 
-#if TREADMILL_CONSOLE // the treadmill console's commands come with the console (a later issue)
         public virtual void SetBasicInfoCmds(List<CorsolaCmd> cmds)
         {
         }
@@ -443,7 +446,6 @@ namespace BleConnectionManager
         public virtual void SetBasicInfoCmds(params CorsolaCmd[] cmds)
         {
         }
-#endif
 
         class FitnessBandGattCallback : BluetoothGattCallback
         {

@@ -16,6 +16,8 @@
  *   op 0x01 read: the request has no data; the band answers with the file.
  *   op 0x02 write: the request carries the file; the band answers with the file as it now holds it.
  *   op 0x03 error: the band's answer when it has no such file or cannot take it; data [code].
+ *   op 0x04 console: a message to and from the treadmill console linked to the band (see
+ *        BleConnectionWearableConsole); file type 0, arg the message's number.
  *   arg: the weekday 0 (Sunday) .. 6, or 0xFF for all days (DAY, HOUR, HEART_RATE); the file's
  *        index from the index file (WORKOUT); otherwise 0.
  *
@@ -407,6 +409,7 @@ namespace BleConnectionManager
         protected override void OnReceivedBytesFromDevice(byte[] bytes, string characteristicUuid)
         {
             base.OnReceivedBytesFromDevice(bytes, characteristicUuid);
+            OnAccelerometerBytes(bytes, characteristicUuid);
             if (!CHAR_FIT_PRO_REPLY.Equals(characteristicUuid) || bytes == null || bytes.Length < 2)
             {
                 return;
@@ -499,6 +502,7 @@ namespace BleConnectionManager
         private void Deliver(Reply done, byte[] file, Request request, List<WearableBaseData.Comm> received, int numPacketsReturned)
         {
             WearableIndex.FileType fileType = (WearableIndex.FileType)done.fileType;
+            if (done.op == OP_CONSOLE) { DeliverConsoleReply(done.arg, file, request, received, numPacketsReturned); return; }
             if (done.op == OP_ERROR)
             {
                 string error = "The band refused the request for " + fileType + " (error " + (file.Length > 0 ? file[0] : 0) + ").";

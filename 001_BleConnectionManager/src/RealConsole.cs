@@ -4,7 +4,6 @@ using FitProTest.Treadmill;
 using System.Linq;
 using System.IO;
 using System.Text;
-using Android.Hardware.Camera2;
 namespace BleConnectionManager
 {
 	public class RealConsole :  IConsole

@@ -1,0 +1,15 @@
+/*
+ * The link RealConsole talks to its console over: sends one console message (Gardevoir's bytes) and
+ * calls back with the console's reply. A null message sends nothing. BleConnectionWearable is one,
+ * through the band.
+ */
+using System;
+using System.IO;
+
+namespace BleConnectionManager
+{
+	public interface IFitProComm
+	{
+		void sendAndReceiveMsg(MemoryStream msg, Action<MemoryStream> callback);
+	}
+}
