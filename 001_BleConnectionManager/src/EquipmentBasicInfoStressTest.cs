@@ -27,6 +27,7 @@ namespace BleConnectionManager
         double TotalRunningTime;
 
         private Thread Timeout;
+        private CancellationTokenSource TimeoutCancel;
         private bool IsTimedOut;
 
         EquipmentBasicInfoStressTestResults Results;
@@ -42,19 +43,19 @@ namespace BleConnectionManager
 
         void StartTimeout()
         {
-            if (Timeout != null)
+            if (TimeoutCancel != null)
             {
-                Timeout.Abort();
+                TimeoutCancel.Cancel();
             }
+            // .NET cannot abort a thread: a stopped timeout is cancelled instead.
+            CancellationTokenSource cancel = TimeoutCancel = new CancellationTokenSource();
             Timeout = new Thread(() =>
             {
-                try
+                if (!cancel.Token.WaitHandle.WaitOne(5 * 1000))
                 {
-                    Thread.Sleep(5 * 1000);
                     IsTimedOut = true;
                     DoTest();
                 }
-                catch (ThreadAbortException) { }
             });
             Timeout.Start();         
         }
@@ -98,7 +99,7 @@ namespace BleConnectionManager
         public override void OnEquipmentInfoReceived(EquipmentInfo info)
         {
             NumberOfGetTimes++;
-            Timeout.Abort();
+            TimeoutCancel.Cancel();
             Results.Infos.Add(info);
             Results.MinDelay = info.delay < Results.MinDelay ? info.delay : Results.MinDelay;
             Results.MaxDelay = info.delay > Results.MaxDelay ? info.delay : Results.MaxDelay;

@@ -145,7 +145,7 @@ namespace BleConnectionManager
 			double mps = KphToMps((double)Values[Venumsaur.Kph]);
 			Values[Venumsaur.WarmupTime] = (int)Values[Venumsaur.WarmupTime] + 1;
 			Values[Venumsaur.WarmupDistance] = (double)Values[Venumsaur.WarmupDistance] + mps;
-			double calories = TreadmillCalories(mps, (double)Values[Venumsaur.Grade], (double)Values[Venumsaur.WarmupTime], (double)Values[Venumsaur.WeightKg]);
+			double calories = TreadmillCalories(mps, (double)Values[Venumsaur.Grade], 1, (double)Values[Venumsaur.WeightKg]);
 			Values[Venumsaur.WarmupCalories] = (double)Values[Venumsaur.WarmupCalories] + calories;
 
 			if ((int)Values[Venumsaur.WarmupTime] > (int)Values[Venumsaur.WarmupTimeout])
@@ -174,7 +174,7 @@ namespace BleConnectionManager
 			double mps = KphToMps((double)Values[Venumsaur.Kph]);
 			Values[Venumsaur.RunningTime] = (int)Values[Venumsaur.RunningTime] + 1;
 			Values[Venumsaur.Distance] = (double)Values[Venumsaur.Distance] + mps;
-			double calories = TreadmillCalories(mps, (double)Values[Venumsaur.Grade], (double)Values[Venumsaur.RunningTime], (double)Values[Venumsaur.WeightKg]);
+			double calories = TreadmillCalories(mps, (double)Values[Venumsaur.Grade], 1, (double)Values[Venumsaur.WeightKg]);
 			Values[Venumsaur.Calories] = (double)Values[Venumsaur.Calories] + calories;
 		}
 
@@ -198,7 +198,7 @@ namespace BleConnectionManager
 			double mps = KphToMps((double)Values[Venumsaur.Kph]);
 			Values[Venumsaur.CooldownTime] = (int)Values[Venumsaur.CooldownTime] + 1;
 			Values[Venumsaur.CooldownDistance] = (double)Values[Venumsaur.CooldownDistance] + mps;
-			double calories = TreadmillCalories(mps, (double)Values[Venumsaur.Grade], (double)Values[Venumsaur.CooldownTime], (double)Values[Venumsaur.WeightKg]);
+			double calories = TreadmillCalories(mps, (double)Values[Venumsaur.Grade], 1, (double)Values[Venumsaur.WeightKg]);
 			Values[Venumsaur.CooldownCalories] = (double)Values[Venumsaur.CooldownCalories] + calories;
 
 			if ((int)Values[Venumsaur.CooldownTime] > (int)Values[Venumsaur.CooldownTimeout])

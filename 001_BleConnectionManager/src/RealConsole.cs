@@ -137,11 +137,11 @@ namespace BleConnectionManager
 				var mcuLength= reader.ReadByte ();
 				StringBuilder mcu = new StringBuilder ();
 				for(int i=0;i<mcuLength;i++)
-					 mcu.Append(( reader.ReadByte()).ToString());
+					 mcu.Append((char)reader.ReadByte());
 				var nameLength= reader.ReadByte ();
 				StringBuilder name = new StringBuilder ();
 				for(int i=0;i<nameLength;i++)
-					name.Append(( reader.ReadByte()).ToString());
+					name.Append((char)reader.ReadByte());
 				_consoleInfo.Name = name.ToString ();
 				_consoleInfo.McuName = mcu.ToString ();
 				

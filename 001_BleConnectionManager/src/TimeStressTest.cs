@@ -13,6 +13,7 @@ namespace BleConnectionManager
 		int TotalMonth = 0;
 		int TotalDay = 0;
 		Thread Timeout = null;
+		CancellationTokenSource TimeoutCancel = null;
 		bool IsTimedOut = false;
 		TimeStressTestResults Results;
 
@@ -26,16 +27,15 @@ namespace BleConnectionManager
 
 		void StartTimeout()
 		{
-			if (Timeout != null) {
-				Timeout.Abort ();
+			if (TimeoutCancel != null) {
+				TimeoutCancel.Cancel ();
 			}
+			// .NET cannot abort a thread: a stopped timeout is cancelled instead.
+			CancellationTokenSource cancel = TimeoutCancel = new CancellationTokenSource ();
 			Timeout = new Thread (delegate() {
-				try {
-					Thread.Sleep(5000);
+				if (!cancel.Token.WaitHandle.WaitOne(5000)) {
 					IsTimedOut = true;
 					DoTest();
-				} catch (ThreadAbortException) {
-					// do nothing
 				}
 			});
 			Timeout.Start ();
@@ -68,7 +68,7 @@ namespace BleConnectionManager
 		public override void OnTimeReceived (WearableTime time)
 		{
 			NumberOfGetTimes++;
-			Timeout.Abort ();
+			TimeoutCancel.Cancel ();
 			Results.Times.Add (time);
 			Results.MinDelay = time.delay < Results.MinDelay ? time.delay : Results.MinDelay;
 			Results.MaxDelay = time.delay > Results.MaxDelay ? time.delay : Results.MaxDelay;
