@@ -314,6 +314,7 @@ namespace Android.Bluetooth
 				writes.Remove (type);
 				file = data.ToArray ();
 			}
+			if (op == OpConsole) { AnswerConsole (arg, file); return; }
 			byte[] answer;
 			if (op == OpWrite) {
 				answer = Store (type, file) ? FileBytes (type, 0) : null;
