@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Android.Bluetooth;
+using BleConnectionManager;
+using Xunit;
+
+namespace FitnessBand.Tests
+{
+	/// <summary>What the app's self-tests report (BleTests.testListener), in order.</summary>
+	sealed class SelfTestReports : BleTests.IBleTestListener
+	{
+		readonly BlockingCollection<(string text, WearableBaseData data)> got = new BlockingCollection<(string, WearableBaseData)> ();
+
+		/// <summary>The reports of one self-test: up to the one <paramref name="last"/> accepts, or until none came for a while.</summary>
+		public List<(string text, WearableBaseData data)> Of (Action test, Func<(string text, WearableBaseData data), bool> last = null)
+		{
+			test ();
+			var reports = new List<(string, WearableBaseData)> ();
+			while (got.TryTake (out var report, reports.Count == 0 || last != null ? 30000 : 400)) {
+				reports.Add (report);
+				if (last != null && last (report))
+					break;
+			}
+			return reports;
+		}
+
+		public void HandleResponse (string output) { got.Add ((output, null)); }
+		public void HandleResponse (string output, double delay, int numPacketsSent, int numPacketsReturned) { got.Add ((output, null)); }
+		public void HandleResponse (string output, double delay, int numPacketsSent, int numPacketsReturned, WearableBaseData dataObj) { got.Add ((output, dataObj)); }
+		public void OnAccelerometerStream (byte[] bytes) { }
+		public void OnProgessUpdate (int packet, int runningTotal) { }
+	}
+
+	public class ConsoleTests
+	{
+		sealed class Values : IConsoleCallback
+		{
+			public Dictionary<Venumsaur, object> Last;
+			public void OnInfoReceived (Dictionary<Venumsaur, object> info) { Last = new Dictionary<Venumsaur, object> (info); }
+			public void OnBasicInfoReceived (EquipmentBasicInfo info) { }
+			public void OnConsoleInfoReceived (ConsoleInfo info) { }
+		}
+
+		[Fact]
+		public void TheMockTreadmillsWarmUpRunningAndCoolDownAddTimeDistanceAndCaloriesUntilTheResult ()
+		{
+			var connection = (BleConnectionWearable)BleConnection.CreateConnection (new BleDeviceMockConsole (BleDeviceType.FitPro), null, null, null);
+			IConsole console = null;
+			connection.GetConsole (c => console = c);
+			Assert.IsType<MockTreadmillConsole> (console);
+			var values = new Values ();
+			console.AddConsoleCallback (values);
+			console.SetValue (Venumsaur.WarmupTimeout, 0);
+			console.SetValue (Venumsaur.CooldownTimeout, 0);
+			console.SetValue (Venumsaur.WeightKg, 80d);
+			console.SetKph (7.2);
+
+			// Warm-up turns into running after its timeout (a second), cool-down into the result.
+			console.SetValue (Venumsaur.SystemMode, PokeBall.WarmUp);
+			Thread.Sleep (3500);
+			console.SetValue (Venumsaur.SystemMode, PokeBall.CoolDown);
+			Thread.Sleep (2500);
+			console.GetValues ();
+			var v = values.Last;
+			Assert.Equal (PokeBall.Result, v [Venumsaur.SystemMode]);
+			Assert.Equal (1, v [Venumsaur.WarmupTime]);
+			Assert.InRange ((int)v [Venumsaur.RunningTime], 1, 3);
+			Assert.Equal (1, v [Venumsaur.CooldownTime]);
+			// 7.2 kph is 2 m/s; running at 0% grade burns (0.2 * 2 + 0.0583333) * 80 kg / 1000 * 5 kcal a second.
+			Assert.Equal (2.0, (double)v [Venumsaur.WarmupDistance], 6);
+			Assert.Equal (2.0 * (int)v [Venumsaur.RunningTime], (double)v [Venumsaur.Distance], 6);
+			Assert.Equal (0.4583333 * 0.4 * (int)v [Venumsaur.RunningTime], (double)v [Venumsaur.Calories], 6);
+			Assert.Equal (0.4583333 * 0.4, (double)v [Venumsaur.CooldownCalories], 6);
+
+			// The result stops the clock.
+			Thread.Sleep (1200);
+			console.GetValues ();
+			Assert.Equal (v [Venumsaur.RunningTime], values.Last [Venumsaur.RunningTime]);
+			Assert.Equal (v [Venumsaur.CooldownTime], values.Last [Venumsaur.CooldownTime]);
+		}
+
+		[Fact]
+		public void TheAppsBleSelfTestsPassAgainstTheSimulatedBandAndItsTreadmill ()
+		{
+			var band = SimulatedBand.Load (BandLinkTests.SampleBand ());
+			band.Treadmill = new SimulatedBand.TreadmillConsole ();
+			var connection = BandLinkTests.Connect (new BandRecorder ());
+			var reports = new SelfTestReports ();
+			BleTests.testListener = reports;
+
+			Assert.Equal (26, BleTests.tests.Length);
+			foreach (var test in BleTests.tests) {
+				var got = test.name == "Time Stress Test"
+					? reports.Of (() => test.testMethod (connection), r => r.data is TimeStressTestResults)
+					: reports.Of (() => test.testMethod (connection));
+				Assert.True (got.Count > 0 && got.All (r => r.data != null), test.name + ": " + string.Join (" / ", got.Select (r => r.text)));
+				if (test.name == "Time Stress Test") {
+					var times = (TimeStressTestResults)got.Last ().data;
+					Assert.Equal (100, times.NumberOfGetTimes);
+					Assert.Empty (times.Notes);
+					// It stays a listener of the band for 50 ms after its report.
+					Thread.Sleep (200);
+				}
+			}
+			Assert.Equal (band.GoalSettings.Steps, ((WearableGoal)reports.Of (() => BleTests.TestReadGoal (connection)).Single ().data).goalSteps);
+
+			var equipment = reports.Of (() => BleTests.EquipmentBasicInfoStressTest (connection), r => r.data is EquipmentBasicInfoStressTestResults);
+			var results = (EquipmentBasicInfoStressTestResults)equipment.Last ().data;
+			Assert.Equal (100, results.NumberOfGetTimes);
+			Assert.Empty (results.Notes);
+
+			var writeRead = reports.Of (() => BleTests.ConsoleWriteTest (connection), r => r.text.StartsWith ("### WRITE/READ TEST RESULTS"));
+			Assert.Contains ("Number of writes: 40", writeRead.Last ().text);
+			Assert.Contains ("Number of failures: 0", writeRead.Last ().text);
+			Assert.True (band.Treadmill.Unlocked);
+			connection.Disconnect ();
+		}
+
+		[Fact]
+		public void AConsoleReplyIsReadAfterItsHeaderInTheOrderAskedUntilItRunsShort ()
+		{
+			// [device, length, command, status 0x02], kph 8.50 (u16 x100), grade -2.00 (s16 x100), checksum.
+			byte[] reply = { 4, 9, 0x02, 0x02, 0x52, 0x03, 0x38, 0xFF, 0x9D };
+			var values = Gardevoir.DecodeBytesFromBle (new [] { Gardevoir.Kph, Gardevoir.Grade, Gardevoir.MaxKph }, reply);
+			Assert.Equal (8.5, values [Venumsaur.Kph]);
+			Assert.Equal (-2.0, values [Venumsaur.Grade]);
+			Assert.False (values.ContainsKey (Venumsaur.MaxKph));
+
+			// Writing kph 8.5 and a field the app may not write (left out), reading grade.
+			byte[] request = Gardevoir.GetBytesForBle (new [] { Gardevoir.Grade }, new [] { Tuple.Create (Gardevoir.Kph, (object)8.5), Tuple.Create (Gardevoir.MaxKph, (object)20.0) });
+			Assert.Equal (new byte[] { 4, 10, 0x02, 1, (byte)Venumsaur.Kph, 0x52, 0x03, 1, (byte)Venumsaur.Grade, 0x68 }, request);
+		}
+	}
+}
