@@ -196,11 +196,11 @@ namespace Android.Bluetooth
 
 		internal IDictionary<string, string[]> Services {
 			get {
-				return new Dictionary<string, string[]> {
+				return WithInsole (new Dictionary<string, string[]> {
 					{ FitProService, new [] { RequestCharacteristic, ReplyCharacteristic } },
 					{ BatteryService, new [] { BatteryLevelCharacteristic } },
 					{ DfuService, new [] { DfuControlPoint, DfuPacket, DfuVersion } },
-				};
+				});
 			}
 		}
 
@@ -209,6 +209,7 @@ namespace Android.Bluetooth
 		{
 			int key = Convert.ToInt32 (PairKey, 16);
 			var record = new List<byte> { 2, 0x01, 0x06, 10, 0xFF, 0xA5, 0x01, 0x02, 0xDD, (byte)key, (byte)(key >> 8), 0xCC, HardwareType, HardwareRevision };
+			MarkInsole (record);
 			byte[] name = Encoding.ASCII.GetBytes (Name);
 			record.Add ((byte)(name.Length + 1));
 			record.Add (0x09);
@@ -267,6 +268,7 @@ namespace Android.Bluetooth
 					notifying.Add (characteristicUuid);
 				else
 					notifying.Remove (characteristicUuid);
+			StreamInsole ();
 		}
 
 		/// <summary>Takes one packet of a request: [0xFE, 2, length, count] opens a message, then packets 0, 1, ... and 0xFF.</summary>

@@ -6,10 +6,17 @@
 // field commands once the verification matches its serial, part, model and library version, keeps
 // the fields written to it and answers reads with the values it holds. It does not move: values
 // change only when written.
+//
+// The band can also be an insole (a shoe): with Insole set it advertises as one (a 0x05 in its
+// FitPro block) and has the shoe service 31545800 with its characteristics 5801-5805 (the packet
+// layouts are in BleConnectionShoe). While the app has notifications on for one of them, the
+// insole sends that characteristic's packet every IntervalMs, its counter (first two bytes of an
+// accelerometer packet, first byte of the others) counting up.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using Newtonsoft.Json;
 
 namespace Android.Bluetooth
@@ -215,6 +222,83 @@ namespace Android.Bluetooth
 				for (int i = 0; i < length; i++)
 					value |= (long)f [at + i] << (8 * i);
 				return value;
+			}
+		}
+
+		const string ShoeService = "31545800-c481-43fa-956b-089d55c74453";
+
+		/// <summary>The band is an insole when set; null: it is not.</summary>
+		public Shoe Insole { get; set; }
+
+		Thread insoleStream;
+
+		public class Shoe
+		{
+			public int IntervalMs { get; set; } = 100;
+
+			/// <summary>The packet of each characteristic ("5801" .. "5805"), in hex.</summary>
+			public Dictionary<string, string> Packets { get; set; } = new Dictionary<string, string> {
+				{ "5801", "0000 6400 CEFF E803 6600 CCFF E603 6800 CAFF E403" },
+				{ "5802", "0000 6500 CDFF E703 6700 CBFF E503 6900 C9FF E303" },
+				{ "5803", "00 FA00 2003 01 01 02 AA00 2C01 0000 5A" },
+				{ "5804", "00 FA00 FF00 2003 1603 01 01 01 01 00 5A 58" },
+				{ "5805", "00 B0040000 0300 0100 02 AA00 2C01" },
+			};
+
+			internal static string Uuid (string id) { return "3154" + id + "-c481-43fa-956b-089d55c74453"; }
+
+			internal byte[] Packet (string id, int counter)
+			{
+				string hex = Packets [id].Replace (" ", "");
+				byte[] packet = Enumerable.Range (0, hex.Length / 2).Select (i => Convert.ToByte (hex.Substring (2 * i, 2), 16)).ToArray ();
+				packet [0] = (byte)counter;
+				if (id == "5801" || id == "5802")
+					packet [1] = (byte)(counter >> 8);
+				return packet;
+			}
+		}
+
+		/// <summary>An insole's FitPro block has a 0x05 before the pair key.</summary>
+		void MarkInsole (List<byte> record)
+		{
+			if (Insole == null)
+				return;
+			record.Insert (8, 0x05);
+			record [3]++;
+		}
+
+		IDictionary<string, string[]> WithInsole (IDictionary<string, string[]> services)
+		{
+			if (Insole != null)
+				services [ShoeService] = Insole.Packets.Keys.Select (Shoe.Uuid).ToArray ();
+			return services;
+		}
+
+		/// <summary>Starts sending while the app is connected and notified of a shoe characteristic.</summary>
+		void StreamInsole ()
+		{
+			var insole = Insole;
+			lock (sync) {
+				if (insole == null || insoleStream != null)
+					return;
+				insoleStream = new Thread (() => {
+					for (int counter = 1; ; counter++) {
+						Thread.Sleep (insole.IntervalMs);
+						BluetoothGatt gatt;
+						string[] on;
+						lock (sync) {
+							gatt = connected;
+							on = insole.Packets.Keys.Where (id => notifying.Contains (Shoe.Uuid (id))).ToArray ();
+							if (gatt == null || on.Length == 0) {
+								insoleStream = null;
+								return;
+							}
+						}
+						foreach (string id in on)
+							gatt.Notify (Shoe.Uuid (id), insole.Packet (id, counter));
+					}
+				}) { IsBackground = true };
+				insoleStream.Start ();
 			}
 		}
 	}
