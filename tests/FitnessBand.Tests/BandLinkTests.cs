@@ -70,7 +70,7 @@ namespace FitnessBand.Tests
 		}
 
 		/// <summary>Scans for the band, connects through BleConnection.CreateConnection and waits until it is ready.</summary>
-		internal static BleConnectionWearable Connect (BandRecorder recorder)
+		static BleConnectionWearable Connect (BandRecorder recorder)
 		{
 			TestApp.Init ();
 			if (Android.App.Application.Context == null)

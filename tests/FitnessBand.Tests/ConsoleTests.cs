@@ -30,7 +30,8 @@ namespace FitnessBand.Tests
 		public void HandleResponse (string output) { got.Add ((output, null)); }
 		public void HandleResponse (string output, double delay, int numPacketsSent, int numPacketsReturned) { got.Add ((output, null)); }
 		public void HandleResponse (string output, double delay, int numPacketsSent, int numPacketsReturned, WearableBaseData dataObj) { got.Add ((output, dataObj)); }
-		public void OnAccelerometerStream (byte[] bytes) { }
+		public int StreamPackets;
+		public void OnAccelerometerStream (byte[] bytes) { Interlocked.Increment (ref StreamPackets); }
 		public void OnProgessUpdate (int packet, int runningTotal) { }
 	}
 
@@ -83,11 +84,22 @@ namespace FitnessBand.Tests
 		}
 
 		[Fact]
-		public void TheAppsBleSelfTestsPassAgainstTheSimulatedBandAndItsTreadmill ()
+		public void TheAppsBleSelfTestsPassAgainstTheSimulatedInsoleAndItsTreadmill ()
 		{
 			var band = SimulatedBand.Load (BandLinkTests.SampleBand ());
 			band.Treadmill = new SimulatedBand.TreadmillConsole ();
-			var connection = BandLinkTests.Connect (new BandRecorder ());
+			band.Insole = new SimulatedBand.Shoe ();
+			if (Android.App.Application.Context == null)
+				new Android.App.Application ();
+			var recorder = new BandRecorder ();
+			var scanner = new BleScanner ();
+			scanner.Whitelist_Add_UUID (Java.Util.UUID.FromString (BleScanner.FIT_PRO_UUID));
+			Assert.True (scanner.Scan (5, recorder));
+			var device = recorder.Next<BleDevice> ();
+			scanner.StopScan ();
+			var connection = (BleConnectionShoe)BleConnection.CreateConnection (device, recorder, null, null);
+			connection.Connect ();
+			Assert.Equal ("ready", recorder.Next<string> ());
 			var reports = new SelfTestReports ();
 			BleTests.testListener = reports;
 
@@ -116,6 +128,14 @@ namespace FitnessBand.Tests
 			Assert.Contains ("Number of writes: 40", writeRead.Last ().text);
 			Assert.Contains ("Number of failures: 0", writeRead.Last ().text);
 			Assert.True (band.Treadmill.Unlocked);
+
+			// The shoe's streams, one kind at a time (each report is the packet's PrettyString).
+			Assert.Contains ("X1:   100, Y1: 65486, Z1:  1000", reports.Of (() => BleTests.EnableAccelerometerStreaming (connection), r => r.text.StartsWith ("###ShoeAccelerometer")).Last ().text);
+			Assert.True (reports.StreamPackets > 0);
+			Assert.Contains ("GroundContactTime: 250", reports.Of (() => BleTests.EnableSingleShoeStreaming (connection), r => r.text.StartsWith ("###ShoeSingleProcessedData")).Last ().text);
+			Assert.Contains ("LeftFootContactTime : 255", reports.Of (() => BleTests.EnableShoePair1Streaming (connection), r => r.text.StartsWith ("###ShoePairedShoePt1")).Last ().text);
+			Assert.Contains ("ForwardDistance: 1200", reports.Of (() => BleTests.EnableShoePair2Streaming (connection), r => r.text.StartsWith ("###ShoePairedShoePt2")).Last ().text);
+			BleTests.DisableAccelerometerStreaming (connection);
 			connection.Disconnect ();
 		}
 
