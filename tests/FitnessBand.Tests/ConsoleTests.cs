@@ -130,7 +130,7 @@ namespace FitnessBand.Tests
 			Assert.True (band.Treadmill.Unlocked);
 
 			// The shoe's streams, one kind at a time (each report is the packet's PrettyString).
-			Assert.Contains ("X1:   100, Y1: 65486, Z1:  1000", reports.Of (() => BleTests.EnableAccelerometerStreaming (connection), r => r.text.StartsWith ("###ShoeAccelerometer")).Last ().text);
+			Assert.Contains ("X1:   100, Y1:    50, Z1:  1000", reports.Of (() => BleTests.EnableAccelerometerStreaming (connection), r => r.text.StartsWith ("###ShoeAccelerometer")).Last ().text);
 			Assert.True (reports.StreamPackets > 0);
 			Assert.Contains ("GroundContactTime: 250", reports.Of (() => BleTests.EnableSingleShoeStreaming (connection), r => r.text.StartsWith ("###ShoeSingleProcessedData")).Last ().text);
 			Assert.Contains ("LeftFootContactTime : 255", reports.Of (() => BleTests.EnableShoePair1Streaming (connection), r => r.text.StartsWith ("###ShoePairedShoePt1")).Last ().text);

@@ -238,8 +238,8 @@ namespace Android.Bluetooth
 
 			/// <summary>The packet of each characteristic ("5801" .. "5805"), in hex.</summary>
 			public Dictionary<string, string> Packets { get; set; } = new Dictionary<string, string> {
-				{ "5801", "0000 6400 CEFF E803 6600 CCFF E603 6800 CAFF E403" },
-				{ "5802", "0000 6500 CDFF E703 6700 CBFF E503 6900 C9FF E303" },
+				{ "5801", "0000 6400 3200 E803 6600 3400 E603 6800 3600 E403" },
+				{ "5802", "0000 6500 3300 E703 6700 3500 E503 6900 3700 E303" },
 				{ "5803", "00 FA00 2003 01 01 02 AA00 2C01 0000 5A" },
 				{ "5804", "00 FA00 FF00 2003 1603 01 01 01 01 00 5A 58" },
 				{ "5805", "00 B0040000 0300 0100 02 AA00 2C01" },
