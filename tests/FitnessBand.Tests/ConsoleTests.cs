@@ -1,3 +1,4 @@
+// The treadmill console and the app's Bluetooth self-tests: the mock treadmill's workout, the self-tests (BleTests) against the simulated band, Gardevoir's reply decoding.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
