@@ -306,6 +306,10 @@ namespace BleConnectionManager
             }
             if (bleDevice.DeviceType == BleDeviceType.National)
                 return new BleConnectionNational(bleDevice, callbacks, logger);
+            if (bleDevice.DeviceType == BleDeviceType.FitProInsole)
+            {
+                return new BleConnectionShoe(bleDevice, callbacks, logger, bandDb);
+            }
             return new BleConnection(bleDevice, callbacks, logger);
         }
 
@@ -437,7 +441,6 @@ namespace BleConnectionManager
             }
 		}
 
-#if TREADMILL_CONSOLE // the treadmill console's commands come with the console (a later issue)
         public virtual void SetBasicInfoCmds(List<CorsolaCmd> cmds)
         {
         }
@@ -445,7 +448,6 @@ namespace BleConnectionManager
         public virtual void SetBasicInfoCmds(params CorsolaCmd[] cmds)
         {
         }
-#endif
 
         class FitnessBandGattCallback : BluetoothGattCallback
         {

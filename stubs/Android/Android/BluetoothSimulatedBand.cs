@@ -200,11 +200,11 @@ namespace Android.Bluetooth
 					return DfuServices ();
 				if (IsClassic)
 					return ClassicServices;
-				return new Dictionary<string, string[]> {
+				return WithInsole (new Dictionary<string, string[]> {
 					{ FitProService, new [] { RequestCharacteristic, ReplyCharacteristic } },
 					{ BatteryService, new [] { BatteryLevelCharacteristic } },
 					{ DfuService, new [] { DfuControlPoint, DfuPacket, DfuVersion } },
-				};
+				});
 			}
 		}
 
@@ -217,6 +217,7 @@ namespace Android.Bluetooth
 				return ClassicScanRecord ();
 			int key = Convert.ToInt32 (PairKey, 16);
 			var record = new List<byte> { 2, 0x01, 0x06, 10, 0xFF, 0xA5, 0x01, 0x02, 0xDD, (byte)key, (byte)(key >> 8), 0xCC, HardwareType, HardwareRevision };
+			MarkInsole (record);
 			byte[] name = Encoding.ASCII.GetBytes (Name);
 			record.Add ((byte)(name.Length + 1));
 			record.Add (0x09);
@@ -275,6 +276,7 @@ namespace Android.Bluetooth
 					notifying.Add (characteristicUuid);
 				else
 					notifying.Remove (characteristicUuid);
+			StreamInsole ();
 		}
 
 		/// <summary>Takes one packet of a request: [0xFE, 2, length, count] opens a message, then packets 0, 1, ... and 0xFF.</summary>
@@ -328,6 +330,7 @@ namespace Android.Bluetooth
 				writes.Remove (type);
 				file = data.ToArray ();
 			}
+			if (op == OpConsole) { AnswerConsole (arg, file); return; }
 			byte[] answer;
 			if (op == OpWrite) {
 				answer = Store (type, file) ? FileBytes (type, 0) : null;
