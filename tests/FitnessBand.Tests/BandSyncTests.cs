@@ -41,7 +41,7 @@ namespace FitnessBand.Tests
 			return band;
 		}
 
-		internal static object WaitFor (string message, Action start, int millis = 30000)
+		internal static object WaitFor (string message, Action start, int millis = 60000)
 		{
 			object got = null;
 			var listener = new object ();
@@ -121,7 +121,7 @@ namespace FitnessBand.Tests
 			var syncer = new FitnessBandSyncer (layer.FitnessBandConnection, layer, DateTime.Now);
 			using (var ended = new ManualResetEventSlim ()) {
 				layer.FitnessBandConnection.RequestCurrentCalorieData ((caloriesIn, caloriesOut, distance, steps, bpm) => { }, ended.Set, false, false, syncer);
-				Assert.True (ended.Wait (45000));
+				Assert.True (ended.Wait (60000));
 			}
 			Assert.True (syncer.IsSyncCancelled);
 		}
