@@ -94,11 +94,11 @@ namespace FitnessBandAndroid
 			_titleLabel.SetTypeface(null, TypefaceStyle.Bold);
 			_titleLabel.Text = _viewModel.TitleLabel;
 
-			if (_viewModel.FeedItem.ItemType == ProfileHistoryResponse.Item.Type.food)
+			if (_viewModel.FeedItem.ItemType == ProfileHistoryResponse.Item.Type.FoodItem)
 			{
 				SetFoodImages();
 			}
-			else if (_viewModel.FeedItem.ItemType == ProfileHistoryResponse.Item.Type.workout)
+			else if (_viewModel.FeedItem.ItemType == ProfileHistoryResponse.Item.Type.WorkoutItem)
 			{
 				SetWorkoutImages();
 			}

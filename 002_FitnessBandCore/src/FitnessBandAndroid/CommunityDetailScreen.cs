@@ -97,11 +97,11 @@ namespace FitnessBandAndroid
 
 		private void SetTitle()
 		{
-			if(_viewModel.FeedItem.ItemType == ProfileHistoryResponse.Item.Type.food)
+			if(_viewModel.FeedItem.ItemType == ProfileHistoryResponse.Item.Type.FoodItem)
 			{
 				_titleView.Text = Vernacular.Catalog.GetString("FOOD ITEM");
 			}
-			else if(_viewModel.FeedItem.ItemType == ProfileHistoryResponse.Item.Type.workout)
+			else if(_viewModel.FeedItem.ItemType == ProfileHistoryResponse.Item.Type.WorkoutItem)
 			{
 				_titleView.Text = Vernacular.Catalog.GetString("COMPLETED WORKOUT");
 			}

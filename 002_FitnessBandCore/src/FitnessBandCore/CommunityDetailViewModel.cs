@@ -18,8 +18,8 @@ namespace FitnessBandCore
 		{
 			BusinessLayer = businessLayer;
 			FeedItem = feedItem;
-			_isFoodItem = (feedItem.ItemType == ProfileHistoryResponse.Item.Type.Food);
-			_isWorkoutItem = (feedItem.ItemType == ProfileHistoryResponse.Item.Type.Workout);
+			_isFoodItem = (feedItem.ItemType == ProfileHistoryResponse.Item.Type.FoodItem);
+			_isWorkoutItem = (feedItem.ItemType == ProfileHistoryResponse.Item.Type.WorkoutItem);
 			_profileBytesCache = new LRUCache<string, byte[]>(20);
 		}
 		public BusinessLayer BusinessLayer { get; set; }

@@ -31,9 +31,9 @@ namespace FitnessBandCore
 		protected override string GetActionPrompt (ProfileHistoryResponse.Item feedItem)
 		{
 			string prompt = string.Empty;
-			if (feedItem.ItemType == ProfileHistoryResponse.Item.Type.Food) {
+			if (feedItem.ItemType == ProfileHistoryResponse.Item.Type.FoodItem) {
 				prompt = (feedItem.userName == _userName) ? Catalog.GetString ("You had") : feedItem.userName + " " + Catalog.GetString ("had");
-			} else if (feedItem.ItemType == ProfileHistoryResponse.Item.Type.Workout) {
+			} else if (feedItem.ItemType == ProfileHistoryResponse.Item.Type.WorkoutItem) {
 				prompt = (feedItem.userName == _userName) ? Catalog.GetString ("You completed a workout") : feedItem.userName + " " + Catalog.GetString ("completed a workout") ;
 			}
 			return prompt;

@@ -435,7 +435,7 @@ namespace FitnessBandCore
 			});
 
 			try {
-				response = await UserFollowRequestWithTimeout (id, UserFollowActionTypes.Approve);
+				response = await UserFollowRequestWithTimeout (id, UserFollowActionTypes.APPROVE);
 			} catch (TimeoutException e) {
 				APIRequest.LogTimeout ("Approve user follow request", TIMEOUT);
 			}
@@ -465,7 +465,7 @@ namespace FitnessBandCore
 			});
 
 			try {
-				response = await UserFollowRequestWithTimeout (id, UserFollowActionTypes.Deny);
+				response = await UserFollowRequestWithTimeout (id, UserFollowActionTypes.IGNORE);
 			} catch (TimeoutException e) {
 				APIRequest.LogTimeout ("Decline user follow request", TIMEOUT);
 			}
@@ -508,7 +508,7 @@ namespace FitnessBandCore
 				ShowProgress ();
 			});
 			try {
-				response = await UserFollowRequestWithTimeout (id, UserFollowActionTypes.Follow);
+				response = await UserFollowRequestWithTimeout (id, UserFollowActionTypes.FOLLOW);
 			} catch (TimeoutException e) {
 				APIRequest.LogTimeout ("FriendsScreen FollowUserWithTimeout", TIMEOUT);
 				response = null;
@@ -557,7 +557,7 @@ namespace FitnessBandCore
 				ShowProgress ();
 			});
 			try {
-				response = await UserFollowRequestWithTimeout (id, UserFollowActionTypes.Unfollow);
+				response = await UserFollowRequestWithTimeout (id, UserFollowActionTypes.UNFOLLOW);
 			} catch (TimeoutException e) {
 				APIRequest.LogTimeout ("FriendsScreen UnfollowUserWithTimeout", TIMEOUT);
 				response = null;

@@ -48,7 +48,7 @@ namespace FitnessBandCore
         {
             get
             {
-                if (_feedItem.ItemType == ProfileHistoryResponse.Item.Type.Food)
+                if (_feedItem.ItemType == ProfileHistoryResponse.Item.Type.FoodItem)
                 {
                     if (!string.IsNullOrEmpty(_feedItem.related.food.brand_name))
                     {
@@ -60,7 +60,7 @@ namespace FitnessBandCore
                     }
                 }
 
-                if (_feedItem.ItemType == ProfileHistoryResponse.Item.Type.Workout && _feedItem.related.type != null)
+                if (_feedItem.ItemType == ProfileHistoryResponse.Item.Type.WorkoutItem && _feedItem.related.type != null)
                 {
                     if (_feedItem.related.type.Length > 1)
                     {
@@ -80,12 +80,12 @@ namespace FitnessBandCore
         {
             get
             {
-                if (_feedItem.ItemType == ProfileHistoryResponse.Item.Type.Workout)
+                if (_feedItem.ItemType == ProfileHistoryResponse.Item.Type.WorkoutItem)
                 {
                     return new Uri(string.Format("https://s3.amazonaws.com/{0}/webImages/{1}/250x150.png", Bucket, _feedItem.related.workoutId));
                 }
 
-                if (_feedItem.ItemType == ProfileHistoryResponse.Item.Type.Food)
+                if (_feedItem.ItemType == ProfileHistoryResponse.Item.Type.FoodItem)
                 {
                     if (_feedItem.related.food.img != null)
                     {

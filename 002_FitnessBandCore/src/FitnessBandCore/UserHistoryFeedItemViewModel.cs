@@ -14,9 +14,9 @@ namespace FitnessBandCore
 
 		protected override string GetActionPrompt (ProfileHistoryResponse.Item feedItem)
 		{
-			if (feedItem.ItemType == ProfileHistoryResponse.Item.Type.Badge) {
+			if (feedItem.ItemType == ProfileHistoryResponse.Item.Type.Other) {
 				return Vernacular.Catalog.GetString ("You had");
-			} else if (feedItem.ItemType == ProfileHistoryResponse.Item.Type.Workout) {
+			} else if (feedItem.ItemType == ProfileHistoryResponse.Item.Type.WorkoutItem) {
 				return Vernacular.Catalog.GetString ("You completed a workout");
 			} else {
 				return string.Empty;
