@@ -55,21 +55,27 @@ namespace FitnessBand.Tests
 			return got;
 		}
 
+		/// <summary>Runs the app's sync to its end: today's past hours of steps and the nights are in the database.</summary>
+		void SyncAndCheckTodaysStepsAndSleep (SimulatedBand band)
+		{
+			var layer = SyncingLayer.Instance;
+			WaitFor ("FINISHED_WEB_SYNC", () => WaitFor ("FINISHED_SYNC", () => layer.SyncDeviceData ()));
+
+			var today = band.Days.Single (d => d.DaysAgo == 0);
+			var now = DateTimeUtils.UnixTimeNow ();
+			var steps = layer.FitnessBandDataManager.GetStepItems (UserId, DateTimeUtils.BeginningOfDayLocal (DateTime.Today), now);
+			Assert.Equal (today.Hours.Where (h => h.At < DateTime.Now.Hour).Sum (h => h.WalkSteps + h.RunSteps), steps.Where (s => s.EndTime <= now).Sum (s => s.Steps));
+			Assert.NotEmpty (layer.FitnessBandDataManager.GetSleepItems (UserId));
+		}
+
 		[Fact]
 		public void ASyncStoresTheBandsDaysSleepAndHeartRatesAndSetsItsClockAndUser ()
 		{
 			var band = SignedInWithSavedBand ();
-			var today = band.Days.Single (d => d.DaysAgo == 0);
 			var layer = SyncingLayer.Instance;
 
-			WaitFor ("FINISHED_WEB_SYNC", () => WaitFor ("FINISHED_SYNC", () => layer.SyncDeviceData ()));
-
-			var start = DateTimeUtils.BeginningOfDayLocal (DateTime.Today);
-			var now = DateTimeUtils.UnixTimeNow ();
-			var steps = layer.FitnessBandDataManager.GetStepItems (UserId, start, now);
-			Assert.Equal (today.Hours.Where (h => h.At < DateTime.Now.Hour).Sum (h => h.WalkSteps + h.RunSteps), steps.Where (s => s.EndTime <= now).Sum (s => s.Steps));
-			Assert.NotEmpty (layer.FitnessBandDataManager.GetSleepItems (UserId));
-			Assert.NotEmpty (layer.FitnessBandDataManager.GetHeartRateItems (UserId, start, now));
+			SyncAndCheckTodaysStepsAndSleep (band);
+			Assert.NotEmpty (layer.FitnessBandDataManager.GetHeartRateItems (UserId, DateTimeUtils.BeginningOfDayLocal (DateTime.Today), DateTimeUtils.UnixTimeNow ()));
 			var goalCaloriesConsumed = layer.GetDeviceGoals ().CaloriesConsumed;
 			SpinWait.SpinUntil (() => band.GoalSettings.CaloriesConsumed == goalCaloriesConsumed, 10000);
 			Assert.Equal (goalCaloriesConsumed, band.GoalSettings.CaloriesConsumed);
@@ -81,17 +87,9 @@ namespace FitnessBand.Tests
 		public void AClassicBandsSyncStoresItsDaysSleepAndRuns ()
 		{
 			var band = SignedInWithSavedBand (classic: true);
-			var today = band.Days.Single (d => d.DaysAgo == 0);
-			var layer = SyncingLayer.Instance;
 
-			WaitFor ("FINISHED_WEB_SYNC", () => WaitFor ("FINISHED_SYNC", () => layer.SyncDeviceData ()));
-
-			var start = DateTimeUtils.BeginningOfDayLocal (DateTime.Today);
-			var now = DateTimeUtils.UnixTimeNow ();
-			var steps = layer.FitnessBandDataManager.GetStepItems (UserId, start, now);
-			Assert.Equal (today.Hours.Where (h => h.At < DateTime.Now.Hour).Sum (h => h.WalkSteps + h.RunSteps), steps.Where (s => s.EndTime <= now).Sum (s => s.Steps));
-			Assert.NotEmpty (layer.FitnessBandDataManager.GetSleepItems (UserId));
-			Assert.NotEmpty (layer.FitnessBandDataManager.GetWorkoutItems (UserId, false));
+			SyncAndCheckTodaysStepsAndSleep (band);
+			Assert.NotEmpty (SyncingLayer.Instance.FitnessBandDataManager.GetWorkoutItems (UserId, false));
 		}
 
 		[Fact]
