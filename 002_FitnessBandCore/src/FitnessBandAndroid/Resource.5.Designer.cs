@@ -6,7 +6,6 @@ namespace FitnessBandAndroid {
 	/// <summary>
 	///  AUTO-GENERATED FILE. DO NOT MODIFY.
 	/// </summary>
-	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
 	public partial class Resource {
 		
 		public partial class Id {

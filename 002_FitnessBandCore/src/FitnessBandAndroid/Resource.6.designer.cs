@@ -1,7 +1,6 @@
 #pragma warning disable 1591
 
 namespace FitnessBandAndroid {
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
     public partial class Resource {
         
         public partial class String {
