@@ -14,7 +14,7 @@ namespace FitnessBand.Tests
 		/// <summary>Each test's own user, so that one test's days are not another's.</summary>
 		readonly string UserId = "sync-" + Guid.NewGuid ().ToString ("N");
 
-		SimulatedBand SignedInWithSavedBand (bool classic = false)
+		internal SimulatedBand SignedInWithSavedBand (bool classic = false)
 		{
 			TestApp.Init ();
 			TestApp.Server.Answer = r => (200, "{}");
@@ -41,7 +41,7 @@ namespace FitnessBand.Tests
 			return band;
 		}
 
-		static object WaitFor (string message, Action start, int millis = 30000)
+		internal static object WaitFor (string message, Action start, int millis = 30000)
 		{
 			object got = null;
 			var listener = new object ();

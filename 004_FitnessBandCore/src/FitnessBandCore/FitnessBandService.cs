@@ -533,6 +533,19 @@ namespace FitnessBandCore
 			return bandVersion;
 		}
 
+		/// <summary>
+		/// The FitPro band's link (null for a classic band), for FirmwareUpdater to put the band into DFU mode.
+		/// </summary>
+		public BleConnectionWearable GetBleConnectionWearable ()
+		{
+			return Wearable;
+		}
+
+		public BleScanner GetBleScanner ()
+		{
+			return BleScanner.Instance;
+		}
+
 		public bool SendBytesToFitnessBand (byte[] bytes)
 		{
 			return connection != null && connection.SendBytesToDevice (bytes);

@@ -196,6 +196,8 @@ namespace Android.Bluetooth
 
 		internal IDictionary<string, string[]> Services {
 			get {
+				if (dfu != null)
+					return DfuServices ();
 				if (IsClassic)
 					return ClassicServices;
 				return new Dictionary<string, string[]> {
@@ -209,6 +211,8 @@ namespace Android.Bluetooth
 		/// <summary>Flags, then the FitPro block [A5 01 02, DD pair key (little-endian), CC type revision], then the name.</summary>
 		internal byte[] ScanRecord ()
 		{
+			if (dfu != null)
+				return DfuScanRecord ();
 			if (IsClassic)
 				return ClassicScanRecord ();
 			int key = Convert.ToInt32 (PairKey, 16);
@@ -276,6 +280,8 @@ namespace Android.Bluetooth
 		/// <summary>Takes one packet of a request: [0xFE, 2, length, count] opens a message, then packets 0, 1, ... and 0xFF.</summary>
 		internal void Write (string characteristicUuid, byte[] packet)
 		{
+			if (DfuWrite (characteristicUuid, packet))
+				return;
 			if (IsClassic) {
 				ClassicWrite (characteristicUuid, packet);
 				return;
