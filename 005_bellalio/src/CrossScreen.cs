@@ -1,9 +1,11 @@
 /*
  * The Support fragment that every screen of the app extends. The fragment lifecycle calls the
  * screen's own hooks: SetupView once its view exists, OnLoad once the activity is ready, and
- * OnAppear / OnDisappear as it is resumed and paused.
+ * OnAppear / OnDisappear as it is resumed and paused. Its progress and alert dialogs go up on the
+ * UI thread.
  */
 using System;
+using Android.Content;
 using Android.OS;
 using Android.Views;
 using Android.Support.V4.App;
@@ -67,16 +69,49 @@ namespace bellalio
 				Activity.RunOnUiThread (action);
 		}
 
+		Android.App.ProgressDialog progress;
+
+		/// <summary>Shows a progress dialog in place of any this screen shows.</summary>
 		public virtual void ShowProgress (string title = null, string message = null, bool canDismiss = false)
 		{
+			RunOnMainThread (() => {
+				progress?.Dismiss ();
+				progress = Android.App.ProgressDialog.Show (Activity, title, message, true, canDismiss);
+			});
 		}
 
 		public virtual void HideProgress ()
 		{
+			RunOnMainThread (() => {
+				progress?.Dismiss ();
+				progress = null;
+			});
 		}
 
 		public virtual void ShowDialog (string title, string message, string[] buttons, object callback)
 		{
+			ShowDialog (Activity, title, message, buttons, callback, true);
+		}
+
+		/// <summary>
+		/// An alert whose buttons are, in order, the positive, negative and neutral ones; the
+		/// callback, an IDialogInterfaceOnClickListener, hears which was tapped.
+		/// </summary>
+		public static void ShowDialog (Context context, string title, string message, string[] buttons, object callback, bool isCancelable)
+		{
+			var listener = callback as IDialogInterfaceOnClickListener;
+			var builder = new Android.App.AlertDialog.Builder (context).SetTitle (title).SetMessage (message).SetCancelable (isCancelable);
+			if (buttons != null && buttons.Length > 0)
+				builder.SetPositiveButton (buttons [0], listener);
+			if (buttons != null && buttons.Length > 1)
+				builder.SetNegativeButton (buttons [1], listener);
+			if (buttons != null && buttons.Length > 2)
+				builder.SetNeutralButton (buttons [2], listener);
+			var activity = context as Android.App.Activity;
+			if (activity != null)
+				activity.RunOnUiThread (() => builder.Show ());
+			else
+				builder.Show ();
 		}
 	}
 }

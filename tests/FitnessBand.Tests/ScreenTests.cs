@@ -13,7 +13,7 @@ namespace FitnessBand.Tests
 		{
 			new BandSyncTests ().SignedInWithSavedBand ();
 			var context = Android.App.Application.Context;
-			BandSyncTests.WaitFor ("FINISHED_SYNC", () => context.StartService (new Intent (context, typeof (DataSyncService))));
+			BandSyncTests.WaitFor ("FINISHED_WEB_SYNC", () => BandSyncTests.WaitFor ("FINISHED_SYNC", () => context.StartService (new Intent (context, typeof (DataSyncService)))));
 		}
 	}
 }
