@@ -7,7 +7,7 @@ using Android.OS;
 
 namespace Android.App
 {
-	public class Application : ContextWrapper
+	public partial class Application : ContextWrapper
 	{
 		public static Context Context { get; internal set; }
 		public Application () { Context = this; }
@@ -15,7 +15,7 @@ namespace Android.App
 		public virtual void OnCreate () { }
 	}
 
-	public class Activity : ContextWrapper
+	public partial class Activity : ContextWrapper
 	{
 		public Activity () { }
 		public Activity (IntPtr handle, Android.Runtime.JniHandleOwnership transfer) { }
@@ -47,10 +47,10 @@ namespace Android.App
 		}
 
 		internal void PerformCreate (Bundle state) { OnCreate (state); }
-		internal void PerformStart () { OnStart (); }
+		internal void PerformStart () { OnStart (); Application.NotifyStarted (this); }
 		internal void PerformResume () { OnResume (); }
 		internal void PerformPause () { OnPause (); }
-		internal void PerformStop () { OnStop (); }
+		internal void PerformStop () { OnStop (); Application.NotifyStopped (this); }
 		internal void PerformDestroy () { OnDestroy (); }
 	}
 
@@ -75,6 +75,7 @@ namespace Android.App
 			stack.Add (activity);
 			activity.PerformCreate (null);
 			activity.PerformStart ();
+			activity.PerformPostCreate (null);
 			activity.PerformResume ();
 		}
 

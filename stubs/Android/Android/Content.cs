@@ -29,6 +29,7 @@ namespace Android.Content
 		public const string BluetoothService = "bluetooth";
 		public const string NotificationService = "notification";
 		public const string PowerService = "power";
+		public const string ConnectivityService = "connectivity";
 
 		/// <summary>The system services the app asks for, made once a name.</summary>
 		public virtual Java.Lang.Object GetSystemService (string name)
@@ -37,6 +38,7 @@ namespace Android.Content
 		}
 
 		public virtual void StartActivity (Intent intent) { Android.App.ActivityStack.Start (this, intent); }
+		public void StartActivity (Type type) { StartActivity (new Intent (this, type)); }
 		public virtual ComponentName StartService (Intent intent) { return Android.App.Service.Start (intent); }
 		public virtual bool StopService (Intent intent) { return Android.App.Service.Stop (intent.Component); }
 
@@ -237,6 +239,9 @@ namespace Android.Content.Res
 		}
 
 		public virtual Android.Util.DisplayMetrics DisplayMetrics { get { return Android.Util.DisplayMetrics.Default; } }
+		/// <summary>Looks a color resource up by id; the host fills it from Resources/values (else black).</summary>
+		public static Func<int, Android.Graphics.Color?> ColorLookup { get; set; } = id => null;
+		public virtual Android.Graphics.Color GetColor (int id) { return ColorLookup (id) ?? Android.Graphics.Color.Black; }
 
 		public class NotFoundException : Java.Lang.Exception
 		{

@@ -75,6 +75,7 @@ namespace Android.Graphics
 			Config () { }
 			public static readonly Config Argb8888 = new Config ();
 			public static readonly Config Rgb565 = new Config ();
+			public static readonly Config Alpha8 = new Config ();
 		}
 
 		public sealed class CompressFormat

@@ -10,5 +10,6 @@ namespace Android.Views.InputMethods
 	public class InputMethodManager : Java.Lang.Object
 	{
 		public void ToggleSoftInput (ShowFlags showFlags, HideSoftInputFlags hideFlags) { }
+		public bool HideSoftInputFromWindow (Android.OS.IBinder windowToken, HideSoftInputFlags flags) { return false; }
 	}
 }

@@ -67,7 +67,7 @@ namespace Android.App
 		protected abstract void OnHandleIntent (Intent intent);
 	}
 
-	public class PendingIntent : Java.Lang.Object
+	public partial class PendingIntent : Java.Lang.Object
 	{
 		public Intent Intent { get; private set; }
 

@@ -123,6 +123,7 @@ namespace Android.Views
 		public virtual void PostInvalidate () { }
 		public virtual void RequestLayout () { }
 		public bool RequestFocus () { return true; }
+		public Android.OS.IBinder WindowToken { get { return null; } }
 		public void ClearFocus () { }
 		public bool Post (Action action) { new Android.OS.Handler ().Post (action); return true; }
 		public bool PostDelayed (Action action, long delayMillis) { new Android.OS.Handler ().PostDelayed (action, delayMillis); return true; }

@@ -22,6 +22,7 @@ namespace Android.Widget
 		public LinearLayout (Context context, IAttributeSet attrs) : base (context, attrs) { }
 		public LinearLayout (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
 		public Orientation Orientation { get; set; }
+		public float WeightSum { get; set; }
 
 		public new class LayoutParams : MarginLayoutParams
 		{
@@ -127,6 +128,12 @@ namespace Android.Widget
 		public Button (Context context) : base (context) { }
 		public Button (Context context, IAttributeSet attrs) : base (context, attrs) { }
 		public Button (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+	}
+
+	public class ImageButton : ImageView
+	{
+		public ImageButton (Context context) : base (context) { }
+		public ImageButton (Context context, IAttributeSet attrs) : base (context, attrs) { }
 	}
 
 	public class ImageView : View

@@ -10,6 +10,8 @@ using Android.Views;
 
 namespace Android.Support.V4.App
 {
+	using View = Android.Views.View;
+
 	public class Fragment : Java.Lang.Object
 	{
 		public Fragment () { }
@@ -104,6 +106,8 @@ namespace Android.Support.V4.App
 				Finish ();
 		}
 	}
+
+	public enum PopBackStackFlags { None = 0, Inclusive = 1 }
 
 	public class FragmentManager : Java.Lang.Object
 	{

@@ -1,0 +1,62 @@
+// Stand-in for Android.Webkit: a WebView keeps the URL it was given and calls its clients' page
+// callbacks (started, progress 100, finished) on the UI thread; no page is fetched or drawn.
+using Android.Content;
+using Android.Util;
+
+namespace Android.Webkit
+{
+	public class WebSettings : Java.Lang.Object
+	{
+		public bool JavaScriptEnabled { get; set; }
+		public bool BuiltInZoomControls { get; set; }
+		public bool LoadWithOverviewMode { get; set; }
+		public bool SupportZoom { get; private set; }
+		public void SetSupportZoom (bool support) { SupportZoom = support; }
+	}
+
+	public class WebViewClient : Java.Lang.Object
+	{
+		public virtual void OnPageStarted (WebView view, string url, Android.Graphics.Bitmap favicon) { }
+		public virtual void OnPageFinished (WebView view, string url) { }
+		public virtual bool ShouldOverrideUrlLoading (WebView view, string url) { return false; }
+	}
+
+	public class WebChromeClient : Java.Lang.Object
+	{
+		public virtual void OnProgressChanged (WebView view, int newProgress) { }
+	}
+
+	public class WebView : Android.Views.ViewGroup
+	{
+		WebViewClient client = new WebViewClient ();
+		WebChromeClient chrome = new WebChromeClient ();
+
+		public WebView (Context context) : base (context) { }
+		public WebView (Context context, IAttributeSet attrs) : base (context, attrs) { }
+
+		public WebSettings Settings { get; } = new WebSettings ();
+		public string Url { get; private set; }
+		public Android.Views.ScrollbarStyles ScrollBarStyle { get; set; }
+		public bool ScrollbarFadingEnabled { get; set; }
+		public bool VerticalScrollBarEnabled { get; set; }
+		public bool HorizontalScrollBarEnabled { get; set; }
+
+		public void SetWebViewClient (WebViewClient client) { this.client = client ?? new WebViewClient (); }
+		public void SetWebChromeClient (WebChromeClient client) { chrome = client ?? new WebChromeClient (); }
+
+		public void LoadUrl (string url)
+		{
+			Url = url;
+			Post (() => {
+				client.OnPageStarted (this, url, null);
+				chrome.OnProgressChanged (this, 100);
+				client.OnPageFinished (this, url);
+			});
+		}
+	}
+}
+
+namespace Android.Views
+{
+	public enum ScrollbarStyles { InsideOverlay = 0, InsideInset = 0x1000000, OutsideOverlay = 0x2000000, OutsideInset = 0x3000000 }
+}
