@@ -1,4 +1,3 @@
-using ScanLib;
 using Android.Content;
 using FitnessBandCore;
 using Android.App;
@@ -9,8 +8,6 @@ namespace FitnessBandAndroid
 	using System;
     using FitnessBandCore;
     using bellalio;
-	using Android.Hardware;
-	using Android.Media;
 	using Android.OS;
 
 	public static class BaseActivityExtensions

@@ -1,6 +1,7 @@
 using FitnessBandCore;
 using Android.Widget;
 using Android.Support.V4.Widget;
+using Android.Support.V4.View;
 using Android.Support.V4.App;
 using Android.Views.InputMethods;
 using Android.Views;
@@ -9,14 +10,11 @@ using Android.Content.Res;
 using Android.Content;
 using Java.Util;
 using Android.Graphics;
-using Android.Media;
 using System;
 using bellalio;
 using Java.IO;
-using ScanLib;
 using Android.Bluetooth;
 using Android.App;
-using Android.Media.Session;
 
 namespace FitnessBandAndroid
 {

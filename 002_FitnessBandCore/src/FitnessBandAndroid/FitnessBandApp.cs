@@ -117,7 +117,7 @@ namespace FitnessBandAndroid
 		/// Deletes the old logs. 
 		/// </summary>
 		private async void CleanUpOldLogsAsync() {
-			await LogController.CleanUpOldLogsAsync (throwAway: false);
+			await LogController.CleanUpOldLogsAsync (force: false);
 		}
 
 		public override void OnLowMemory()

@@ -1,7 +1,6 @@
 using Android.OS;
 using bellalio;
 using Android.App;
-using Android.Gms.Analytics;
 using Android.Support.V4.App;
 
 namespace FitnessBandAndroid
@@ -40,7 +39,7 @@ namespace FitnessBandAndroid
             if (BusinessLayer == null)
                 return;
 
-            GAUtil.LogEvent("SCREEN", this.GetType().Name);
+            GAUtil.LogEvent("SCREEN", this.GetType().Name, null);
         }
 
         public void Toaster (string text, bool longAlert = false)

@@ -6,12 +6,10 @@ using System.Drawing;
 using Android.App;
 using Android.Graphics;
 using bellalio;
-using Xamarin.Auth;
 using bellalioandroid;
 using FitnessBandCore;
 using Android.Content.Res;
 using Android.Graphics.Drawables;
-using Android.Animation;
 using Vernacular;
 using Android.Util;
 

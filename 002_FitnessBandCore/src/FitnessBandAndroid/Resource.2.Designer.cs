@@ -901,7 +901,7 @@ namespace FitnessBandAndroid {
 			}
 		}
 		
-		public class Color {
+		public partial class Color {
 			
 			// aapt resource value: 0x7f0a008f
 			public const int abc_background_cache_hint_selector_material_dark = 2131361935;

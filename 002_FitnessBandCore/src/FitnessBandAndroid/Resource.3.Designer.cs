@@ -5,7 +5,7 @@ namespace FitnessBandAndroid {
 	
 	public partial class Resource {
 		
-		public class Drawable {
+		public partial class Drawable {
 			
 			// aapt resource value: 0x7f020000
 			public const int abc_ab_share_pack_holo_dark = 2130837504;

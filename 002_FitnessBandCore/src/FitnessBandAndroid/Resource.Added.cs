@@ -1,9 +1,84 @@
-// The Resource members that the code uses and no designer piece defines: the styles and
-// styleables that UpdateIdValues hands to the libraries (fresh values; styles in 0x7f10).
+// The Resource members that the code uses and no designer piece defines (fresh values, each
+// after the last of its kind; styles in 0x7f10), with the styles and styleables that
+// UpdateIdValues hands to the libraries.
 namespace FitnessBandAndroid
 {
 	public partial class Resource
 	{
+		public partial class Animation
+		{
+			public const int AnimateLayoutIn = 2130968582;
+			public const int AnimateLayoutOut = 2130968583;
+			public const int AnimateNavMenuIn = 2130968584;
+			public const int AnimateNavMenuOut = 2130968585;
+			public const int fade_pull_in_from_left = 2130968586;
+			public const int fade_push_out_right = 2130968587;
+			public const int slide_away_left = 2130968588;
+			public const int slide_come_from_right = 2130968589;
+			public const int slide_in_from_right = 2130968590;
+		}
+
+		public partial class Color
+		{
+			public const int dark_gray = 2131361955;
+			public const int light_gray = 2131361956;
+		}
+
+		public partial class Drawable
+		{
+			public const int defaultProfileImage = 2130838046;
+			public const int defaultProfileImageF = 2130838047;
+			public const int drawer_shadow_ltr = 2130838048;
+			public const int icon_dashboard_reg = 2130838049;
+			public const int icon_friends_reg = 2130838050;
+			public const int icon_help_reg = 2130838051;
+			public const int icon_leaderboard_reg = 2130838052;
+			public const int icon_messages_reg = 2130838053;
+			public const int icon_newsfeed_reg = 2130838054;
+			public const int icon_settings_reg = 2130838055;
+			public const int icon_stats_reg = 2130838056;
+			public const int welcome_or = 2130838057;
+		}
+
+		public partial class Id
+		{
+			public const int BottomButtonsLayout = 2131624791;
+			public const int NavDrawerName = 2131624792;
+			public const int NavDrawerProfileImage = 2131624793;
+			public const int NavDrawerProfileImageBackground = 2131624794;
+			public const int contentBaseLayout = 2131624795;
+			public const int content_frame = 2131624796;
+			public const int facebook_login_button = 2131624797;
+			public const int innerProfileImageBackground = 2131624798;
+			public const int leftDrawer = 2131624799;
+			public const int linearLayoutButtons = 2131624800;
+			public const int login_forgot_password_btn = 2131624801;
+			public const int login_login_btn = 2131624802;
+			public const int login_password_field = 2131624803;
+			public const int login_signup_btn = 2131624804;
+			public const int login_username_field = 2131624805;
+			public const int mainContent = 2131624806;
+			public const int outerProfileImageBackground = 2131624807;
+			public const int registerButton = 2131624808;
+			public const int rightDrawer = 2131624809;
+			public const int startupSlidesIndicator = 2131624810;
+			public const int startupSlidesPager = 2131624811;
+			public const int welcome_or_image = 2131624812;
+		}
+
+		public partial class Layout
+		{
+			public const int LandingScreen = 2130903236;
+			public const int NavDrawerScreen = 2130903237;
+			public const int screen_login = 2130903238;
+		}
+
+		public partial class String
+		{
+			public const int drawer_close = 2131297016;
+			public const int drawer_open = 2131297017;
+		}
+
 		public partial class Style
 		{
 			public const int TextAppearance_TabPageIndicator = 2131755008;

@@ -148,14 +148,14 @@ namespace FitnessBandCore
                 var stringValue = objString.GetRawConstantValue().ToString();
 
                 var shouldLog = enabledLogs.Contains(stringValue);
-                Logger.EnableLogs(stringValue, shouldLog, throwExceptions: true);
+                Logger.EnableLogs(stringValue, shouldLog, shouldLogToFile: true);
             }
             foreach (var objString in typeof(LogSyncController).GetFields().Where(x => x.IsLiteral && x.FieldType.Name.ToUpper() == "STRING"))
             {
                 var stringValue = objString.GetRawConstantValue().ToString();
 
                 var shouldLog = enabledLogs.Contains(stringValue);
-                Logger.EnableLogs(stringValue, shouldLog, throwExceptions: true);
+                Logger.EnableLogs(stringValue, shouldLog, shouldLogToFile: true);
             }
         }
 
@@ -220,7 +220,7 @@ namespace FitnessBandCore
                     //keep the 10 most recent log file
                     var top10Files = Logger.GetLogFiles(9);
 
-                    var allLogs = Logger.GetLogFiles();
+                    var allLogs = Logger.GetLogFiles(-1);
 
                     for (int i = 0; i < allLogs.Count; i++)
                     {

@@ -5,7 +5,6 @@ using ImageView = Android.Widget.ImageView;
 using Button = Android.Widget.Button;
 using View = Android.Views.View;
 using TextView = Android.Widget.TextView;
-using Xamarin.Social.Services;
 using Android.Content;
 using Android.OS;
 using bellalio;
@@ -15,9 +14,6 @@ using Android.Views;
 using Android.Views.InputMethods;
 using Android.Net;
 using Android.App;
-using Xamarin.Auth;
-using Android.Gms.Analytics;
-using Xamarin.Social;
 
 namespace FitnessBandCore
 {

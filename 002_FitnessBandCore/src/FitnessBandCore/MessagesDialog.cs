@@ -105,7 +105,7 @@ namespace FitnessBandCore
         public void CreateMsgDialogQuestionsShow()
         {
             int timeFromEpoch = (int)(DateTime.Now.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMinutes;
-            uint firstBootMessages = CrossPrefs.getInt(PrefConsts.FIRST_BOOT_MESSAGES);
+            int firstBootMessages = CrossPrefs.getInt(PrefConsts.FIRST_BOOT_MESSAGES);
             if (firstBootMessages == 1 &&
                 !CrossPrefs.getBool(PrefConsts.SHOWN_CONTACT_US_FROM_HELP) &&
                 CrossPrefs.contains(PrefConsts.CONTACT_US_FROM_HELP) &&
@@ -126,7 +126,7 @@ namespace FitnessBandCore
             }
 
             int timeFromEpoch = (int)(DateTime.Now.ToUniversalTime()- new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMinutes;
-            uint firstBootMessages = CrossPrefs.getInt (PrefConsts.FIRST_BOOT_MESSAGES);
+            int firstBootMessages = CrossPrefs.getInt (PrefConsts.FIRST_BOOT_MESSAGES);
             if (firstBootMessages == 0)
            {
                 string title = Catalog.GetString ("Question");
@@ -479,7 +479,7 @@ namespace FitnessBandCore
             return result;
         }
 
-        public void CreateDialog(string title, string msg, string[] buttons, object callback, bool isCancelable)
+        public void CreateDialog(string title, string msg, string[] buttons, object callback, bool isCancelable = true)
         {
             if (IsApplicationInForeground()) {
                 this.RunOnMainThread (delegate {

@@ -8,13 +8,12 @@ using Android.Views;
 using Android.Widget;
 using FitnessBandAndroid;
 using bellalio;
-using FitnessBand;
 using Android.Content;
-using Android.Support.V4.Content;
 using Android.Runtime;
 using DK.Ostebaronen.Droid.ViewPagerIndicator;
 using System.Timers;
 using FitnessBandCore;
+using Resource = FitnessBandAndroid.Resource;
 
 namespace FitnessBandCore
 {
