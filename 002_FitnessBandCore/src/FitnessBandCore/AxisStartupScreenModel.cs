@@ -9,15 +9,11 @@
  */
 using System;
 using System.Text;
-using FitnessBandAndroid.Globalization;
 using Vernacular;
 using bellalio;
 using Android.Content;
-using Phoenix.DeviceDataSyncManager.API.Model;
 using Android.Widget;
 using Android.Graphics;
-using Android.Nfc;
-using FitnessBandAndroid.Utils;
 
 namespace FitnessBandCore
 {

@@ -5,7 +5,6 @@ using Android.Content;
 using FitnessBandAndroid;
 using Vernacular;
 using FitnessBandCore;
-using FitnessBandAndroid.Fragments.Utils;
 
 namespace FitnessBandCore
 {

@@ -1,7 +1,6 @@
 using System;
 using Android.App;
 using bellalio;
-using Android.AccessibilityServices;
 
 namespace FitnessBandCore
 {

@@ -16,7 +16,6 @@ using Vernacular;
 using bellalio;
 using bellalioandroid;
 using Android.Content.PM;
-using Android.Support.V4.Content;
 using FitnessBandAndroid;
 
 namespace FitnessBandCore

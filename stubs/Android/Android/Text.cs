@@ -22,7 +22,7 @@ namespace Android.Text
 	using Java.Lang;
 
 	[Flags]
-	public enum InputTypes { ClassText = 1, ClassNumber = 2, NumberFlagDecimal = 8192, TextVariationPassword = 128, TextVariationEmailAddress = 32, TextFlagCapSentences = 16384, TextFlagNoSuggestions = 524288 }
+	public enum InputTypes { ClassText = 1, ClassNumber = 2, NumberFlagDecimal = 8192, TextVariationPassword = 128, TextVariationEmailAddress = 32, TextFlagCapSentences = 16384, TextFlagNoSuggestions = 524288, TextFlagAutoCorrect = 32768 }
 
 	public enum SpanTypes { ExclusiveExclusive = 33, InclusiveExclusive = 17, InclusiveInclusive = 18, ExclusiveInclusive = 34 }
 

@@ -82,6 +82,8 @@ namespace Android.Widget
 		public Android.Text.Layout Layout { get { return new Android.Text.StaticLayout (text, Paint, Math.Max (1, Width - PaddingLeft - PaddingRight), Android.Text.Layout.Alignment.AlignNormal, 1, 0, true); } }
 		public GravityFlags Gravity { get; set; }
 		public string Hint { get; set; }
+		public string Error { get; set; }
+		public Android.Views.InputMethods.ImeAction ImeOptions { get; set; }
 		public Android.Text.InputTypes InputType { get; set; }
 		public Android.Text.Method.ITransformationMethod TransformationMethod { get; set; }
 		public Android.Text.TextPaint Paint { get; } = new Android.Text.TextPaint ();

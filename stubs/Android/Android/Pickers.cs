@@ -1,0 +1,47 @@
+// Stand-in for Android.Widget.DatePicker and its CalendarView: the picker holds a date (months
+// counted from 0 as Android does) and its calendar tells DateChange when the date is set.
+using System;
+using Android.Content;
+using Android.Util;
+
+namespace Android.Widget
+{
+	public class CalendarView : FrameLayout
+	{
+		public CalendarView (Context context) : base (context) { }
+		public CalendarView (Context context, IAttributeSet attrs) : base (context, attrs) { }
+
+		public event EventHandler<DateChangeEventArgs> DateChange;
+		internal void OnDateChange (int year, int month, int dayOfMonth) { DateChange?.Invoke (this, new DateChangeEventArgs (this, year, month, dayOfMonth)); }
+
+		public class DateChangeEventArgs : EventArgs
+		{
+			public DateChangeEventArgs (CalendarView view, int year, int month, int dayOfMonth) { View = view; Year = year; Month = month; DayOfMonth = dayOfMonth; }
+			public CalendarView View { get; }
+			public int Year { get; }
+			public int Month { get; }
+			public int DayOfMonth { get; }
+		}
+	}
+
+	public class DatePicker : FrameLayout
+	{
+		public DatePicker (Context context) : base (context) { CalendarView = new CalendarView (context); }
+		public DatePicker (Context context, IAttributeSet attrs) : base (context, attrs) { CalendarView = new CalendarView (context); }
+
+		public CalendarView CalendarView { get; }
+		public bool CalendarViewShown { get; set; }
+		/// <summary>The latest date that may be picked, in milliseconds since 1970.</summary>
+		public long MaxDate { get; set; } = long.MaxValue;
+		public DateTime DateTime { get; private set; } = DateTime.Today;
+
+		/// <summary>Sets the date (month from 0), held to MaxDate.</summary>
+		public void UpdateDate (int year, int month, int dayOfMonth)
+		{
+			var date = new DateTime (year, month + 1, dayOfMonth);
+			var max = new DateTime (1970, 1, 1).AddMilliseconds (Math.Min (MaxDate, (long)(DateTime.MaxValue - new DateTime (1970, 1, 1)).TotalMilliseconds)).Date;
+			DateTime = date > max ? max : date;
+			CalendarView.OnDateChange (DateTime.Year, DateTime.Month - 1, DateTime.Day);
+		}
+	}
+}
