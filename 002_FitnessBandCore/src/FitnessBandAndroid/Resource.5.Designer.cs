@@ -6,7 +6,6 @@ namespace FitnessBandAndroid {
 	/// <summary>
 	///  AUTO-GENERATED FILE. DO NOT MODIFY.
 	/// </summary>
-	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
 	public partial class Resource {
 		
 		public partial class Id {
@@ -48,7 +47,7 @@ namespace FitnessBandAndroid {
 			}
 		}
 		
-		public class Layout {
+		public partial class Layout {
 			// aapt resource value: 0x7f030000
 			public const int abc_action_bar_title_item = 2130903040;
 			

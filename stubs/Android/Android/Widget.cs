@@ -22,6 +22,7 @@ namespace Android.Widget
 		public LinearLayout (Context context, IAttributeSet attrs) : base (context, attrs) { }
 		public LinearLayout (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
 		public Orientation Orientation { get; set; }
+		public float WeightSum { get; set; }
 
 		public new class LayoutParams : MarginLayoutParams
 		{
@@ -81,6 +82,8 @@ namespace Android.Widget
 		public Android.Text.Layout Layout { get { return new Android.Text.StaticLayout (text, Paint, Math.Max (1, Width - PaddingLeft - PaddingRight), Android.Text.Layout.Alignment.AlignNormal, 1, 0, true); } }
 		public GravityFlags Gravity { get; set; }
 		public string Hint { get; set; }
+		public string Error { get; set; }
+		public Android.Views.InputMethods.ImeAction ImeOptions { get; set; }
 		public Android.Text.InputTypes InputType { get; set; }
 		public Android.Text.Method.ITransformationMethod TransformationMethod { get; set; }
 		public Android.Text.TextPaint Paint { get; } = new Android.Text.TextPaint ();
@@ -127,6 +130,12 @@ namespace Android.Widget
 		public Button (Context context) : base (context) { }
 		public Button (Context context, IAttributeSet attrs) : base (context, attrs) { }
 		public Button (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+	}
+
+	public class ImageButton : ImageView
+	{
+		public ImageButton (Context context) : base (context) { }
+		public ImageButton (Context context, IAttributeSet attrs) : base (context, attrs) { }
 	}
 
 	public class ImageView : View
