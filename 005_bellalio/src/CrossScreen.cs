@@ -1,8 +1,8 @@
 /*
  * The Support fragment that every screen of the app extends. The fragment lifecycle calls the
  * screen's own hooks: SetupView once its view exists, OnLoad once the activity is ready, and
- * OnAppear / OnDisappear as it is resumed and paused. Its progress and alert dialogs go up on the
- * UI thread.
+ * OnAppear / OnDisappear as it is resumed and paused. Its progress and alert dialogs and its
+ * messages go up on the UI thread.
  */
 using System;
 using Android.Content;
@@ -86,6 +86,21 @@ namespace bellalio
 				progress?.Dismiss ();
 				progress = null;
 			});
+		}
+
+		/// <summary>A short message over the screen (a toast).</summary>
+		public virtual void ShowMessage (string message)
+		{
+			RunOnMainThread (() => Android.Widget.Toast.MakeText (Activity, message, Android.Widget.ToastLength.Short).Show ());
+		}
+
+		/// <summary>The app's image of that name (a drawable, or a file when the name is a path), scaled.</summary>
+		public CrossImage ImageFromFile (string name, float scale = 1f)
+		{
+			var image = new CrossImage (name, Resources, Activity.PackageName);
+			if (scale != 1f && image.Image != null)
+				image.Image = Android.Graphics.Bitmap.CreateScaledBitmap (image.Image, (int)(image.Image.Width * scale), (int)(image.Image.Height * scale), true);
+			return image;
 		}
 
 		public virtual void ShowDialog (string title, string message, string[] buttons, object callback)

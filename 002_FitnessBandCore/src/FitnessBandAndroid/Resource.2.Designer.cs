@@ -5,7 +5,7 @@ namespace FitnessBandAndroid {
 	
 	public partial class Resource {
 		
-		public class Attribute {
+		public partial class Attribute {
 			
 			// aapt resource value: 0x7f010084
 			public const int actionBarDivider = 2130772100;

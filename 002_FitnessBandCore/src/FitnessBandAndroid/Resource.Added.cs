@@ -22,6 +22,9 @@ namespace FitnessBandAndroid
 		{
 			public const int dark_gray = 2131361955;
 			public const int light_gray = 2131361956;
+			public const int appTheme = 2131361957;
+			public const int darkGreen = 2131361958;
+			public const int palegray = 2131361959;
 		}
 
 		public partial class Drawable
@@ -38,6 +41,66 @@ namespace FitnessBandAndroid
 			public const int icon_settings_reg = 2130838055;
 			public const int icon_stats_reg = 2130838056;
 			public const int welcome_or = 2130838057;
+			public const int ClipIconOff = 2130838058;
+			public const int WristIconOn = 2130838059;
+			public const int actBandActive = 2130838060;
+			public const int actLogoActive = 2130838061;
+			public const int activeBandActive = 2130838062;
+			public const int activeLogoActive = 2130838063;
+			public const int axisBandActive = 2130838064;
+			public const int axisLogoActive = 2130838065;
+			public const int battery_icon = 2130838066;
+			public const int calorie_count_icon = 2130838067;
+			public const int calorie_goal_icon = 2130838068;
+			public const int calories_consumed_icon = 2130838069;
+			public const int classicBandActive = 2130838070;
+			public const int classicLogoActive = 2130838071;
+			public const int distance_icon = 2130838072;
+			public const int duoBandActive = 2130838073;
+			public const int duoLogoActive = 2130838074;
+			public const int heart_rate_icon = 2130838075;
+			public const int launch_before_plug_in_new = 2130838076;
+			public const int launch_featurebandview_new = 2130838077;
+			public const int launch_intro_new = 2130838078;
+			public const int launch_know_your_screens_new = 2130838079;
+			public const int launch_screen_dashboard_new = 2130838080;
+			public const int launch_screen_gpsworkout_new = 2130838081;
+			public const int launch_screen_heart_rate_new = 2130838082;
+			public const int launch_screen_nutrition_new = 2130838083;
+			public const int launch_screen_sleep_new = 2130838084;
+			public const int launch_screen_steps_new = 2130838085;
+			public const int linkBandActive = 2130838086;
+			public const int linkLogoActive = 2130838087;
+			public const int link_splash_screen_1 = 2130838088;
+			public const int link_splash_screen_2 = 2130838089;
+			public const int link_splash_screen_3 = 2130838090;
+			public const int splash_2 = 2130838091;
+			public const int splash_4 = 2130838092;
+			public const int step_count_icon = 2130838093;
+			public const int support_switch_device_congrats = 2130838094;
+			public const int support_switch_duo_device_battery_life = 2130838095;
+			public const int support_switch_duo_device_case = 2130838096;
+			public const int support_switch_duo_device_cutout_custom1 = 2130838097;
+			public const int support_switch_duo_device_cutout_custom2 = 2130838098;
+			public const int support_switch_duo_device_hand = 2130838099;
+			public const int support_switch_duo_device_log_calories = 2130838100;
+			public const int support_switch_duo_device_main_screen = 2130838101;
+			public const int support_switch_duo_device_search = 2130838102;
+			public const int support_switch_duo_device_start_workout = 2130838103;
+			public const int tf_app_screen = 2130838104;
+			public const int transparentcolor = 2130838105;
+			public const int vueBandActive = 2130838106;
+			public const int vueLogoActive = 2130838107;
+			public const int vue_splash_screen_1 = 2130838108;
+			public const int vue_splash_screen_2 = 2130838109;
+			public const int vue_splash_screen_3 = 2130838110;
+			public const int vue_splash_screen_4 = 2130838111;
+			public const int vue_splash_screen_5 = 2130838112;
+			public const int vue_splash_screen_6 = 2130838113;
+			public const int vue_splash_screen_7 = 2130838114;
+			public const int vue_splash_screen_final = 2130838115;
+			public const int vue_splash_screen_optional_dashboard_journey = 2130838116;
+			public const int workout_icon = 2130838117;
 		}
 
 		public partial class Id
@@ -64,6 +127,47 @@ namespace FitnessBandAndroid
 			public const int startupSlidesIndicator = 2131624810;
 			public const int startupSlidesPager = 2131624811;
 			public const int welcome_or_image = 2131624812;
+			public const int slideBackground = 2131624813;
+			public const int slideDescription = 2131624814;
+			public const int slideTitle = 2131624815;
+			public const int Avatar = 2131624816;
+			public const int BirthdayButton = 2131624817;
+			public const int DisclaimerTextView = 2131624818;
+			public const int HeightButton = 2131624819;
+			public const int RegistrationTwoDoneButton = 2131624821;
+			public const int RegistrationTwoFemaleButton = 2131624822;
+			public const int RegistrationTwoMaleButton = 2131624823;
+			public const int SignUpButton = 2131624824;
+			public const int Slider = 2131624825;
+			public const int WeightButton = 2131624826;
+			public const int calSlider = 2131624827;
+			public const int clipButtonLayout = 2131624828;
+			public const int confirmPasswordTF = 2131624829;
+			public const int customerName = 2131624830;
+			public const int emailTF = 2131624831;
+			public const int fbSignUpActionButton = 2131624832;
+			public const int female_gender_text_view = 2131624833;
+			public const int fnameTF = 2131624834;
+			public const int hidden_drawer = 2131624835;
+			public const int lblRecommendation = 2131624836;
+			public const int lblValue = 2131624837;
+			public const int listView = 2131624838;
+			public const int lnameTF = 2131624839;
+			public const int logo = 2131624840;
+			public const int male_gender_text_view = 2131624841;
+			public const int passwordTF = 2131624842;
+			public const int picture = 2131624843;
+			public const int progressBar = 2131624844;
+			public const int signInActionButton = 2131624845;
+			public const int signUpActionButton = 2131624846;
+			public const int sleepSlider = 2131624847;
+			public const int startup_background_img = 2131624848;
+			public const int startup_screen_layout = 2131624849;
+			public const int stepsSlider = 2131624850;
+			public const int usernameTF = 2131624851;
+			public const int welcomeMessage = 2131624852;
+			public const int wristButton = 2131624853;
+			public const int wristButtonLayout = 2131624854;
 		}
 
 		public partial class Layout
@@ -71,12 +175,26 @@ namespace FitnessBandAndroid
 			public const int LandingScreen = 2130903236;
 			public const int NavDrawerScreen = 2130903237;
 			public const int screen_login = 2130903238;
+			public const int GoalSliders = 2130903239;
+			public const int RegisterViewNormal = 2130903240;
+			public const int SetupDeviceScreen = 2130903241;
+			public const int SetupDeviceScreenItem = 2130903242;
+			public const int goalSliderView = 2130903243;
+			public const int screen_welcome_startup = 2130903244;
 		}
 
 		public partial class String
 		{
 			public const int drawer_close = 2131297016;
 			public const int drawer_open = 2131297017;
+		}
+
+		public partial class Attribute
+		{
+			public const int goal_extra_label = 2130772247;
+			public const int goal_image = 2130772248;
+			public const int goal_left_label = 2130772249;
+			public const int goal_right_label = 2130772250;
 		}
 
 		public partial class Style
@@ -90,6 +208,11 @@ namespace FitnessBandAndroid
 
 		public partial class Styleable
 		{
+			public static int[] GoalSliderView = new int[] { Attribute.goal_extra_label, Attribute.goal_image, Attribute.goal_left_label, Attribute.goal_right_label };
+			public const int GoalSliderView_goal_extra_label = 0;
+			public const int GoalSliderView_goal_image = 1;
+			public const int GoalSliderView_goal_left_label = 2;
+			public const int GoalSliderView_goal_right_label = 3;
 			public static int[] CirclePageIndicator = new int[] { 0x010100c4, 0x010100d4, Attribute.centered, Attribute.strokeWidth, Attribute.fillColor, Attribute.pageColor, Attribute.radius, Attribute.snap, Attribute.strokeColor };
 			public const int CirclePageIndicator_android_orientation = 0;
 			public const int CirclePageIndicator_android_background = 1;

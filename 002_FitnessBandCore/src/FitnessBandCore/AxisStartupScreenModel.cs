@@ -11,6 +11,7 @@ using System;
 using System.Text;
 using Vernacular;
 using bellalio;
+using FitnessBandAndroid;
 using Android.Content;
 using Android.Widget;
 using Android.Graphics;

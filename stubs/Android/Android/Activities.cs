@@ -23,6 +23,7 @@ namespace Android.App
 		public bool MainLauncher { get; set; }
 		public Android.Content.PM.ConfigChanges ConfigurationChanges { get; set; }
 		public Android.Content.PM.ScreenOrientation ScreenOrientation { get; set; }
+		public Android.Views.SoftInput WindowSoftInputMode { get; set; }
 	}
 
 	public partial class Application
@@ -57,6 +58,7 @@ namespace Android.App
 		public (int enter, int exit) PendingTransition { get; private set; }
 		public void OverridePendingTransition (int enterAnim, int exitAnim) { PendingTransition = (enterAnim, exitAnim); }
 		public Android.Views.Window Window { get; } = new Android.Views.Window ();
+		public Android.Views.IWindowManager WindowManager { get; } = new Android.Views.WindowManager ();
 		/// <summary>The view with the keyboard's focus: none here, there is no keyboard.</summary>
 		public Android.Views.View CurrentFocus { get { return null; } }
 		FragmentManager fragmentManager;
@@ -103,6 +105,9 @@ namespace Android.App
 
 namespace Android.Views
 {
+	[Flags]
+	public enum SoftInput { StateUnspecified = 0, StateHidden = 2, StateAlwaysHidden = 3, AdjustResize = 16, AdjustPan = 32 }
+
 	public enum WindowFeatures { NoTitle = 1, Progress = 2, ActionBar = 8, ActionBarOverlay = 9 }
 
 	public class Window : Java.Lang.Object
@@ -116,6 +121,23 @@ namespace Android.Views
 	{
 	}
 
+	public interface IWindowManager
+	{
+		Display DefaultDisplay { get; }
+	}
+
+	class WindowManager : Java.Lang.Object, IWindowManager
+	{
+		public Display DefaultDisplay { get; } = new Display ();
+	}
+
+	/// <summary>The screen, as big as the display metrics say.</summary>
+	public class Display : Java.Lang.Object
+	{
+		public int Width { get { return Android.Util.DisplayMetrics.Default.WidthPixels; } }
+		public int Height { get { return Android.Util.DisplayMetrics.Default.HeightPixels; } }
+	}
+
 	public interface IMenuItem
 	{
 		int ItemId { get; }
@@ -126,6 +148,7 @@ namespace Android.Content.Res
 {
 	public class Configuration : Java.Lang.Object
 	{
+		public Java.Util.Locale Locale { get; } = Java.Util.Locale.Default;
 	}
 }
 

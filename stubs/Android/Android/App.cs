@@ -118,6 +118,7 @@ namespace Android.Content
 		public Intent AddCategory (string category) { categories.Add (category); return this; }
 		public Intent SetFlags (ActivityFlags flags) { Flags = flags; return this; }
 		public Intent SetClass (Context context, Type type) { Component = type; return this; }
+		public Intent SetData (Android.Net.Uri data) { Data = data; return this; }
 		public Intent AddFlags (ActivityFlags flags) { Flags |= flags; return this; }
 		public Intent PutExtra (string name, string value) { extras.PutString (name, value); return this; }
 		public Intent PutExtra (string name, int value) { extras.PutInt (name, value); return this; }

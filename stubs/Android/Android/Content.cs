@@ -55,6 +55,11 @@ namespace Android.Content
 		{
 			return new TypedArray (set, attrs);
 		}
+
+		public TypedArray ObtainStyledAttributes (Android.Util.IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes)
+		{
+			return new TypedArray (set, attrs);
+		}
 	}
 
 	public static class SystemServices
@@ -239,6 +244,7 @@ namespace Android.Content.Res
 		}
 
 		public virtual Android.Util.DisplayMetrics DisplayMetrics { get { return Android.Util.DisplayMetrics.Default; } }
+		public virtual Configuration Configuration { get; } = new Configuration ();
 		/// <summary>Looks a color resource up by id; the host fills it from Resources/values (else black).</summary>
 		public static Func<int, Android.Graphics.Color?> ColorLookup { get; set; } = id => null;
 		public virtual Android.Graphics.Color GetColor (int id) { return ColorLookup (id) ?? Android.Graphics.Color.Black; }
@@ -268,6 +274,10 @@ namespace Android.Content.Res
 			var name = Android.Views.LayoutInflater.ResourceName ("attr", attrs [index]);
 			return name == null ? defValue : set.GetAttributeIntValue (null, name, defValue);
 		}
+
+		string Name (int index) { return set == null || index < 0 || index >= attrs.Length ? null : Android.Views.LayoutInflater.ResourceName ("attr", attrs [index]); }
+		public string GetString (int index) { var name = Name (index); return name == null ? null : set.GetAttributeValue (null, name); }
+		public int GetResourceId (int index, int defValue) { var name = Name (index); return name == null ? defValue : set.GetAttributeResourceValue (null, name, defValue); }
 
 		public void Recycle () { }
 	}

@@ -24,6 +24,7 @@ namespace Android.Views
 
 		LayoutInflater (Context context) { this.context = context; }
 		public static LayoutInflater From (Context context) { return new LayoutInflater (context); }
+		public static LayoutInflater FromContext (Context context) { return From (context); }
 
 		public View Inflate (int resource, ViewGroup root) { return Inflate (resource, root, root != null); }
 

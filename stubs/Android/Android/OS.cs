@@ -120,6 +120,8 @@ namespace Android.OS
 		public void PutBoolean (string key, bool value) { values [key] = value; }
 		public void PutDouble (string key, double value) { values [key] = value; }
 		public void PutFloat (string key, float value) { values [key] = value; }
+		public void PutParcelable (string key, IParcelable value) { values [key] = value; }
+		public IParcelable GetParcelable (string key) { return values.TryGetValue (key, out var v) ? v as IParcelable : null; }
 		public string GetString (string key) { return values.TryGetValue (key, out var v) ? v as string : null; }
 		public string GetString (string key, string defaultValue) { return values.TryGetValue (key, out var v) ? v as string : defaultValue; }
 		public int GetInt (string key, int defaultValue = 0) { return values.TryGetValue (key, out var v) ? Convert.ToInt32 (v) : defaultValue; }

@@ -13,6 +13,7 @@ namespace Android
 			public const int Background = 16908288;
 			public const int Progress = 16908301;
 			public const int Home = 16908332;
+			public const int Icon = 16908294;
 		}
 	}
 }

@@ -124,6 +124,7 @@ namespace Android.Views
 		public virtual void RequestLayout () { }
 		public bool RequestFocus () { return true; }
 		public Android.OS.IBinder WindowToken { get { return null; } }
+		public static View Inflate (Context context, int resource, ViewGroup root) { return LayoutInflater.From (context).Inflate (resource, root); }
 		public void ClearFocus () { }
 		public bool Post (Action action) { new Android.OS.Handler ().Post (action); return true; }
 		public bool PostDelayed (Action action, long delayMillis) { new Android.OS.Handler ().PostDelayed (action, delayMillis); return true; }

@@ -49,7 +49,18 @@ namespace Android.Widget
 		public RelativeLayout (IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base (handle, transfer) { }
 		public RelativeLayout (Context context, IAttributeSet attrs) : base (context, attrs) { }
 		public RelativeLayout (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+
+		/// <summary>Holds its rules (to a sibling's id, or true) and margins; nothing is laid out.</summary>
+		public new class LayoutParams : MarginLayoutParams
+		{
+			public LayoutParams (int width, int height) : base (width, height) { }
+			public Dictionary<LayoutRules, int> Rules { get; } = new Dictionary<LayoutRules, int> ();
+			public void AddRule (LayoutRules verb) { Rules [verb] = -1; }
+			public void AddRule (LayoutRules verb, int anchor) { Rules [verb] = anchor; }
+		}
 	}
+
+	public enum LayoutRules { LeftOf = 0, RightOf = 1, Above = 2, Below = 3, AlignBaseline = 4, AlignLeft = 5, AlignTop = 6, AlignRight = 7, AlignBottom = 8, AlignParentLeft = 9, AlignParentTop = 10, AlignParentRight = 11, AlignParentBottom = 12, CenterInParent = 13, CenterHorizontal = 14, CenterVertical = 15 }
 
 	public class TextView : View
 	{
@@ -83,6 +94,9 @@ namespace Android.Widget
 		public GravityFlags Gravity { get; set; }
 		public string Hint { get; set; }
 		public string Error { get; set; }
+		public int MaxHeight { get; private set; } = int.MaxValue;
+		public void SetMaxHeight (int maxHeight) { MaxHeight = maxHeight; }
+		public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
 		public Android.Views.InputMethods.ImeAction ImeOptions { get; set; }
 		public Android.Text.InputTypes InputType { get; set; }
 		public Android.Text.Method.ITransformationMethod TransformationMethod { get; set; }
