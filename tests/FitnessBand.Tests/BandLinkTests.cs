@@ -93,7 +93,7 @@ namespace FitnessBand.Tests
 		[Fact]
 		public void ReadsTheBandsDataAndSetsItsTimeAndGoal ()
 		{
-			var band = SimulatedBand.Load (SampleBand ());
+			var band = TestApp.LoadBand ();
 			var recorder = new BandRecorder ();
 			var connection = Connect (recorder);
 			var today = band.Days.Single (d => d.DaysAgo == 0);
@@ -150,7 +150,7 @@ namespace FitnessBand.Tests
 		[Fact]
 		public void LongRepliesArriveWholeAndInOrder ()
 		{
-			var band = SimulatedBand.Load (SampleBand ());
+			var band = TestApp.LoadBand ();
 			var recorder = new BandRecorder ();
 			var connection = Connect (recorder);
 
@@ -171,7 +171,7 @@ namespace FitnessBand.Tests
 		[Fact]
 		public void ASilentBandAnswersNothingAndADroppedLinkIsReported ()
 		{
-			var band = SimulatedBand.Load (SampleBand ());
+			var band = TestApp.LoadBand ();
 			var recorder = new BandRecorder ();
 			var connection = Connect (recorder);
 
@@ -188,7 +188,7 @@ namespace FitnessBand.Tests
 		[Fact]
 		public void AnUnknownDayIsAnError ()
 		{
-			var band = SimulatedBand.Load (SampleBand ());
+			var band = TestApp.LoadBand ();
 			band.Days.RemoveAll (d => d.DaysAgo == 3);
 			var recorder = new BandRecorder ();
 			var connection = Connect (recorder);

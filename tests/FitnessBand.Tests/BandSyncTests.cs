@@ -20,15 +20,13 @@ namespace FitnessBand.Tests
 			TestApp.Server.Answer = r => (200, "{}");
 			if (Android.App.Application.Context == null)
 				new Android.App.Application ();
-			var band = SimulatedBand.Load (BandLinkTests.SampleBand ());
+			var band = TestApp.LoadBand ();
 			if (classic) {
 				band.Model = "classic";
 				band.Name = "Vantor Classic";
 				band.Address = "F0:0D:1A:2B:00:02";
 			}
 			var layer = SyncingLayer.Instance;
-			if (layer.FitnessBandConnection.IsConnected ())
-				WaitFor ("BLE_DEVICE_DISCONNECTED", () => layer.FitnessBandConnection.DisconnectDevice ());
 			layer.UserSession.AccessToken = "token";
 			layer.UserSession.UserId = UserId;
 			layer.UserSession.User = new UserDetailsResponse.User { UserId = UserId, WeightKg = 75, HeightMeters = 1.75, fitnessBand = new UserDetailsResponse.Fitnessband () };

@@ -87,7 +87,7 @@ namespace FitnessBand.Tests
 		[Fact]
 		public void TheAppsBleSelfTestsPassAgainstTheSimulatedInsoleAndItsTreadmill ()
 		{
-			var band = SimulatedBand.Load (BandLinkTests.SampleBand ());
+			var band = TestApp.LoadBand ();
 			band.Treadmill = new SimulatedBand.TreadmillConsole ();
 			band.Insole = new SimulatedBand.Shoe ();
 			if (Android.App.Application.Context == null)

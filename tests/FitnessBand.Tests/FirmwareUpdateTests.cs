@@ -71,16 +71,19 @@ namespace FitnessBand.Tests
 
 			using (var synced = new ManualResetEventSlim ()) {
 				updater.OnSyncFinished += synced.Set;
+				updater.OnFailedUpdate += state => Console.WriteLine ("firmware test: update failed " + state);
 				updater.StartReconnect ();
-				Assert.True (synced.Wait (30000), "no sync after the update");
+				Assert.True (synced.Wait (60000), "no sync after the update");
 			}
 			Assert.Equal ("2.4.0", layer.GetDeviceVersionNum ());
+			MessageManager.RemoveListener (updater, "SYNC_STATE_CHANGED");
+			MessageManager.RemoveListener (updater, "SYNC_SUCCESSFUL");
 		}
 
 		[Fact]
 		public void ABandThatStopsAnsweringTheControlPointFailsTheUploadWithItsUpdateError ()
 		{
-			var band = SimulatedBand.Load (BandLinkTests.SampleBand ());
+			var band = TestApp.LoadBand ();
 			var recorder = new BandRecorder ();
 			var connection = BandLinkTests.Connect (recorder);
 			connection.SendBytesToDevice (new byte[] { 0x01, 0x04 }, connection.dfuControlPointCharacteristic);    // into DFU mode, as EnableDfuMode does

@@ -65,6 +65,28 @@ namespace FitnessBand.Tests
 
 		public static void Init () { }
 
+		/// <summary>
+		/// The sample band, in range, once the app's band service has let go of any earlier band (as a
+		/// closed app would): a test starts with no link, no scan and an empty queue.
+		/// </summary>
+		public static Android.Bluetooth.SimulatedBand LoadBand ()
+		{
+			if (Android.App.Application.Context == null)
+				new Android.App.Application ();
+			var service = FitnessBandCore.SyncingLayer.Instance.FitnessBandConnection;
+			service.StopAutoConnect ();
+			using (var gone = new ManualResetEventSlim ()) {
+				var owner = new object ();
+				MessageManager.AddListener (owner, m => gone.Set (), "BLE_DEVICE_DISCONNECTED");
+				bool wasConnected = service.IsConnected ();
+				service.DisconnectDevice ();
+				if (wasConnected)
+					gone.Wait (10000);
+				MessageManager.RemoveListener (owner, "BLE_DEVICE_DISCONNECTED");
+			}
+			return Android.Bluetooth.SimulatedBand.Load (BandLinkTests.SampleBand ());
+		}
+
 		public static T Wait<T> (Action<Action<T>> start, int millis = 10000) where T : class
 		{
 			T result = null;
