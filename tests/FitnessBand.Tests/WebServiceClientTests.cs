@@ -67,7 +67,7 @@ namespace FitnessBand.Tests
 
 		/// <summary>
 		/// The sample band, in range, once the app's band service has let go of any earlier band (as a
-		/// closed app would): a test starts with no link, no scan and an empty queue.
+		/// closed app would): a test starts with no link, no scan, an empty queue and an idle sync.
 		/// </summary>
 		public static Android.Bluetooth.SimulatedBand LoadBand ()
 		{
@@ -84,6 +84,11 @@ namespace FitnessBand.Tests
 					gone.Wait (10000);
 				MessageManager.RemoveListener (owner, "BLE_DEVICE_DISCONNECTED");
 			}
+			// An earlier test's sync may still be at its web part or charts: the app refuses a new sync
+			// until the state is idle, so wait for that, else end it as a cancelled sync does.
+			var syncState = FitnessBandCore.SyncingLayer.Instance.SyncStateManager;
+			if (!SpinWait.SpinUntil (() => syncState.SyncState == FitnessBandCore.SyncState.None, 20000))
+				MessageManager.SendMessage ("SyncCancelled", null);
 			return Android.Bluetooth.SimulatedBand.Load (BandLinkTests.SampleBand ());
 		}
 
