@@ -224,6 +224,7 @@ namespace FitnessBandCore
 		public void DisconnectDevice ()
 		{
 			autoConnecting = false;
+			connecting = false;
 			if (connection != null) {
 				connection.Disconnect ();
 			}
