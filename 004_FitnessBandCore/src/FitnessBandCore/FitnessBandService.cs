@@ -585,12 +585,18 @@ namespace FitnessBandCore
 
 		readonly Dictionary<BluetoothCommunication, Tuple<Action, Action>> finishActions = new Dictionary<BluetoothCommunication, Tuple<Action, Action>> ();
 
+		/// <summary>The request the band is answering now (the queue runs one at a time).</summary>
+		BluetoothCommunication Head {
+			get {
+				lock (communicationQueue) {
+					return communicationQueue.FirstOrDefault ();
+				}
+			}
+		}
+
 		void StartHead ()
 		{
-			BluetoothCommunication head;
-			lock (communicationQueue) {
-				head = communicationQueue.FirstOrDefault ();
-			}
+			var head = Head;
 			if (head == null) {
 				MessageManager.SendMessage (SyncMessageManagerConsts.QUEUE_IS_ZERO, null);
 				return;
@@ -686,10 +692,7 @@ namespace FitnessBandCore
 		/// </summary>
 		public void NotifyNewDailyData (DailyData dailyData)
 		{
-			GetDailyDataCommunication request;
-			lock (communicationQueue) {
-				request = communicationQueue.FirstOrDefault () as GetDailyDataCommunication;
-			}
+			var request = Head as GetDailyDataCommunication;
 			if (request != null) {
 				request.Deliver (dailyData);
 			} else if (callbacks != null) {
@@ -723,10 +726,7 @@ namespace FitnessBandCore
 
 		void BadDataFor<T> () where T : BluetoothCommunication
 		{
-			BluetoothCommunication head;
-			lock (communicationQueue) {
-				head = communicationQueue.FirstOrDefault ();
-			}
+			var head = Head;
 			Tuple<Action, Action> actions;
 			if (head is T && finishActions.TryGetValue (head, out actions) && actions.Item2 != null) {
 				actions.Item2 ();
@@ -874,10 +874,7 @@ namespace FitnessBandCore
 				return;
 			}
 			Bluetooth.Bluetooth.TranslateBluetoothData (characteristicUuid, bytes, this);
-			BluetoothCommunication head;
-			lock (communicationQueue) {
-				head = communicationQueue.FirstOrDefault ();
-			}
+			var head = Head;
 			if (head != null && head.Started) {
 				head.CommunicationReceived (bytes);
 			}
