@@ -1400,7 +1400,7 @@ namespace FitnessBandAndroid {
 			}
 		}
 
-		public class Dimension {
+		public partial class Dimension {
 			
 			// aapt resource value: 0x7f0c0000
 			public const int abc_action_bar_default_height_material = 2131558400;

@@ -644,7 +644,7 @@ namespace FitnessBandAndroid {
 			}
 		}
 		
-		public class Menu {
+		public partial class Menu {
 			// aapt resource value: 0x7f0f0000
 			public const int CheckmarkMenu = 2131689472;
 			

@@ -131,7 +131,7 @@ namespace FitnessBandCore
 			if (Activity is NavigationDrawerActivity) {
 				Intent intent = new Intent (Activity, typeof (LogNutritionActivity));
 				Activity.StartActivity (intent);
-				Activity.OverridePendingTransition (Resource.Anim.hold, Resource.Anim.slide_in_from_bottom);
+				Activity.OverridePendingTransition (Resource.Animation.hold, Resource.Animation.slide_in_from_bottom);
 			}
 		}
 
