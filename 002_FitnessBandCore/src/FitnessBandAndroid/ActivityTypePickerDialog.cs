@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using Android.App;
 using Android.Content;
-using Android.Database;
 using Android.OS;
 using Android.Widget;
 using Android.Views;
@@ -10,7 +9,6 @@ using bellalio;
 using FitnessBandCore;
 using Vernacular;
 
-using FitnessBandAndroid.Extensions;
 
 namespace FitnessBandAndroid {
     public class ActivityTypePickerDialog : global::Android.App.DialogFragment {

@@ -3,7 +3,6 @@ using Android.Widget;
 using Android.OS;
 using Android.Content;
 using FitnessBandCore;
-using FitnessBandAndroid.Resources;
 using bellalio;
 using Android.Views;
 using Android.Support.V4.App;

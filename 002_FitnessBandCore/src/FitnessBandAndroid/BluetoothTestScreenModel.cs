@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Android.OS;
 using Android.Content;
 using FitnessBandCore;
-using FitnessBandAndroid.Resources;
 using Android.Runtime;
 using Android.Support.V4.App;
 

@@ -10,8 +10,6 @@ using Android.OS;
 using Android.Support.V4.App;
 using Vernacular;
 using FitnessBandCore;
-using FitnessBandCore.Models;
-using FitnessBandCore.Exceptions;
 
 namespace FitnessBandAndroid
 {

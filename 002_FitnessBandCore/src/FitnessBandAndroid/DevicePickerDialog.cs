@@ -60,10 +60,10 @@ namespace FitnessBandAndroid
 
       list.ItemClick += ItemSelected;
 
-      MessageManager.AddListener<object>(this, OnDeviceConnected, "BLE_DEVICE_CONNECTED");
-      MessageManager.AddListener<object>(this, OnDeviceDiscovered, "BLE_DEVICE_DISCOVERED");
-      MessageManager.AddListener<object>(this, OnDeviceConnectionFailed, "BLE_DEVICE_CONNECT_FAILED");
-      MessageManager.AddListener<object>(this, OnDeviceConnectionFailed, "BLE_DEVICE_CONNECTION_ABORTED");
+      MessageManager.AddListener(this, OnDeviceConnected, "BLE_DEVICE_CONNECTED");
+      MessageManager.AddListener(this, OnDeviceDiscovered, "BLE_DEVICE_DISCOVERED");
+      MessageManager.AddListener(this, OnDeviceConnectionFailed, "BLE_DEVICE_CONNECT_FAILED");
+      MessageManager.AddListener(this, OnDeviceConnectionFailed, "BLE_DEVICE_CONNECTION_ABORTED");
       OnDeviceDiscovered(null);
     }
 

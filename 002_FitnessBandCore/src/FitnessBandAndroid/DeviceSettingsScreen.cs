@@ -128,6 +128,18 @@ namespace FitnessBandAndroid {
 			}
 		}
 
+		public void BatteryLevelChange(int newLevel)
+		{
+			// The battery level shows in the header of the device section; the band reports it off the UI thread.
+			if (Activity != null)
+			{
+				Activity.RunOnUiThread(() => {
+					if (Adapter != null)
+						Adapter.NotifyDataSetChanged();
+				});
+			}
+		}
+
 		void StopService()
 		{
 			Intent serviceToStart = new Intent(Android.App.Application.Context, typeof(FitnessBandBluetoothActivationService));

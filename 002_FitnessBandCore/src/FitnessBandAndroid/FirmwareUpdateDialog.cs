@@ -124,8 +124,8 @@ namespace FitnessBandAndroid
 
 		void HandleNoDeviceInDFU()
 		{
-			var title = firmwareUpdater.GetTitle(FirmwareUpdater.FinishedState.NoDeviceInDFUMode);
-			var message = firmwareUpdater.GetMessage(FirmwareUpdater.FinishedState.NoDeviceInDFUMode);
+			var title = firmwareUpdater.GetTitle(FirmwareUpdater.FinishedState.NoDevicesFound);
+			var message = firmwareUpdater.GetMessage(FirmwareUpdater.FinishedState.NoDevicesFound);
 
 			Activity.RunOnUiThread(() =>
 			{
@@ -200,8 +200,8 @@ namespace FitnessBandAndroid
 
 		public void HandleSyncFinishedEvent()
 		{
-			var title = firmwareUpdater.GetTitle(FirmwareUpdater.FinishedState.Success);
-			var note = firmwareUpdater.GetMessage(FirmwareUpdater.FinishedState.Success);
+			var title = firmwareUpdater.GetTitle(FirmwareUpdater.FinishedState.Successful);
+			var note = firmwareUpdater.GetMessage(FirmwareUpdater.FinishedState.Successful);
 			Activity.RunOnUiThread(() =>
 			{
 				var builder = new AlertDialog.Builder(Activity);

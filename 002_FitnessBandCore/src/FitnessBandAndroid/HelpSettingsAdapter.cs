@@ -5,9 +5,7 @@ using Android.Widget;
 using Android.App;
 using Android.OS;
 using Android.Support.V4.App;
-using Android.Appwidget;
 using FitnessBandCore;
-using FitnessBandCore.Models;
 
 namespace FitnessBandAndroid
 {

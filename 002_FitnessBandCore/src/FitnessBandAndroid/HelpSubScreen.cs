@@ -4,7 +4,6 @@ using Android.Graphics;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using Android.Media;
 using Vernacular;
 using FitnessBandCore;
 using Android.Support.V4.Widget;

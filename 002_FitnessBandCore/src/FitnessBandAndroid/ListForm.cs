@@ -329,7 +329,7 @@ namespace FitnessBandAndroid
 
                 InputTypes iType;
 
-                if (formInputType == FormListProvider.RowItemInputType.Numbers) {
+                if (formInputType == FormListProvider.RowItemInputType.Numeric) {
                     iType = _numericInputType;
 
                 } else if (formInputType == FormListProvider.RowItemInputType.Text) {
@@ -434,7 +434,7 @@ namespace FitnessBandAndroid
 
                     imm.HideSoftInputFromWindow (et.WindowToken, 0);
 
-                } else if (formInputType == FormListProvider.RowItemInputType.Numbers
+                } else if (formInputType == FormListProvider.RowItemInputType.Numeric
                            || formInputType == FormListProvider.RowItemInputType.Integer) {
 
                     double num;

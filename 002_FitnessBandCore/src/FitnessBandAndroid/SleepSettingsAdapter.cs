@@ -8,7 +8,6 @@ using Android.OS;
 
 using Vernacular;
 using FitnessBandCore;
-using FitnessBandCore.Models;
 using bellalio;
 
 namespace FitnessBandAndroid

@@ -224,7 +224,7 @@ namespace FitnessBandAndroid {
 
 
 
-        public View GetCustomRow(FormsEngine.Elements.IndexPath path, bool isRegularInput, out EditText inputField){
+        public View GetCustomRow(IndexPath path, bool isRegularInput, out EditText inputField){
             inputField = null;
 
             if (path.Section == 1 && path.Row == 0) {

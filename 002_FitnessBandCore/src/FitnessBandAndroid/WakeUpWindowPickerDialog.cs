@@ -12,7 +12,6 @@ using Android.Support.V4.App;
 
 using Vernacular;
 using FitnessBandCore;
-using FitnessBandCore.Models;
 
 namespace FitnessBandAndroid
 {

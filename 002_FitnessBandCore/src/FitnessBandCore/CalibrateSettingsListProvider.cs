@@ -58,5 +58,11 @@ namespace FitnessBandCore
         {
             return string.Empty;
         }
+
+        public enum CalibrateListRows
+        {
+            StrideCalculationRow = 0,
+            StrideResetRow = 1
+        }
     }
 }

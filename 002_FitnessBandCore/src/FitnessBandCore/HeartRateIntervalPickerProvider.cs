@@ -2,7 +2,6 @@
  * Supplies a single-column picker of heart-rate measuring intervals from 1 to 60 minutes. The
  * constructor fills a list that maps rows to minutes for titles and lookups.
  */
-using Phoenix.DeviceDataSyncManager.API.Model;
 using System.Collections.Generic;
 
 namespace FitnessBandCore
@@ -41,6 +40,11 @@ namespace FitnessBandCore
            // Returns the value stored at the component's position, so for the single component 0
            // it returns 1.
            return heartRateIntervals[component] ;
+        }
+
+        public override string GetFormatForComponent(int component)
+        {
+            return "{0} minutes";
         }
 
         /// <summary>

@@ -107,11 +107,11 @@ namespace FitnessBandCore
                     SimpleTextEntryDialog dialog = new SimpleTextEntryDialog(
                         Vernacular.Catalog.GetString("Change Base URL (You Will Be Signed Out)"), 
                         "required", 
-                        BaseRestRequest.DefaultIfitUrl, 
+                        BaseRestRequest.DefaultFenrevioUrl, 
                         new Action<string>((newBaseUrl) => {
                         if (newBaseUrl != null)
                         {
-                            BaseRestRequest.DefaultIfitUrl = newBaseUrl;
+                            BaseRestRequest.DefaultFenrevioUrl = newBaseUrl;
                             MessageManager.SendMessage("LOGOUT_CLEANUP_PRELOGIN", SettingsScreenModel.UserInitiatedLogout);
                         }
                     }));
