@@ -23,7 +23,7 @@ namespace FitnessBandAndroid
 	class SimpleListAdapter : ArrayAdapter<SimpleListItemModel>
 	{
 		public SimpleListAdapter(Context context, List<SimpleListItemModel> models) 
-			: base(context, Android_Project.Resource.Layout.simple_list_item_1, models)
+			: base(context, Resource.Layout.simple_list_item_1, models)
 		{
 		}
 
@@ -36,15 +36,15 @@ namespace FitnessBandAndroid
 		public override View GetView (int position, View convertView, ViewGroup parent) {
 			if (convertView == null) {
 				var inflater = (LayoutInflater)Context.GetSystemService(Context.LayoutInflaterService);
-				convertView = inflater.Inflate (Android_Project.Resource.Layout.simple_list_item_1, null);
+				convertView = inflater.Inflate (Resource.Layout.simple_list_item_1, null);
 			}
 
 			SimpleListItemModel k = GetItem (position);
 
 			if (k != null) {
-				convertView.FindViewById<ImageView> (Android_Project.Resource.Id.list_item_image).SetImageResource (k.IconResource);
-				convertView.FindViewById<TextView> (Android_Project.Resource.Id.list_item_title).Text = k.Title;
-				convertView.FindViewById<ImageView> (Android_Project.Resource.Id.caret_image).Visibility = k.ShowCaret? ViewStates.Visible : ViewStates.Invisible;
+				convertView.FindViewById<ImageView> (Resource.Id.list_item_image).SetImageResource (k.IconResource);
+				convertView.FindViewById<TextView> (Resource.Id.list_item_title).Text = k.Title;
+				convertView.FindViewById<ImageView> (Resource.Id.caret_image).Visibility = k.ShowCaret? ViewStates.Visible : ViewStates.Invisible;
 			}
 			return convertView;
 		}
@@ -118,13 +118,13 @@ namespace FitnessBandAndroid
 				});
 
 			var items = new List<SimpleListItemModel>();
-			items.Add(new SimpleListItemModel(Android_Project.Resource.Drawable.list_play_24, Vernacular.Catalog.GetString("Home"), false, homeCommand));
-			items.Add(new SimpleListItemModel(Android_Project.Resource.Drawable.list_play_24, Vernacular.Catalog.GetString("Dashboard"), false, mainCommand));
-			items.Add(new SimpleListItemModel(Android_Project.Resource.Drawable.list_play_24, Vernacular.Catalog.GetString("Stats"), false, statsCommand));
-			items.Add(new SimpleListItemModel(Android_Project.Resource.Drawable.list_play_24, Vernacular.Catalog.GetString("Settings"), false, settingsCommand));
-			items.Add(new SimpleListItemModel(Android_Project.Resource.Drawable.list_play_24, Vernacular.Catalog.GetString("Prototype"), false, prototypeCommand));
-			items.Add(new SimpleListItemModel(Android_Project.Resource.Drawable.list_play_24, Vernacular.Catalog.GetString("Tips"), false, tipsCommand));
-			items.Add(new SimpleListItemModel(Android_Project.Resource.Drawable.list_play_24, Vernacular.Catalog.GetString("Change Pic"), false, changeProfilePic));
+			items.Add(new SimpleListItemModel(Resource.Drawable.list_play_24, Vernacular.Catalog.GetString("Home"), false, homeCommand));
+			items.Add(new SimpleListItemModel(Resource.Drawable.list_play_24, Vernacular.Catalog.GetString("Dashboard"), false, mainCommand));
+			items.Add(new SimpleListItemModel(Resource.Drawable.list_play_24, Vernacular.Catalog.GetString("Stats"), false, statsCommand));
+			items.Add(new SimpleListItemModel(Resource.Drawable.list_play_24, Vernacular.Catalog.GetString("Settings"), false, settingsCommand));
+			items.Add(new SimpleListItemModel(Resource.Drawable.list_play_24, Vernacular.Catalog.GetString("Prototype"), false, prototypeCommand));
+			items.Add(new SimpleListItemModel(Resource.Drawable.list_play_24, Vernacular.Catalog.GetString("Tips"), false, tipsCommand));
+			items.Add(new SimpleListItemModel(Resource.Drawable.list_play_24, Vernacular.Catalog.GetString("Change Pic"), false, changeProfilePic));
 			Adapter = new SimpleListAdapter(context, items);
 		}
 

@@ -179,6 +179,7 @@ namespace FitnessBandAndroid
 			public const int ic_first_trophy = 2130838176;
 			public const int ic_second_trophy = 2130838177;
 			public const int ic_third_trophy = 2130838178;
+			public const int list_play_24 = 2130838279;
 		}
 
 		public partial class Id
@@ -639,6 +640,9 @@ namespace FitnessBandAndroid
 			public const int scroll_bar_background = 2131625249;
 			public const int selected_tab = 2131625250;
 			public const int thumbsImageView = 2131625251;
+			public const int list_item_image = 2131625352;
+			public const int list_item_title = 2131625353;
+			public const int caret_image = 2131625354;
 		}
 
 		public partial class Layout
@@ -744,6 +748,7 @@ namespace FitnessBandAndroid
 			public const int dashboard_hr_item = 2130903334;
 			public const int heart_rate_dashboard_scroll_bar = 2130903335;
 			public const int heart_rate_dashboard_tab_button = 2130903336;
+			public const int simple_list_item_1 = 2130903437;
 		}
 
 		public partial class String

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using global::Android.App;
 using global::Android.Content;
-using global::Android.Database;
 using global::Android.OS;
 using global::Android.Widget;
 using global::Android.Views;
