@@ -10,7 +10,6 @@ using System.Diagnostics;
 using bellalio;
 using Java.Lang;
 using Vernacular;
-using TaskStackBuilder = Android.Support.V4.App.TaskStackBuilder;
 
 namespace FitnessBandAndroid {
 	public class SleepSettingsScreen : FitnessBandFragment {
