@@ -5,7 +5,6 @@ using FitnessBandCore;
 using bellalio;
 
 using Android.Widget;
-using Android.Gms.Ads;
 
 namespace FitnessBandAndroid
 {

@@ -136,7 +136,7 @@ namespace FitnessBandAndroid
 
 			if (Provider != null && Provider.IsDirty) {
 				if (Provider.User != null) {
-					BusinessLayer.UpdateUserDetails (Provider.User);
+					BusinessLayer.UpdateUserDetails (Provider.User, null);
 				}
 
 				if (Provider.Setting != null) {
@@ -172,7 +172,7 @@ namespace FitnessBandAndroid
 				_tcs.SetResult(true);
 			}, "GOT_SETTINGS_FROM_DEVICE");
 
-			BusinessLayer.SetFitnessBandWatchSetting (Provider.Setting, checkForSync: true);
+			BusinessLayer.SetFitnessBandWatchSetting (Provider.Setting, skipToFrontOfQueue: true);
 
 			if ((BusinessLayer.FitnessBandConnection as FitnessBandService).ConnectedDeviceType == BleConnectionManager.BleDeviceType.ActBand) {
 				return;
@@ -764,7 +764,7 @@ namespace FitnessBandAndroid
 		}
 
 		public void HandleUpdate(){
-			if (BusinessLayer.Instance.SyncStateManager.SyncState != SyncState.Idle) {
+			if (BusinessLayer.Instance.SyncStateManager.SyncState != SyncState.None) {
 				Activity.RunOnUiThread(() => {
 					AlertDialog.Builder alert = new AlertDialog.Builder (Activity);
 					alert.SetTitle (Catalog.GetString("Currently Syncing"));

@@ -31,5 +31,13 @@ namespace FitnessBandCore
         public static readonly string UPDATING_AFTER_PULSE_ON = "UPDATING_AFTER_PULSE_ON";
         public static readonly string CONSECUTIVE_UNREASONABLE_DATA_SYNCS = "CONSECUTIVE_UNREASONABLE_DATA_SYNCS";
         public static readonly string SHOULD_SET_VALUES_TO_DEVICE = "SHOULD_SET_VALUES_TO_DEVICE";
+        public const string ACT = "act";
+        public const string ACTIVE = "active";
+        public const string CLASSIC = "classic";
+        public const string VUE = "vue";
+        public const string LINK = "link";
+        public const string AXIS = "axis";
+        public const string DUO_ROUND = "duo_round";
+        public const string DUO_SQUARE = "duo_square";
     }
 }
