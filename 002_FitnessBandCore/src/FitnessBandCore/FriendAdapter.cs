@@ -62,7 +62,7 @@ namespace FitnessBandCore
 		public virtual View GetHeaderView(int section)
 		{
 			var header = new ProximaTextView (Context);
-			header.SetTypeface (ProximaNova.GetTypeface (Context, ProximaNova.Style.Regular), TypefaceStyle.Normal);
+			header.SetTypeface (ProximaNova.GetTypeface (Context, ProximaNova.Regular), Android.Graphics.TypefaceStyle.Normal);
 			header.SetTextSize (ComplexUnitType.Sp, 12);
 			header.Text = Callbacks.GetProvider().GetSectionHeaderText(section);
 			header.SetBackgroundColor (Context.Resources.GetColor (Resource.Color.darker_gray));

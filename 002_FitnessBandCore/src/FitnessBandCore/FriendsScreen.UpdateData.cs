@@ -106,7 +106,7 @@ namespace FitnessBandCore
 				// A separate model is filled so that the list on screen changes only once, after
 				// all details are in.
 				FriendsModel tmpModel = new FriendsModel ();
-				foreach (var user in response.users)
+				foreach (var user in response.following)
 				{
 					FriendModel newFriend = new FriendModel(user);
 					tmpModel.Friends.Add(newFriend);
@@ -116,7 +116,7 @@ namespace FitnessBandCore
 				// AsyncGetFriendData, and WhenAll waits for every task, including those that
 				// returned null.
 				List<Task> detailsTasks = new List<Task> ();
-				foreach (var user in response.users)
+				foreach (var user in response.following)
 				{
 					detailsTasks.Add (Task.Run (async () =>
 						{
@@ -398,7 +398,7 @@ namespace FitnessBandCore
 			});
 
 			friendItems.ForEach ((friendItem) => {
-				SyncingLayer.Instance.StoreLocalFriend (friendItem);
+				SyncingLayer.Instance.FitnessBandDataManager.SaveFriend (friendItem);
 			});
 		}
 

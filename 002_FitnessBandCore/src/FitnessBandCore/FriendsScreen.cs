@@ -307,6 +307,12 @@ namespace FitnessBandCore
 				this.HideLoadingBar ();
 		}
 
+		public void OnProfilePicsLoaded()
+		{
+			// Every row has its picture: the loading bar goes.
+			RunOnMainThread (() => this.HideLoadingBar ());
+		}
+
 		public ProfileImageCache GetProfileImageCache()
 		{
 			// Holds up to 15 images in an LRU cache, with profilepic as the fallback image.

@@ -37,7 +37,7 @@ namespace FitnessBandCore
 
         protected override void SetupView(Bundle savedInstanceState)
         {
-            this.SetMainFragment(new FriendsScreen(), addToBackstack: false, ShowDrawerButton: true);
+            this.SetMainFragment(new FriendsScreen(), addToBackStack: false, clearBackStack: true);
         }
         #endregion
     }

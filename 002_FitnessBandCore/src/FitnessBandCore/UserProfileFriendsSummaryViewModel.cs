@@ -12,7 +12,6 @@ using bellalio;
 
 using Vernacular;
 
-using FitnessBand;
 
 #endregion
 
