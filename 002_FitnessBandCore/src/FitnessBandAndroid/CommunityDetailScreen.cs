@@ -115,7 +115,7 @@ namespace FitnessBandAndroid
 
 		public async Task SendCommentButtonClicked(string entity, string comment)
 		{
-			ShowProgress(isCancelable: true);
+			ShowProgress(canDismiss: true);
 			Activity.DismissKeyboardFromAllViews();
 			var response = await APIRequest.SendCommentAsync(entity, comment);
 			

@@ -573,5 +573,41 @@ namespace FitnessBandCore
 		{
 			return this.SyncingLayer.GetDeviceGoals ();
 		}
+
+		#region Messages: the signed-in member and the conversations (MessagesScreen)
+		/// <summary>
+		/// The signed-in user as stored on the device, or null when there is none or no session.
+		/// </summary>
+		public UserDetailsResponse.User GetCachedMemberUserDetails()
+		{
+			return this.SyncingLayer.GetCurrentUser ();
+		}
+
+		/// <summary>
+		/// Asks the service for the signed-in user's details.
+		/// </summary>
+		public async System.Threading.Tasks.Task<UserDetailsResponse> GetMemberProfile()
+		{
+			return await APIRequest.GetUserDetailsAsync ();
+		}
+
+		/// <summary>
+		/// The conversations of the session's user, or null when signed out or on an error. The
+		/// service answers them by access token (the session's when none is given); it takes no
+		/// member id and no page, so every conversation comes in one answer.
+		/// </summary>
+		public async System.Threading.Tasks.Task<ConversationsForUserResponse> GetConversationsForUser(string accessToken, string memberId, int page)
+		{
+			if (accessToken == null)
+			{
+				if (!this.SyncingLayer.IsAuthenticated ())
+					return null;
+				accessToken = this.UserSession.AccessToken;
+			}
+			var tcs = new System.Threading.Tasks.TaskCompletionSource<ConversationsForUserResponse> ();
+			new ConversationsForUserRequest (accessToken).Execute (response => tcs.TrySetResult (response));
+			return await tcs.Task;
+		}
+		#endregion
     }
 }

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using Xamarin.fenreVio;
 using bellalio;
 using Vernacular;
 using FitnessBandAndroid;
@@ -424,11 +423,11 @@ namespace FitnessBandCore
 
         public async void UpdateDataAsync()
         {
-            Member member = this.BusinessLayer.GetCachedMemberUserDetails();
+            UserDetailsResponse.User member = this.BusinessLayer.GetCachedMemberUserDetails();
             if (member != null)
             {
                 var token = RenewCancellationToken();
-                var conversationsResponse = await this.BusinessLayer.GetConversationsForUser(null, member.MemberId, 0);
+                var conversationsResponse = await this.BusinessLayer.GetConversationsForUser(null, member.UserId, 0);
                 if (!token.IsCancellationRequested)
                 {
                     if (!(await GetConversations(conversationsResponse)))
@@ -440,11 +439,11 @@ namespace FitnessBandCore
             else
             {
                 var memberResponse = await this.BusinessLayer.GetMemberProfile();
-                if (memberResponse != null && memberResponse.Results != null && memberResponse.Results.Count == 1)
+                if (memberResponse != null && memberResponse.user != null)
                 {
-                    Member currentMember = memberResponse.Results[0];
+                    UserDetailsResponse.User currentMember = memberResponse.user;
                     var token = RenewCancellationToken();
-                    var conversationsResponse = await this.BusinessLayer.GetConversationsForUser(null, currentMember.MemberId, 0);
+                    var conversationsResponse = await this.BusinessLayer.GetConversationsForUser(null, currentMember.UserId, 0);
                     if (!token.IsCancellationRequested)
                     {
                         if (!(await GetConversations(conversationsResponse)))
