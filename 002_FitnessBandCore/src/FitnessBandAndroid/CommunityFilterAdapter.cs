@@ -58,7 +58,7 @@ namespace FitnessBandAndroid
 			var text = new ProximaTextView (context);
 			text.Text = _filterViewModel.GetCellText (position);
 			text.SetTextColor (CrossColor.TableTextColor.Color);
-			row.AddView (text, new LinearLayout.LayoutParams (0, ViewGroup.LayoutParams.WrapContent, 1f));
+			row.AddView (text);
 
 			if (_filterViewModel.IsCellEnabled (position))
 			{

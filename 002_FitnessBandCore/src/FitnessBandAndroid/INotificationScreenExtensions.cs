@@ -2,12 +2,12 @@ using Android.App;
 using Android.Content;
 using Android.Runtime;
 using Android.Views;
-using FitnessBandCore;
+using FitnessBandAndroid;
 using bellalio;
 
-namespace FitnessBandAndroid
+namespace FitnessBandCore
 {
-	public static class INotificationScreenExtensions
+	public static partial class INotificationScreenExtensions
 	{
 		public static void SetUpActionBarImplementation(this INotificationScreen screen)
 		{

@@ -39,8 +39,8 @@ namespace FitnessBandAndroid
 			_followersLabel.SetTextColor (CrossColor.TableTextColor.Color);
 			_followingLabel = new ProximaTextView (context);
 			_followingLabel.SetTextColor (CrossColor.TableTextColor.Color);
-			labels.AddView (_followersLabel, new LinearLayout.LayoutParams (0, ViewGroup.LayoutParams.WrapContent, 1f));
-			labels.AddView (_followingLabel, new LinearLayout.LayoutParams (0, ViewGroup.LayoutParams.WrapContent, 1f));
+			labels.AddView (_followersLabel);
+			labels.AddView (_followingLabel);
 			AddView (labels);
 
 			_facesLayout = new LinearLayout (context);
