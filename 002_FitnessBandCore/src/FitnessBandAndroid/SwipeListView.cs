@@ -84,19 +84,44 @@ namespace FitnessBandAndroid
 			set
 			{
 				items = value ?? new List<SwipeListViewItem>();
-				RefreshRows();
+				if (pendingAdapter != null)
+				{
+					var adapter = pendingAdapter;
+					pendingAdapter = null;
+					base.Adapter = adapter;
+				}
+				else
+				{
+					RefreshRows();
+				}
 			}
 		}
 
+		/// <summary>
+		/// A swipe adapter set before its items: its rows are built when the items come.
+		/// </summary>
+		SwipeListViewBaseAdapter pendingAdapter;
+
+		/// <summary>
+		/// The rows' adapter. A swipe adapter's rows read Items, which the callers set right
+		/// after the adapter, so its rows are built once Items is set.
+		/// </summary>
 		public new IListAdapter Adapter
 		{
-			get { return base.Adapter; }
+			get { return pendingAdapter ?? base.Adapter; }
 			set
 			{
 				var swipeAdapter = value as SwipeListViewBaseAdapter;
 				if (swipeAdapter != null)
+				{
 					swipeAdapter.ListView = this;
-				base.Adapter = value;
+					pendingAdapter = swipeAdapter;
+				}
+				else
+				{
+					pendingAdapter = null;
+					base.Adapter = value;
+				}
 			}
 		}
 
