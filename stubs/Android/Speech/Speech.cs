@@ -1,6 +1,6 @@
 // Stand-in for Android.Speech and Android.Speech.Tts (speech recognition and text to speech). The
 // app only names these namespaces (SoftKeyboardScreen); nothing in them is called, so each holds
-// just the entry point of its API, with no recogniser or voice behind it.
+// just the entry point of its API (the intent actions), with no recogniser or voice behind it.
 namespace Android.Speech
 {
 	public static class RecognizerIntent
@@ -11,8 +11,11 @@ namespace Android.Speech
 
 namespace Android.Speech.Tts
 {
-	public static class TextToSpeechEngines
+	public class TextToSpeech : Java.Lang.Object
 	{
-		public const string ActionCheckTtsData = "android.speech.tts.engine.CHECK_TTS_DATA";
+		public static class Engine
+		{
+			public const string ActionCheckTtsData = "android.speech.tts.engine.CHECK_TTS_DATA";
+		}
 	}
 }
