@@ -200,7 +200,7 @@ namespace FitnessBandCore
             return(title);
         }
     }
-    public static class INotificationScreenExtensions
+    public static partial class INotificationScreenExtensions
     {
         public static void OnNewNotificationMessageImplementation(this INotificationScreen screen, object obj)
         {
