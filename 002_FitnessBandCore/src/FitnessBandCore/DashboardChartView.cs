@@ -132,7 +132,7 @@ namespace FitnessBandCore
 			DrawImage(canvas);
 
 			// Draw chart content
-			canvas.SetDrawingMode(PathDrawingMode.FillAndStroke);
+			canvas.SetDrawingMode(PathDrawingMode.FILL_STROKE);
 			canvas.SetLineWidth(1);
 
 			if (CurrentNumOfDots >= 0)
@@ -154,7 +154,7 @@ namespace FitnessBandCore
 				}
 			}
 
-			canvas.DrawPath(PathDrawingMode.FillAndStroke);
+			canvas.DrawPath(PathDrawingMode.FILL_STROKE);
 
 			DrawWhiteDot(canvas);
 		}
@@ -177,7 +177,7 @@ namespace FitnessBandCore
 			canvas.SetCrossFillColor(whiteDotColor);
 			canvas.SetStrokeColor(whiteDotColor);
 			DrawDot(CurrentNumOfDots, canvas);
-			canvas.DrawPath(PathDrawingMode.FillAndStroke);
+			canvas.DrawPath(PathDrawingMode.FILL_STROKE);
 		}
 
 		void SetCirclePoints(CrossRectF rect)

@@ -57,7 +57,7 @@ namespace FitnessBandCore
 
         public void OnClick(View v)
         {
-            INotificationScreenExtensions.OnClickImplementation(this);
+            FitnessBandAndroid.INotificationScreenExtensions.OnClickImplementation(this);
         }
 
         //message/date/scan view methods
@@ -84,7 +84,7 @@ namespace FitnessBandCore
             new Thread(new ThreadStart(() =>
                 {
                     Thread.Sleep(milliDelay);
-                    if (BusinessLayer.SyncStateManager.SyncState != SyncState.IDLE)
+                    if (BusinessLayer.SyncStateManager.SyncState != SyncState.None)
                     {
                         SyncStateChanged(BusinessLayer.SyncStateManager.SyncState, false);
                     }
@@ -113,7 +113,7 @@ namespace FitnessBandCore
 
         public void SetUpActionBar()
         {
-            INotificationScreenExtensions.SetUpActionBarImplementation(this);
+            FitnessBandAndroid.INotificationScreenExtensions.SetUpActionBarImplementation(this);
 
             RunOnMainThread(new System.Action(() => 
             {
@@ -164,7 +164,7 @@ namespace FitnessBandCore
             ReloadView(null);
             FetchInitialWebDataIfNecessary();
             
-            if (SyncingLayer.Instance.SyncStateManager.SyncState != SyncState.IDLE)
+            if (SyncingLayer.Instance.SyncStateManager.SyncState != SyncState.None)
             {
                 SyncStateChanged(SyncingLayer.Instance.SyncStateManager.SyncState, false);
             }
@@ -204,7 +204,7 @@ namespace FitnessBandCore
             float percent = SyncStateManager.GetSyncPercent(syncState);
 
             RunOnMainThread(new System.Action( () => {
-                if (syncState != SyncState.CONNECTING) {
+                if (syncState != SyncState.Connecting) {
                     SyncProgressBar.SetPercent (percent, animated, false);
                 } else {
                     new Thread(new ThreadStart(() => {
@@ -213,12 +213,12 @@ namespace FitnessBandCore
                         }));
                         Thread.Sleep(100);
                         RunOnMainThread(new System.Action(() => {
-                            SyncProgressBar.SetPercent(SyncStateManager.GetSyncPercent(SyncState.CONNECTED), animated, true);
+                            SyncProgressBar.SetPercent(SyncStateManager.GetSyncPercent(SyncState.DeviceConnected), animated, true);
                         }));
                     })).Start();
                 }
 
-                if (syncState == SyncState.IDLE) {
+                if (syncState == SyncState.None) {
                     HideSyncProgressBar();
                 } else {
                     ShowSyncProgressBar();
@@ -251,7 +251,7 @@ namespace FitnessBandCore
 
         public void AlertIfSettingValuesToDevice(SyncState syncState)
         {
-            if (syncState == SyncState.DETECTED && (SyncingLayer.Instance.FitnessBandConnection as FitnessBandService).IsSettingValuesToDevice())
+            if (syncState == SyncState.Connecting && (SyncingLayer.Instance.FitnessBandConnection as FitnessBandService).IsSettingValuesToDevice())
             {
                 Alert(Vernacular.Catalog.GetString("Your band is still processing data from the last sync. The next sync will start when ready."), false);
             }
