@@ -8,7 +8,7 @@ using System;
 using System.Linq;
 using Vernacular;
 using bellalio;
-using bellalio.FoodSearchFormatted;
+using FoodDetails = bellalio.FoodSearchFormatted.FoodDetails;
 
 namespace FitnessBandAndroid
 {

@@ -4,7 +4,6 @@ namespace FitnessBandCore
   using System.Net;
   using Android.App;
   using Android.Graphics;
-  using Android.Media;
   using Android.OS;
   using Android.Support.V4.App;
   using Android.Views;

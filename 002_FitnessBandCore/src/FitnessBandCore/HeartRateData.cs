@@ -1,9 +1,7 @@
 using System;
-using FitnessBand;
 using System.Collections.Generic;
 using System.Linq;
 using Android.Content;
-using Android.Hardware;
 using Vernacular;
 using bellalio;
 
@@ -208,8 +206,8 @@ namespace FitnessBandCore
 			RestingHeartRate = GetRestingHeartRate ();
 			MaxHeartRate = GetMaxHeartRate ();
 			HeartRateReserve = GetHeartRateReserve ( MaxHeartRate, RestingHeartRate );
-			PeakHeartRate = GetPeakHeartRate ( HeartRateType.Total );
-			AverageHeartRate = GetWeightedAverage ( GetArrayFromType ( HeartRateType.Total ).Where(x => !x.FromBandWorkout).ToArray() );
+			PeakHeartRate = GetPeakHeartRate ( HeartRateType.None );
+			AverageHeartRate = GetWeightedAverage ( GetArrayFromType ( HeartRateType.None ).Where(x => !x.FromBandWorkout).ToArray() );
 
 			WorkoutDuration = GetWorkoutDuration ();
 			WorkoutPeakHeartRate = GetPeakHeartRate ( HeartRateType.Active );

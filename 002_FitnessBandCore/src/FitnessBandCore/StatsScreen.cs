@@ -8,7 +8,6 @@ using FitnessBandAndroid;
 using Vernacular;
 using bellalio;
 using bellalioandroid;
-using Javax.Microedition.Khronos.Opengles;
 using Android.Graphics;
 using System.Threading;
 using Android.Support.V4.Widget;
@@ -18,8 +17,6 @@ using Android.Views.Animations;
 using Android.Views;
 using Android.Widget;
 using Android.App;
-using Android.Accounts;
-using Android.Provider;
 using Android.Content;
 
 namespace FitnessBandCore

@@ -16,7 +16,6 @@ using Android.Content.PM;
 using FitnessBandAndroid;
 using Fragment = Android.Support.V4.App.Fragment;
 using FragmentTransaction = Android.Support.V4.App.FragmentTransaction;
-using Java.Util.Regex;
 using bellalio;
 using Vernacular;
 using bellalioandroid;
