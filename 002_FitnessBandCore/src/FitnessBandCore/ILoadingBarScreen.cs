@@ -32,7 +32,6 @@ namespace FitnessBandCore
 		public static void ShowLoadingBar (this ILoadingBarScreen screen)
 		{
 			screen.LoadingBar.Visibility = ViewStates.Visible;
-			screen.LoadingBar.BringToFront ();
 			if (screen.ViewToTranslate != null) {
 				screen.ViewToTranslate.TranslationY = screen.LoadingBar.Height;
 			}

@@ -248,7 +248,7 @@ namespace FitnessBandCore
 		{
 			var nav = Activity as NavigationDrawerActivity;
 			if (nav is NavigationDrawerActivity) {
-				nav.SetMainFragment (new LogSleepScreen (), saveState: true);
+				nav.SetMainFragment (new LogSleepScreen (), addToBackStack: true);
 			}
 		}
 
