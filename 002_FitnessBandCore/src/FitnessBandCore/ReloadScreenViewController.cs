@@ -57,7 +57,7 @@ namespace FitnessBandCore
 
         public void OnClick(View v)
         {
-            FitnessBandAndroid.INotificationScreenExtensions.OnClickImplementation(this);
+            INotificationScreenExtensions.OnClickImplementation(this);
         }
 
         //message/date/scan view methods
@@ -113,7 +113,7 @@ namespace FitnessBandCore
 
         public void SetUpActionBar()
         {
-            FitnessBandAndroid.INotificationScreenExtensions.SetUpActionBarImplementation(this);
+            INotificationScreenExtensions.SetUpActionBarImplementation(this);
 
             RunOnMainThread(new System.Action(() => 
             {
