@@ -46,15 +46,24 @@ namespace Android.App
 			ActivityStack.Finish (this);
 		}
 
+		// Each step runs once per state change: a started activity is not started again, a stopped one not stopped again.
+		bool started, resumed;
 		internal void PerformCreate (Bundle state) { OnCreate (state); }
-		internal void PerformStart () { OnStart (); Application.NotifyStarted (this); }
-		internal void PerformResume () { OnResume (); }
-		internal void PerformPause () { OnPause (); }
-		internal void PerformStop () { OnStop (); Application.NotifyStopped (this); }
-		internal void PerformDestroy () { OnDestroy (); }
+		internal void PerformStart () { if (started) return; started = true; OnStart (); Application.NotifyStarted (this); }
+		internal void PerformResume () { if (resumed) return; resumed = true; OnResume (); }
+		internal void PerformPause () { if (!resumed) return; resumed = false; OnPause (); }
+		internal void PerformStop () { PerformPause (); if (!started) return; started = false; OnStop (); Application.NotifyStopped (this); }
+		internal void PerformDestroy () { PerformStop (); OnDestroy (); }
+		internal void PerformNewIntent (Intent intent) { OnNewIntent (intent); }
 	}
 
-	/// <summary>The task's activities, newest last; the host reads the top one.</summary>
+	/// <summary>
+	/// The task's activities, newest last; the host reads the top one. Starting one pauses the top,
+	/// creates, starts and resumes the new one, then stops the one below (ClearTask first finishes the
+	/// whole task, ClearTop the activities above an earlier one of the same class, which with
+	/// SingleTop gets the intent in OnNewIntent instead of being made anew). Finishing the top one
+	/// brings the one below back (started and resumed).
+	/// </summary>
 	public static class ActivityStack
 	{
 		static readonly List<Activity> stack = new List<Activity> ();
@@ -69,28 +78,59 @@ namespace Android.App
 				LastOutsideIntent = intent;
 				return;
 			}
+			var previous = Top;
+			if ((intent.Flags & ActivityFlags.ClearTop) != 0) {
+				int index = stack.FindLastIndex (a => a.GetType () == intent.Component);
+				if (index >= 0) {
+					var existing = stack [index];
+					while (stack.Count > index + 1)
+						Remove (Top);
+					if ((intent.Flags & ActivityFlags.SingleTop) != 0) {
+						existing.PerformNewIntent (intent);
+						existing.PerformStart ();
+						existing.PerformResume ();
+						return;
+					}
+					Remove (existing);
+					previous = Top;
+				}
+			}
+			var earlier = (intent.Flags & ActivityFlags.ClearTask) != 0 ? new List<Activity> (stack) : new List<Activity> ();
 			var activity = (Activity)Activator.CreateInstance (intent.Component);
 			activity.Intent = intent;
-			Top?.PerformPause ();
+			previous?.PerformPause ();
 			stack.Add (activity);
 			activity.PerformCreate (null);
+			if (activity.IsFinishing) {
+				previous?.PerformResume ();
+				return;
+			}
 			activity.PerformStart ();
 			activity.PerformPostCreate (null);
 			activity.PerformResume ();
+			foreach (var old in earlier)
+				Remove (old);
+			previous?.PerformStop ();
+		}
+
+		static void Remove (Activity activity)
+		{
+			if (stack.Remove (activity))
+				activity.PerformDestroy ();
 		}
 
 		internal static void Finish (Activity activity)
 		{
 			bool wasTop = Top == activity;
-			if (!stack.Remove (activity))
+			if (!stack.Contains (activity))
 				return;
 			activity.PerformPause ();
-			activity.PerformStop ();
-			activity.PerformDestroy ();
+			stack.Remove (activity);
 			if (wasTop && Top != null) {
 				Top.PerformStart ();
 				Top.PerformResume ();
 			}
+			activity.PerformDestroy ();
 		}
 	}
 }

@@ -34,7 +34,10 @@ namespace Android.Views
 			var file = Path.Combine (ResourceRoot, "layout", name + ".axml");
 			if (!File.Exists (file))
 				file = Path.Combine (ResourceRoot, "layout", name + ".xml");
-			var view = Create (XDocument.Load (file).Root);
+			var xml = XDocument.Load (file).Root;
+			var view = Create (xml);
+			if (root != null)
+				view.LayoutParameters = LayoutParamsFor (root, xml);
 			if (root != null && attachToRoot) {
 				root.AddView (view);
 				return root;
@@ -47,6 +50,7 @@ namespace Android.Views
 			var attrs = new AttributeSet (element);
 			var type = FindType (element.Name.LocalName);
 			var view = (View)Activator.CreateInstance (type, context, attrs);
+			inflatedWith.AddOrUpdate (view, attrs);
 			var id = attrs.GetAttributeValue (AndroidNs, "id");
 			if (id != null)
 				view.Id = ResourceId ("id", id.Substring (id.IndexOf ('/') + 1));
@@ -60,14 +64,64 @@ namespace Android.Views
 			case "gone": view.Visibility = ViewStates.Gone; break;
 			case "invisible": view.Visibility = ViewStates.Invisible; break;
 			}
+			if (attrs.GetAttributeValue (AndroidNs, "enabled") == "false")
+				view.Enabled = false;
+			var src = attrs.GetAttributeValue (AndroidNs, "src");
+			if (src != null && src.StartsWith ("@drawable/") && view is Android.Widget.ImageView image)
+				image.SetImageResource (ResourceId ("drawable", src.Substring (10)));
 			if (view is Android.Widget.LinearLayout ll && attrs.GetAttributeValue (AndroidNs, "orientation") == "vertical")
 				ll.Orientation = Android.Widget.Orientation.Vertical;
 			if (view is ViewGroup group)
-				foreach (var child in element.Elements ())
-					group.AddView (child.Name.LocalName == "include"
+				foreach (var child in element.Elements ()) {
+					var childView = child.Name.LocalName == "include"
 						? Inflate (ResourceId ("layout", child.Attribute ("layout").Value.Substring (8)), null, false)
-						: Create (child));
+						: Create (child);
+					childView.LayoutParameters = LayoutParamsFor (group, child);
+					group.AddView (childView);
+				}
 			return view;
+		}
+
+		static readonly System.Runtime.CompilerServices.ConditionalWeakTable<View, IAttributeSet> inflatedWith = new System.Runtime.CompilerServices.ConditionalWeakTable<View, IAttributeSet> ();
+
+		/// <summary>The layout attributes a view was inflated with (null for a view made in code).</summary>
+		public static IAttributeSet AttributesOf (View view)
+		{
+			return inflatedWith.TryGetValue (view, out var attrs) ? attrs : null;
+		}
+
+		/// <summary>As the parent makes them from layout_width/height/margins: its own kind of layout params.</summary>
+		static ViewGroup.LayoutParams LayoutParamsFor (ViewGroup parent, XElement element)
+		{
+			string Attr (string name) { return element.Attribute (XName.Get (name, AndroidNs))?.Value; }
+			int width = Size (Attr ("layout_width"), ViewGroup.LayoutParams.WrapContent), height = Size (Attr ("layout_height"), ViewGroup.LayoutParams.WrapContent);
+			ViewGroup.MarginLayoutParams p;
+			if (parent is Android.Widget.LinearLayout) {
+				var lp = new Android.Widget.LinearLayout.LayoutParams (width, height);
+				if (float.TryParse (Attr ("layout_weight"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var weight))
+					lp.Weight = weight;
+				p = lp;
+			} else if (parent is Android.Widget.RelativeLayout)
+				p = new Android.Widget.RelativeLayout.LayoutParams (width, height);
+			else
+				p = new ViewGroup.MarginLayoutParams (width, height);
+			int margin = Size (Attr ("layout_margin"), 0);
+			p.SetMargins (Size (Attr ("layout_marginLeft"), margin), Size (Attr ("layout_marginTop"), margin), Size (Attr ("layout_marginRight"), margin), Size (Attr ("layout_marginBottom"), margin));
+			return p;
+		}
+
+		/// <summary>match_parent, wrap_content, or a size in dp/sp/px.</summary>
+		static int Size (string value, int otherwise)
+		{
+			switch (value) {
+			case null: return otherwise;
+			case "match_parent":
+			case "fill_parent": return ViewGroup.LayoutParams.MatchParent;
+			case "wrap_content": return ViewGroup.LayoutParams.WrapContent;
+			}
+			var unit = value.EndsWith ("dp") || value.EndsWith ("dip") ? ComplexUnitType.Dip : value.EndsWith ("sp") ? ComplexUnitType.Sp : ComplexUnitType.Px;
+			return float.TryParse (value.TrimEnd ('d', 'i', 'p', 's', 'x'), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var number)
+				? (int)TypedValue.ApplyDimension (unit, number, DisplayMetrics.Default) : otherwise;
 		}
 
 		static readonly Dictionary<string, Type> types = new Dictionary<string, Type> ();

@@ -62,6 +62,9 @@ namespace Android.OS
 				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture (error).Throw ();
 		}
 
+		/// <summary>Told of each error that posted work threw on the UI thread (the host shows them).</summary>
+		public static event Action<System.Exception> UncaughtException;
+
 		/// <summary>True while nothing is due now and nothing runs.</summary>
 		public static bool IsIdle {
 			get {
@@ -89,6 +92,7 @@ namespace Android.OS
 					next ();
 				} catch (System.Exception e) {
 					Console.Error.WriteLine ("Uncaught exception on the UI thread: " + e);
+					UncaughtException?.Invoke (e);
 				} finally {
 					lock (queue)
 						busy = 0;

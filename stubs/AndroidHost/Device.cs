@@ -1,0 +1,517 @@
+// The host's device: it does Android's part for the app built on the Android stand-in. It sets the
+// app's data folder, presets shared preferences, puts a simulated band in range, loads the app's
+// resource table, makes the [Application] class and runs its OnCreate, starts the launcher activity
+// ([Activity(MainLauncher = true)]) or another one, and then acts as the user: it reads the screen
+// (the top activity's visible views, dialogs, the latest toast, the last intent sent to another
+// app) and taps, types, picks list rows, presses back, picks menu items, starts activities and
+// waits. Everything it does runs on the stand-in's one UI thread (Looper.Run), and after each act
+// it lets the work that the act posted there run before it returns. Program maps typed commands to
+// it; tests drive it directly.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+
+namespace AndroidHost
+{
+	public class Device
+	{
+		const string AndroidNs = "http://schemas.android.com/apk/res/android";
+		readonly List<Exception> uiErrors = new List<Exception> ();
+		int uiErrorsShown;
+
+		/// <summary>The app's assembly, its [Application] class, its launcher activity and its Resource class.</summary>
+		public Assembly App { get; }
+		public Type ApplicationType { get; }
+		public Type LauncherType { get; }
+		public Type ResourceType { get; }
+
+		/// <summary>
+		/// Readies the device for the app: dataDir is the app's private folder (prefs, database, logs;
+		/// default ./appdata), prefs are shared preferences preset in the app's default preferences,
+		/// bandFile a simulated band (JSON) put in range. app is the app's assembly (default: FitnessBand).
+		/// </summary>
+		public Device (string dataDir = null, IEnumerable<KeyValuePair<string, string>> prefs = null, string bandFile = null, Assembly app = null)
+		{
+			Context.DataDirectory = Path.GetFullPath (dataDir ?? "appdata");
+			Directory.CreateDirectory (Context.DataDirectory);
+
+			App = app ?? Assembly.Load ("FitnessBand");
+			var types = TypesOf (App);
+			ApplicationType = types.FirstOrDefault (t => typeof (Application).IsAssignableFrom (t) && t.GetCustomAttribute<ApplicationAttribute> () != null)
+				?? throw new InvalidOperationException ("No [Application] class in " + App.GetName ().Name);
+			LauncherType = types.FirstOrDefault (t => typeof (Activity).IsAssignableFrom (t) && t.GetCustomAttribute<ActivityAttribute> ()?.MainLauncher == true);
+			ResourceType = App.GetType (ApplicationType.Namespace + ".Resource")
+				?? types.First (t => t.Name == "Resource" && t.GetNestedType ("Layout") != null);
+			Android.Content.Res.ResourceTable.Load (ResourceType);
+
+			if (prefs != null) {
+				var editor = Android.Preferences.PreferenceManager.GetDefaultSharedPreferences (null).Edit ();
+				foreach (var pref in prefs) {
+					if (bool.TryParse (pref.Value, out var flag))
+						editor.PutBoolean (pref.Key, flag);
+					else if (int.TryParse (pref.Value, out var number))
+						editor.PutInt (pref.Key, number);
+					else
+						editor.PutString (pref.Key, pref.Value);
+				}
+				editor.Commit ();
+			}
+			if (bandFile != null)
+				Android.Bluetooth.SimulatedBand.Load (Path.GetFullPath (bandFile));
+
+			Looper.UncaughtException += e => { lock (uiErrors) uiErrors.Add (e); };
+		}
+
+		static Type[] TypesOf (Assembly assembly)
+		{
+			try {
+				return assembly.GetTypes ();
+			} catch (ReflectionTypeLoadException e) {
+				return e.Types.Where (t => t != null).ToArray ();
+			}
+		}
+
+		/// <summary>The activity in front.</summary>
+		public Activity Current { get { return ActivityStack.Top; } }
+
+		/// <summary>The errors that work run on the UI thread threw (the app's own uncaught errors).</summary>
+		public IReadOnlyList<Exception> UiErrors { get { lock (uiErrors) return uiErrors.ToArray (); } }
+
+		/// <summary>
+		/// Starts the app as the launcher does: the application (made once a process, OnCreate run),
+		/// then the launcher activity, or the activity named (a launcher shortcut), in a new task.
+		/// </summary>
+		public void Launch (string activityClass = null)
+		{
+			var type = activityClass == null ? LauncherType ?? throw new InvalidOperationException ("No [Activity(MainLauncher = true)] in the app") : ActivityType (activityClass);
+			OnUi (() => {
+				foreach (var dialog in Dialog.Showing)
+					dialog.Dismiss ();
+				foreach (var activity in ActivityStack.Activities.Reverse ().ToList ())
+					activity.Finish ();
+				if (!ApplicationType.IsInstanceOfType (Application.Context)) {
+					var app = (Application)(ApplicationType.GetConstructor (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null) != null
+						? Activator.CreateInstance (ApplicationType, true)
+						: Activator.CreateInstance (ApplicationType, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
+							new object[] { IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer }, null));
+					app.OnCreate ();
+				}
+				var intent = new Intent (Application.Context, type) { Action = "android.intent.action.MAIN" };
+				intent.AddCategory (Intent.CategoryLauncher);
+				intent.AddFlags (ActivityFlags.NewTask);
+				Application.Context.StartActivity (intent);
+			});
+		}
+
+		/// <summary>Starts an activity of the app by class name (full, or the bare name when only one class has it).</summary>
+		public void Start (string activityClass)
+		{
+			var type = ActivityType (activityClass);
+			OnUi (() => {
+				var from = (Context)Current ?? Application.Context;
+				from.StartActivity (new Intent (from, type));
+			});
+		}
+
+		Type ActivityType (string name)
+		{
+			var type = App.GetType (name);
+			if (type == null) {
+				var named = TypesOf (App).Where (t => t.Name == name && typeof (Activity).IsAssignableFrom (t)).ToList ();
+				if (named.Count > 1)
+					throw new ArgumentException ("More than one activity is called " + name + ": " + string.Join (", ", named.Select (t => t.FullName)));
+				type = named.FirstOrDefault ();
+			}
+			if (type == null || !typeof (Activity).IsAssignableFrom (type))
+				throw new ArgumentException ("No activity " + name + " in the app");
+			return type;
+		}
+
+		/// <summary>Runs the UI loop for that long (posted and delayed work, answers from background threads).</summary>
+		public void Wait (int millis)
+		{
+			Thread.Sleep (Math.Max (0, millis));
+			Settle ();
+		}
+
+		/// <summary>Runs action on the UI thread, then lets the work it posted for now run too.</summary>
+		void OnUi (Action action)
+		{
+			Looper.Run (action);
+			Settle ();
+		}
+
+		T OnUi<T> (Func<T> func)
+		{
+			T result = default (T);
+			OnUi (() => { result = func (); });
+			return result;
+		}
+
+		/// <summary>Until nothing is due on the UI thread (at most a few seconds: work that keeps posting is left running).</summary>
+		static void Settle ()
+		{
+			var end = DateTime.UtcNow.AddSeconds (5);
+			do
+				Looper.Run (() => { });
+			while (!Looper.IsIdle && DateTime.UtcNow < end);
+		}
+
+		// ---- reading the screen ----
+
+		/// <summary>
+		/// The screen as text: the activity in front (and the task below it), its action bar, its
+		/// visible view tree (type, #id name, "text", checked, disabled; a list's rows numbered),
+		/// the dialogs open, the latest toast, the last intent to another app, and the errors the
+		/// app threw on the UI thread since the last screen.
+		/// </summary>
+		public string Screen ()
+		{
+			return OnUi (() => {
+				var s = new StringBuilder ();
+				var top = Current;
+				if (top == null)
+					s.AppendLine ("activity: none");
+				else {
+					s.AppendLine ("activity: " + top.GetType ().FullName);
+					if (ActivityStack.Activities.Count > 1)
+						s.AppendLine ("task: " + string.Join (" > ", ActivityStack.Activities.Select (a => a.GetType ().Name)));
+					var bar = top.ActionBar;
+					if (bar != null && bar.IsShowing) {
+						var title = bar.DisplayShowCustomEnabled && bar.CustomView != null ? Line (bar.CustomView) : Quote (bar.Title ?? top.Title);
+						s.AppendLine ("action bar: " + title + (bar.DisplayHomeAsUpEnabled ? " [home]" : ""));
+					}
+					if (top.ContentView != null)
+						Dump (s, top.ContentView, 1, null);
+				}
+				foreach (var dialog in Dialog.Showing)
+					s.AppendLine ("dialog: " + DialogLine (dialog));
+				if (Toast.LastShown != null)
+					s.AppendLine ("toast: " + Quote (Toast.LastShown));
+				if (ActivityStack.LastOutsideIntent != null)
+					s.AppendLine ("outside intent: " + ActivityStack.LastOutsideIntent.Action + " " + ActivityStack.LastOutsideIntent.Data);
+				lock (uiErrors) {
+					foreach (var e in uiErrors.Skip (uiErrorsShown))
+						s.AppendLine ("error: " + e.GetType ().Name + ": " + e.Message);
+					uiErrorsShown = uiErrors.Count;
+				}
+				return s.ToString ();
+			});
+		}
+
+		void Dump (StringBuilder s, View view, int depth, string prefix)
+		{
+			s.Append (' ', depth * 2).Append (prefix).AppendLine (Line (view));
+			if (!(view is ViewGroup group))
+				return;
+			var drawers = group as Android.Support.V4.Widget.DrawerLayout;
+			for (int i = 0; i < group.ChildCount; i++) {
+				var child = group.GetChildAt (i);
+				if (child.Visibility != ViewStates.Visible)
+					continue;
+				if (drawers != null && i > 0 && !drawers.IsDrawerOpen (DrawerSide (child))) {
+					s.Append (' ', (depth + 1) * 2).AppendLine ("(" + SideName (DrawerSide (child)) + " drawer, closed)");
+					continue;
+				}
+				Dump (s, child, depth + 1, group is AdapterView ? "[" + i + "] " : drawers != null && i > 0 ? "(" + SideName (DrawerSide (child)) + " drawer) " : null);
+			}
+		}
+
+		/// <summary>A drawer layout's child after the first is a drawer: at the end when its layout_gravity says so, else at the start.</summary>
+		static int DrawerSide (View child)
+		{
+			var gravity = Android.Views.LayoutInflater.AttributesOf (child)?.GetAttributeValue (AndroidNs, "layout_gravity") ?? "";
+			return gravity.Contains ("end") || gravity.Contains ("right") ? Android.Support.V4.View.GravityCompat.End : Android.Support.V4.View.GravityCompat.Start;
+		}
+
+		static string SideName (int side) { return side == Android.Support.V4.View.GravityCompat.End ? "end" : "start"; }
+
+		string Line (View view)
+		{
+			var s = new StringBuilder (view.GetType ().Name);
+			var id = IdName (view.Id);
+			if (id != null)
+				s.Append (" #").Append (id);
+			if (view is TextView text) {
+				s.Append (' ').Append (Quote (text.Text));
+				if (string.IsNullOrEmpty (text.Text) && !string.IsNullOrEmpty (text.Hint))
+					s.Append (" hint=").Append (Quote (text.Hint));
+			}
+			var check = view.GetType ().GetProperty ("Checked", typeof (bool));
+			if (check != null)
+				s.Append ((bool)check.GetValue (view) ? " checked" : " unchecked");
+			if (!view.Enabled)
+				s.Append (" disabled");
+			return s.ToString ();
+		}
+
+		static string IdName (int id)
+		{
+			if (id == -1 || id == 0)
+				return null;
+			return Android.Views.LayoutInflater.ResourceName ("id", id) ?? id.ToString ();
+		}
+
+		static string Quote (string text)
+		{
+			return "\"" + (text ?? "").Replace ("\\", "\\\\").Replace ("\"", "\\\"").Replace ("\n", "\\n") + "\"";
+		}
+
+		static string DialogLine (Dialog dialog)
+		{
+			var s = new StringBuilder (dialog.GetType ().Name);
+			if (!string.IsNullOrEmpty (dialog.Title))
+				s.Append (" title=").Append (Quote (dialog.Title));
+			if (dialog is AlertDialog alert) {
+				if (!string.IsNullOrEmpty (alert.Message))
+					s.Append (' ').Append (Quote (alert.Message));
+				foreach (var button in alert.Buttons.OrderBy (b => b.Key))
+					s.Append (" [").Append (button.Value).Append (']');
+			} else if (dialog is ProgressDialog progress && !string.IsNullOrEmpty (progress.Message))
+				s.Append (' ').Append (Quote (progress.Message));
+			return s.ToString ();
+		}
+
+		// ---- finding views ----
+
+		/// <summary>The visible views of the screen in front, in tree order (the action bar's own view first).</summary>
+		IEnumerable<View> Visible ()
+		{
+			var top = Current;
+			if (top == null)
+				yield break;
+			if (top.ActionBar != null && top.ActionBar.IsShowing && top.ActionBar.DisplayShowCustomEnabled && top.ActionBar.CustomView != null)
+				foreach (var v in Visible (top.ActionBar.CustomView))
+					yield return v;
+			if (top.ContentView != null)
+				foreach (var v in Visible (top.ContentView))
+					yield return v;
+		}
+
+		IEnumerable<View> Visible (View view)
+		{
+			if (view.Visibility != ViewStates.Visible)
+				yield break;
+			yield return view;
+			if (!(view is ViewGroup group))
+				yield break;
+			var drawers = group as Android.Support.V4.Widget.DrawerLayout;
+			for (int i = 0; i < group.ChildCount; i++) {
+				var child = group.GetChildAt (i);
+				if (drawers != null && i > 0 && !drawers.IsDrawerOpen (DrawerSide (child)))
+					continue;
+				foreach (var v in Visible (child))
+					yield return v;
+			}
+		}
+
+		/// <summary>A visible view by its id name, else by its text (exact, then ignoring case).</summary>
+		public View Find (string idOrText)
+		{
+			return OnUi (() => FindOnUi (idOrText));
+		}
+
+		View FindOnUi (string idOrText)
+		{
+			var views = Visible ().ToList ();
+			return views.FirstOrDefault (v => IdName (v.Id) == idOrText)
+				?? views.FirstOrDefault (v => v is TextView t && (t.Text ?? "").Trim () == idOrText.Trim ())
+				?? views.FirstOrDefault (v => v is TextView t && string.Equals ((t.Text ?? "").Trim (), idOrText.Trim (), StringComparison.OrdinalIgnoreCase))
+				?? throw new ArgumentException ("No visible view " + idOrText);
+		}
+
+		/// <summary>A dialog on top takes the touch: none may be showing unless the act is on it.</summary>
+		static void NoDialog ()
+		{
+			var open = Dialog.Showing;
+			if (open.Count > 0)
+				throw new InvalidOperationException ("A dialog is open: " + DialogLine (open [open.Count - 1]));
+		}
+
+		// ---- acting ----
+
+		/// <summary>
+		/// Taps a button of the dialog on top by its text, else the visible view with that id name or
+		/// text: the touch goes to the first of it and its parents that handles a click (a list row
+		/// picks the row).
+		/// </summary>
+		public void Tap (string idOrText)
+		{
+			OnUi (() => {
+				var open = Dialog.Showing;
+				if (open.Count > 0 && open [open.Count - 1] is AlertDialog alert) {
+					var button = alert.Buttons.FirstOrDefault (b => string.Equals (b.Value?.Trim (), idOrText.Trim (), StringComparison.OrdinalIgnoreCase));
+					if (button.Value != null) {
+						alert.Tap (button.Key);
+						return;
+					}
+				}
+				NoDialog ();
+				var view = FindOnUi (idOrText);
+				if (!view.Enabled)
+					throw new InvalidOperationException (idOrText + " is disabled");
+				for (var v = view; v != null; v = v.Parent as View) {
+					if (v.Parent is AdapterView list && !(v is AdapterView)) {
+						int position = list.IndexOfChild (v);
+						if (v.PerformClick () || list.PerformItemClick (v, position, ItemId (list, position)))
+							return;
+						continue;
+					}
+					if (v.PerformClick ())
+						return;
+				}
+				throw new InvalidOperationException ("Nothing answers a tap on " + idOrText);
+			});
+		}
+
+		/// <summary>Types text into the visible text field with that id name (or showing that hint), as a keyboard does: its text events fire.</summary>
+		public void Type (string id, string text)
+		{
+			OnUi (() => {
+				NoDialog ();
+				var views = Visible ().ToList ();
+				var field = views.FirstOrDefault (v => IdName (v.Id) == id) as TextView
+					?? views.OfType<EditText> ().FirstOrDefault (v => string.Equals (v.Hint, id, StringComparison.OrdinalIgnoreCase))
+					?? throw new ArgumentException ("No visible text field " + id);
+				if (!field.Enabled)
+					throw new InvalidOperationException (id + " is disabled");
+				field.Text = text;
+			});
+		}
+
+		/// <summary>Clicks row n (from 0) of the visible list with that id name.</summary>
+		public void Row (string listId, int n)
+		{
+			OnUi (() => {
+				NoDialog ();
+				var list = Visible ().OfType<AdapterView> ().FirstOrDefault (v => IdName (v.Id) == listId)
+					?? throw new ArgumentException ("No visible list " + listId);
+				if (n < 0 || n >= list.ChildCount)
+					throw new ArgumentException (listId + " has " + list.ChildCount + " rows");
+				if (!list.PerformItemClick (list.GetChildAt (n), n, ItemId (list, n)) && !list.GetChildAt (n).PerformClick ())
+					throw new InvalidOperationException ("Nothing answers a tap on row " + n + " of " + listId);
+			});
+		}
+
+		static long ItemId (AdapterView list, int position)
+		{
+			var adapter = list.GetType ().GetProperty ("Adapter")?.GetValue (list) as IAdapter;
+			try {
+				return adapter != null && position < adapter.Count ? adapter.GetItemId (position) : position;
+			} catch (Exception) {
+				return position;
+			}
+		}
+
+		/// <summary>
+		/// The back button: it cancels the dialog on top (when cancelable), else closes an open drawer,
+		/// else the activity in front handles it (OnBackPressed; an activity without one finishes).
+		/// </summary>
+		public void Back ()
+		{
+			OnUi (() => {
+				var open = Dialog.Showing;
+				if (open.Count > 0) {
+					var dialog = open [open.Count - 1];
+					if (dialog.Cancelable)
+						dialog.Dismiss ();
+					return;
+				}
+				var top = Current;
+				if (top == null)
+					return;
+				var drawers = top.ContentView as Android.Support.V4.Widget.DrawerLayout ?? Visible ().OfType<Android.Support.V4.Widget.DrawerLayout> ().FirstOrDefault ();
+				if (drawers != null && (drawers.IsDrawerOpen (Android.Support.V4.View.GravityCompat.Start) || drawers.IsDrawerOpen (Android.Support.V4.View.GravityCompat.End))) {
+					drawers.CloseDrawers ();
+					return;
+				}
+				var onBack = top.GetType ().GetMethod ("OnBackPressed", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
+				if (onBack != null)
+					onBack.Invoke (top, null);
+				else
+					top.Finish ();
+			});
+		}
+
+		/// <summary>
+		/// Picks the options-menu item with that title: "home" is the action bar's home button (it
+		/// opens the navigation drawer); other items are those the activity and its fragments with an
+		/// options menu put in the menu. The activity hears it first, then the fragments.
+		/// </summary>
+		public void Menu (string title)
+		{
+			OnUi (() => {
+				NoDialog ();
+				var top = Current ?? throw new InvalidOperationException ("No activity");
+				var menu = MenuProxy.Create ();
+				if (string.Equals (title, "home", StringComparison.OrdinalIgnoreCase))
+					menu.Items.Add (new MenuProxy.Item (Android.Resource.Id.Home, "home"));
+				else
+					FillMenu (top, menu);
+				var picked = menu.Items.FirstOrDefault (i => i.Visible && i.Enabled && string.Equals (i.Title?.Trim (), title.Trim (), StringComparison.OrdinalIgnoreCase))
+					?? throw new ArgumentException ("No menu item " + title + (menu.Items.Count == 0 ? "" : "; the menu has " + string.Join (", ", menu.Items.Select (i => i.Title))));
+				var item = picked.AsMenuItem ();
+				if (Invoke<bool> (top, "OnOptionsItemSelected", item))
+					return;
+				foreach (var fragment in MenuFragments (top))
+					if (Invoke<bool> (fragment, "OnOptionsItemSelected", item))
+						return;
+			});
+		}
+
+		void FillMenu (Activity top, MenuProxy menu)
+		{
+			var imenu = menu.AsMenu ();
+			Invoke<object> (top, "OnCreateOptionsMenu", imenu);
+			var inflater = top.GetType ().GetProperty ("MenuInflater")?.GetValue (top)
+				?? (typeof (View).Assembly.GetType ("Android.Views.MenuInflater") is Type t && t.GetConstructor (new[] { typeof (Context) }) is ConstructorInfo c ? c.Invoke (new object[] { top }) : null);
+			foreach (var fragment in MenuFragments (top))
+				if (inflater != null)
+					Invoke<object> (fragment, "OnCreateOptionsMenu", imenu, inflater);
+			Invoke<object> (top, "OnPrepareOptionsMenu", imenu);
+		}
+
+		static IEnumerable<Android.Support.V4.App.Fragment> MenuFragments (Activity top)
+		{
+			if (!(top is Android.Support.V4.App.FragmentActivity fa))
+				return Enumerable.Empty<Android.Support.V4.App.Fragment> ();
+			return fa.SupportFragmentManager.Fragments.Where (f => f.HasOptionsMenu && f.IsResumed).ToList ();
+		}
+
+		/// <summary>Calls the most derived public or protected method of that name taking those arguments, if there is one.</summary>
+		static T Invoke<T> (object target, string name, params object[] args)
+		{
+			var method = target.GetType ().GetMethods (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				.Where (m => m.Name == name && m.GetParameters ().Length == args.Length
+					&& m.GetParameters ().Zip (args, (p, a) => a == null || p.ParameterType.IsInstanceOfType (a)).All (ok => ok))
+				.OrderByDescending (m => Depth (m.DeclaringType))
+				.FirstOrDefault ();
+			if (method == null)
+				return default (T);
+			try {
+				var result = method.Invoke (target, args);
+				return result is T r ? r : default (T);
+			} catch (TargetInvocationException e) {
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture (e.InnerException).Throw ();
+				throw;
+			}
+		}
+
+		static int Depth (Type t)
+		{
+			int depth = 0;
+			for (; t != null; t = t.BaseType)
+				depth++;
+			return depth;
+		}
+	}
+}

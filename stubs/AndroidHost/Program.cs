@@ -1,0 +1,132 @@
+// The host program (`dotnet run --project stubs/AndroidHost -- [options]`): starts the app as
+// Android would and reads the user's acts from standard input, one command a line, each done by
+// the Device. Options: --data DIR (the app's private folder, default ./appdata), --pref key=value
+// (a shared preference preset; repeatable), --band FILE (a simulated band in range), --activity
+// Full.Class.Name (start that activity instead of the launcher one).
+// Commands: screen, tap ID|TEXT, type ID TEXT, row LISTID N, back, menu TITLE (home: the action
+// bar's home button), start CLASS, wait MS, quit.
+using System;
+using System.Collections.Generic;
+
+namespace AndroidHost
+{
+	public static class Program
+	{
+		const string Usage = "usage: AndroidHost [--data DIR] [--pref key=value]... [--band FILE] [--activity Full.Class.Name]\n"
+			+ "commands: screen | tap ID|TEXT | type ID TEXT | row LISTID N | back | menu TITLE | start CLASS | wait MS | quit";
+
+		public static int Main (string[] args)
+		{
+			string data = null, band = null, activity = null;
+			var prefs = new List<KeyValuePair<string, string>> ();
+			for (int i = 0; i < args.Length; i++) {
+				string Value () { if (i + 1 >= args.Length) throw new ArgumentException (args [i] + " needs a value"); return args [++i]; }
+				try {
+					switch (args [i]) {
+					case "--data": data = Value (); break;
+					case "--band": band = Value (); break;
+					case "--activity": activity = Value (); break;
+					case "--pref":
+						var pref = Value ();
+						int eq = pref.IndexOf ('=');
+						if (eq <= 0)
+							throw new ArgumentException ("--pref takes key=value");
+						prefs.Add (new KeyValuePair<string, string> (pref.Substring (0, eq), pref.Substring (eq + 1)));
+						break;
+					case "-h":
+					case "--help":
+						Console.WriteLine (Usage);
+						return 0;
+					default:
+						throw new ArgumentException ("unknown option " + args [i]);
+					}
+				} catch (ArgumentException e) {
+					Console.Error.WriteLine (e.Message);
+					Console.Error.WriteLine (Usage);
+					return 2;
+				}
+			}
+
+			Device device;
+			try {
+				device = new Device (data, prefs, band);
+				device.Launch (activity);
+			} catch (Exception e) {
+				Console.Error.WriteLine ("the app did not start: " + e);
+				return 1;
+			}
+
+			string line;
+			while ((line = Console.ReadLine ()) != null) {
+				line = line.Trim ();
+				if (line.Length == 0 || line.StartsWith ("#"))
+					continue;
+				int space = line.IndexOf (' ');
+				var command = space < 0 ? line : line.Substring (0, space);
+				var rest = space < 0 ? "" : line.Substring (space + 1).Trim ();
+				if (command == "quit")
+					break;
+				try {
+					Run (device, command, rest);
+				} catch (Exception e) {
+					Console.WriteLine ("error: " + Describe (e));
+				}
+				Console.Out.Flush ();
+			}
+			Environment.Exit (0);
+			return 0;
+		}
+
+		static void Run (Device device, string command, string rest)
+		{
+			switch (command) {
+			case "screen":
+				Console.Write (device.Screen ());
+				break;
+			case "tap":
+				device.Tap (Required (rest, "tap ID|TEXT"));
+				break;
+			case "type": {
+					int space = Required (rest, "type ID TEXT").IndexOf (' ');
+					device.Type (space < 0 ? rest : rest.Substring (0, space), space < 0 ? "" : rest.Substring (space + 1));
+					break;
+				}
+			case "row": {
+					var parts = Required (rest, "row LISTID N").Split (' ', StringSplitOptions.RemoveEmptyEntries);
+					if (parts.Length != 2 || !int.TryParse (parts [1], out var n))
+						throw new ArgumentException ("row LISTID N");
+					device.Row (parts [0], n);
+					break;
+				}
+			case "back":
+				device.Back ();
+				break;
+			case "menu":
+				device.Menu (Required (rest, "menu TITLE"));
+				break;
+			case "start":
+				device.Start (Required (rest, "start CLASS"));
+				break;
+			case "wait":
+				if (!int.TryParse (rest, out var millis))
+					throw new ArgumentException ("wait MS");
+				device.Wait (millis);
+				break;
+			default:
+				throw new ArgumentException ("unknown command " + command + "\n" + Usage);
+			}
+		}
+
+		static string Required (string rest, string form)
+		{
+			if (rest.Length == 0)
+				throw new ArgumentException (form);
+			return rest;
+		}
+
+		static string Describe (Exception e)
+		{
+			return e is ArgumentException || e is InvalidOperationException ? e.Message : e.ToString ();
+		}
+	}
+}
