@@ -187,7 +187,8 @@ namespace AndroidHost
 						s.AppendLine ("task: " + string.Join (" > ", ActivityStack.Activities.Select (a => a.GetType ().Name)));
 					var bar = top.ActionBar;
 					if (bar != null && bar.IsShowing) {
-						var title = bar.DisplayShowCustomEnabled && bar.CustomView != null ? Line (bar.CustomView) : Quote (bar.Title ?? top.Title);
+						var title = bar.DisplayShowCustomEnabled && bar.CustomView != null ? Line (bar.CustomView)
+							: bar.DisplayShowTitleEnabled ? Quote (bar.Title ?? top.Title ?? top.GetType ().GetCustomAttribute<ActivityAttribute> ()?.Label) : "(no title)";
 						s.AppendLine ("action bar: " + title + (bar.DisplayHomeAsUpEnabled ? " [home]" : ""));
 					}
 					if (top.ContentView != null)
