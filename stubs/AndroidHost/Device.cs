@@ -4,9 +4,11 @@
 // ([Activity(MainLauncher = true)]) or another one, and then acts as the user: it reads the screen
 // (the top activity's visible views, dialogs, the latest toast, the last intent sent to another
 // app) and taps, types, picks list rows, presses back, picks menu items, starts activities and
-// waits. Everything it does runs on the stand-in's one UI thread (Looper.Run), and after each act
-// it lets the work that the act posted there run before it returns. Program maps typed commands to
-// it; tests drive it directly.
+// waits. Everything it does runs on the stand-in's one UI thread (Looper.Run): the host's own thread
+// when it made itself the UI thread (Looper.PrepareMainLooper, as Program does: posted work then runs
+// only in the device's acts and waits), else the looper's thread (as in tests). Before each act it
+// lets the work due there run, and after it the work that the act posted. Program maps typed
+// commands to it; tests drive it directly.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -26,6 +28,8 @@ namespace AndroidHost
 	{
 		const string AndroidNs = "http://schemas.android.com/apk/res/android";
 		readonly List<Exception> uiErrors = new List<Exception> ();
+		/// <summary>Whether the thread that made the device is the UI thread (Looper.PrepareMainLooper): the UI loop then runs only in its acts and waits.</summary>
+		readonly bool hosted;
 		int uiErrorsShown;
 
 		/// <summary>The app's assembly, its [Application] class, its launcher activity and its Resource class.</summary>
@@ -41,6 +45,7 @@ namespace AndroidHost
 		/// </summary>
 		public Device (string dataDir = null, IEnumerable<KeyValuePair<string, string>> prefs = null, string bandFile = null, Assembly app = null)
 		{
+			hosted = Looper.MyLooper () != null;
 			Context.DataDirectory = Path.GetFullPath (dataDir ?? "appdata");
 			Directory.CreateDirectory (Context.DataDirectory);
 
@@ -139,13 +144,17 @@ namespace AndroidHost
 		/// <summary>Runs the UI loop for that long (posted and delayed work, answers from background threads).</summary>
 		public void Wait (int millis)
 		{
-			Thread.Sleep (Math.Max (0, millis));
+			if (hosted)
+				Looper.RunPending (Math.Max (0, millis));
+			else
+				Thread.Sleep (Math.Max (0, millis));
 			Settle ();
 		}
 
-		/// <summary>Runs action on the UI thread, then lets the work it posted for now run too.</summary>
+		/// <summary>Runs action on the UI thread once the work due there has run, then lets the work it posted for now run too.</summary>
 		void OnUi (Action action)
 		{
+			Settle ();
 			Looper.Run (action);
 			Settle ();
 		}
@@ -158,8 +167,12 @@ namespace AndroidHost
 		}
 
 		/// <summary>Until nothing is due on the UI thread (at most a few seconds: work that keeps posting is left running).</summary>
-		static void Settle ()
+		void Settle ()
 		{
+			if (hosted) {
+				Looper.RunPending ();
+				return;
+			}
 			var end = DateTime.UtcNow.AddSeconds (5);
 			do
 				Looper.Run (() => { });

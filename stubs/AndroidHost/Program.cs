@@ -47,6 +47,8 @@ namespace AndroidHost
 				}
 			}
 
+			// This thread is the app's UI thread: posted work runs between commands and during wait.
+			Android.OS.Looper.PrepareMainLooper ();
 			Device device;
 			try {
 				device = new Device (data, prefs, band);

@@ -1,5 +1,5 @@
 // Stand-in for Android.OS: the one UI thread (a looper that runs posted work in order on a
-// dedicated thread), handlers and bundles.
+// dedicated thread, or on the host's thread when the host makes it the UI thread), handlers and bundles.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -62,6 +62,45 @@ namespace Android.OS
 				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture (error).Throw ();
 		}
 
+		/// <summary>
+		/// Makes the calling thread (the host's) the UI thread instead of a thread of the looper's own:
+		/// posted work then runs only while that thread runs RunPending. Called before anything is posted.
+		/// </summary>
+		public static void PrepareMainLooper ()
+		{
+			lock (main.queue) {
+				if (main.thread != null && !main.IsCurrentThread)
+					throw new InvalidOperationException ("The main looper already runs on another thread");
+				main.thread = System.Threading.Thread.CurrentThread;
+			}
+		}
+
+		/// <summary>On the UI thread that PrepareMainLooper made: runs the work due, and what falls due, for that long (0: only what is due now).</summary>
+		public static void RunPending (int millis = 0)
+		{
+			if (!main.IsCurrentThread)
+				throw new InvalidOperationException ("RunPending runs on the UI thread");
+			var end = DateTime.UtcNow.AddMilliseconds (millis);
+			while (true) {
+				Action next;
+				lock (main.queue) {
+					var now = DateTime.UtcNow;
+					if (main.queue.Count == 0 || main.queue [0].due > now) {
+						if (now >= end)
+							return;
+						var wait = end - now;
+						if (main.queue.Count > 0 && main.queue [0].due - now < wait)
+							wait = main.queue [0].due - now;
+						Monitor.Wait (main.queue, Math.Max (1, (int)wait.TotalMilliseconds));
+						continue;
+					}
+					next = main.queue [0].action;
+					main.queue.RemoveAt (0);
+				}
+				main.RunOne (next);
+			}
+		}
+
 		/// <summary>Told of each error that posted work threw on the UI thread (the host shows them).</summary>
 		public static event Action<System.Exception> UncaughtException;
 
@@ -89,14 +128,21 @@ namespace Android.OS
 					busy = 1;
 				}
 				try {
-					next ();
-				} catch (System.Exception e) {
-					Console.Error.WriteLine ("Uncaught exception on the UI thread: " + e);
-					UncaughtException?.Invoke (e);
+					RunOne (next);
 				} finally {
 					lock (queue)
 						busy = 0;
 				}
+			}
+		}
+
+		void RunOne (Action next)
+		{
+			try {
+				next ();
+			} catch (System.Exception e) {
+				Console.Error.WriteLine ("Uncaught exception on the UI thread: " + e);
+				UncaughtException?.Invoke (e);
 			}
 		}
 	}
