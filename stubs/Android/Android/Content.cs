@@ -39,7 +39,8 @@ namespace Android.Content
 
 		public virtual void StartActivity (Intent intent) { Android.App.ActivityStack.Start (this, intent); }
 		public void StartActivity (Type type) { StartActivity (new Intent (this, type)); }
-		public virtual ComponentName StartService (Intent intent) { return Android.App.Service.Start (intent); }
+		/// <summary>A service of the app is made and told; an intent naming no class of the app goes to another app (none here answers it).</summary>
+		public virtual ComponentName StartService (Intent intent) { if (intent.Component == null) { Android.App.ActivityStack.LastOutsideIntent = intent; return null; } return Android.App.Service.Start (intent); }
 		public virtual bool StopService (Intent intent) { return Android.App.Service.Stop (intent.Component); }
 
 		public virtual ISharedPreferences GetSharedPreferences (string name, FileCreationMode mode)
