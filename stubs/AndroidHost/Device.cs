@@ -104,10 +104,16 @@ namespace AndroidHost
 				foreach (var activity in ActivityStack.Activities.Reverse ().ToList ())
 					activity.Finish ();
 				if (!ApplicationType.IsInstanceOfType (Application.Context)) {
-					var app = (Application)(ApplicationType.GetConstructor (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null) != null
-						? Activator.CreateInstance (ApplicationType, true)
-						: Activator.CreateInstance (ApplicationType, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
-							new object[] { IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer }, null));
+					Application app;
+					try {
+						app = (Application)(ApplicationType.GetConstructor (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null) != null
+							? Activator.CreateInstance (ApplicationType, true)
+							: Activator.CreateInstance (ApplicationType, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
+								new object[] { IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer }, null));
+					} catch (TargetInvocationException e) {
+						System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture (e.InnerException).Throw ();
+						throw;
+					}
 					app.OnCreate ();
 				}
 				var intent = new Intent (Application.Context, type) { Action = "android.intent.action.MAIN" };

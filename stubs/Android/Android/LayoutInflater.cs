@@ -1,5 +1,6 @@
 // Stand-in for Android.Views.LayoutInflater: reads Resources/layout/<name>.axml and builds the
-// view tree, creating each element's class with (Context, IAttributeSet).
+// view tree, creating each element's class with (Context, IAttributeSet) and setting its id, text,
+// hint, visibility, enabled, image, orientation and the layout params its parent makes of it.
 using System;
 using System.Collections.Generic;
 using System.IO;
