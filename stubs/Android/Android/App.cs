@@ -2,6 +2,7 @@
 // activity that the intent names and runs its lifecycle; Finish pops it.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.Content;
 using Android.OS;
 
@@ -79,23 +80,24 @@ namespace Android.App
 				return;
 			}
 			var previous = Top;
-			if ((intent.Flags & ActivityFlags.ClearTop) != 0) {
+			var finishing = new List<Activity> ();
+			if ((intent.Flags & ActivityFlags.ClearTask) != 0)
+				finishing.AddRange (stack);
+			else if ((intent.Flags & ActivityFlags.ClearTop) != 0) {
 				int index = stack.FindLastIndex (a => a.GetType () == intent.Component);
-				if (index >= 0) {
+				if (index >= 0 && (intent.Flags & ActivityFlags.SingleTop) != 0) {
 					var existing = stack [index];
-					while (stack.Count > index + 1)
-						Remove (Top);
-					if ((intent.Flags & ActivityFlags.SingleTop) != 0) {
-						existing.PerformNewIntent (intent);
-						existing.PerformStart ();
-						existing.PerformResume ();
-						return;
-					}
-					Remove (existing);
-					previous = Top;
+					previous?.PerformPause ();
+					existing.PerformNewIntent (intent);
+					existing.PerformStart ();
+					existing.PerformResume ();
+					foreach (var above in stack.Skip (index + 1).ToList ())
+						Remove (above);
+					return;
 				}
+				if (index >= 0)
+					finishing.AddRange (stack.Skip (index));
 			}
-			var earlier = (intent.Flags & ActivityFlags.ClearTask) != 0 ? new List<Activity> (stack) : new List<Activity> ();
 			var activity = (Activity)Activator.CreateInstance (intent.Component);
 			activity.Intent = intent;
 			previous?.PerformPause ();
@@ -108,7 +110,7 @@ namespace Android.App
 			activity.PerformStart ();
 			activity.PerformPostCreate (null);
 			activity.PerformResume ();
-			foreach (var old in earlier)
+			foreach (var old in finishing)
 				Remove (old);
 			previous?.PerformStop ();
 		}
