@@ -454,9 +454,8 @@ namespace AndroidHost
 					drawers.CloseDrawers ();
 					return;
 				}
-				var onBack = top.GetType ().GetMethod ("OnBackPressed", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
-				if (onBack != null)
-					onBack.Invoke (top, null);
+				if (Method (top, "OnBackPressed") != null)
+					Invoke<object> (top, "OnBackPressed");
 				else
 					top.Finish ();
 			});
@@ -510,11 +509,7 @@ namespace AndroidHost
 		/// <summary>Calls the most derived public or protected method of that name taking those arguments, if there is one.</summary>
 		static T Invoke<T> (object target, string name, params object[] args)
 		{
-			var method = target.GetType ().GetMethods (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-				.Where (m => m.Name == name && m.GetParameters ().Length == args.Length
-					&& m.GetParameters ().Zip (args, (p, a) => a == null || p.ParameterType.IsInstanceOfType (a)).All (ok => ok))
-				.OrderByDescending (m => Depth (m.DeclaringType))
-				.FirstOrDefault ();
+			var method = Method (target, name, args);
 			if (method == null)
 				return default (T);
 			try {
@@ -524,6 +519,15 @@ namespace AndroidHost
 				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture (e.InnerException).Throw ();
 				throw;
 			}
+		}
+
+		static MethodInfo Method (object target, string name, params object[] args)
+		{
+			return target.GetType ().GetMethods (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				.Where (m => m.Name == name && m.GetParameters ().Length == args.Length
+					&& m.GetParameters ().Zip (args, (p, a) => a == null || p.ParameterType.IsInstanceOfType (a)).All (ok => ok))
+				.OrderByDescending (m => Depth (m.DeclaringType))
+				.FirstOrDefault ();
 		}
 
 		static int Depth (Type t)
