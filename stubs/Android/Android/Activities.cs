@@ -23,6 +23,7 @@ namespace Android.App
 		public bool MainLauncher { get; set; }
 		public Android.Content.PM.ConfigChanges ConfigurationChanges { get; set; }
 		public Android.Content.PM.ScreenOrientation ScreenOrientation { get; set; }
+		public bool Exported { get; set; }
 		public Android.Views.SoftInput WindowSoftInputMode { get; set; }
 	}
 
@@ -53,7 +54,8 @@ namespace Android.App
 	{
 		public Application Application { get { return Android.App.Application.Context as Application; } }
 		public string Title { get; set; }
-		public virtual ActionBar ActionBar { get; } = new ActionBar ();
+		ActionBar actionBar;
+		public virtual ActionBar ActionBar { get { return actionBar ?? (actionBar = new ActionBar (this)); } }
 		/// <summary>The animations of the last transition asked for (nothing animates).</summary>
 		public (int enter, int exit) PendingTransition { get; private set; }
 		public void OverridePendingTransition (int enterAnim, int exitAnim) { PendingTransition = (enterAnim, exitAnim); }
@@ -83,12 +85,45 @@ namespace Android.App
 		internal void PerformPostCreate (Bundle state) { OnPostCreate (state); }
 	}
 
-	/// <summary>The action bar: holds its title, custom view and whether it shows.</summary>
+	[Flags]
+	public enum ActionBarDisplayOptions { UseLogo = 1, ShowHome = 2, HomeAsUp = 4, ShowTitle = 8, ShowCustom = 16 }
+
+	/// <summary>The action bar: holds its title, custom view (with its layout) and whether it shows.</summary>
 	public class ActionBar : Java.Lang.Object
 	{
+		internal ActionBar (Context context) { ThemedContext = context; }
+		public Context ThemedContext { get; }
 		public string Title { get; set; }
 		public bool IsShowing { get; private set; } = true;
 		public Android.Views.View CustomView { get; set; }
+		public LayoutParams CustomViewLayout { get; private set; }
+		public void SetCustomView (int resId) { SetCustomView (Android.Views.LayoutInflater.From (ThemedContext).Inflate (resId, null, false)); }
+		public void SetCustomView (Android.Views.View view) { SetCustomView (view, new LayoutParams (LayoutParams.MatchParent, LayoutParams.MatchParent)); }
+		public void SetCustomView (Android.Views.View view, LayoutParams layoutParams) { CustomView = view; CustomViewLayout = layoutParams; }
+
+		/// <summary>The display options, kept in step with the SetDisplay…Enabled calls.</summary>
+		public ActionBarDisplayOptions DisplayOptions {
+			get {
+				return (DisplayShowCustomEnabled ? ActionBarDisplayOptions.ShowCustom : 0) | (DisplayShowTitleEnabled ? ActionBarDisplayOptions.ShowTitle : 0)
+					| (DisplayHomeAsUpEnabled ? ActionBarDisplayOptions.HomeAsUp : 0) | (DisplayShowHomeEnabled ? ActionBarDisplayOptions.ShowHome : 0);
+			}
+		}
+
+		/// <summary>Sets the options named in the mask to their value in options.</summary>
+		public void SetDisplayOptions (ActionBarDisplayOptions options, ActionBarDisplayOptions mask)
+		{
+			if ((mask & ActionBarDisplayOptions.ShowCustom) != 0) DisplayShowCustomEnabled = (options & ActionBarDisplayOptions.ShowCustom) != 0;
+			if ((mask & ActionBarDisplayOptions.ShowTitle) != 0) DisplayShowTitleEnabled = (options & ActionBarDisplayOptions.ShowTitle) != 0;
+			if ((mask & ActionBarDisplayOptions.HomeAsUp) != 0) DisplayHomeAsUpEnabled = (options & ActionBarDisplayOptions.HomeAsUp) != 0;
+			if ((mask & ActionBarDisplayOptions.ShowHome) != 0) DisplayShowHomeEnabled = (options & ActionBarDisplayOptions.ShowHome) != 0;
+		}
+
+		public class LayoutParams : Android.Views.ViewGroup.MarginLayoutParams
+		{
+			public LayoutParams (int width, int height) : base (width, height) { }
+			public LayoutParams (int width, int height, Android.Views.GravityFlags gravity) : base (width, height) { Gravity = gravity; }
+			public Android.Views.GravityFlags Gravity { get; set; }
+		}
 		public bool DisplayShowCustomEnabled { get; private set; }
 		public void Hide () { IsShowing = false; }
 		public void Show () { IsShowing = true; }
@@ -97,7 +132,8 @@ namespace Android.App
 		public void SetDisplayShowTitleEnabled (bool showTitle) { DisplayShowTitleEnabled = showTitle; }
 		public bool DisplayHomeAsUpEnabled { get; private set; }
 		public void SetDisplayHomeAsUpEnabled (bool showHomeAsUp) { DisplayHomeAsUpEnabled = showHomeAsUp; }
-		public void SetDisplayShowHomeEnabled (bool showHome) { }
+		public bool DisplayShowHomeEnabled { get; private set; } = true;
+		public void SetDisplayShowHomeEnabled (bool showHome) { DisplayShowHomeEnabled = showHome; }
 		public void SetHomeButtonEnabled (bool enabled) { }
 		public void SetIcon (Android.Graphics.Drawables.Drawable icon) { }
 	}
@@ -115,6 +151,19 @@ namespace Android.Views
 		readonly System.Collections.Generic.HashSet<WindowFeatures> features = new System.Collections.Generic.HashSet<WindowFeatures> ();
 		public bool RequestFeature (WindowFeatures featureId) { return features.Add (featureId); }
 		public bool HasFeature (WindowFeatures featureId) { return features.Contains (featureId); }
+		/// <summary>The window's flags (keep the screen on…); nothing else reads them.</summary>
+		public WindowManagerFlags Flags { get; private set; }
+		public void AddFlags (WindowManagerFlags flags) { Flags |= flags; }
+		public void ClearFlags (WindowManagerFlags flags) { Flags &= ~flags; }
+	}
+
+	[Flags]
+	public enum WindowManagerFlags { KeepScreenOn = 0x80, Fullscreen = 0x400 }
+
+	public class WindowManagerLayoutParams : ViewGroup.LayoutParams
+	{
+		public WindowManagerLayoutParams () : base (MatchParent, MatchParent) { }
+		public WindowManagerFlags Flags { get; set; }
 	}
 
 	public interface IMenu
@@ -136,6 +185,7 @@ namespace Android.Views
 	{
 		public int Width { get { return Android.Util.DisplayMetrics.Default.WidthPixels; } }
 		public int Height { get { return Android.Util.DisplayMetrics.Default.HeightPixels; } }
+		public void GetSize (Android.Graphics.Point outSize) { outSize.X = Width; outSize.Y = Height; }
 	}
 
 	public interface IMenuItem

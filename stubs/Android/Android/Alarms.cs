@@ -1,5 +1,5 @@
-// Stand-in for Android's AlarmManager and the PendingIntent that starts a service: an alarm is
-// kept (the host and tests read Alarms) and, when its time comes, sends its intent.
+// Stand-in for Android's AlarmManager and the PendingIntent that starts a service or an activity: an
+// alarm is kept (the host and tests read Alarms) and, when its time comes, sends its intent.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -22,7 +22,14 @@ namespace Android.App
 			return new PendingIntent { Intent = intent, context = context, requestCode = requestCode };
 		}
 
-		public void Send () { context.StartService (Intent); }
+		/// <summary>Starts what the intent names: an activity (a notification's) or a service (an alarm's).</summary>
+		public void Send ()
+		{
+			if (Intent.Component != null && typeof (Activity).IsAssignableFrom (Intent.Component))
+				context.StartActivity (Intent);
+			else
+				context.StartService (Intent);
+		}
 
 		/// <summary>Two pending intents are the same when they name the same component with the same request code.</summary>
 		internal bool Matches (PendingIntent other) { return other != null && other.requestCode == requestCode && other.Intent?.Component == Intent?.Component; }

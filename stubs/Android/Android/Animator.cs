@@ -1,39 +1,74 @@
 // Stand-in for Android.Animation.ObjectAnimator: nothing is drawn, so when the animation's time is
-// up (on the UI thread) the property takes its last value (translationX/Y, alpha) and AnimationEnd
-// is told.
+// up (on the UI thread) the property (translationX, alpha, Progress…: the target's property of that
+// name) takes its last value and AnimationEnd is told; End jumps there at once.
+using System;
+
 namespace Android.Animation
 {
+	public interface ITimeInterpolator
+	{
+		float GetInterpolation (float input);
+	}
+
 	public class ObjectAnimator : Java.Lang.Object
 	{
-		readonly Android.Views.View target;
+		readonly object target;
 		readonly string property;
-		readonly float[] values;
+		readonly object end;
+		int run;
+		bool running;
 
-		ObjectAnimator (Android.Views.View target, string property, float[] values) { this.target = target; this.property = property; this.values = values; }
+		ObjectAnimator (object target, string property, object end) { this.target = target; this.property = property; this.end = end; }
 
 		public static ObjectAnimator OfFloat (Java.Lang.Object target, string propertyName, params float[] values)
 		{
-			return new ObjectAnimator (target as Android.Views.View, propertyName, values);
+			return new ObjectAnimator (target, propertyName, values.Length > 0 ? (object)values [values.Length - 1] : null);
+		}
+
+		public static ObjectAnimator OfInt (Java.Lang.Object target, string propertyName, params int[] values)
+		{
+			return new ObjectAnimator (target, propertyName, values.Length > 0 ? (object)values [values.Length - 1] : null);
 		}
 
 		public long Duration { get; private set; }
 		public ObjectAnimator SetDuration (long duration) { Duration = duration; return this; }
+		public ITimeInterpolator Interpolator { get; private set; }
+		public void SetInterpolator (ITimeInterpolator value) { Interpolator = value; }
 
-		public event System.EventHandler AnimationEnd;
+		public event EventHandler AnimationEnd;
 
 		public void Start ()
 		{
-			new Android.OS.Handler ().PostDelayed (() => {
-				if (target != null && values.Length > 0) {
-					float end = values [values.Length - 1];
-					switch (property) {
-					case "translationX": target.TranslationX = end; break;
-					case "translationY": target.TranslationY = end; break;
-					case "alpha": target.Alpha = end; break;
-					}
-				}
-				AnimationEnd?.Invoke (this, System.EventArgs.Empty);
-			}, Duration);
+			int mine;
+			lock (this) {
+				running = true;
+				mine = ++run;
+			}
+			new Android.OS.Handler ().PostDelayed (() => Finish (mine), Duration);
+		}
+
+		/// <summary>Ends a running animation now: the property takes its last value.</summary>
+		public void End ()
+		{
+			int mine;
+			lock (this)
+				mine = run;
+			Finish (mine);
+		}
+
+		void Finish (int which)
+		{
+			lock (this) {
+				if (!running || which != run)
+					return;
+				running = false;
+			}
+			if (target != null && end != null && !string.IsNullOrEmpty (property)) {
+				var p = target.GetType ().GetProperty (char.ToUpperInvariant (property [0]) + property.Substring (1));
+				if (p != null && p.CanWrite)
+					p.SetValue (target, Convert.ChangeType (end, p.PropertyType));
+			}
+			AnimationEnd?.Invoke (this, EventArgs.Empty);
 		}
 	}
 }

@@ -1,5 +1,7 @@
 // Stand-in for Android.App: the application object and activities. StartActivity makes the
-// activity that the intent names and runs its lifecycle; Finish pops it.
+// activity that the intent names and runs its lifecycle; Finish pops it (one started for a result
+// then tells the one that started it, through OnActivityResult, that it was cancelled: no
+// activity of the app sets a result).
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -39,6 +41,12 @@ namespace Android.App
 		protected virtual void OnPause () { }
 		protected virtual void OnStop () { }
 		protected virtual void OnDestroy () { }
+		protected internal virtual void OnActivityResult (int requestCode, Result resultCode, Intent data) { }
+
+		/// <summary>Starts the activity; when it finishes, OnActivityResult gets its result.</summary>
+		public virtual void StartActivityForResult (Intent intent, int requestCode) { ActivityStack.Start (this, intent, requestCode); }
+
+		internal (Activity caller, int requestCode)? ResultTo;
 
 		public virtual void Finish ()
 		{
@@ -48,11 +56,13 @@ namespace Android.App
 
 		internal void PerformCreate (Bundle state) { OnCreate (state); }
 		internal void PerformStart () { OnStart (); Application.NotifyStarted (this); }
-		internal void PerformResume () { OnResume (); }
-		internal void PerformPause () { OnPause (); }
+		internal void PerformResume () { OnResume (); fragmentManager?.ResumeAll (); }
+		internal void PerformPause () { fragmentManager?.PauseAll (); OnPause (); }
 		internal void PerformStop () { OnStop (); Application.NotifyStopped (this); }
 		internal void PerformDestroy () { OnDestroy (); }
 	}
+
+	public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
 
 	/// <summary>The task's activities, newest last; the host reads the top one.</summary>
 	public static class ActivityStack
@@ -63,7 +73,7 @@ namespace Android.App
 		/// <summary>The last intent sent to another app (browser, mail…).</summary>
 		public static Intent LastOutsideIntent { get; internal set; }
 
-		internal static void Start (Context from, Intent intent)
+		internal static void Start (Context from, Intent intent, int requestCode = -1)
 		{
 			if (intent.Component == null) {
 				LastOutsideIntent = intent;
@@ -71,6 +81,8 @@ namespace Android.App
 			}
 			var activity = (Activity)Activator.CreateInstance (intent.Component);
 			activity.Intent = intent;
+			if (requestCode >= 0 && from is Activity caller)
+				activity.ResultTo = (caller, requestCode);
 			Top?.PerformPause ();
 			stack.Add (activity);
 			activity.PerformCreate (null);
@@ -87,6 +99,8 @@ namespace Android.App
 			activity.PerformPause ();
 			activity.PerformStop ();
 			activity.PerformDestroy ();
+			if (activity.ResultTo is (Activity caller, int requestCode) && stack.Contains (caller))
+				caller.OnActivityResult (requestCode, Result.Canceled, null);
 			if (wasTop && Top != null) {
 				Top.PerformStart ();
 				Top.PerformResume ();
@@ -121,6 +135,27 @@ namespace Android.Content
 		public Intent SetData (Android.Net.Uri data) { Data = data; return this; }
 		public Intent AddFlags (ActivityFlags flags) { Flags |= flags; return this; }
 		public Intent PutExtra (string name, string value) { extras.PutString (name, value); return this; }
+		public Intent PutExtra (string name, string[] value) { extras.Put (name, value); return this; }
+		public Intent PutExtra (string name, IParcelable value) { extras.PutParcelable (name, value); return this; }
+		public Intent PutExtras (Bundle values) { extras.PutAll (values); return this; }
+		/// <summary>The MIME type of the data sent.</summary>
+		public string Type { get; set; }
+		public Intent SetType (string type) { Type = type; return this; }
+		public const string ActionChooser = "android.intent.action.CHOOSER";
+		public const string ExtraEmail = "android.intent.extra.EMAIL";
+		public const string ExtraSubject = "android.intent.extra.SUBJECT";
+		public const string ExtraStream = "android.intent.extra.STREAM";
+		public const string ExtraIntent = "android.intent.extra.INTENT";
+		public const string ExtraTitle = "android.intent.extra.TITLE";
+
+		/// <summary>Asks the user which app should take the intent.</summary>
+		public static Intent CreateChooser (Intent target, string title)
+		{
+			var chooser = new Intent (ActionChooser);
+			chooser.extras.Put (ExtraIntent, target);
+			chooser.extras.PutString (ExtraTitle, title);
+			return chooser;
+		}
 		public Intent PutExtra (string name, int value) { extras.PutInt (name, value); return this; }
 		public Intent PutExtra (string name, long value) { extras.PutLong (name, value); return this; }
 		public Intent PutExtra (string name, bool value) { extras.PutBoolean (name, value); return this; }
@@ -133,7 +168,19 @@ namespace Android.Content
 		public bool HasExtra (string name) { return extras.ContainsKey (name); }
 		public const string ActionView = "android.intent.action.VIEW";
 		public const string ActionSend = "android.intent.action.SEND";
-		public override string ToString () { return Action + " " + Data; }
+		/// <summary>The action, data and type, then the extras (a chooser's intent in brackets).</summary>
+		public override string ToString ()
+		{
+			var parts = new List<string> ();
+			foreach (var part in new object[] { Action, Data, Type })
+				if (part != null)
+					parts.Add (part.ToString ());
+			foreach (var key in extras.KeySet ()) {
+				var value = extras.Get (key);
+				parts.Add (key + "=" + (value is Intent inner ? "[" + inner + "]" : value is string[] list ? string.Join (",", list) : value?.ToString ()));
+			}
+			return string.Join (" ", parts);
+		}
 	}
 
 	[Flags]
@@ -142,11 +189,14 @@ namespace Android.Content
 
 namespace Android.Net
 {
-	public class Uri : Java.Lang.Object
+	public class Uri : Java.Lang.Object, IParcelable
 	{
 		readonly string value;
 		Uri (string value) { this.value = value; }
 		public static Uri Parse (string value) { return new Uri (value); }
+		public static Uri FromFile (Java.IO.File file) { return new Uri (new System.Uri (System.IO.Path.GetFullPath (file.AbsolutePath)).AbsoluteUri); }
+		public int DescribeContents () { return 0; }
+		public void WriteToParcel (Parcel dest, ParcelableWriteFlags flags) { dest.WriteString (value); }
 		public override string ToString () { return value; }
 	}
 }

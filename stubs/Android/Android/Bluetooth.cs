@@ -21,6 +21,12 @@ namespace Android.Bluetooth
 
 	public enum ProfileType { Gatt = 7, GattServer = 8 }
 
+	[Flags]
+	public enum GattProperty { Broadcast = 1, Read = 2, WriteNoResponse = 4, Write = 8, Notify = 16, Indicate = 32, SignedWrite = 64, ExtendedProps = 128 }
+
+	/// <summary>How a characteristic's value is read: the low nibble is the size in bytes, 0x20 marks signed.</summary>
+	public enum GattFormat { Uint8 = 17, Uint16 = 18, Uint32 = 20, Sint8 = 33, Sint16 = 34, Sint32 = 36, Sfloat = 50, Float = 52 }
+
 	public class BluetoothAdapter : Java.Lang.Object
 	{
 		public interface ILeScanCallback
@@ -33,6 +39,7 @@ namespace Android.Bluetooth
 		readonly HashSet<ILeScanCallback> scans = new HashSet<ILeScanCallback> ();
 
 		public State State { get; set; } = State.On;
+		public bool IsEnabled { get { return State == State.On; } }
 
 		/// <summary>Reports the band in range (if any) to the callback once, on a background thread.</summary>
 		public bool StartLeScan (ILeScanCallback callback)
@@ -297,8 +304,23 @@ namespace Android.Bluetooth
 		public BluetoothGattService Service { get; }
 		public IList<BluetoothGattDescriptor> Descriptors { get; }
 		public GattWriteType WriteType { get; set; } = GattWriteType.Default;
+		public GattProperty Properties { get; internal set; } = GattProperty.Read | GattProperty.Write | GattProperty.WriteNoResponse | GattProperty.Notify;
 
 		public byte[] GetValue () { return value; }
+
+		/// <summary>The integer at offset in the value, little-endian (null when the value is too short).</summary>
+		public Java.Lang.Integer GetIntValue (GattFormat formatType, int offset)
+		{
+			int size = (int)formatType & 0xF;
+			if (value == null || size > 4 || offset < 0 || offset + size > value.Length)
+				return null;
+			long v = 0;
+			for (int i = size - 1; i >= 0; i--)
+				v = (v << 8) | value [offset + i];
+			if (((int)formatType & 0x20) != 0 && (v & (1L << (size * 8 - 1))) != 0)
+				v -= 1L << (size * 8);
+			return new Java.Lang.Integer ((int)v);
+		}
 		public bool SetValue (byte[] value) { this.value = value; return true; }
 
 		public BluetoothGattDescriptor GetDescriptor (UUID uuid)

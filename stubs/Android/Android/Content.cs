@@ -30,10 +30,14 @@ namespace Android.Content
 		public const string NotificationService = "notification";
 		public const string PowerService = "power";
 		public const string ConnectivityService = "connectivity";
+		public const string LayoutInflaterService = "layout_inflater";
+		public const string LocationService = "location";
 
 		/// <summary>The system services the app asks for, made once a name.</summary>
 		public virtual Java.Lang.Object GetSystemService (string name)
 		{
+			if (name == LayoutInflaterService)
+				return Android.Views.LayoutInflater.From (this);
 			return SystemServices.Get (name);
 		}
 
@@ -41,6 +45,9 @@ namespace Android.Content
 		public void StartActivity (Type type) { StartActivity (new Intent (this, type)); }
 		public virtual ComponentName StartService (Intent intent) { return Android.App.Service.Start (intent); }
 		public virtual bool StopService (Intent intent) { return Android.App.Service.Stop (intent.Component); }
+		/// <summary>Binds to the service the intent names (made first with Bind.AutoCreate): the connection gets its binder.</summary>
+		public virtual bool BindService (Intent service, IServiceConnection conn, Bind flags) { return Android.App.Service.BindTo (service, conn, flags); }
+		public virtual void UnbindService (IServiceConnection conn) { Android.App.Service.Unbind (conn); }
 
 		public virtual ISharedPreferences GetSharedPreferences (string name, FileCreationMode mode)
 		{
@@ -216,6 +223,12 @@ namespace Android.Content.PM
 
 		public virtual Android.Content.Intent GetLaunchIntentForPackage (string packageName) { return null; }
 
+		/// <summary>The features this device has: Bluetooth LE (the simulated band's link) and little else.</summary>
+		public static readonly HashSet<string> SystemFeatures = new HashSet<string> { FeatureBluetooth, FeatureBluetoothLe };
+		public const string FeatureBluetooth = "android.hardware.bluetooth";
+		public const string FeatureBluetoothLe = "android.hardware.bluetooth_le";
+		public virtual bool HasSystemFeature (string name) { return SystemFeatures.Contains (name); }
+
 		public class NameNotFoundException : Java.Lang.Exception
 		{
 			public NameNotFoundException (string name) : base (name) { }
@@ -247,7 +260,13 @@ namespace Android.Content.Res
 		public virtual Configuration Configuration { get; } = new Configuration ();
 		/// <summary>Looks a color resource up by id; the host fills it from Resources/values (else black).</summary>
 		public static Func<int, Android.Graphics.Color?> ColorLookup { get; set; } = id => null;
-		public virtual Android.Graphics.Color GetColor (int id) { return ColorLookup (id) ?? Android.Graphics.Color.Black; }
+		/// <summary>Looks a dimension resource up by id, in pixels; the host fills it from Resources/values.</summary>
+		public static Func<int, float?> DimensionLookup { get; set; } = id => null;
+		public virtual float GetDimension (int id) { return DimensionLookup (id) ?? throw new NotFoundException ("Dimension resource ID #0x" + id.ToString ("x")); }
+		public virtual int GetDimensionPixelSize (int id) { var px = GetDimension (id); return px > 0 ? Math.Max (1, (int)(px + 0.5f)) : (int)px; }
+		/// <summary>A drawable of the app: a blank placeholder that keeps its id.</summary>
+		public virtual Android.Graphics.Drawables.Drawable GetDrawable (int id) { return new Android.Graphics.Drawables.ResourceDrawable (id); }
+		public virtual Android.Graphics.Color GetColor (int id) { return Android.Resource.Color.Value (id) ?? ColorLookup (id) ?? Android.Graphics.Color.Black; }
 
 		public class NotFoundException : Java.Lang.Exception
 		{
@@ -277,6 +296,7 @@ namespace Android.Content.Res
 
 		string Name (int index) { return set == null || index < 0 || index >= attrs.Length ? null : Android.Views.LayoutInflater.ResourceName ("attr", attrs [index]); }
 		public string GetString (int index) { var name = Name (index); return name == null ? null : set.GetAttributeValue (null, name); }
+		public bool GetBoolean (int index, bool defValue) { var name = Name (index); return name == null ? defValue : set.GetAttributeBooleanValue (null, name, defValue); }
 		public int GetResourceId (int index, int defValue) { var name = Name (index); return name == null ? defValue : set.GetAttributeResourceValue (null, name, defValue); }
 
 		public void Recycle () { }

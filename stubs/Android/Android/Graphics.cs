@@ -323,6 +323,7 @@ namespace Android.Graphics
 		public Canvas (Bitmap bitmap) { Width = bitmap.Width; Height = bitmap.Height; }
 		public int Width { get; }
 		public int Height { get; }
+		public Rect ClipBounds { get { return new Rect (0, 0, Width, Height); } }
 		public int Save () { return 1; }
 		public void Restore () { }
 		public void Scale (float sx, float sy) { }
@@ -396,6 +397,16 @@ namespace Android.Graphics.Drawables
 		public Bitmap Bitmap { get; }
 		public override int IntrinsicWidth { get { return Bitmap?.Width ?? -1; } }
 		public override int IntrinsicHeight { get { return Bitmap?.Height ?? -1; } }
+	}
+
+	/// <summary>A gradient between colours (kept); nothing is drawn.</summary>
+	public class GradientDrawable : Drawable
+	{
+		public GradientDrawable (Orientation orientation, int[] colors) { GradientOrientation = orientation; Colors = colors; }
+		public Orientation GradientOrientation { get; }
+		public int[] Colors { get; }
+
+		public enum Orientation { TopBottom, TrBl, RightLeft, BrTl, BottomTop, BlTr, LeftRight, TlBr }
 	}
 
 	public enum ClipDrawableOrientation { Horizontal = 1, Vertical = 2 }

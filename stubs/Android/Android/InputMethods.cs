@@ -11,5 +11,6 @@ namespace Android.Views.InputMethods
 	{
 		public void ToggleSoftInput (ShowFlags showFlags, HideSoftInputFlags hideFlags) { }
 		public bool HideSoftInputFromWindow (Android.OS.IBinder windowToken, HideSoftInputFlags flags) { return false; }
+		public bool ShowSoftInput (Android.Views.View view, ShowFlags flags) { return false; }
 	}
 }

@@ -1,5 +1,6 @@
-// Stand-in for Android.Widget.DatePicker and its CalendarView: the picker holds a date (months
-// counted from 0 as Android does) and its calendar tells DateChange when the date is set.
+// Stand-in for Android.Widget.DatePicker and its CalendarView, and TimePicker: the date picker
+// holds a date (months counted from 0 as Android does) and its calendar tells DateChange when the
+// date is set; the time picker holds an hour and minute and tells TimeChanged when either changes.
 using System;
 using Android.Content;
 using Android.Util;
@@ -33,15 +34,47 @@ namespace Android.Widget
 		public bool CalendarViewShown { get; set; }
 		/// <summary>The latest date that may be picked, in milliseconds since 1970.</summary>
 		public long MaxDate { get; set; } = long.MaxValue;
-		public DateTime DateTime { get; private set; } = DateTime.Today;
+		DateTime date = DateTime.Today;
+		public DateTime DateTime { get { return date; } set { UpdateDate (value.Year, value.Month - 1, value.Day); } }
 
 		/// <summary>Sets the date (month from 0), held to MaxDate.</summary>
 		public void UpdateDate (int year, int month, int dayOfMonth)
 		{
 			var date = new DateTime (year, month + 1, dayOfMonth);
 			var max = new DateTime (1970, 1, 1).AddMilliseconds (Math.Min (MaxDate, (long)(DateTime.MaxValue - new DateTime (1970, 1, 1)).TotalMilliseconds)).Date;
-			DateTime = date > max ? max : date;
+			this.date = date > max ? max : date;
 			CalendarView.OnDateChange (DateTime.Year, DateTime.Month - 1, DateTime.Day);
+		}
+	}
+
+	public class TimePicker : FrameLayout
+	{
+		int hour = DateTime.Now.Hour, minute = DateTime.Now.Minute;
+
+		public TimePicker (Context context) : base (context) { }
+		public TimePicker (Context context, IAttributeSet attrs) : base (context, attrs) { }
+
+		public bool Is24HourView { get; set; }
+		public Java.Lang.Integer CurrentHour { get { return new Java.Lang.Integer (hour); } set { Set (value.IntValue (), minute); } }
+		public Java.Lang.Integer CurrentMinute { get { return new Java.Lang.Integer (minute); } set { Set (hour, value.IntValue ()); } }
+
+		public event EventHandler<TimeChangedEventArgs> TimeChanged;
+
+		void Set (int newHour, int newMinute)
+		{
+			if (newHour == hour && newMinute == minute)
+				return;
+			hour = newHour;
+			minute = newMinute;
+			TimeChanged?.Invoke (this, new TimeChangedEventArgs (this, hour, minute));
+		}
+
+		public class TimeChangedEventArgs : EventArgs
+		{
+			public TimeChangedEventArgs (TimePicker view, int hourOfDay, int minute) { View = view; HourOfDay = hourOfDay; Minute = minute; }
+			public TimePicker View { get; }
+			public int HourOfDay { get; }
+			public int Minute { get; }
 		}
 	}
 }

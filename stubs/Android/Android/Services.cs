@@ -1,7 +1,10 @@
 // Stand-in for Android's services and their kin: Service / IntentService (StartService makes the
-// service named by the intent; an IntentService handles each intent on a worker thread),
-// BroadcastReceiver, PendingIntent, NotificationManager (keeps what was posted), PowerManager wake
-// locks (counted, nothing more) and org.json's JSONObject (over System.Text.Json).
+// service named by the intent; an IntentService handles each intent on a worker thread; BindService
+// makes it if asked and hands its OnBind binder to the connection on the UI thread; a service that
+// only bindings made is destroyed when the last one unbinds), BroadcastReceiver, PendingIntent,
+// TaskStackBuilder (the pending intent of its last intent), notifications (Notification.Builder;
+// NotificationManager keeps what was posted), PowerManager wake locks (counted, nothing more) and
+// org.json's JSONObject (over System.Text.Json).
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -17,22 +20,58 @@ namespace Android.App
 	public abstract class Service : ContextWrapper
 	{
 		static readonly Dictionary<Type, Service> running = new Dictionary<Type, Service> ();
+		static readonly Dictionary<IServiceConnection, Type> bindings = new Dictionary<IServiceConnection, Type> ();
+		bool started;
 
-		public static ComponentName Start (Intent intent)
+		static Service Running (Type type, bool create)
 		{
 			Service service;
 			bool created = false;
 			lock (running) {
-				if (!running.TryGetValue (intent.Component, out service)) {
-					running [intent.Component] = service = (Service)Activator.CreateInstance (intent.Component);
+				if (!running.TryGetValue (type, out service) && create) {
+					running [type] = service = (Service)Activator.CreateInstance (type);
 					created = true;
 				}
 			}
 			if (created) {
 				service.OnCreate ();
 			}
+			return service;
+		}
+
+		public static ComponentName Start (Intent intent)
+		{
+			var service = Running (intent.Component, true);
+			service.started = true;
 			service.OnStartCommand (intent, 0, 0);
 			return new ComponentName (intent.Component);
+		}
+
+		internal static bool BindTo (Intent intent, IServiceConnection conn, Bind flags)
+		{
+			var service = Running (intent.Component, (flags & Bind.AutoCreate) != 0);
+			if (service == null)
+				return false;
+			lock (running)
+				bindings [conn] = intent.Component;
+			var binder = service.OnBind (intent);
+			new Android.OS.Handler ().Post (() => conn.OnServiceConnected (new ComponentName (intent.Component), binder));
+			return true;
+		}
+
+		internal static void Unbind (IServiceConnection conn)
+		{
+			Type type;
+			bool last;
+			lock (running) {
+				if (!bindings.TryGetValue (conn, out type))
+					return;
+				bindings.Remove (conn);
+				last = !bindings.ContainsValue (type);
+			}
+			var service = Running (type, false);
+			if (last && service != null && !service.started)
+				Stop (type);
 		}
 
 		public static bool Stop (Type type)
@@ -49,16 +88,20 @@ namespace Android.App
 		}
 
 		public virtual void OnCreate () { }
-		public virtual StartCommandResult OnStartCommand (Intent intent, int flags, int startId) { return StartCommandResult.Sticky; }
+		public virtual StartCommandResult OnStartCommand (Intent intent, StartCommandFlags flags, int startId) { return StartCommandResult.Sticky; }
+		public virtual Android.OS.IBinder OnBind (Intent intent) { return null; }
 		public virtual void OnDestroy () { }
 		public void StopSelf () { Stop (GetType ()); }
 	}
 
 	public enum StartCommandResult { NotSticky = 2, Sticky = 1, RedeliverIntent = 3 }
 
+	[Flags]
+	public enum StartCommandFlags { None = 0, Redelivery = 1, Retry = 2 }
+
 	public abstract class IntentService : Service
 	{
-		public override StartCommandResult OnStartCommand (Intent intent, int flags, int startId)
+		public override StartCommandResult OnStartCommand (Intent intent, StartCommandFlags flags, int startId)
 		{
 			new Thread (() => OnHandleIntent (intent)).Start ();
 			return StartCommandResult.NotSticky;
@@ -73,7 +116,7 @@ namespace Android.App
 
 		public static PendingIntent GetActivity (Context context, int requestCode, Intent intent, int flags)
 		{
-			return new PendingIntent { Intent = intent };
+			return new PendingIntent { Intent = intent, context = context, requestCode = requestCode };
 		}
 	}
 
@@ -81,7 +124,41 @@ namespace Android.App
 	{
 		public string Title;
 		public string Text;
+		public int Number;
 		public PendingIntent ContentIntent;
+
+		public class Builder : Java.Lang.Object
+		{
+			readonly Notification notification = new Notification ();
+
+			public Builder (Context context) { }
+			public Builder SetAutoCancel (bool autoCancel) { return this; }
+			public Builder SetContentIntent (PendingIntent intent) { notification.ContentIntent = intent; return this; }
+			public Builder SetContentTitle (string title) { notification.Title = title; return this; }
+			public Builder SetContentText (string text) { notification.Text = text; return this; }
+			public Builder SetNumber (int number) { notification.Number = number; return this; }
+			public Builder SetSmallIcon (int icon) { return this; }
+			public Notification Build () { return notification; }
+		}
+	}
+
+	/// <summary>Builds the back stack of a notification's activity; its pending intent starts the last intent added.</summary>
+	public class TaskStackBuilder : Java.Lang.Object
+	{
+		readonly Context context;
+		readonly List<Intent> intents = new List<Intent> ();
+
+		TaskStackBuilder (Context context) { this.context = context; }
+		public static TaskStackBuilder Create (Context context) { return new TaskStackBuilder (context); }
+
+		/// <summary>No activity of the app declares a parent: nothing is added.</summary>
+		public TaskStackBuilder AddParentStack (Java.Lang.Class sourceActivityClass) { return this; }
+		public TaskStackBuilder AddNextIntent (Intent nextIntent) { intents.Add (nextIntent); return this; }
+
+		public PendingIntent GetPendingIntent (int requestCode, PendingIntentFlags flags)
+		{
+			return intents.Count == 0 ? null : PendingIntent.GetActivity (context, requestCode, intents [intents.Count - 1], (int)flags);
+		}
 	}
 
 	public class NotificationManager : Java.Lang.Object
@@ -105,6 +182,15 @@ namespace Android.Content
 		public string ClassName { get; private set; }
 	}
 
+	[Flags]
+	public enum Bind { None = 0, AutoCreate = 1, DebugUnbind = 2, NotForeground = 4 }
+
+	public interface IServiceConnection
+	{
+		void OnServiceConnected (ComponentName name, Android.OS.IBinder service);
+		void OnServiceDisconnected (ComponentName name);
+	}
+
 	public abstract class BroadcastReceiver : Java.Lang.Object
 	{
 		public abstract void OnReceive (Context context, Intent intent);
@@ -113,6 +199,16 @@ namespace Android.Content
 
 namespace Android.OS
 {
+	/// <summary>A service's binder: what OnBind hands to the connections.</summary>
+	public class Binder : Java.Lang.Object, IBinder
+	{
+	}
+
+	/// <summary>An interface a binder serves (a bound service's remote interface).</summary>
+	public interface IInterface : Android.Runtime.IJavaObject
+	{
+	}
+
 	[Flags]
 	public enum WakeLockFlags { Partial = 1 }
 
@@ -150,5 +246,11 @@ namespace Org.Json
 		public JSONObject GetJSONObject (string name) { return new JSONObject (element.GetProperty (name)); }
 
 		public string GetString (string name) { return element.GetProperty (name).ToString (); }
+
+		/// <summary>The member's text, or "" when it is missing or null.</summary>
+		public string OptString (string name)
+		{
+			return element.ValueKind == System.Text.Json.JsonValueKind.Object && element.TryGetProperty (name, out var v) && v.ValueKind != System.Text.Json.JsonValueKind.Null ? v.ToString () : "";
+		}
 	}
 }

@@ -22,7 +22,7 @@ namespace Android.Text
 	using Java.Lang;
 
 	[Flags]
-	public enum InputTypes { ClassText = 1, ClassNumber = 2, NumberFlagDecimal = 8192, TextVariationPassword = 128, TextVariationEmailAddress = 32, TextFlagCapSentences = 16384, TextFlagNoSuggestions = 524288, TextFlagAutoCorrect = 32768 }
+	public enum InputTypes { Null = 0, ClassText = 1, ClassNumber = 2, NumberFlagDecimal = 8192, TextVariationPassword = 128, TextVariationEmailAddress = 32, TextFlagCapSentences = 16384, TextFlagNoSuggestions = 524288, TextFlagAutoCorrect = 32768 }
 
 	public enum SpanTypes { ExclusiveExclusive = 33, InclusiveExclusive = 17, InclusiveInclusive = 18, ExclusiveInclusive = 34 }
 
@@ -178,6 +178,19 @@ namespace Android.Text.Method
 		{
 			return self.GetTransformation (new Java.Lang.String (source), view)?.ToString ();
 		}
+	}
+
+	/// <summary>What a text field lets be typed into it.</summary>
+	public interface IKeyListener
+	{
+		Android.Text.InputTypes InputType { get; }
+	}
+
+	/// <summary>Lets digits only be typed.</summary>
+	public class DigitsKeyListener : Java.Lang.Object, IKeyListener
+	{
+		public DigitsKeyListener () { }
+		public Android.Text.InputTypes InputType { get { return Android.Text.InputTypes.ClassNumber; } }
 	}
 
 	public class PasswordTransformationMethod : Java.Lang.Object, ITransformationMethod

@@ -1,5 +1,6 @@
 // Stand-in for Android.Views: a real view tree with no renderer. Properties hold their values
-// and events fire when the host taps or types.
+// and events fire when the host taps or types (or presses a key: DispatchKeyEvent); Layout tells
+// LayoutChange; a started view animation ends by itself after its duration.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -16,7 +17,18 @@ namespace Android.Views
 	[Flags]
 	public enum GravityFlags { NoGravity = 0, Left = 3, Right = 5, Top = 48, Bottom = 80, CenterVertical = 16, CenterHorizontal = 1, Center = 17, Start = 8388611, End = 8388613, FillVertical = 112, FillHorizontal = 7 }
 
-	public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, Outside = 4 }
+	public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, Outside = 4, Mask = 255 }
+
+	public enum KeyEventActions { Down = 0, Up = 1, Multiple = 2 }
+
+	public enum Keycode { Back = 4, Del = 67, Enter = 66, Menu = 82, Search = 84 }
+
+	public class KeyEvent : Java.Lang.Object
+	{
+		public KeyEvent (KeyEventActions action, Keycode code) { Action = action; KeyCode = code; }
+		public KeyEventActions Action { get; }
+		public Keycode KeyCode { get; }
+	}
 
 	public class MotionEvent : Java.Lang.Object
 	{
@@ -47,7 +59,12 @@ namespace Android.Views
 		public bool FocusableInTouchMode { get; set; }
 		public bool Selected { get; set; }
 		public virtual float Alpha { get; set; } = 1f;
-		public ViewGroup.LayoutParams LayoutParameters { get; set; }
+		public virtual ViewGroup.LayoutParams LayoutParameters { get; set; }
+		public bool LongClickable { get; set; }
+		public bool DrawingCacheEnabled { get; set; }
+		static int nextGeneratedId = 1;
+		/// <summary>A fresh id for a view made in code (below the range of the Resource ids).</summary>
+		public static int GenerateViewId () { return System.Threading.Interlocked.Increment (ref nextGeneratedId); }
 		public IViewParent Parent { get; internal set; }
 		public Android.Content.Res.Resources Resources { get { return Context?.Resources ?? Android.Content.Res.Resources.Instance; } }
 		public int Width { get; protected set; }
@@ -78,6 +95,29 @@ namespace Android.Views
 		public event EventHandler<LongClickEventArgs> LongClick;
 		public event EventHandler<TouchEventArgs> Touch;
 		public event EventHandler<FocusChangeEventArgs> FocusChange;
+		public event EventHandler<LayoutChangeEventArgs> LayoutChange;
+		IOnKeyListener keyListener;
+
+		public void SetOnKeyListener (IOnKeyListener listener) { keyListener = listener; }
+
+		/// <summary>A key pressed while this view has the focus: its key listener is told.</summary>
+		public virtual bool DispatchKeyEvent (KeyEvent e) { return keyListener != null && keyListener.OnKey (this, e.KeyCode, e); }
+
+		/// <summary>The animation running on this view, if any.</summary>
+		public Android.Views.Animations.Animation Animation { get; set; }
+
+		public void StartAnimation (Android.Views.Animations.Animation animation)
+		{
+			Animation?.Detach ();
+			Animation = animation;
+			animation?.Run ();
+		}
+
+		public void ClearAnimation ()
+		{
+			Animation?.Detach ();
+			Animation = null;
+		}
 
 		public virtual bool PerformClick ()
 		{
@@ -118,7 +158,13 @@ namespace Android.Views
 		protected virtual void OnDetachedFromWindow () { }
 		protected void SetMeasuredDimension (int measuredWidth, int measuredHeight) { Width = measuredWidth; Height = measuredHeight; }
 		public void Measure (int widthMeasureSpec, int heightMeasureSpec) { OnMeasure (widthMeasureSpec, heightMeasureSpec); }
-		public void Layout (int l, int t, int r, int b) { Left = l; Top = t; Right = r; Bottom = b; Width = r - l; Height = b - t; OnLayout (true, l, t, r, b); }
+		public void Layout (int l, int t, int r, int b)
+		{
+			int ol = Left, ot = Top, or = Right, ob = Bottom;
+			Left = l; Top = t; Right = r; Bottom = b; Width = r - l; Height = b - t;
+			OnLayout (true, l, t, r, b);
+			LayoutChange?.Invoke (this, new LayoutChangeEventArgs (this, l, t, r, b, ol, ot, or, ob));
+		}
 		public virtual void Invalidate () { }
 		public virtual void PostInvalidate () { }
 		public virtual void RequestLayout () { }
@@ -155,6 +201,28 @@ namespace Android.Views
 			public MotionEvent Event { get; }
 		}
 
+		public class LayoutChangeEventArgs : EventArgs
+		{
+			public LayoutChangeEventArgs (View v, int left, int top, int right, int bottom, int oldLeft, int oldTop, int oldRight, int oldBottom)
+			{
+				V = v; Left = left; Top = top; Right = right; Bottom = bottom; OldLeft = oldLeft; OldTop = oldTop; OldRight = oldRight; OldBottom = oldBottom;
+			}
+			public View V { get; }
+			public int Left { get; }
+			public int Top { get; }
+			public int Right { get; }
+			public int Bottom { get; }
+			public int OldLeft { get; }
+			public int OldTop { get; }
+			public int OldRight { get; }
+			public int OldBottom { get; }
+		}
+
+		public interface IOnKeyListener
+		{
+			bool OnKey (View v, Keycode keyCode, KeyEvent e);
+		}
+
 		public class FocusChangeEventArgs : EventArgs
 		{
 			public FocusChangeEventArgs (bool hasFocus) { HasFocus = hasFocus; }
@@ -189,6 +257,8 @@ namespace Android.Views
 		public ViewGroup (Context context) : base (context) { }
 		public ViewGroup (IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base (handle, transfer) { }
 		public DescendantFocusability DescendantFocusability { get; set; }
+		public bool ClipChildren { get; private set; } = true;
+		public void SetClipChildren (bool clipChildren) { ClipChildren = clipChildren; }
 		public ViewGroup (Context context, IAttributeSet attrs) : base (context, attrs) { }
 		public ViewGroup (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
 
@@ -248,5 +318,12 @@ namespace Android.Views
 			public int BottomMargin { get; set; }
 			public void SetMargins (int left, int top, int right, int bottom) { LeftMargin = left; TopMargin = top; RightMargin = right; BottomMargin = bottom; }
 		}
+	}
+
+	/// <summary>Menu resources are not in the tree: the menu keeps what the code puts in it.</summary>
+	public class MenuInflater : Java.Lang.Object
+	{
+		public MenuInflater (Context context) { }
+		public void Inflate (int menuRes, IMenu menu) { }
 	}
 }

@@ -1,5 +1,6 @@
-// Stand-in for Android.Webkit: a WebView keeps the URL it was given and calls its clients' page
-// callbacks (started, progress 100, finished) on the UI thread; no page is fetched or drawn.
+// Stand-in for Android.Webkit: a WebView keeps the URL (or the page text) it was given and calls its
+// clients' page callbacks (started, progress 100, finished) on the UI thread; no page is fetched or
+// drawn.
 using Android.Content;
 using Android.Util;
 
@@ -44,9 +45,20 @@ namespace Android.Webkit
 		public void SetWebViewClient (WebViewClient client) { this.client = client ?? new WebViewClient (); }
 		public void SetWebChromeClient (WebChromeClient client) { chrome = client ?? new WebChromeClient (); }
 
+		/// <summary>The page given as text (LoadData), shown as it is.</summary>
+		public string Data { get; private set; }
+
+		public void LoadData (string data, string mimeType, string encoding)
+		{
+			Data = data;
+			LoadUrl ("data:" + mimeType + "," + System.Uri.EscapeDataString (data ?? ""));
+		}
+
 		public void LoadUrl (string url)
 		{
 			Url = url;
+			if (!url.StartsWith ("data:"))
+				Data = null;
 			Post (() => {
 				client.OnPageStarted (this, url, null);
 				chrome.OnProgressChanged (this, 100);

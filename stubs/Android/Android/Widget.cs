@@ -1,5 +1,7 @@
 // Stand-in for Android.Widget: plain widgets that hold their values (a TextView its text, a
-// CompoundButton its checked state) and raise their events when the host acts on them.
+// CompoundButton its checked state) and raise their events when the host acts on them. List views,
+// grids and spinners show a view per item of their adapter and read it again when the adapter
+// tells it changed; a spinner's selection raises ItemSelected.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -27,7 +29,9 @@ namespace Android.Widget
 		public new class LayoutParams : MarginLayoutParams
 		{
 			public LayoutParams (int width, int height) : base (width, height) { }
+			public LayoutParams (int width, int height, float weight) : base (width, height) { Weight = weight; }
 			public float Weight { get; set; }
+			public GravityFlags Gravity { get; set; } = (GravityFlags)(-1);
 		}
 	}
 
@@ -68,6 +72,7 @@ namespace Android.Widget
 		public TextView (Context context) : base (context) { }
 		public TextView (Context context, IAttributeSet attrs) : base (context, attrs) { }
 		public TextView (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+		public TextView (IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base (handle, transfer) { }
 
 		public virtual string Text {
 			get { return text; }
@@ -95,6 +100,12 @@ namespace Android.Widget
 		public string Hint { get; set; }
 		public string Error { get; set; }
 		public int MaxHeight { get; private set; } = int.MaxValue;
+		public int MaxWidth { get; private set; } = int.MaxValue;
+		public void SetMaxWidth (int maxpixels) { MaxWidth = maxpixels; }
+		/// <summary>A fixed width in pixels.</summary>
+		public void SetWidth (int pixels) { Width = pixels; }
+		public int Length () { return text.Length; }
+		public Android.Text.Method.IKeyListener KeyListener { get; set; }
 		public void SetMaxHeight (int maxHeight) { MaxHeight = maxHeight; }
 		public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
 		public Android.Views.InputMethods.ImeAction ImeOptions { get; set; }
@@ -120,14 +131,27 @@ namespace Android.Widget
 			AfterTextChanged?.Invoke (this, new Android.Text.AfterTextChangedEventArgs (null));
 		}
 		public void OnEditorAction (Android.Views.InputMethods.ImeAction action) { EditorAction?.Invoke (this, new EditorActionEventArgs (true, action)); }
+		/// <summary>A key pressed in the field (the Enter key is an editor action with its key event).</summary>
+		public override bool DispatchKeyEvent (KeyEvent e)
+		{
+			if (e.KeyCode == Keycode.Enter && EditorAction != null) {
+				var args = new EditorActionEventArgs (true, Android.Views.InputMethods.ImeAction.Unspecified, e);
+				EditorAction (this, args);
+				if (args.Handled)
+					return true;
+			}
+			return base.DispatchKeyEvent (e);
+		}
 
 		public enum BufferType { Normal = 0, Spannable = 1, Editable = 2 }
 
 		public class EditorActionEventArgs : EventArgs
 		{
-			public EditorActionEventArgs (bool handled, Android.Views.InputMethods.ImeAction actionId) { Handled = handled; ActionId = actionId; }
+			public EditorActionEventArgs (bool handled, Android.Views.InputMethods.ImeAction actionId, KeyEvent e = null) { Handled = handled; ActionId = actionId; Event = e; }
 			public bool Handled { get; set; }
 			public Android.Views.InputMethods.ImeAction ActionId { get; }
+			/// <summary>The key that made the action; none for the keyboard's action button.</summary>
+			public KeyEvent Event { get; }
 		}
 	}
 
@@ -144,6 +168,47 @@ namespace Android.Widget
 		public Button (Context context) : base (context) { }
 		public Button (Context context, IAttributeSet attrs) : base (context, attrs) { }
 		public Button (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+		public Button (IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base (handle, transfer) { }
+	}
+
+	/// <summary>A two-state button: Checked holds the state and tells CheckedChange; a tap toggles it.</summary>
+	public class CompoundButton : Button
+	{
+		bool isChecked;
+		public CompoundButton (Context context) : base (context) { }
+		public CompoundButton (Context context, IAttributeSet attrs) : base (context, attrs) { }
+		public CompoundButton (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+		public CompoundButton (IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base (handle, transfer) { }
+
+		public virtual bool Checked {
+			get { return isChecked; }
+			set {
+				if (isChecked == value)
+					return;
+				isChecked = value;
+				CheckedChange?.Invoke (this, new CheckedChangeEventArgs (value));
+			}
+		}
+
+		public event EventHandler<CheckedChangeEventArgs> CheckedChange;
+		public virtual void Toggle () { Checked = !Checked; }
+		public override bool PerformClick () { Toggle (); base.PerformClick (); return true; }
+
+		public class CheckedChangeEventArgs : EventArgs
+		{
+			public CheckedChangeEventArgs (bool isChecked) { IsChecked = isChecked; }
+			public bool IsChecked { get; }
+		}
+	}
+
+	public class Switch : CompoundButton
+	{
+		public Switch (Context context) : base (context) { }
+		public Switch (Context context, IAttributeSet attrs) : base (context, attrs) { }
+		public Switch (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+		public Switch (IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base (handle, transfer) { }
+		public string TextOn { get; set; } = "";
+		public string TextOff { get; set; } = "";
 	}
 
 	public class ImageButton : ImageView
@@ -172,6 +237,7 @@ namespace Android.Widget
 		public ProgressBar (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
 		public virtual int Progress { get; set; }
 		public virtual int Max { get; set; } = 100;
+		public bool Indeterminate { get; set; }
 		public Android.Graphics.Drawables.Drawable ProgressDrawable { get; set; }
 	}
 
@@ -263,6 +329,8 @@ namespace Android.Widget
 
 	public interface IListAdapter : IAdapter { }
 
+	public interface ISpinnerAdapter : IAdapter { }
+
 	public abstract class BaseAdapter : Java.Lang.Object, IListAdapter
 	{
 		public event EventHandler DataSetChanged;
@@ -274,6 +342,7 @@ namespace Android.Widget
 		public virtual int GetItemViewType (int position) { return 0; }
 		public virtual bool IsEnabled (int position) { return true; }
 		public virtual void NotifyDataSetChanged () { DataSetChanged?.Invoke (this, EventArgs.Empty); }
+		public virtual void NotifyDataSetInvalidated () { DataSetChanged?.Invoke (this, EventArgs.Empty); }
 	}
 
 	public abstract class BaseAdapter<T> : BaseAdapter
@@ -288,7 +357,43 @@ namespace Android.Widget
 		public AdapterView (Context context, IAttributeSet attrs) : base (context, attrs) { }
 		public AdapterView (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
 		public event EventHandler<ItemClickEventArgs> ItemClick;
+		public event EventHandler<ItemSelectedEventArgs> ItemSelected;
+		public event EventHandler<NothingSelectedEventArgs> NothingSelected;
 		public IOnItemClickListener OnItemClickListener { get; set; }
+
+		/// <summary>The adapter whose items this view shows.</summary>
+		protected IAdapter RawAdapter { get; private set; }
+		public int Count { get { return RawAdapter?.Count ?? 0; } }
+		public Java.Lang.Object GetItemAtPosition (int position) { return RawAdapter?.GetItem (position); }
+
+		/// <summary>Shows the adapter's items, and again each time it tells that they changed.</summary>
+		protected void SetRawAdapter (IAdapter value)
+		{
+			if (RawAdapter is BaseAdapter old)
+				old.DataSetChanged -= Refresh;
+			RawAdapter = value;
+			if (RawAdapter is BaseAdapter now)
+				now.DataSetChanged += Refresh;
+			Refresh (this, EventArgs.Empty);
+		}
+
+		void Refresh (object sender, EventArgs e) { OnDataChanged (); }
+
+		/// <summary>A view per item (views no longer shown are offered back to the adapter).</summary>
+		protected virtual void OnDataChanged ()
+		{
+			var old = new List<View> ();
+			for (int i = 0; i < ChildCount; i++)
+				old.Add (GetChildAt (i));
+			RemoveAllViews ();
+			if (RawAdapter == null)
+				return;
+			for (int i = 0; i < RawAdapter.Count; i++)
+				AddView (RawAdapter.GetView (i, i < old.Count ? old [i] : null, this));
+		}
+
+		protected void OnItemSelected (View view, int position, long id) { ItemSelected?.Invoke (this, new ItemSelectedEventArgs (this, view, position, id)); }
+		protected void OnNothingSelected () { NothingSelected?.Invoke (this, new NothingSelectedEventArgs (this)); }
 
 		public interface IOnItemClickListener
 		{
@@ -315,6 +420,21 @@ namespace Android.Widget
 			public long Id { get; }
 		}
 
+		public class ItemSelectedEventArgs : EventArgs
+		{
+			public ItemSelectedEventArgs (AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; }
+			public AdapterView Parent { get; }
+			public View View { get; }
+			public int Position { get; }
+			public long Id { get; }
+		}
+
+		public class NothingSelectedEventArgs : EventArgs
+		{
+			public NothingSelectedEventArgs (AdapterView parent) { Parent = parent; }
+			public AdapterView Parent { get; }
+		}
+
 		public class ItemLongClickEventArgs : EventArgs
 		{
 			public ItemLongClickEventArgs (bool handled, AdapterView parent, View view, int position, long id) { Handled = handled; Parent = parent; View = view; Position = position; Id = id; }
@@ -326,6 +446,7 @@ namespace Android.Widget
 		}
 	}
 
+	/// <summary>A list or grid: GetView is called for each row whenever the adapter is set or changes.</summary>
 	public class AbsListView : AdapterView
 	{
 		public AbsListView (Context context) : base (context) { }
@@ -333,6 +454,21 @@ namespace Android.Widget
 		public AbsListView (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
 		public event EventHandler<ScrollEventArgs> Scroll;
 		public event EventHandler<ScrollStateChangedEventArgs> ScrollStateChanged;
+
+		public virtual IListAdapter Adapter {
+			get { return RawAdapter as IListAdapter; }
+			set { SetRawAdapter (value); }
+		}
+
+		/// <summary>Nothing scrolls on screen: the rows stay as they are.</summary>
+		public void SmoothScrollToPosition (int position) { }
+
+		public override bool PerformItemClick (View view, int position, long id)
+		{
+			if (Adapter is BaseAdapter b && !b.IsEnabled (position))
+				return false;
+			return base.PerformItemClick (view ?? GetChildAt (position), position, id);
+		}
 
 		public class ScrollEventArgs : EventArgs
 		{
@@ -353,48 +489,150 @@ namespace Android.Widget
 
 	public enum ScrollState { Idle = 0, TouchScroll = 1, Fling = 2 }
 
-	/// <summary>A list: GetView is called for each row whenever the adapter is set or changes.</summary>
 	public class ListView : AbsListView
 	{
-		IListAdapter adapter;
 		public ListView (Context context) : base (context) { }
 		public ListView (Context context, IAttributeSet attrs) : base (context, attrs) { }
 		public ListView (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
 
-		public IListAdapter Adapter {
-			get { return adapter; }
-			set {
-				if (adapter is BaseAdapter old)
-					old.DataSetChanged -= Refresh;
-				adapter = value;
-				if (adapter is BaseAdapter now)
-					now.DataSetChanged += Refresh;
-				Refresh (this, EventArgs.Empty);
-			}
-		}
-
 		public Android.Graphics.Drawables.Drawable Divider { get; set; }
 		public void SmoothScrollToPositionFromTop (int position, int offset) { }
 		public int DividerHeight { get; set; }
+	}
 
-		void Refresh (object sender, EventArgs e)
+	public class GridView : AbsListView
+	{
+		public GridView (Context context) : base (context) { }
+		public GridView (Context context, IAttributeSet attrs) : base (context, attrs) { }
+		public GridView (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+	}
+
+	/// <summary>
+	/// A drop-down of its adapter's items that shows the selected one. The selection goes to the
+	/// first item when the adapter is set; ItemSelected is told of each new selection (of the first
+	/// one too, on the UI thread after the adapter is set, as Android does on its first layout).
+	/// </summary>
+	public class Spinner : AdapterView
+	{
+		int selected = -1;
+		int told = -1;
+
+		public Spinner (Context context) : base (context) { }
+		public Spinner (Context context, IAttributeSet attrs) : base (context, attrs) { }
+		public Spinner (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+
+		public ISpinnerAdapter Adapter {
+			get { return RawAdapter as ISpinnerAdapter; }
+			set {
+				selected = value != null && value.Count > 0 ? 0 : -1;
+				told = -1;
+				SetRawAdapter (value);
+				Post (Tell);
+			}
+		}
+
+		public int SelectedItemPosition { get { return selected; } }
+		public Java.Lang.Object SelectedItem { get { return selected < 0 ? null : GetItemAtPosition (selected); } }
+		public View SelectedView { get { return GetChildAt (0); } }
+
+		public void SetSelection (int position)
 		{
-			var old = new List<View> ();
-			for (int i = 0; i < ChildCount; i++)
-				old.Add (GetChildAt (i));
-			RemoveAllViews ();
-			if (adapter == null)
+			if (RawAdapter == null || position < 0 || position >= RawAdapter.Count)
 				return;
-			for (int i = 0; i < adapter.Count; i++)
-				AddView (adapter.GetView (i, i < old.Count ? old [i] : null, this));
+			selected = position;
+			OnDataChanged ();
+			Tell ();
 		}
 
-		public override bool PerformItemClick (View view, int position, long id)
+		void Tell ()
 		{
-			if (adapter is BaseAdapter b && !b.IsEnabled (position))
-				return false;
-			return base.PerformItemClick (view ?? GetChildAt (position), position, id);
+			if (selected == told || RawAdapter == null)
+				return;
+			told = selected;
+			if (selected < 0)
+				OnNothingSelected ();
+			else
+				OnItemSelected (SelectedView, selected, RawAdapter.GetItemId (selected));
 		}
+
+		protected override void OnDataChanged ()
+		{
+			var old = GetChildAt (0);
+			RemoveAllViews ();
+			if (RawAdapter == null || RawAdapter.Count == 0) {
+				selected = -1;
+				return;
+			}
+			if (selected < 0 || selected >= RawAdapter.Count)
+				selected = 0;
+			AddView (RawAdapter.GetView (selected, old, this));
+		}
+	}
+
+	/// <summary>
+	/// An adapter over a list of objects (kept, not copied): each row is a text view with the
+	/// object's text; the platform's simple item layouts are plain text views, the app's own layout
+	/// is inflated and its text view (Android.Resource.Id.Text1, else the root) gets the text.
+	/// </summary>
+	public class ArrayAdapter : BaseAdapter, ISpinnerAdapter
+	{
+		readonly int resource;
+		readonly System.Collections.IList objects;
+
+		public ArrayAdapter (Context context, int textViewResourceId) : this (context, textViewResourceId, new List<object> ()) { }
+		public ArrayAdapter (Context context, int textViewResourceId, System.Collections.IList objects)
+		{
+			Context = context;
+			resource = textViewResourceId;
+			this.objects = objects;
+		}
+
+		public Context Context { get; }
+		public override int Count { get { return objects.Count; } }
+		public override long GetItemId (int position) { return position; }
+		internal object ItemAt (int position) { return objects [position]; }
+
+		public override Java.Lang.Object GetItem (int position)
+		{
+			var item = objects [position];
+			return item as Java.Lang.Object ?? (item == null ? null : new Java.Lang.String (item.ToString ()));
+		}
+
+		public void Add (object item) { objects.Add (item); NotifyDataSetChanged (); }
+		public void Clear () { objects.Clear (); NotifyDataSetChanged (); }
+
+		public override View GetView (int position, View convertView, ViewGroup parent)
+		{
+			var text = objects [position]?.ToString () ?? "";
+			var view = convertView;
+			if (view == null) {
+				if (Android.Resource.Layout.IsPlatform (resource))
+					view = new TextView (Context) { Id = Android.Resource.Id.Text1 };
+				else
+					view = LayoutInflater.From (Context).Inflate (resource, parent, false);
+			}
+			var label = view as TextView ?? view.FindViewById<TextView> (Android.Resource.Id.Text1);
+			if (label != null)
+				label.Text = text;
+			return view;
+		}
+	}
+
+	public class ArrayAdapter<T> : ArrayAdapter
+	{
+		public ArrayAdapter (Context context, int textViewResourceId) : base (context, textViewResourceId, new List<T> ()) { }
+		public ArrayAdapter (Context context, int textViewResourceId, IList<T> objects) : base (context, textViewResourceId, objects as System.Collections.IList ?? new List<T> (objects)) { }
+		public ArrayAdapter (Context context, int textViewResourceId, T[] objects) : base (context, textViewResourceId, objects) { }
+
+		public new T GetItem (int position) { return (T)ItemAt (position); }
+		public void Add (T item) { base.Add (item); }
+	}
+
+	/// <summary>A pop-up menu anchored to a view.</summary>
+	public class PopupMenu : Java.Lang.Object
+	{
+		public PopupMenu (Context context, View anchor) { Anchor = anchor; }
+		public View Anchor { get; }
 	}
 
 	public enum ToastLength { Short = 0, Long = 1 }

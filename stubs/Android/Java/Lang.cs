@@ -108,6 +108,16 @@ namespace Java.IO
 		public bool Mkdirs () { System.IO.Directory.CreateDirectory (AbsolutePath); return true; }
 		public long Length () { return System.IO.File.Exists (AbsolutePath) ? new System.IO.FileInfo (AbsolutePath).Length : 0; }
 		public bool Delete () { if (System.IO.File.Exists (AbsolutePath)) System.IO.File.Delete (AbsolutePath); return true; }
+		/// <summary>Read permission for the owner only or for everyone (the file's mode on Unix).</summary>
+		public bool SetReadable (bool readable, bool ownerOnly)
+		{
+			if (!Exists () || OperatingSystem.IsWindows ())
+				return Exists ();
+			var mode = System.IO.File.GetUnixFileMode (AbsolutePath);
+			var bits = ownerOnly ? System.IO.UnixFileMode.UserRead : System.IO.UnixFileMode.UserRead | System.IO.UnixFileMode.GroupRead | System.IO.UnixFileMode.OtherRead;
+			System.IO.File.SetUnixFileMode (AbsolutePath, readable ? mode | bits : mode & ~bits);
+			return true;
+		}
 		public override string ToString () { return AbsolutePath; }
 	}
 }
@@ -142,6 +152,21 @@ namespace Java.Lang
 		public ClassNotFoundException (string message) : base (message) { }
 	}
 
+	public sealed class Integer : Object
+	{
+		readonly int value;
+		public Integer (int value) { this.value = value; }
+		public int IntValue () { return value; }
+		public static explicit operator int (Integer value) { return value.value; }
+		public override string ToString () { return value.ToString (); }
+	}
+
+	/// <summary>java.lang.System: the clock.</summary>
+	public static class JavaSystem
+	{
+		public static long CurrentTimeMillis () { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds (); }
+	}
+
 	public sealed class Long : Object
 	{
 		readonly long value;
@@ -158,6 +183,10 @@ namespace Java.Lang
 	{
 		readonly System.Type type;
 		Class (System.Type type) { this.type = type; }
+
+		public static Class FromType (System.Type type) { return new Class (type); }
+		/// <summary>The .NET type this class stands for.</summary>
+		public System.Type Type { get { return type; } }
 
 		public static Class ForName (string className)
 		{

@@ -1,6 +1,8 @@
 // Stand-in for Android.Support.V4.App (the Support library's fragments): transactions
 // (Add/Replace/Remove/AddToBackStack/Commit, pop) run the fragment lifecycle and put the
-// fragment's view into the container id; NotificationCompat.Builder builds a plain notification.
+// fragment's view into the container id; a DialogFragment shows its dialog (Dialog.Showing)
+// instead, and dismissing one removes the other; a ListFragment's view is its list, whose tapped
+// rows call OnListItemClick; NotificationCompat.Builder builds a plain notification.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,7 +26,7 @@ namespace Android.Support.V4.App
 		public bool IsVisible { get { return IsAdded && View != null && View.Parent != null && resumed; } }
 		public bool IsResumed { get { return resumed; } }
 		public bool IsDetached { get; internal set; }
-		public bool HasOptionsMenu { get; private set; }
+		public bool HasOptionsMenu { get; set; }
 		public Android.Content.Res.Resources Resources { get { return Activity?.Resources ?? Android.Content.Res.Resources.Instance; } }
 		public FragmentManager FragmentManager { get { return Activity?.SupportFragmentManager; } }
 		public FragmentManager ChildFragmentManager { get { return childManager ?? (childManager = new FragmentManager (Activity)); } }
@@ -49,45 +51,123 @@ namespace Android.Support.V4.App
 		public virtual void OnDestroy () { }
 		public virtual void OnDetach () { }
 		public virtual void OnHiddenChanged (bool hidden) { }
+		public virtual void OnCreateOptionsMenu (IMenu menu, MenuInflater inflater) { }
+		public virtual bool OnOptionsItemSelected (IMenuItem item) { return false; }
+
+		/// <summary>Where the fragment's view goes: its container (a dialog fragment's dialog instead).</summary>
+		internal virtual void PlaceView (ViewGroup container) { container?.AddView (View); }
+		internal virtual void Created () { }
+		internal virtual void Started () { }
+		internal virtual void Stopped () { }
+		internal virtual void ViewDestroyed () { }
 
 		internal void Attach (FragmentActivity activity, ViewGroup container)
 		{
 			Activity = activity;
 			OnAttach (activity);
 			OnCreate (null);
+			Created ();
 			View = OnCreateView (LayoutInflater.From (activity), container, null);
 			if (View != null) {
-				container?.AddView (View);
+				PlaceView (container);
 				OnViewCreated (View, null);
 			}
 			OnActivityCreated (null);
 			OnStart ();
+			Started ();
 			resumed = true;
 			OnResume ();
 		}
 
 		internal void Detach ()
 		{
-			resumed = false;
-			OnPause ();
-			OnStop ();
+			Pause ();
 			if (View?.Parent is ViewGroup parent)
 				parent.RemoveView (View);
 			OnDestroyView ();
+			ViewDestroyed ();
 			OnDestroy ();
 			OnDetach ();
 			View = null;
 			Activity = null;
 		}
 
-		internal void Pause () { if (resumed) { resumed = false; OnPause (); OnStop (); } }
-		internal void Resume () { if (!resumed && Activity != null) { OnStart (); resumed = true; OnResume (); } }
+		internal void Pause () { if (resumed) { resumed = false; OnPause (); OnStop (); Stopped (); } }
+		internal void Resume () { if (!resumed && Activity != null) { OnStart (); Started (); resumed = true; OnResume (); } }
 	}
 
+	/// <summary>A fragment shown as a dialog: Show adds it, its dialog shows; Dismiss closes both.</summary>
 	public class DialogFragment : Fragment
 	{
-		public virtual void Dismiss () { FragmentManager?.BeginTransaction ().Remove (this).Commit (); }
-		public void Show (FragmentManager manager, string tag) { manager.BeginTransaction ().Add (0, this, tag).Commit (); }
+		bool dismissed;
+		public Android.App.Dialog Dialog { get; private set; }
+		public bool Cancelable { get; set; } = true;
+
+		public virtual Android.App.Dialog OnCreateDialog (Bundle savedInstanceState) { return new Android.App.Dialog (Activity); }
+		public virtual void OnCancel (IDialogInterface dialog) { }
+		public virtual void OnDismiss (IDialogInterface dialog) { Close (); }
+
+		public virtual void Show (FragmentManager manager, string tag)
+		{
+			dismissed = false;
+			manager.BeginTransaction ().Add (0, this, tag).Commit ();
+		}
+
+		public virtual void Dismiss () { Close (); }
+
+		void Close ()
+		{
+			if (dismissed)
+				return;
+			dismissed = true;
+			Dialog?.Dismiss ();
+			FragmentManager?.BeginTransaction ().Remove (this).Commit ();
+		}
+
+		internal override void Created ()
+		{
+			Dialog = OnCreateDialog (null);
+			Dialog.SetCancelable (Cancelable);
+			Dialog.CancelEvent += (s, e) => OnCancel (Dialog);
+			Dialog.DismissEvent += (s, e) => OnDismiss (Dialog);
+		}
+
+		internal override void PlaceView (ViewGroup container) { Dialog.SetContentView (View); }
+		internal override void Started () { Dialog.SetCancelable (Cancelable); Dialog.Show (); }
+		internal override void Stopped () { Dialog?.Hide (); }
+		internal override void ViewDestroyed ()
+		{
+			var dialog = Dialog;
+			Dialog = null;
+			dismissed = true;
+			dialog?.Dismiss ();
+		}
+	}
+
+	/// <summary>A fragment whose view is a list: ListAdapter fills it, a tapped row calls OnListItemClick.</summary>
+	public class ListFragment : Fragment
+	{
+		Android.Widget.ListView list;
+		public ListFragment () { }
+
+		public Android.Widget.ListView ListView {
+			get {
+				if (list == null) {
+					list = new Android.Widget.ListView ((Context)Activity ?? Android.App.Application.Context) { Id = Android.Resource.Id.List };
+					list.ItemClick += (s, e) => OnListItemClick (list, e.View, e.Position, e.Id);
+				}
+				return list;
+			}
+		}
+
+		public Android.Widget.IListAdapter ListAdapter { get { return ListView.Adapter; } set { ListView.Adapter = value; } }
+		public virtual void OnListItemClick (Android.Widget.ListView l, View v, int position, long id) { }
+		public override View OnCreateView (LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) { return ListView; }
+	}
+
+	/// <summary>The Support library's task stack builder: named by the app, which builds its notification's stack with the platform's.</summary>
+	public class TaskStackBuilder : Java.Lang.Object
+	{
 	}
 
 	public class FragmentActivity : Android.App.Activity
@@ -111,6 +191,7 @@ namespace Android.Support.V4.App
 
 	public class FragmentManager : Java.Lang.Object
 	{
+		public const int PopBackStackInclusive = 1;
 		readonly FragmentActivity activity;
 		readonly List<Fragment> added = new List<Fragment> ();
 		readonly List<BackStackRecord> backStack = new List<BackStackRecord> ();
