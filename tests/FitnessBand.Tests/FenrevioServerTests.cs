@@ -48,6 +48,11 @@ namespace FitnessBand.Tests
 				Assert.Equal (signedIn.access_token, app.UserSession.AccessToken);
 				Assert.Equal (registered.user._id, TestApp.Wait<NewMeResponse> (cb => new NewMeRequest (app.UserSession.AccessToken).Execute (cb)).id);
 
+				// An unknown token gets 401: the app renews its token with the refresh token and asks again.
+				string token = app.UserSession.AccessToken;
+				Assert.Equal (registered.user._id, TestApp.Wait<NewMeResponse> (cb => new NewMeRequest ("expired").Execute (cb), 30000).id);
+				Assert.NotEqual (token, app.UserSession.AccessToken);
+
 				app.Logout ();
 				Assert.Null (TestApp.Wait<AuthResponse> (cb => app.LoginUser ("ann.runner", "wrong", cb), 30000));
 				Assert.Empty (app.UserSession.AccessToken);
