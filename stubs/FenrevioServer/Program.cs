@@ -17,7 +17,8 @@
  * query); a token unknown or expired answers 401 with the body "Unauthorized", the word on which
  * BaseRestRequest renews the user's token and runs the request again.
  * Run: dotnet run --project stubs/FenrevioServer -- --urls http://127.0.0.1:5080 [--db FILE]
- * [--tokenLifetime SECONDS]; the database defaults to fenrevio.db in the working folder.
+ * [--tokenLifetime SECONDS]; the database defaults to fenrevio.db in the working
+ * folder (the project's own under dotnet run).
  */
 using System;
 using System.Collections.Generic;
