@@ -4,6 +4,7 @@
 // activity of the app sets a result).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.Content;
 using Android.OS;
 
@@ -45,6 +46,11 @@ namespace Android.App
 
 		/// <summary>Starts the activity; when it finishes, OnActivityResult gets its result.</summary>
 		public virtual void StartActivityForResult (Intent intent, int requestCode) { ActivityStack.Start (this, intent, requestCode); }
+		/// <summary>Starts the pending intent's activity as StartActivityForResult does.</summary>
+		public void StartIntentSenderForResult (IntentSender intent, int requestCode, Intent fillInIntent, ActivityFlags flagsMask, ActivityFlags flagsValues, int extraFlags)
+		{
+			StartActivityForResult (intent.Intent, requestCode);
+		}
 
 		internal (Activity caller, int requestCode)? ResultTo;
 
@@ -54,17 +60,26 @@ namespace Android.App
 			ActivityStack.Finish (this);
 		}
 
+		// Each step runs once per state change: a started activity is not started again, a stopped one not stopped again.
+		bool started, resumed;
 		internal void PerformCreate (Bundle state) { OnCreate (state); }
-		internal void PerformStart () { OnStart (); Application.NotifyStarted (this); }
-		internal void PerformResume () { OnResume (); fragmentManager?.ResumeAll (); }
-		internal void PerformPause () { fragmentManager?.PauseAll (); OnPause (); }
-		internal void PerformStop () { OnStop (); Application.NotifyStopped (this); }
-		internal void PerformDestroy () { OnDestroy (); }
+		internal void PerformStart () { if (started) return; started = true; OnStart (); Application.NotifyStarted (this); }
+		internal void PerformResume () { if (resumed) return; resumed = true; OnResume (); fragmentManager?.ResumeAll (); }
+		internal void PerformPause () { if (!resumed) return; resumed = false; fragmentManager?.PauseAll (); OnPause (); }
+		internal void PerformStop () { PerformPause (); if (!started) return; started = false; OnStop (); Application.NotifyStopped (this); }
+		internal void PerformDestroy () { PerformStop (); OnDestroy (); }
+		internal void PerformNewIntent (Intent intent) { OnNewIntent (intent); }
 	}
 
 	public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
 
-	/// <summary>The task's activities, newest last; the host reads the top one.</summary>
+	/// <summary>
+	/// The task's activities, newest last; the host reads the top one. Starting one pauses the top,
+	/// creates, starts and resumes the new one, then stops the one below (ClearTask first finishes the
+	/// whole task, ClearTop the activities above an earlier one of the same class, which with
+	/// SingleTop gets the intent in OnNewIntent instead of being made anew). Finishing the top one
+	/// brings the one below back (started and resumed).
+	/// </summary>
 	public static class ActivityStack
 	{
 		static readonly List<Activity> stack = new List<Activity> ();
@@ -79,32 +94,64 @@ namespace Android.App
 				LastOutsideIntent = intent;
 				return;
 			}
+			var previous = Top;
+			var finishing = new List<Activity> ();
+			if ((intent.Flags & ActivityFlags.ClearTask) != 0)
+				finishing.AddRange (stack);
+			else if ((intent.Flags & ActivityFlags.ClearTop) != 0) {
+				int index = stack.FindLastIndex (a => a.GetType () == intent.Component);
+				if (index >= 0 && (intent.Flags & ActivityFlags.SingleTop) != 0) {
+					var existing = stack [index];
+					previous?.PerformPause ();
+					existing.PerformNewIntent (intent);
+					existing.PerformStart ();
+					existing.PerformResume ();
+					foreach (var above in stack.Skip (index + 1).ToList ())
+						Remove (above);
+					return;
+				}
+				if (index >= 0)
+					finishing.AddRange (stack.Skip (index));
+			}
 			var activity = (Activity)Activator.CreateInstance (intent.Component);
 			activity.Intent = intent;
 			if (requestCode >= 0 && from is Activity caller)
 				activity.ResultTo = (caller, requestCode);
-			Top?.PerformPause ();
+			previous?.PerformPause ();
 			stack.Add (activity);
 			activity.PerformCreate (null);
+			if (activity.IsFinishing) {
+				previous?.PerformResume ();
+				return;
+			}
 			activity.PerformStart ();
 			activity.PerformPostCreate (null);
 			activity.PerformResume ();
+			foreach (var old in finishing)
+				Remove (old);
+			previous?.PerformStop ();
+		}
+
+		static void Remove (Activity activity)
+		{
+			if (stack.Remove (activity))
+				activity.PerformDestroy ();
 		}
 
 		internal static void Finish (Activity activity)
 		{
 			bool wasTop = Top == activity;
-			if (!stack.Remove (activity))
+			if (!stack.Contains (activity))
 				return;
 			activity.PerformPause ();
-			activity.PerformStop ();
-			activity.PerformDestroy ();
+			stack.Remove (activity);
 			if (activity.ResultTo is (Activity caller, int requestCode) && stack.Contains (caller))
 				caller.OnActivityResult (requestCode, Result.Canceled, null);
 			if (wasTop && Top != null) {
 				Top.PerformStart ();
 				Top.PerformResume ();
 			}
+			activity.PerformDestroy ();
 		}
 	}
 }
@@ -142,6 +189,7 @@ namespace Android.Content
 		public string Type { get; set; }
 		public Intent SetType (string type) { Type = type; return this; }
 		public const string ActionChooser = "android.intent.action.CHOOSER";
+		public const string ActionPick = "android.intent.action.PICK";
 		public const string ExtraEmail = "android.intent.extra.EMAIL";
 		public const string ExtraSubject = "android.intent.extra.SUBJECT";
 		public const string ExtraStream = "android.intent.extra.STREAM";
@@ -176,7 +224,7 @@ namespace Android.Content
 				if (part != null)
 					parts.Add (part.ToString ());
 			foreach (var key in extras.KeySet ()) {
-				var value = extras.Get (key);
+				var value = extras.GetValue (key);
 				parts.Add (key + "=" + (value is Intent inner ? "[" + inner + "]" : value is string[] list ? string.Join (",", list) : value?.ToString ()));
 			}
 			return string.Join (" ", parts);

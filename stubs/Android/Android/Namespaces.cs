@@ -1,5 +1,5 @@
 // Stand-in for platform namespaces that the app's files name in a using line and take nothing from
-// (Android.Database, Android.Media, Android.Provider, Android.Hardware, Android.Appwidget,
+// (Android.Database, Android.Media, Android.Hardware, Android.Appwidget,
 // java.util.regex, the OpenGL ES bindings): each holds the one type it is best known by, with no
 // members, so that the namespace exists.
 namespace Android.Database
@@ -12,10 +12,6 @@ namespace Android.Media
 	public class MediaPlayer : Java.Lang.Object { }
 }
 
-namespace Android.Provider
-{
-	public static class Settings { }
-}
 
 namespace Android.Hardware
 {

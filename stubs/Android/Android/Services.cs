@@ -1,8 +1,11 @@
 // Stand-in for Android's services and their kin: Service / IntentService (StartService makes the
 // service named by the intent; an IntentService handles each intent on a worker thread; BindService
-// makes it if asked and hands its OnBind binder to the connection on the UI thread; a service that
-// only bindings made is destroyed when the last one unbinds), BroadcastReceiver, PendingIntent,
-// TaskStackBuilder (the pending intent of its last intent), notifications (Notification.Builder;
+// makes it if asked and hands its OnBind binder to the connection on the UI thread, another app's
+// service is looked up by its bind action; a service that only bindings made is destroyed when the
+// last one unbinds), BroadcastReceiver, PendingIntent,
+// TaskStackBuilder (the pending intent of its last intent), broadcast receivers (registered with an
+// intent filter; a broadcast, such as the Bluetooth adapter's state change, reaches them on the UI
+// thread), notifications (Notification.Builder;
 // NotificationManager keeps what was posted), PowerManager wake locks (counted, nothing more) and
 // org.json's JSONObject (over System.Text.Json).
 using System;
@@ -49,6 +52,14 @@ namespace Android.App
 
 		internal static bool BindTo (Intent intent, IServiceConnection conn, Bind flags)
 		{
+			if (intent.Component == null) {
+				// Another app's service, found under its bind action among the system services' makers.
+				var outside = intent.Action == null ? null : SystemServices.Get (intent.Action) as Android.OS.IBinder;
+				if (outside == null)
+					return false;
+				new Android.OS.Handler ().Post (() => conn.OnServiceConnected (null, outside));
+				return true;
+			}
 			var service = Running (intent.Component, (flags & Bind.AutoCreate) != 0);
 			if (service == null)
 				return false;
@@ -113,6 +124,7 @@ namespace Android.App
 	public partial class PendingIntent : Java.Lang.Object
 	{
 		public Intent Intent { get; private set; }
+		public IntentSender IntentSender { get { return new IntentSender (Intent); } }
 
 		public static PendingIntent GetActivity (Context context, int requestCode, Intent intent, int flags)
 		{
@@ -194,6 +206,39 @@ namespace Android.Content
 	public abstract class BroadcastReceiver : Java.Lang.Object
 	{
 		public abstract void OnReceive (Context context, Intent intent);
+	}
+
+	/// <summary>What a pending intent hands out to be started by another.</summary>
+	public class IntentSender : Java.Lang.Object
+	{
+		internal IntentSender (Intent intent) { Intent = intent; }
+		internal Intent Intent { get; }
+	}
+
+	public class IntentFilter : Java.Lang.Object
+	{
+		readonly List<string> actions = new List<string> ();
+		public IntentFilter (string action) { actions.Add (action); }
+		public bool HasAction (string action) { return actions.Contains (action); }
+	}
+
+	/// <summary>The receivers registered by the app; a broadcast reaches those whose filter has its action, on the UI thread.</summary>
+	static class Broadcasts
+	{
+		static readonly List<(BroadcastReceiver receiver, IntentFilter filter, Context context)> registered = new List<(BroadcastReceiver, IntentFilter, Context)> ();
+
+		internal static void Register (Context context, BroadcastReceiver receiver, IntentFilter filter) { lock (registered) registered.Add ((receiver, filter, context)); }
+		internal static void Unregister (BroadcastReceiver receiver) { lock (registered) registered.RemoveAll (r => r.receiver == receiver); }
+
+		internal static void Send (Intent intent)
+		{
+			(BroadcastReceiver receiver, IntentFilter filter, Context context)[] all;
+			lock (registered)
+				all = registered.ToArray ();
+			foreach (var (receiver, filter, context) in all)
+				if (filter.HasAction (intent.Action))
+					new Android.OS.Handler ().Post (() => receiver.OnReceive (context, intent));
+		}
 	}
 }
 

@@ -226,6 +226,14 @@ namespace Android.Widget
 		public virtual void SetImageBitmap (Android.Graphics.Bitmap bm) { Drawable = bm == null ? null : new Android.Graphics.Drawables.BitmapDrawable (bm); }
 		public virtual void SetImageResource (int resId) { Drawable = new Android.Graphics.Drawables.ResourceDrawable (resId); }
 		public virtual void SetImageDrawable (Android.Graphics.Drawables.Drawable drawable) { Drawable = drawable; }
+		/// <summary>A picture file (a file: URI) is read; any other address shows nothing.</summary>
+		public virtual void SetImageURI (Android.Net.Uri uri)
+		{
+			if (uri != null && System.Uri.TryCreate (uri.ToString (), UriKind.Absolute, out var u) && u.IsFile)
+				SetImageBitmap (Android.Graphics.BitmapFactory.DecodeFile (u.LocalPath));
+			else
+				Drawable = null;
+		}
 		public void SetScaleType (ScaleType scaleType) { }
 		public enum ScaleType { Center, CenterCrop, CenterInside, FitCenter, FitXy, Matrix }
 	}
@@ -354,6 +362,7 @@ namespace Android.Widget
 	public class AdapterView : ViewGroup
 	{
 		public AdapterView (Context context) : base (context) { }
+		public AdapterView (IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base (handle, transfer) { }
 		public AdapterView (Context context, IAttributeSet attrs) : base (context, attrs) { }
 		public AdapterView (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
 		public event EventHandler<ItemClickEventArgs> ItemClick;
@@ -450,6 +459,7 @@ namespace Android.Widget
 	public class AbsListView : AdapterView
 	{
 		public AbsListView (Context context) : base (context) { }
+		public AbsListView (IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base (handle, transfer) { }
 		public AbsListView (Context context, IAttributeSet attrs) : base (context, attrs) { }
 		public AbsListView (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
 		public event EventHandler<ScrollEventArgs> Scroll;
@@ -492,6 +502,7 @@ namespace Android.Widget
 	public class ListView : AbsListView
 	{
 		public ListView (Context context) : base (context) { }
+		public ListView (IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base (handle, transfer) { }
 		public ListView (Context context, IAttributeSet attrs) : base (context, attrs) { }
 		public ListView (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
 
