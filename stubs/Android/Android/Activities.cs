@@ -153,7 +153,6 @@ namespace Android.Views
 		public bool HasFeature (WindowFeatures featureId) { return features.Contains (featureId); }
 		/// <summary>The window's flags (keep the screen on…); nothing else reads them.</summary>
 		public WindowManagerFlags Flags { get; private set; }
-		public void AddFlags (WindowManagerFlags flags) { Flags |= flags; }
 		public void ClearFlags (WindowManagerFlags flags) { Flags &= ~flags; }
 	}
 
@@ -163,7 +162,6 @@ namespace Android.Views
 	public class WindowManagerLayoutParams : ViewGroup.LayoutParams
 	{
 		public WindowManagerLayoutParams () : base (MatchParent, MatchParent) { }
-		public WindowManagerFlags Flags { get; set; }
 	}
 
 	public interface IMenu

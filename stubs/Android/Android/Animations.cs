@@ -23,13 +23,9 @@ namespace Android.Views.Animations
 		public long Duration { get; set; }
 		public int RepeatCount { get; set; }
 		public bool FillAfter { get; set; }
-		public IInterpolator Interpolator { get; set; }
-		public bool HasStarted { get; private set; }
-		public bool HasEnded { get; private set; }
 
 		public event EventHandler<AnimationStartEventArgs> AnimationStart;
 		public event EventHandler<AnimationEndEventArgs> AnimationEnd;
-		public event EventHandler<AnimationRepeatEventArgs> AnimationRepeat;
 
 		/// <summary>Starts the animation (a running one goes on).</summary>
 		public void Start () { Run (); }
@@ -41,8 +37,6 @@ namespace Android.Views.Animations
 				if (running)
 					return;
 				running = true;
-				HasStarted = true;
-				HasEnded = false;
 				mine = ++run;
 			}
 			var handler = new Android.OS.Handler ();
@@ -65,7 +59,6 @@ namespace Android.Views.Animations
 				if (!running || which != run)
 					return;
 				running = false;
-				HasEnded = true;
 			}
 			AnimationEnd?.Invoke (this, new AnimationEndEventArgs (this));
 		}
@@ -79,12 +72,6 @@ namespace Android.Views.Animations
 		public class AnimationEndEventArgs : EventArgs
 		{
 			public AnimationEndEventArgs (Animation animation) { Animation = animation; }
-			public Animation Animation { get; }
-		}
-
-		public class AnimationRepeatEventArgs : EventArgs
-		{
-			public AnimationRepeatEventArgs (Animation animation) { Animation = animation; }
 			public Animation Animation { get; }
 		}
 	}

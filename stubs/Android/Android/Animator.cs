@@ -32,8 +32,9 @@ namespace Android.Animation
 
 		public long Duration { get; private set; }
 		public ObjectAnimator SetDuration (long duration) { Duration = duration; return this; }
-		public ITimeInterpolator Interpolator { get; private set; }
-		public void SetInterpolator (ITimeInterpolator value) { Interpolator = value; }
+		ITimeInterpolator interpolator;
+		/// <summary>The curve the value would follow; only the end value is ever set here.</summary>
+		public void SetInterpolator (ITimeInterpolator value) { interpolator = value; }
 
 		public event EventHandler AnimationEnd;
 

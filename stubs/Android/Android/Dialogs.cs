@@ -55,8 +55,6 @@ namespace Android.App
 		public void SetCanceledOnTouchOutside (bool cancel) { CanceledOnTouchOutside = cancel; }
 		public void SetContentView (int layoutResID) { SetContentView (LayoutInflater.From (Context).Inflate (layoutResID, null, false)); }
 		public void SetContentView (View view) { ContentView = view; }
-		public View FindViewById (int id) { return ContentView?.FindViewById (id); }
-		public T FindViewById<T> (int id) where T : View { return FindViewById (id) as T; }
 
 		public virtual void Show () { lock (showing) if (!showing.Contains (this)) showing.Add (this); }
 

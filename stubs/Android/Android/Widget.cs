@@ -131,16 +131,16 @@ namespace Android.Widget
 			AfterTextChanged?.Invoke (this, new Android.Text.AfterTextChangedEventArgs (null));
 		}
 		public void OnEditorAction (Android.Views.InputMethods.ImeAction action) { EditorAction?.Invoke (this, new EditorActionEventArgs (true, action)); }
-		/// <summary>A key pressed in the field (the Enter key is an editor action with its key event).</summary>
+		/// <summary>A key pressed in the field: its key listener first, then the Enter key is an editor action with its key event.</summary>
 		public override bool DispatchKeyEvent (KeyEvent e)
 		{
-			if (e.KeyCode == Keycode.Enter && EditorAction != null) {
-				var args = new EditorActionEventArgs (true, Android.Views.InputMethods.ImeAction.Unspecified, e);
-				EditorAction (this, args);
-				if (args.Handled)
-					return true;
-			}
-			return base.DispatchKeyEvent (e);
+			if (base.DispatchKeyEvent (e))
+				return true;
+			if (e.KeyCode != Keycode.Enter || EditorAction == null)
+				return false;
+			var args = new EditorActionEventArgs (true, Android.Views.InputMethods.ImeAction.Unspecified, e);
+			EditorAction (this, args);
+			return args.Handled;
 		}
 
 		public enum BufferType { Normal = 0, Spannable = 1, Editable = 2 }
@@ -367,13 +367,11 @@ namespace Android.Widget
 		public AdapterView (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
 		public event EventHandler<ItemClickEventArgs> ItemClick;
 		public event EventHandler<ItemSelectedEventArgs> ItemSelected;
-		public event EventHandler<NothingSelectedEventArgs> NothingSelected;
 		public IOnItemClickListener OnItemClickListener { get; set; }
 
 		/// <summary>The adapter whose items this view shows.</summary>
 		protected IAdapter RawAdapter { get; private set; }
 		public int Count { get { return RawAdapter?.Count ?? 0; } }
-		public Java.Lang.Object GetItemAtPosition (int position) { return RawAdapter?.GetItem (position); }
 
 		/// <summary>Shows the adapter's items, and again each time it tells that they changed.</summary>
 		protected void SetRawAdapter (IAdapter value)
@@ -402,7 +400,6 @@ namespace Android.Widget
 		}
 
 		protected void OnItemSelected (View view, int position, long id) { ItemSelected?.Invoke (this, new ItemSelectedEventArgs (this, view, position, id)); }
-		protected void OnNothingSelected () { NothingSelected?.Invoke (this, new NothingSelectedEventArgs (this)); }
 
 		public interface IOnItemClickListener
 		{
@@ -436,12 +433,6 @@ namespace Android.Widget
 			public View View { get; }
 			public int Position { get; }
 			public long Id { get; }
-		}
-
-		public class NothingSelectedEventArgs : EventArgs
-		{
-			public NothingSelectedEventArgs (AdapterView parent) { Parent = parent; }
-			public AdapterView Parent { get; }
 		}
 
 		public class ItemLongClickEventArgs : EventArgs
@@ -543,8 +534,6 @@ namespace Android.Widget
 		}
 
 		public int SelectedItemPosition { get { return selected; } }
-		public Java.Lang.Object SelectedItem { get { return selected < 0 ? null : GetItemAtPosition (selected); } }
-		public View SelectedView { get { return GetChildAt (0); } }
 
 		public void SetSelection (int position)
 		{
@@ -557,13 +546,10 @@ namespace Android.Widget
 
 		void Tell ()
 		{
-			if (selected == told || RawAdapter == null)
+			if (selected == told || selected < 0 || RawAdapter == null)
 				return;
 			told = selected;
-			if (selected < 0)
-				OnNothingSelected ();
-			else
-				OnItemSelected (SelectedView, selected, RawAdapter.GetItemId (selected));
+			OnItemSelected (GetChildAt (0), selected, RawAdapter.GetItemId (selected));
 		}
 
 		protected override void OnDataChanged ()
@@ -590,7 +576,6 @@ namespace Android.Widget
 		readonly int resource;
 		readonly System.Collections.IList objects;
 
-		public ArrayAdapter (Context context, int textViewResourceId) : this (context, textViewResourceId, new List<object> ()) { }
 		public ArrayAdapter (Context context, int textViewResourceId, System.Collections.IList objects)
 		{
 			Context = context;
@@ -608,9 +593,6 @@ namespace Android.Widget
 			var item = objects [position];
 			return item as Java.Lang.Object ?? (item == null ? null : new Java.Lang.String (item.ToString ()));
 		}
-
-		public void Add (object item) { objects.Add (item); NotifyDataSetChanged (); }
-		public void Clear () { objects.Clear (); NotifyDataSetChanged (); }
 
 		public override View GetView (int position, View convertView, ViewGroup parent)
 		{
@@ -631,19 +613,15 @@ namespace Android.Widget
 
 	public class ArrayAdapter<T> : ArrayAdapter
 	{
-		public ArrayAdapter (Context context, int textViewResourceId) : base (context, textViewResourceId, new List<T> ()) { }
 		public ArrayAdapter (Context context, int textViewResourceId, IList<T> objects) : base (context, textViewResourceId, objects as System.Collections.IList ?? new List<T> (objects)) { }
 		public ArrayAdapter (Context context, int textViewResourceId, T[] objects) : base (context, textViewResourceId, objects) { }
 
 		public new T GetItem (int position) { return (T)ItemAt (position); }
-		public void Add (T item) { base.Add (item); }
 	}
 
-	/// <summary>A pop-up menu anchored to a view.</summary>
+	/// <summary>A pop-up menu anchored to a view (the app only names it).</summary>
 	public class PopupMenu : Java.Lang.Object
 	{
-		public PopupMenu (Context context, View anchor) { Anchor = anchor; }
-		public View Anchor { get; }
 	}
 
 	public enum ToastLength { Short = 0, Long = 1 }

@@ -185,8 +185,6 @@ namespace Java.Lang
 		Class (System.Type type) { this.type = type; }
 
 		public static Class FromType (System.Type type) { return new Class (type); }
-		/// <summary>The .NET type this class stands for.</summary>
-		public System.Type Type { get { return type; } }
 
 		public static Class ForName (string className)
 		{

@@ -168,10 +168,6 @@ namespace Android.Support.V4.App
 		public override View OnCreateView (LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) { return ListView; }
 	}
 
-	/// <summary>The Support library's task stack builder: named by the app, which builds its notification's stack with the platform's.</summary>
-	public class TaskStackBuilder : Java.Lang.Object
-	{
-	}
 
 	public class FragmentActivity : Android.App.Activity
 	{
