@@ -41,7 +41,8 @@ namespace Android.Widget
 		public void UpdateDate (int year, int month, int dayOfMonth)
 		{
 			var date = new DateTime (year, month + 1, dayOfMonth);
-			var max = new DateTime (1970, 1, 1).AddMilliseconds (Math.Min (MaxDate, (long)(DateTime.MaxValue - new DateTime (1970, 1, 1)).TotalMilliseconds)).Date;
+			var epoch = new DateTime (1970, 1, 1);
+			var max = MaxDate >= (DateTime.MaxValue - epoch).Ticks / TimeSpan.TicksPerMillisecond ? DateTime.MaxValue.Date : epoch.AddMilliseconds (MaxDate).Date;
 			this.date = date > max ? max : date;
 			CalendarView.OnDateChange (DateTime.Year, DateTime.Month - 1, DateTime.Day);
 		}

@@ -544,6 +544,15 @@ namespace Android.Widget
 			Tell ();
 		}
 
+		/// <summary>The host's "row N" on a spinner: the user picks item N from its drop-down.</summary>
+		public override bool PerformItemClick (View view, int position, long id)
+		{
+			if (RawAdapter == null || position < 0 || position >= RawAdapter.Count)
+				return false;
+			SetSelection (position);
+			return true;
+		}
+
 		void Tell ()
 		{
 			if (selected == told || selected < 0 || RawAdapter == null)
