@@ -166,6 +166,8 @@ namespace Android.Views
 
 	public interface IMenu
 	{
+		/// <summary>Adds an item (the menu inflater adds a menu resource's items so).</summary>
+		IMenuItem Add (int groupId, int itemId, int order, string title);
 	}
 
 	public interface IWindowManager

@@ -320,10 +320,26 @@ namespace Android.Views
 		}
 	}
 
-	/// <summary>Menu resources are not in the tree: the menu keeps what the code puts in it.</summary>
+	/// <summary>Reads Resources/menu/&lt;name&gt;.xml and adds its items (id, title) to the menu.</summary>
 	public class MenuInflater : Java.Lang.Object
 	{
-		public MenuInflater (Context context) { }
-		public void Inflate (int menuRes, IMenu menu) { }
+		const string AndroidNs = "http://schemas.android.com/apk/res/android";
+		readonly Context context;
+
+		public MenuInflater (Context context) { this.context = context; }
+
+		public void Inflate (int menuRes, IMenu menu)
+		{
+			var name = LayoutInflater.ResourceName ("menu", menuRes) ?? throw new Android.Content.Res.Resources.NotFoundException ("Menu resource ID #0x" + menuRes.ToString ("x"));
+			var file = System.IO.Path.Combine (LayoutInflater.ResourceRoot, "menu", name + ".xml");
+			int order = 0;
+			foreach (var item in System.Xml.Linq.XDocument.Load (file).Root.Descendants ("item")) {
+				var id = (string)item.Attribute (System.Xml.Linq.XName.Get ("id", AndroidNs));
+				var title = (string)item.Attribute (System.Xml.Linq.XName.Get ("title", AndroidNs)) ?? "";
+				if (title.StartsWith ("@string/"))
+					title = context.GetString (LayoutInflater.ResourceId ("string", title.Substring (8)));
+				menu.Add (0, id == null ? 0 : LayoutInflater.ResourceId ("id", id.Substring (id.IndexOf ('/') + 1)), order++, title);
+			}
+		}
 	}
 }
