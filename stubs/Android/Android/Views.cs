@@ -272,6 +272,8 @@ namespace Android.Views
 		{
 			if (child.Parent is ViewGroup old)
 				old.RemoveView (child);
+			if (child.LayoutParameters == null)
+				child.LayoutParameters = GenerateDefaultLayoutParams ();
 			if (index < 0 || index > children.Count)
 				children.Add (child);
 			else
@@ -296,6 +298,8 @@ namespace Android.Views
 		}
 
 		public virtual bool OnInterceptTouchEvent (MotionEvent ev) { return false; }
+		/// <summary>The layout parameters a child added without any gets (each layout its own kind).</summary>
+		protected virtual LayoutParams GenerateDefaultLayoutParams () { return new LayoutParams (LayoutParams.WrapContent, LayoutParams.WrapContent); }
 
 		public class LayoutParams : Java.Lang.Object
 		{

@@ -25,6 +25,10 @@ namespace Android.Widget
 		public LinearLayout (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
 		public Orientation Orientation { get; set; }
 		public float WeightSum { get; set; }
+		protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams ()
+		{
+			return Orientation == Orientation.Vertical ? new LayoutParams (LayoutParams.MatchParent, LayoutParams.WrapContent) : new LayoutParams (LayoutParams.WrapContent, LayoutParams.WrapContent);
+		}
 
 		public new class LayoutParams : MarginLayoutParams
 		{
@@ -53,6 +57,7 @@ namespace Android.Widget
 		public RelativeLayout (IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base (handle, transfer) { }
 		public RelativeLayout (Context context, IAttributeSet attrs) : base (context, attrs) { }
 		public RelativeLayout (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+		protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams () { return new LayoutParams (LayoutParams.WrapContent, LayoutParams.WrapContent); }
 
 		/// <summary>Holds its rules (to a sibling's id, or true) and margins; nothing is laid out.</summary>
 		public new class LayoutParams : MarginLayoutParams
