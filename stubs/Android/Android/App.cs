@@ -46,6 +46,11 @@ namespace Android.App
 
 		/// <summary>Starts the activity; when it finishes, OnActivityResult gets its result.</summary>
 		public virtual void StartActivityForResult (Intent intent, int requestCode) { ActivityStack.Start (this, intent, requestCode); }
+		/// <summary>Starts the pending intent's activity as StartActivityForResult does.</summary>
+		public void StartIntentSenderForResult (IntentSender intent, int requestCode, Intent fillInIntent, ActivityFlags flagsMask, ActivityFlags flagsValues, int extraFlags)
+		{
+			StartActivityForResult (intent.Intent, requestCode);
+		}
 
 		internal (Activity caller, int requestCode)? ResultTo;
 
@@ -184,6 +189,7 @@ namespace Android.Content
 		public string Type { get; set; }
 		public Intent SetType (string type) { Type = type; return this; }
 		public const string ActionChooser = "android.intent.action.CHOOSER";
+		public const string ActionPick = "android.intent.action.PICK";
 		public const string ExtraEmail = "android.intent.extra.EMAIL";
 		public const string ExtraSubject = "android.intent.extra.SUBJECT";
 		public const string ExtraStream = "android.intent.extra.STREAM";
@@ -218,7 +224,7 @@ namespace Android.Content
 				if (part != null)
 					parts.Add (part.ToString ());
 			foreach (var key in extras.KeySet ()) {
-				var value = extras.Get (key);
+				var value = extras.GetValue (key);
 				parts.Add (key + "=" + (value is Intent inner ? "[" + inner + "]" : value is string[] list ? string.Join (",", list) : value?.ToString ()));
 			}
 			return string.Join (" ", parts);

@@ -1,7 +1,8 @@
 // Stand-in for Android.Bluetooth (the Bluetooth LE central API): the adapter's LE scan, devices,
 // and the GATT client with its callback. There is no radio: the device in range is a simulated
 // band (SimulatedBand). As on Android, GATT calls return at once and their results reach the
-// BluetoothGattCallback later on a background thread, one callback at a time and in order.
+// BluetoothGattCallback later on a background thread, one callback at a time and in order. Turning
+// the adapter on or off is broadcast (ActionStateChanged).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -38,7 +39,20 @@ namespace Android.Bluetooth
 
 		readonly HashSet<ILeScanCallback> scans = new HashSet<ILeScanCallback> ();
 
-		public State State { get; set; } = State.On;
+		public const string ActionStateChanged = "android.bluetooth.adapter.action.STATE_CHANGED";
+		public const string ExtraState = "android.bluetooth.adapter.extra.STATE";
+		State state = State.On;
+
+		/// <summary>Turning the adapter on or off tells the receivers of ActionStateChanged.</summary>
+		public State State {
+			get { return state; }
+			set {
+				if (state == value)
+					return;
+				state = value;
+				Broadcasts.Send (new Intent (ActionStateChanged).PutExtra (ExtraState, (int)value));
+			}
+		}
 		public bool IsEnabled { get { return State == State.On; } }
 
 		/// <summary>Reports the band in range (if any) to the callback once, on a background thread.</summary>

@@ -49,6 +49,8 @@ namespace Android.Content
 		/// <summary>Binds to the service the intent names (made first with Bind.AutoCreate): the connection gets its binder.</summary>
 		public virtual bool BindService (Intent service, IServiceConnection conn, Bind flags) { return Android.App.Service.BindTo (service, conn, flags); }
 		public virtual void UnbindService (IServiceConnection conn) { Android.App.Service.Unbind (conn); }
+		public virtual Intent RegisterReceiver (BroadcastReceiver receiver, IntentFilter filter) { Broadcasts.Register (this, receiver, filter); return null; }
+		public virtual void UnregisterReceiver (BroadcastReceiver receiver) { Broadcasts.Unregister (receiver); }
 
 		public virtual ISharedPreferences GetSharedPreferences (string name, FileCreationMode mode)
 		{

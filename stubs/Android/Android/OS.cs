@@ -181,7 +181,22 @@ namespace Android.OS
 		public float GetFloat (string key, float defaultValue = 0) { return values.TryGetValue (key, out var v) ? Convert.ToSingle (v) : defaultValue; }
 		public void PutAll (Bundle other) { foreach (var kv in other.values) values [kv.Key] = kv.Value; }
 		public ICollection<string> KeySet () { return values.Keys; }
-		internal object Get (string key) { return values.TryGetValue (key, out var v) ? v : null; }
+		public void PutStringArrayList (string key, IList<string> value) { values [key] = value == null ? null : new List<string> (value); }
+		public IList<string> GetStringArrayList (string key) { return values.TryGetValue (key, out var v) ? v as IList<string> : null; }
+
+		/// <summary>The value as a Java object (texts and numbers wrapped), or null.</summary>
+		public Java.Lang.Object Get (string key)
+		{
+			switch (GetValue (key)) {
+			case Java.Lang.Object o: return o;
+			case string s: return new Java.Lang.String (s);
+			case int i: return new Java.Lang.Integer (i);
+			case long l: return new Java.Lang.Long (l);
+			default: return null;
+			}
+		}
+
+		internal object GetValue (string key) { return values.TryGetValue (key, out var v) ? v : null; }
 		internal void Put (string key, object value) { values [key] = value; }
 	}
 

@@ -25,6 +25,10 @@ namespace Android.Widget
 		public LinearLayout (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
 		public Orientation Orientation { get; set; }
 		public float WeightSum { get; set; }
+		protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams ()
+		{
+			return Orientation == Orientation.Vertical ? new LayoutParams (LayoutParams.MatchParent, LayoutParams.WrapContent) : new LayoutParams (LayoutParams.WrapContent, LayoutParams.WrapContent);
+		}
 
 		public new class LayoutParams : MarginLayoutParams
 		{
@@ -53,6 +57,7 @@ namespace Android.Widget
 		public RelativeLayout (IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base (handle, transfer) { }
 		public RelativeLayout (Context context, IAttributeSet attrs) : base (context, attrs) { }
 		public RelativeLayout (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+		protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams () { return new LayoutParams (LayoutParams.WrapContent, LayoutParams.WrapContent); }
 
 		/// <summary>Holds its rules (to a sibling's id, or true) and margins; nothing is laid out.</summary>
 		public new class LayoutParams : MarginLayoutParams
@@ -131,16 +136,16 @@ namespace Android.Widget
 			AfterTextChanged?.Invoke (this, new Android.Text.AfterTextChangedEventArgs (null));
 		}
 		public void OnEditorAction (Android.Views.InputMethods.ImeAction action) { EditorAction?.Invoke (this, new EditorActionEventArgs (true, action)); }
-		/// <summary>A key pressed in the field (the Enter key is an editor action with its key event).</summary>
+		/// <summary>A key pressed in the field: its key listener first, then the Enter key is an editor action with its key event.</summary>
 		public override bool DispatchKeyEvent (KeyEvent e)
 		{
-			if (e.KeyCode == Keycode.Enter && EditorAction != null) {
-				var args = new EditorActionEventArgs (true, Android.Views.InputMethods.ImeAction.Unspecified, e);
-				EditorAction (this, args);
-				if (args.Handled)
-					return true;
-			}
-			return base.DispatchKeyEvent (e);
+			if (base.DispatchKeyEvent (e))
+				return true;
+			if (e.KeyCode != Keycode.Enter || EditorAction == null)
+				return false;
+			var args = new EditorActionEventArgs (true, Android.Views.InputMethods.ImeAction.Unspecified, e);
+			EditorAction (this, args);
+			return args.Handled;
 		}
 
 		public enum BufferType { Normal = 0, Spannable = 1, Editable = 2 }
@@ -226,6 +231,14 @@ namespace Android.Widget
 		public virtual void SetImageBitmap (Android.Graphics.Bitmap bm) { Drawable = bm == null ? null : new Android.Graphics.Drawables.BitmapDrawable (bm); }
 		public virtual void SetImageResource (int resId) { Drawable = new Android.Graphics.Drawables.ResourceDrawable (resId); }
 		public virtual void SetImageDrawable (Android.Graphics.Drawables.Drawable drawable) { Drawable = drawable; }
+		/// <summary>A picture file (a file: URI) is read; any other address shows nothing.</summary>
+		public virtual void SetImageURI (Android.Net.Uri uri)
+		{
+			if (uri != null && System.Uri.TryCreate (uri.ToString (), UriKind.Absolute, out var u) && u.IsFile)
+				SetImageBitmap (Android.Graphics.BitmapFactory.DecodeFile (u.LocalPath));
+			else
+				Drawable = null;
+		}
 		public void SetScaleType (ScaleType scaleType) { }
 		public enum ScaleType { Center, CenterCrop, CenterInside, FitCenter, FitXy, Matrix }
 	}
@@ -354,17 +367,16 @@ namespace Android.Widget
 	public class AdapterView : ViewGroup
 	{
 		public AdapterView (Context context) : base (context) { }
+		public AdapterView (IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base (handle, transfer) { }
 		public AdapterView (Context context, IAttributeSet attrs) : base (context, attrs) { }
 		public AdapterView (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
 		public event EventHandler<ItemClickEventArgs> ItemClick;
 		public event EventHandler<ItemSelectedEventArgs> ItemSelected;
-		public event EventHandler<NothingSelectedEventArgs> NothingSelected;
 		public IOnItemClickListener OnItemClickListener { get; set; }
 
 		/// <summary>The adapter whose items this view shows.</summary>
 		protected IAdapter RawAdapter { get; private set; }
 		public int Count { get { return RawAdapter?.Count ?? 0; } }
-		public Java.Lang.Object GetItemAtPosition (int position) { return RawAdapter?.GetItem (position); }
 
 		/// <summary>Shows the adapter's items, and again each time it tells that they changed.</summary>
 		protected void SetRawAdapter (IAdapter value)
@@ -393,7 +405,6 @@ namespace Android.Widget
 		}
 
 		protected void OnItemSelected (View view, int position, long id) { ItemSelected?.Invoke (this, new ItemSelectedEventArgs (this, view, position, id)); }
-		protected void OnNothingSelected () { NothingSelected?.Invoke (this, new NothingSelectedEventArgs (this)); }
 
 		public interface IOnItemClickListener
 		{
@@ -429,12 +440,6 @@ namespace Android.Widget
 			public long Id { get; }
 		}
 
-		public class NothingSelectedEventArgs : EventArgs
-		{
-			public NothingSelectedEventArgs (AdapterView parent) { Parent = parent; }
-			public AdapterView Parent { get; }
-		}
-
 		public class ItemLongClickEventArgs : EventArgs
 		{
 			public ItemLongClickEventArgs (bool handled, AdapterView parent, View view, int position, long id) { Handled = handled; Parent = parent; View = view; Position = position; Id = id; }
@@ -450,6 +455,7 @@ namespace Android.Widget
 	public class AbsListView : AdapterView
 	{
 		public AbsListView (Context context) : base (context) { }
+		public AbsListView (IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base (handle, transfer) { }
 		public AbsListView (Context context, IAttributeSet attrs) : base (context, attrs) { }
 		public AbsListView (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
 		public event EventHandler<ScrollEventArgs> Scroll;
@@ -492,6 +498,7 @@ namespace Android.Widget
 	public class ListView : AbsListView
 	{
 		public ListView (Context context) : base (context) { }
+		public ListView (IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base (handle, transfer) { }
 		public ListView (Context context, IAttributeSet attrs) : base (context, attrs) { }
 		public ListView (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
 
@@ -532,8 +539,6 @@ namespace Android.Widget
 		}
 
 		public int SelectedItemPosition { get { return selected; } }
-		public Java.Lang.Object SelectedItem { get { return selected < 0 ? null : GetItemAtPosition (selected); } }
-		public View SelectedView { get { return GetChildAt (0); } }
 
 		public void SetSelection (int position)
 		{
@@ -544,15 +549,21 @@ namespace Android.Widget
 			Tell ();
 		}
 
+		/// <summary>The host's "row N" on a spinner: the user picks item N from its drop-down.</summary>
+		public override bool PerformItemClick (View view, int position, long id)
+		{
+			if (RawAdapter == null || position < 0 || position >= RawAdapter.Count)
+				return false;
+			SetSelection (position);
+			return true;
+		}
+
 		void Tell ()
 		{
-			if (selected == told || RawAdapter == null)
+			if (selected == told || selected < 0 || RawAdapter == null)
 				return;
 			told = selected;
-			if (selected < 0)
-				OnNothingSelected ();
-			else
-				OnItemSelected (SelectedView, selected, RawAdapter.GetItemId (selected));
+			OnItemSelected (GetChildAt (0), selected, RawAdapter.GetItemId (selected));
 		}
 
 		protected override void OnDataChanged ()
@@ -579,7 +590,6 @@ namespace Android.Widget
 		readonly int resource;
 		readonly System.Collections.IList objects;
 
-		public ArrayAdapter (Context context, int textViewResourceId) : this (context, textViewResourceId, new List<object> ()) { }
 		public ArrayAdapter (Context context, int textViewResourceId, System.Collections.IList objects)
 		{
 			Context = context;
@@ -597,9 +607,6 @@ namespace Android.Widget
 			var item = objects [position];
 			return item as Java.Lang.Object ?? (item == null ? null : new Java.Lang.String (item.ToString ()));
 		}
-
-		public void Add (object item) { objects.Add (item); NotifyDataSetChanged (); }
-		public void Clear () { objects.Clear (); NotifyDataSetChanged (); }
 
 		public override View GetView (int position, View convertView, ViewGroup parent)
 		{
@@ -620,19 +627,15 @@ namespace Android.Widget
 
 	public class ArrayAdapter<T> : ArrayAdapter
 	{
-		public ArrayAdapter (Context context, int textViewResourceId) : base (context, textViewResourceId, new List<T> ()) { }
 		public ArrayAdapter (Context context, int textViewResourceId, IList<T> objects) : base (context, textViewResourceId, objects as System.Collections.IList ?? new List<T> (objects)) { }
 		public ArrayAdapter (Context context, int textViewResourceId, T[] objects) : base (context, textViewResourceId, objects) { }
 
 		public new T GetItem (int position) { return (T)ItemAt (position); }
-		public void Add (T item) { base.Add (item); }
 	}
 
-	/// <summary>A pop-up menu anchored to a view.</summary>
+	/// <summary>A pop-up menu anchored to a view (the app only names it).</summary>
 	public class PopupMenu : Java.Lang.Object
 	{
-		public PopupMenu (Context context, View anchor) { Anchor = anchor; }
-		public View Anchor { get; }
 	}
 
 	public enum ToastLength { Short = 0, Long = 1 }

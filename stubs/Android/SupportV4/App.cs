@@ -37,6 +37,9 @@ namespace Android.Support.V4.App
 		public void SetHasOptionsMenu (bool hasMenu) { HasOptionsMenu = hasMenu; }
 		public string GetString (int resId) { return Resources.GetString (resId); }
 		public void StartActivity (Intent intent) { Activity.StartActivity (intent); }
+		/// <summary>Starts the activity; its result comes back to this fragment's OnActivityResult.</summary>
+		public void StartActivityForResult (Intent intent, int requestCode) { Activity.StartActivityForResult (this, intent, requestCode); }
+		public virtual void OnActivityResult (int requestCode, int resultCode, Intent data) { }
 
 		public virtual void OnAttach (Android.App.Activity activity) { }
 		public virtual void OnCreate (Bundle savedInstanceState) { }
@@ -165,14 +168,26 @@ namespace Android.Support.V4.App
 		public override View OnCreateView (LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) { return ListView; }
 	}
 
-	/// <summary>The Support library's task stack builder: named by the app, which builds its notification's stack with the platform's.</summary>
-	public class TaskStackBuilder : Java.Lang.Object
-	{
-	}
 
 	public class FragmentActivity : Android.App.Activity
 	{
 		FragmentManager manager;
+		readonly Dictionary<int, Fragment> resultFragments = new Dictionary<int, Fragment> ();
+
+		internal void StartActivityForResult (Fragment fragment, Intent intent, int requestCode)
+		{
+			resultFragments [requestCode] = fragment;
+			StartActivityForResult (intent, requestCode);
+		}
+
+		/// <summary>A result asked for by a fragment goes to that fragment.</summary>
+		protected internal override void OnActivityResult (int requestCode, Android.App.Result resultCode, Intent data)
+		{
+			if (resultFragments.Remove (requestCode, out var fragment))
+				fragment.OnActivityResult (requestCode, (int)resultCode, data);
+			else
+				base.OnActivityResult (requestCode, resultCode, data);
+		}
 		public FragmentManager SupportFragmentManager { get { return manager ?? (manager = new FragmentManager (this)); } }
 
 		protected override void OnResume () { base.OnResume (); SupportFragmentManager.ResumeAll (); }
