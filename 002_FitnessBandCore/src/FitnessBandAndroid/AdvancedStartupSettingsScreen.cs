@@ -8,7 +8,6 @@ using Android.Graphics.Drawables;
 using Android.Graphics;
 using Android.Views.Animations;
 using FitnessBandCore;
-using Android.Gms.Analytics;
 
 namespace FitnessBandAndroid
 {

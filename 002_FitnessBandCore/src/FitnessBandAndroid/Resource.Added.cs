@@ -180,6 +180,7 @@ namespace FitnessBandAndroid
 			public const int ic_second_trophy = 2130838177;
 			public const int ic_third_trophy = 2130838178;
 			public const int list_play_24 = 2130838279;
+			public const int time_separator = 2130838280;
 		}
 
 		public partial class Id

@@ -12,6 +12,10 @@ namespace ZXing.Mobile
 
 		public MobileBarcodeScanner (Context context) { }
 
+		// The app's own view over the camera picture; kept, never shown (no camera).
+		public bool UseCustomOverlay { get; set; }
+		public Android.Views.View CustomOverlay { get; set; }
+
 		public Task<ZXing.Result> Scan ()
 		{
 			return Task.FromResult<ZXing.Result> (null);
