@@ -12,8 +12,18 @@ namespace Android.Content
 {
 	public abstract class Context : Java.Lang.Object
 	{
-		/// <summary>The app's private folder; the host sets it from --data.</summary>
-		public static string DataDirectory { get; set; } = Path.Combine (Directory.GetCurrentDirectory (), "appdata");
+		/// <summary>The app's private folder; the host sets it from --data. As on Android, it is also
+		/// the Personal special folder (.NET reads that from XDG_DOCUMENTS_DIR and gives "" when it is missing).</summary>
+		public static string DataDirectory {
+			get { return dataDirectory; }
+			set {
+				dataDirectory = value;
+				Directory.CreateDirectory (value);
+				System.Environment.SetEnvironmentVariable ("XDG_DOCUMENTS_DIR", Path.GetFullPath (value));
+			}
+		}
+		static string dataDirectory;
+		static Context () { DataDirectory = Path.Combine (Directory.GetCurrentDirectory (), "appdata"); }
 
 		public virtual Context ApplicationContext { get { return Application.Context ?? this; } }
 		public virtual Resources Resources { get { return Resources.Instance; } }
