@@ -41,6 +41,7 @@ namespace Android.Content.Res
 
 			var strings = new Dictionary<int, string> ();
 			var colors = new Dictionary<int, Android.Graphics.Color> ();
+			var dimens = new Dictionary<int, float> ();
 			var values = Path.Combine (Android.Views.LayoutInflater.ResourceRoot, "values");
 			if (Directory.Exists (values))
 				foreach (var file in Directory.GetFiles (values, "*.xml"))
@@ -52,9 +53,12 @@ namespace Android.Content.Res
 							strings [id] = Unescape (element.Value);
 						else if (element.Name.LocalName == "color")
 							colors [id] = Android.Graphics.Color.ParseColor (element.Value.Trim ());
+						else if (element.Name.LocalName == "dimen")
+							dimens [id] = float.Parse (new string (element.Value.Trim ().TakeWhile (c => char.IsDigit (c) || c == '.').ToArray ()), System.Globalization.CultureInfo.InvariantCulture);
 					}
 			Resources.StringLookup = id => strings.TryGetValue (id, out var text) ? text : null;
 			Resources.ColorLookup = id => colors.TryGetValue (id, out var color) ? color : (Android.Graphics.Color?)null;
+			Resources.DimensionLookup = id => dimens.TryGetValue (id, out var size) ? size : (float?)null;
 		}
 
 		/// <summary>A string resource's text as Android reads it: \' \" \n \t escapes.</summary>

@@ -210,7 +210,8 @@ namespace Android.Support.V4.App
 		readonly FragmentActivity activity;
 		readonly List<Fragment> added = new List<Fragment> ();
 		readonly List<BackStackRecord> backStack = new List<BackStackRecord> ();
-		readonly List<FragmentTransaction> pending = new List<FragmentTransaction> ();
+		// Commits and pops run in the order they were asked for, on the UI thread.
+		readonly List<Action> pending = new List<Action> ();
 
 		internal FragmentManager (FragmentActivity activity) { this.activity = activity; }
 
@@ -236,10 +237,12 @@ namespace Android.Support.V4.App
 		public Fragment FindFragmentByTag (string tag) { return added.LastOrDefault (f => f.Tag == tag); }
 		public Fragment FindFragmentById (int id) { return added.LastOrDefault (f => f.Id == id); }
 
-		internal void Enqueue (FragmentTransaction transaction)
+		internal void Enqueue (FragmentTransaction transaction) { Enqueue (() => Run (transaction)); }
+
+		void Enqueue (Action operation)
 		{
 			lock (pending)
-				pending.Add (transaction);
+				pending.Add (operation);
 			new Handler ().Post (() => ExecutePendingTransactions ());
 		}
 
@@ -247,14 +250,14 @@ namespace Android.Support.V4.App
 		{
 			bool any = false;
 			while (true) {
-				FragmentTransaction next;
+				Action next;
 				lock (pending) {
 					if (pending.Count == 0)
 						return any;
 					next = pending [0];
 					pending.RemoveAt (0);
 				}
-				Run (next);
+				next ();
 				any = true;
 			}
 		}
@@ -318,12 +321,13 @@ namespace Android.Support.V4.App
 			}
 		}
 
-		public void PopBackStack () { new Handler ().Post (() => PopBackStackImmediate ()); }
-		public void PopBackStack (string name, int flags) { new Handler ().Post (() => PopBackStackImmediate (name, flags)); }
+		public void PopBackStack () { Enqueue (() => PopLast ()); }
+		public void PopBackStack (string name, int flags) { Enqueue (() => PopTo (name, flags)); }
+		public bool PopBackStackImmediate () { ExecutePendingTransactions (); return PopLast (); }
+		public bool PopBackStackImmediate (string name, int flags) { ExecutePendingTransactions (); return PopTo (name, flags); }
 
-		public bool PopBackStackImmediate ()
+		bool PopLast ()
 		{
-			ExecutePendingTransactions ();
 			if (backStack.Count == 0)
 				return false;
 			var last = backStack [backStack.Count - 1];
@@ -334,9 +338,8 @@ namespace Android.Support.V4.App
 		}
 
 		/// <summary>Pops down to the entry named (flags 1: that entry too; a null name with 1: all).</summary>
-		public bool PopBackStackImmediate (string name, int flags)
+		bool PopTo (string name, int flags)
 		{
-			ExecutePendingTransactions ();
 			int index;
 			if (name == null)
 				index = (flags & 1) != 0 ? 0 : backStack.Count;
