@@ -33,8 +33,9 @@ namespace Android.App
 		public T FindViewById<T> (int id) where T : Android.Views.View { return FindViewById (id) as T; }
 		public Android.Views.LayoutInflater LayoutInflater { get { return Android.Views.LayoutInflater.From (this); } }
 
-		public void RunOnUiThread (Action action) { new Handler ().Post (action); }
-		public void RunOnUiThread (Java.Lang.IRunnable action) { new Handler ().Post (action); }
+		// As on Android: at once when already on the UI thread, else posted to it.
+		public void RunOnUiThread (Action action) { if (Looper.MyLooper () != null) action (); else new Handler ().Post (action); }
+		public void RunOnUiThread (Java.Lang.IRunnable action) { if (Looper.MyLooper () != null) action.Run (); else new Handler ().Post (action); }
 
 		protected virtual void OnCreate (Bundle savedInstanceState) { }
 		protected virtual void OnStart () { }
