@@ -43,7 +43,7 @@ namespace FenrevioServer
 		}
 	}
 
-	public static class Server
+	public static partial class Server
 	{
 		/// <summary>The user's parts that user/update keeps, as the app sends them.</summary>
 		static readonly string[] ProfileParts = { "personal", "health", "privacy", "calendar", "account", "sharing", "fitnessBand" };

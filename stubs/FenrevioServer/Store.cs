@@ -71,7 +71,7 @@ namespace FenrevioServer
 		public bool Discarded { get; set; }
 	}
 
-	public class Store
+	public partial class Store
 	{
 		readonly SQLiteConnection db;
 		readonly object gate = new object ();
