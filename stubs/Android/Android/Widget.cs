@@ -15,6 +15,7 @@ namespace Android.Widget
 		public FrameLayout (Context context) : base (context) { }
 		public FrameLayout (Context context, IAttributeSet attrs) : base (context, attrs) { }
 		public FrameLayout (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
+		protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams () { return new MarginLayoutParams (LayoutParams.MatchParent, LayoutParams.MatchParent); }
 	}
 
 	public class LinearLayout : ViewGroup
