@@ -1,5 +1,7 @@
-// Stand-in for Android.Content and Android.Content.PM / Res: the context, intents and shared
-// preferences (one JSON file per name in the app's data folder).
+// Stand-in for Android.Content and Android.Content.PM / Res: the context (activities, services and
+// their bindings, broadcast receivers, system services), shared preferences (one JSON file per name
+// in the app's data folder), the package manager (the app alone, Bluetooth LE as a feature) and
+// resources (strings, colours and dimensions as the host loads them; drawables are placeholders).
 using System;
 using System.Collections.Generic;
 using System.IO;
