@@ -52,7 +52,7 @@ namespace FitnessBand.Tests
 		{
 			string screen = null;
 			SpinWait.SpinUntil (() => (screen = device.Screen ()).Contains (shown), 30000);
-			Assert.Contains (shown, screen);
+			Assert.True (screen.Contains (shown), "not shown: " + shown + "\n" + screen);
 			return screen;
 		}
 
@@ -103,6 +103,28 @@ namespace FitnessBand.Tests
 			Assert.Contains ("#login_login_btn", screen);
 			Thread.Sleep (500);
 			Assert.DoesNotContain (loopback.Requests, r => r.Url.AbsolutePath.Contains ("oauth"));
+		}
+
+		[Fact]
+		public void RegistrationsSecondStepSendsTheHeightAndWeightItWasGiven ()
+		{
+			var device = Launch (url);
+			device.Tap ("registerButton");
+			foreach (var (field, text) in new[] { ("fnameTF", "Kim"), ("lnameTF", "Lap"), ("emailTF", "kim@example.org"), ("usernameTF", "kimlap"), ("passwordTF", "s3cret!!"), ("confirmPasswordTF", "s3cret!!") })
+				device.Type (field, text);
+			device.Tap ("signUpActionButton");
+			WaitForScreen (device, "#HeightButton");
+			device.Tap ("RegistrationTwoFemaleButton");
+			foreach (var picker in new[] { "HeightButton", "WeightButton", "BirthdayButton" }) {
+				device.Tap (picker);
+				device.Tap ("RegistrationTwoDoneButton");    // the picker's first value: 5 ft 4 in, 120 lbs
+			}
+			device.Tap ("SignUpButton");
+			WaitForScreen (device, "#customerName \"HI KIM\"");
+
+			var user = TestApp.Wait<UserDetailsResponse> (cb => SyncingLayer.Instance.GetUserDetails (cb), 30000).user;
+			Assert.Equal (1.6256, user.HeightMeters, 3);
+			Assert.Equal (54.4, double.Parse (TestApp.Wait<List<NewUserLogResponse>> (cb => SyncingLayer.Instance.GetLastWeight (cb), 30000) [0].value), 1);
 		}
 	}
 }

@@ -53,7 +53,9 @@ namespace Android.Views
 			var view = (View)Activator.CreateInstance (type, context, attrs);
 			inflatedWith.AddOrUpdate (view, attrs);
 			var id = attrs.GetAttributeValue (AndroidNs, "id");
-			if (id != null)
+			if (id != null && id.StartsWith ("@android:id/"))    // the platform's own ids (list, icon...)
+				view.Id = (int)(typeof (Android.Resource.Id).GetFields ().FirstOrDefault (f => string.Equals (f.Name, id.Substring (12).Replace ("_", ""), StringComparison.OrdinalIgnoreCase))?.GetValue (null) ?? 0);
+			else if (id != null)
 				view.Id = ResourceId ("id", id.Substring (id.IndexOf ('/') + 1));
 			var text = attrs.GetAttributeValue (AndroidNs, "text");
 			if (text != null && view is Android.Widget.TextView tv)
