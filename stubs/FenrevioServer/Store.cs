@@ -178,17 +178,15 @@ namespace FenrevioServer
 			}
 		}
 
-		/// <summary>Uses up a refresh token (with its access token) and gives its user.</summary>
+		/// <summary>The user of a refresh token. It stays good, as does its access token until it expires: the app may
+		/// renew twice at once (at each start and on a 401) and still uses the old token in requests under way.</summary>
 		public UserRow UseRefreshToken (string refreshToken)
 		{
 			if (string.IsNullOrEmpty (refreshToken))
 				return null;
 			lock (gate) {
 				var token = db.FindWithQuery<TokenRow> ("SELECT * FROM tokens WHERE RefreshToken = ?", refreshToken);
-				if (token == null)
-					return null;
-				db.Execute ("DELETE FROM tokens WHERE RefreshToken = ?", refreshToken);
-				return db.Find<UserRow> (token.UserId);
+				return token == null ? null : db.Find<UserRow> (token.UserId);
 			}
 		}
 

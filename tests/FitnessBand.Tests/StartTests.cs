@@ -1,15 +1,16 @@
 // The start as a user runs it: the host's Device starts the app against the web-service stand-in.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using System.Threading;
 using AndroidHost;
 using bellalio;
 using FitnessBandCore;
-using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.Hosting;
 using Xunit;
 
@@ -17,27 +18,38 @@ namespace FitnessBand.Tests
 {
 	public class StartTests : IDisposable
 	{
-		readonly WebApplication server;
-		readonly string url;
+		/// <summary>The web-service stand-in the start tests share (stopped by no test: the app may still be talking to it).</summary>
+		static readonly string url = StartServer ();
+
+		static string StartServer ()
+		{
+			var probe = new TcpListener (IPAddress.Loopback, 0);
+			probe.Start ();
+			string serverUrl = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+			probe.Stop ();
+			FenrevioServer.Server.Build (new[] { "--urls", serverUrl, "--db", Path.Combine (Path.GetTempPath (), "fenrevio-start-" + Guid.NewGuid ().ToString ("N") + ".db") }).Start ();
+			return serverUrl;
+		}
 
 		public StartTests ()
 		{
 			TestApp.Init ();
-			var probe = new TcpListener (IPAddress.Loopback, 0);
-			probe.Start ();
-			url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-			probe.Stop ();
-			server = FenrevioServer.Server.Build (new[] { "--urls", url, "--db", Path.Combine (Path.GetTempPath (), "fenrevio-start-" + Guid.NewGuid ().ToString ("N") + ".db") });
-			server.Start ();
 			CrossPrefs.putString ("api:baseUrl", url);
-			SyncingLayer.Instance.Logout ();
+			SignOutOnceIdle ();
 		}
 
 		public void Dispose ()
 		{
-			SyncingLayer.Instance.Logout ();
+			SignOutOnceIdle ();
 			CrossPrefs.putString ("api:baseUrl", TestApp.Server.Url);
-			server.StopAsync ().Wait ();
+		}
+
+		/// <summary>Signs out once the user details the start asked for have come (signing out under way would leave the app's chain without a user).</summary>
+		internal static void SignOutOnceIdle ()
+		{
+			var inProgress = typeof (SyncingLayer).GetField ("isUserDetailsInProgress", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+			SpinWait.SpinUntil (() => !(bool)inProgress.GetValue (SyncingLayer.Instance), 20000);
+			SyncingLayer.Instance.Logout ();
 		}
 
 		/// <summary>The app started as the launcher starts it, its web service at baseUrl.</summary>
@@ -117,14 +129,34 @@ namespace FitnessBand.Tests
 			device.Tap ("RegistrationTwoFemaleButton");
 			foreach (var picker in new[] { "HeightButton", "WeightButton", "BirthdayButton" }) {
 				device.Tap (picker);
-				device.Tap ("RegistrationTwoDoneButton");    // the picker's first value: 5 ft 4 in, 120 lbs
+				device.Tap ("RegistrationTwoDoneButton");    // the picker's first value
 			}
+			var given = device.Screen ();
 			device.Tap ("SignUpButton");
 			WaitForScreen (device, "#customerName \"HI KIM\"");
 
+			// what the buttons showed (feet and inches or centimetres, pounds or kilograms) is what the server holds
+			var height = Regex.Match (given, "#HeightButton \"(?:(\\d+) ft\\s+(\\d+) in|(\\d+) cm)\"").Groups;
+			double heightMeters = height [3].Success ? int.Parse (height [3].Value) / 100.0 : (int.Parse (height [1].Value) * 12 + int.Parse (height [2].Value)) * 0.0254;
+			var weight = Regex.Match (given, "#WeightButton \"([\\d.]+) (lbs|kg)\"").Groups;
+			double weightKg = double.Parse (weight [1].Value, CultureInfo.InvariantCulture) * (weight [2].Value == "lbs" ? 0.45359237 : 1);
 			var user = TestApp.Wait<UserDetailsResponse> (cb => SyncingLayer.Instance.GetUserDetails (cb), 30000).user;
-			Assert.Equal (1.6256, user.HeightMeters, 3);
-			Assert.Equal (54.4, double.Parse (TestApp.Wait<List<NewUserLogResponse>> (cb => SyncingLayer.Instance.GetLastWeight (cb), 30000) [0].value), 1);
+			Assert.Equal (heightMeters, user.HeightMeters, 2);
+			Assert.Equal (weightKg, double.Parse (TestApp.Wait<List<NewUserLogResponse>> (cb => SyncingLayer.Instance.GetLastWeight (cb), 30000) [0].value, CultureInfo.InvariantCulture), 0);
+		}
+
+		/// <summary>The dashboard a signed-in start lands on totals today's steps from the database against the steps goal.</summary>
+		[Fact]
+		public void TheDashboardTotalsTodaysStepsFromTheDatabase ()
+		{
+			var layer = SyncingLayer.Instance;
+			Assert.True (TestApp.Wait<UserRegistrationResponse> (cb => layer.CreateAccount ("dana", "dana@example.org", "s3cret!!", "Dana", "Dash", cb), 30000).success);
+			layer.DailyDataReceived (DataLayerTests.BandDay (DateTime.Today, 200, 150, 90), true);    // 5076 steps
+			layer.ChartDataManager.Refresh (new[] { ChartDataManager.STEPS });    // as a sync ends
+			string percent = (int)Math.Round (5076f / layer.GetDeviceGoals ().Steps * 100) + "%";
+
+			var screen = WaitForScreen (Launch (url), "#dashboardItemProgressPercent \"" + percent + "\"");
+			Assert.Contains ("#dashboardProgressItemTitle \"Steps\"", screen.Substring (0, screen.IndexOf (percent)).Substring (screen.IndexOf ("#dashboard_screen_progress_bar_steps")));
 		}
 	}
 }
