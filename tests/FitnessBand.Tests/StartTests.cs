@@ -141,8 +141,8 @@ namespace FitnessBand.Tests
 			var weight = Regex.Match (given, "#WeightButton \"([\\d.]+) (lbs|kg)\"").Groups;
 			double weightKg = double.Parse (weight [1].Value, CultureInfo.InvariantCulture) * (weight [2].Value == "lbs" ? 0.45359237 : 1);
 			var user = TestApp.Wait<UserDetailsResponse> (cb => SyncingLayer.Instance.GetUserDetails (cb), 30000).user;
-			Assert.Equal (heightMeters, user.HeightMeters, 2);
-			Assert.Equal (weightKg, double.Parse (TestApp.Wait<List<NewUserLogResponse>> (cb => SyncingLayer.Instance.GetLastWeight (cb), 30000) [0].value, CultureInfo.InvariantCulture), 0);
+			Assert.InRange (user.HeightMeters, heightMeters - 0.0254, heightMeters + 0.0254);    // as shown, to the inch or centimetre
+			Assert.InRange (double.Parse (TestApp.Wait<List<NewUserLogResponse>> (cb => SyncingLayer.Instance.GetLastWeight (cb), 30000) [0].value, CultureInfo.InvariantCulture), weightKg - 0.5, weightKg + 0.5);
 		}
 
 		/// <summary>The dashboard a signed-in start lands on totals today's steps from the database against the steps goal.</summary>
