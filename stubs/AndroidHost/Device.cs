@@ -213,8 +213,11 @@ namespace AndroidHost
 					if (top.ContentView != null)
 						Dump (s, top.ContentView, 1, null);
 				}
-				foreach (var dialog in Dialog.Showing)
+				foreach (var dialog in Dialog.Showing) {
 					s.AppendLine ("dialog: " + DialogLine (dialog));
+					if (dialog.ContentView != null && !(dialog is AlertDialog))
+						Dump (s, dialog.ContentView, 1, null);
+				}
 				if (Toast.LastShown != null)
 					s.AppendLine ("toast: " + Quote (Toast.LastShown));
 				if (ActivityStack.LastOutsideIntent != null)
@@ -309,6 +312,12 @@ namespace AndroidHost
 			var top = Current;
 			if (top == null)
 				yield break;
+			var dialog = OpenContentDialog ();
+			if (dialog != null) {
+				foreach (var v in Visible (dialog.ContentView))
+					yield return v;
+				yield break;
+			}
 			if (top.ActionBar != null && top.ActionBar.IsShowing && top.ActionBar.DisplayShowCustomEnabled && top.ActionBar.CustomView != null)
 				foreach (var v in Visible (top.ActionBar.CustomView))
 					yield return v;
@@ -349,11 +358,19 @@ namespace AndroidHost
 				?? throw new ArgumentException ("No visible view " + idOrText);
 		}
 
+		/// <summary>The dialog on top when it shows a view of its own (not an alert): touches go to its views.</summary>
+		static Dialog OpenContentDialog ()
+		{
+			var open = Dialog.Showing;
+			var top = open.Count > 0 ? open [open.Count - 1] : null;
+			return top != null && top.ContentView != null && !(top is AlertDialog) ? top : null;
+		}
+
 		/// <summary>A dialog on top takes the touch: none may be showing unless the act is on it.</summary>
 		static void NoDialog ()
 		{
 			var open = Dialog.Showing;
-			if (open.Count > 0)
+			if (open.Count > 0 && OpenContentDialog () == null)
 				throw new InvalidOperationException ("A dialog is open: " + DialogLine (open [open.Count - 1]));
 		}
 

@@ -1,6 +1,7 @@
 // The app's base activity: a FragmentActivity with an action bar that shows one screen at a time
 // in its main content and titles it, and that, while in front, answers the app-wide messages:
-// sign-out and an unauthorized request (BaseActivityExtensions), a sync tried with Bluetooth off.
+// sign-out and an unauthorized request (BaseActivityExtensions), a sync tried with Bluetooth off,
+// and a band found by a scan while none is saved (DevicePickerDialog lists them to pick one).
 using System;
 using Android.Content;
 using Android.OS;
@@ -19,6 +20,8 @@ namespace FitnessBandAndroid
 		/// <summary>Whether the screen shown after SetupUser should start a band sync.</summary>
 		public bool ShouldStartSync { get; set; }
 
+		DevicePickerDialog devicePicker;
+
 		public BusinessLayer BusinessLayer
 		{
 			get { return BusinessLayer.Instance; }
@@ -29,12 +32,22 @@ namespace FitnessBandAndroid
 			base.OnResume();
 			MessageManager.AddListener(this, msg => this.LogoutCleanupGoToPrelogin(this, msg), SyncMessageManagerConsts.LOGOUT_CLEANUP_PRELOGIN);
 			MessageManager.AddListener(this, msg => this.HandleUnauthorizedRequest(this, msg), BaseRestRequest.UnauthorizedRequest);
+			MessageManager.AddListener(this, msg => RunOnUiThread(ShowDevicePicker), SyncMessageManagerConsts.BLE_DEVICE_DISCOVERED);
+		}
+
+		void ShowDevicePicker()
+		{
+			if (BusinessLayer.FitnessBandConnection.SavedDeviceIdentifier() != null || (devicePicker != null && !devicePicker.isDismissed))
+				return;
+			devicePicker = new DevicePickerDialog(BusinessLayer, null);
+			devicePicker.Show(FragmentManager, "DevicePicker");
 		}
 
 		protected override void OnPause()
 		{
 			MessageManager.RemoveListener(this, SyncMessageManagerConsts.LOGOUT_CLEANUP_PRELOGIN);
 			MessageManager.RemoveListener(this, BaseRestRequest.UnauthorizedRequest);
+			MessageManager.RemoveListener(this, SyncMessageManagerConsts.BLE_DEVICE_DISCOVERED);
 			base.OnPause();
 		}
 
