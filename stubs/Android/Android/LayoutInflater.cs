@@ -54,7 +54,7 @@ namespace Android.Views
 			inflatedWith.AddOrUpdate (view, attrs);
 			var id = attrs.GetAttributeValue (AndroidNs, "id");
 			if (id != null)
-				view.Id = ResourceId ("id", id.Substring (id.IndexOf ('/') + 1));
+				view.Id = id.StartsWith ("@android:") ? PlatformId (id.Substring (id.IndexOf ('/') + 1)) : ResourceId ("id", id.Substring (id.IndexOf ('/') + 1));
 			var text = attrs.GetAttributeValue (AndroidNs, "text");
 			if (text != null && view is Android.Widget.TextView tv)
 				tv.Text = text.StartsWith ("@string/") ? context.GetString (ResourceId ("string", text.Substring (8))) : text;
@@ -81,6 +81,12 @@ namespace Android.Views
 					group.AddView (childView);
 				}
 			return view;
+		}
+
+		/// <summary>An @android:id/name: the platform's own id (Android.Resource.Id), not the app's.</summary>
+		static int PlatformId (string name)
+		{
+			return (int)(typeof (Android.Resource.Id).GetField (name, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.IgnoreCase)?.GetValue (null) ?? 0);
 		}
 
 		static readonly System.Runtime.CompilerServices.ConditionalWeakTable<View, IAttributeSet> inflatedWith = new System.Runtime.CompilerServices.ConditionalWeakTable<View, IAttributeSet> ();
