@@ -1,14 +1,8 @@
 // Onboarding after sign-in, as the host's Device drives the app: set-up of a Link up to the dashboard.
 using System;
-using System.Diagnostics;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading.Tasks;
 using AndroidHost;
 using bellalio;
 using FitnessBandCore;
-using Microsoft.Extensions.Hosting;
 using Xunit;
 
 namespace FitnessBand.Tests
@@ -17,21 +11,15 @@ namespace FitnessBand.Tests
 	{
 		/// <summary>A user signs in with the sample band in range, sets up a Link and lands on the dashboard with that band saved.</summary>
 		[Fact]
-		public async Task SignedInUserSetsUpTheLinkInRangeAndReachesTheDashboard ()
+		public void SignedInUserSetsUpTheLinkInRangeAndReachesTheDashboard ()
 		{
 			TestApp.Init ();
 			var band = TestApp.LoadBand ();
 			var app = SyncingLayer.Instance;
 			app.Logout ();
 			app.FitnessBandConnection.ForgetCurrentDevice ();
-			var probe = new TcpListener (IPAddress.Loopback, 0);
-			probe.Start ();
-			string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-			probe.Stop ();
-			var server = FenrevioServer.Server.Build (new[] { "--urls", url, "--db", Path.Combine (Path.GetTempPath (), "fenrevio-onboarding-" + Guid.NewGuid ().ToString ("N") + ".db") });
-			server.Start ();
 			string loopback = CrossPrefs.getString ("api:baseUrl");
-			CrossPrefs.putString ("api:baseUrl", url);
+			CrossPrefs.putString ("api:baseUrl", StartTests.Url);
 			string name = "link.owner" + Guid.NewGuid ().ToString ("N").Substring (0, 6);
 			try {
 				Assert.True (TestApp.Wait<UserRegistrationResponse> (cb => app.CreateAccount (name, name + "@example.org", "s3cret!", "Lin", "Owner", cb), 30000).success);
@@ -59,20 +47,14 @@ namespace FitnessBand.Tests
 				Assert.Equal (band.Address, app.FitnessBandConnection.SavedDeviceIdentifier ());
 				Assert.Equal ("link", CrossPrefs.getString (PrefConsts.CONNECTED_DEVICE_TYPE));
 			} finally {
-				app.Logout ();
+				StartTests.SignOutOnceIdle ();
 				CrossPrefs.putString ("api:baseUrl", loopback);
-				await server.StopAsync ();
 			}
 		}
 
-		/// <summary>Waits (30 s at most) until the screen shows the text or view id, then hands back the device.</summary>
 		static Device Until (Device device, string shown)
 		{
-			var clock = Stopwatch.StartNew ();
-			while (!device.Screen ().Contains (shown)) {
-				Assert.True (clock.Elapsed.TotalSeconds < 30, "never shown: " + shown + "\n" + device.Screen ());
-				device.Wait (100);
-			}
+			StartTests.WaitForScreen (device, shown);
 			return device;
 		}
 	}

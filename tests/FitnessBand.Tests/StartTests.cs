@@ -19,7 +19,7 @@ namespace FitnessBand.Tests
 	public class StartTests : IDisposable
 	{
 		/// <summary>The web-service stand-in the start tests share (stopped by no test: the app may still be talking to it).</summary>
-		static readonly string url = StartServer ();
+		internal static readonly string Url = StartServer ();
 
 		static string StartServer ()
 		{
@@ -34,7 +34,7 @@ namespace FitnessBand.Tests
 		public StartTests ()
 		{
 			TestApp.Init ();
-			CrossPrefs.putString ("api:baseUrl", url);
+			CrossPrefs.putString ("api:baseUrl", Url);
 			SignOutOnceIdle ();
 		}
 
@@ -89,18 +89,18 @@ namespace FitnessBand.Tests
 		public void AFirstRunShowsTheSlidesAndSigningInWithTheServersUserStaysSignedInAcrossARestart ()
 		{
 			AnAccount ("sam.stride", "s3cret!");
-			Assert.Contains ("#startupSlidesPager", Launch (url).Screen ());
+			Assert.Contains ("#startupSlidesPager", Launch (Url).Screen ());
 
 			// signing in leads into the band set-up, the user stored; a restart goes straight to the dashboard
-			WaitForScreen (SignIn (url, "sam.stride", "s3cret!"), "#customerName \"HI SAM\"");
-			WaitForScreen (Launch (url), "#dashboard_screen_progress_bar_steps");
+			WaitForScreen (SignIn (Url, "sam.stride", "s3cret!"), "#customerName \"HI SAM\"");
+			WaitForScreen (Launch (Url), "#dashboard_screen_progress_bar_steps");
 		}
 
 		[Fact]
 		public void AWrongPasswordKeepsTheLoginScreenAndSaysSo ()
 		{
 			AnAccount ("pat.pace", "s3cret!");
-			var screen = WaitForScreen (SignIn (url, "pat.pace", "wrong"), "Failed to login");
+			var screen = WaitForScreen (SignIn (Url, "pat.pace", "wrong"), "Failed to login");
 			Assert.Contains ("#login_login_btn", screen);
 			Assert.Empty (SyncingLayer.Instance.FitnessBandDataManager.GetUsers ());
 		}
@@ -120,7 +120,7 @@ namespace FitnessBand.Tests
 		[Fact]
 		public void RegistrationsSecondStepSendsTheHeightAndWeightItWasGiven ()
 		{
-			var device = Launch (url);
+			var device = Launch (Url);
 			device.Tap ("registerButton");
 			foreach (var (field, text) in new[] { ("fnameTF", "Kim"), ("lnameTF", "Lap"), ("emailTF", "kim@example.org"), ("usernameTF", "kimlap"), ("passwordTF", "s3cret!!"), ("confirmPasswordTF", "s3cret!!") })
 				device.Type (field, text);
@@ -155,7 +155,7 @@ namespace FitnessBand.Tests
 			layer.ChartDataManager.Refresh (new[] { ChartDataManager.STEPS });    // as a sync ends
 			string percent = (int)Math.Round (5076f / layer.GetDeviceGoals ().Steps * 100) + "%";
 
-			var screen = WaitForScreen (Launch (url), "#dashboardItemProgressPercent \"" + percent + "\"");
+			var screen = WaitForScreen (Launch (Url), "#dashboardItemProgressPercent \"" + percent + "\"");
 			Assert.Contains ("#dashboardProgressItemTitle \"Steps\"", screen.Substring (0, screen.IndexOf (percent)).Substring (screen.IndexOf ("#dashboard_screen_progress_bar_steps")));
 		}
 	}
