@@ -361,8 +361,8 @@ namespace AndroidHost
 
 		/// <summary>
 		/// Taps a button of the dialog on top by its text, else the visible view with that id name or
-		/// text: the touch goes to the first of it and its parents that handles a click (a list row
-		/// picks the row).
+		/// text: the touch goes to the first of it and its parents that handles a touch or a click (a
+		/// list row picks the row).
 		/// </summary>
 		public void Tap (string idOrText)
 		{
@@ -386,12 +386,16 @@ namespace AndroidHost
 							return;
 						continue;
 					}
-					if (v.PerformClick ())
+					if (Touch (v) || v.PerformClick ())
 						return;
 				}
 				throw new InvalidOperationException ("Nothing answers a tap on " + idOrText);
 			});
 		}
+
+		/// <summary>A finger down and up on the view: true if its touch listener (or its own touch handling) took them.</summary>
+		static bool Touch (View view) =>
+			view.DispatchTouchEvent (new MotionEvent (MotionEventActions.Down)) & view.DispatchTouchEvent (new MotionEvent (MotionEventActions.Up));
 
 		/// <summary>Types text into the visible text field with that id name (or showing that hint), as a keyboard does: its text events fire.</summary>
 		public void Type (string id, string text)

@@ -37,10 +37,10 @@ namespace Android.Widget
 		DateTime date = DateTime.Today;
 		public DateTime DateTime { get { return date; } set { UpdateDate (value.Year, value.Month - 1, value.Day); } }
 
-		/// <summary>Sets the date (month from 0), held to MaxDate.</summary>
+		/// <summary>Sets the date (month from 0; a month or day past its end runs on, as Android's calendar does), held to MaxDate.</summary>
 		public void UpdateDate (int year, int month, int dayOfMonth)
 		{
-			var date = new DateTime (year, month + 1, dayOfMonth);
+			var date = new DateTime (year, 1, 1).AddMonths (month).AddDays (dayOfMonth - 1);
 			var epoch = new DateTime (1970, 1, 1);
 			var max = MaxDate >= (DateTime.MaxValue - epoch).Ticks / TimeSpan.TicksPerMillisecond ? DateTime.MaxValue.Date : epoch.AddMilliseconds (MaxDate).Date;
 			this.date = date > max ? max : date;
