@@ -3,9 +3,9 @@
 // resource table, makes the [Application] class and runs its OnCreate, starts the launcher activity
 // ([Activity(MainLauncher = true)]) or another one, and then acts as the user: it reads the screen
 // (the top activity's visible views, dialogs, the latest toast, the last intent sent to another
-// app) and taps, types, picks list rows, presses back, picks menu items, starts activities and
-// waits. Everything it does runs on the stand-in's one UI thread (Looper.Run): the host's own thread
-// when it made itself the UI thread (Looper.PrepareMainLooper, as Program does: posted work then runs
+// app) and taps, types, picks list rows, turns number pickers, presses back, picks menu items,
+// starts activities and waits. Everything it does runs on the stand-in's one UI thread
+// (Looper.Run): the host's own thread when it made itself the UI thread (Looper.PrepareMainLooper, as Program does: posted work then runs
 // only in the device's acts and waits), else the looper's thread (as in tests). Before each act it
 // lets the work due there run, and after it the work that the act posted. Program maps typed
 // commands to it; tests drive it directly.
@@ -266,6 +266,8 @@ namespace AndroidHost
 				if (string.IsNullOrEmpty (text.Text) && !string.IsNullOrEmpty (text.Hint))
 					s.Append (" hint=").Append (Quote (text.Hint));
 			}
+			if (view is NumberPicker picker)
+				s.Append (' ').Append (Quote (Entries (picker).ElementAtOrDefault (picker.Value - picker.MinValue)));
 			var check = view.GetType ().GetProperty ("Checked", typeof (bool));
 			if (check != null)
 				s.Append ((bool)check.GetValue (view) ? " checked" : " unchecked");
@@ -425,6 +427,21 @@ namespace AndroidHost
 					throw new InvalidOperationException ("Nothing answers a tap on row " + n + " of " + listId);
 			});
 		}
+
+		/// <summary>Turns visible number picker n (from 0) to the entry with that text, as a finger turns its wheel.</summary>
+		public void Pick (int n, string text)
+		{
+			OnUi (() => {
+				NoDialog ();
+				var picker = Visible ().OfType<NumberPicker> ().ElementAtOrDefault (n) ?? throw new ArgumentException ("No visible number picker " + n);
+				int i = Array.FindIndex (Entries (picker), e => string.Equals (e.Trim (), text.Trim (), StringComparison.OrdinalIgnoreCase));
+				picker.Value = picker.MinValue + (i >= 0 ? i : throw new ArgumentException ("Number picker " + n + " has no " + text));
+			});
+		}
+
+		/// <summary>A number picker's entries: its displayed values, else its numbers.</summary>
+		static string[] Entries (NumberPicker picker) =>
+			picker.GetDisplayedValues () ?? Enumerable.Range (picker.MinValue, picker.MaxValue - picker.MinValue + 1).Select (v => v.ToString ()).ToArray ();
 
 		static long ItemId (AdapterView list, int position)
 		{

@@ -3,8 +3,8 @@
 // the Device. Options: --data DIR (the app's private folder, default ./appdata), --pref key=value
 // (a shared preference preset; repeatable), --band FILE (a simulated band in range), --activity
 // Full.Class.Name (start that activity instead of the launcher one).
-// Commands: screen, tap ID|TEXT, type ID TEXT, row LISTID N, back, menu TITLE (home: the action
-// bar's home button), start CLASS, wait MS, quit.
+// Commands: screen, tap ID|TEXT, type ID TEXT, row LISTID N, pick N TEXT (number picker N turned
+// to TEXT), back, menu TITLE (home: the action bar's home button), start CLASS, wait MS, quit.
 using System;
 using System.Collections.Generic;
 
@@ -13,7 +13,7 @@ namespace AndroidHost
 	public static class Program
 	{
 		const string Usage = "usage: AndroidHost [--data DIR] [--pref key=value]... [--band FILE] [--activity Full.Class.Name]\n"
-			+ "commands: screen | tap ID|TEXT | type ID TEXT | row LISTID N | back | menu TITLE | start CLASS | wait MS | quit";
+			+ "commands: screen | tap ID|TEXT | type ID TEXT | row LISTID N | pick N TEXT | back | menu TITLE | start CLASS | wait MS | quit";
 
 		public static int Main (string[] args)
 		{
@@ -98,6 +98,13 @@ namespace AndroidHost
 					if (parts.Length != 2 || !int.TryParse (parts [1], out var n))
 						throw new ArgumentException ("row LISTID N");
 					device.Row (parts [0], n);
+					break;
+				}
+			case "pick": {
+					var parts = Required (rest, "pick N TEXT").Split (' ', 2, StringSplitOptions.RemoveEmptyEntries);
+					if (parts.Length != 2 || !int.TryParse (parts [0], out var n))
+						throw new ArgumentException ("pick N TEXT");
+					device.Pick (n, parts [1]);
 					break;
 				}
 			case "back":
