@@ -84,12 +84,5 @@ namespace FenrevioServer
 				db.Insert (row);
 			return row;
 		}
-
-		/// <summary>The foods a user logged, oldest first.</summary>
-		public List<FoodLogRow> LoggedFoods (string userId)
-		{
-			lock (gate)
-				return db.Query<FoodLogRow> ("SELECT * FROM food_log WHERE UserId = ? ORDER BY Timestamp", userId);
-		}
 	}
 }

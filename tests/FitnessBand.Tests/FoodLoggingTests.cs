@@ -1,0 +1,65 @@
+// Food logging driven through the host's Device, with the web-service stand-in (and its food table)
+// in-process: a searched food, logged for a meal, lands in the app's database and reaches the server.
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using AndroidHost;
+using bellalio;
+using FitnessBandCore;
+using Microsoft.Extensions.Hosting;
+using Xunit;
+
+namespace FitnessBand.Tests
+{
+	public class FoodLoggingTests
+	{
+		[Fact]
+		public async Task ASearchedFoodLoggedForDinnerLandsInTheDatabaseAsDinner ()
+		{
+			TestApp.Init ();
+			var probe = new TcpListener (IPAddress.Loopback, 0);
+			probe.Start ();
+			string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+			probe.Stop ();
+			var server = FenrevioServer.Server.Build (new[] { "--urls", url, "--db", Path.Combine (Path.GetTempPath (), "fenrevio-food-" + Guid.NewGuid ().ToString ("N") + ".db") });
+			server.Start ();
+			string loopback = CrossPrefs.getString ("api:baseUrl");
+			CrossPrefs.putString ("api:baseUrl", url);
+			var app = SyncingLayer.Instance;
+			try {
+				app.Logout ();
+				Assert.True (TestApp.Wait<UserRegistrationResponse> (cb => app.CreateAccount ("fay.eater", "fay@example.org", "s3cret!", "Fay", "Eater", cb), 30000).success);
+				var device = new Device (Android.Content.Context.DataDirectory);
+				device.Launch ("FitnessBandAndroid.LogNutritionActivity");
+				device.Row ("LogNutritionCategoryList", 1);        // Fruit
+				device.Row ("quickFoodItemListGridView", 1);       // Banana: searches "banana"
+				Until (device, () => device.Screen ().Contains ("#foodNameLabel \"Banana\""));
+				device.Row ("LogNutritionSearchListView", 0);
+				Until (device, () => device.Screen ().Contains ("#logFoodDetailMealRow"));
+				device.Tap ("logFoodDetailMealRow");
+				device.Pick (0, "dinner");
+				device.Tap ("btnDone");
+				device.Tap ("searchFoodRightButton");
+
+				var logged = app.FitnessBandDataManager.GetFoodItems (app.UserSession.UserId, DateTime.Now).Single ();
+				Assert.Equal (("Banana", "dinner"), (logged.FoodName, logged.Meal));
+				Until (device, () => app.FitnessBandDataManager.GetUnsyncedCalorieConsumeItems (app.UserSession.UserId).Count == 0);   // food/log took it
+				Assert.Empty (device.UiErrors);
+			} finally {
+				app.Logout ();
+				CrossPrefs.putString ("api:baseUrl", loopback);
+				await server.StopAsync ();
+			}
+		}
+
+		static void Until (Device device, Func<bool> done)
+		{
+			for (int i = 0; i < 150 && !done (); i++)
+				device.Wait (100);
+			Assert.True (done ());
+		}
+	}
+}
