@@ -33,6 +33,7 @@ namespace bellalio
 		public const string RenewUserInfoRequest = "RENEW_USER_INFO_REQUEST";
 		public const string UserInfoRenewed = "USER_INFO_RENEWED";
 		private const string BaseUrlPrefKey = "api:baseUrl";
+		private const string FatSecretUrlPrefKey = "fatsecret:baseUrl";
 		
 		/// <summary>
 		/// Shared by all instances and keyed by base URL, so every request to the same host reuses
@@ -124,7 +125,8 @@ namespace bellalio
 		}
 
 		protected static string DefaultFatSecretUrl () {
-			return FAT_SECRET_API;
+			// A host saved in preferences (e.g. this machine's server stand-in) takes precedence.
+			return CrossPrefs.contains (FatSecretUrlPrefKey) ? CrossPrefs.getString (FatSecretUrlPrefKey) : FAT_SECRET_API;
 		}
 
 		protected static string DefaultFacebookUrl () {

@@ -9,6 +9,11 @@
  *   GET food/log ?access_token&userId&servingId&servings&meal&foodId&timestamp&date
  *                                          keeps the logged food in the caller's food diary
  *                                          (LogFoodItemRequest, read as a FenrevioResponse)
+ *   GET rest/server.api ?method=food.find_id_for_barcode&barcode=GTIN-13&...
+ *                                          the food database's barcode lookup (IDByBarcodeRequest,
+ *                                          sent to the host in the preference fatsecret:baseUrl):
+ *                                          food_id.value, "0" when no stored food has the barcode;
+ *                                          the OAuth signature is not checked
  */
 using System;
 using System.Globalization;
@@ -78,6 +83,13 @@ namespace FenrevioServer
 				double.TryParse (q ["servings"], NumberStyles.Float, CultureInfo.InvariantCulture, out double servings);
 				store.LogFood (user.Id, q ["foodId"], q ["servingId"], servings, q ["meal"], q ["timestamp"], q ["date"]);
 				return Results.Json (new { success = true });
+			});
+
+			// the food database's barcode lookup (IDByBarcodeRequest, at the host in fatsecret:baseUrl)
+			app.MapGet ("rest/server.api", (HttpRequest request) => {
+				if (request.Query ["method"] != "food.find_id_for_barcode")
+					return Results.Json (new { error = new { code = "3", message = "Unknown method." } });
+				return Results.Json (new { food_id = new { value = store.FoodByBarcode (request.Query ["barcode"])?.Id ?? "0" } });
 			});
 		}
 

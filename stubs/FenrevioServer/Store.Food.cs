@@ -1,7 +1,7 @@
 /*
- * The server's food table and food diary (the app's food/search, food/full/{id} and food/log; see
- * FoodEndpoints): foods with their servings, seeded once from foods.json beside the server, and
- * the foods users log. Queries take their values as parameters.
+ * The server's food table and food diary (the app's food/search, food/full/{id}, food/log and the
+ * barcode lookup; see FoodEndpoints): foods with their servings and barcodes, seeded once from
+ * foods.json beside the server, and the foods users log. Queries take their values as parameters.
  */
 using System;
 using System.Collections.Generic;
@@ -20,6 +20,8 @@ namespace FenrevioServer
 		[Collation ("NOCASE")] public string Brand { get; set; }
 		/// <summary>"Generic" or "Brand".</summary>
 		public string Type { get; set; }
+		/// <summary>A packaged food's barcode as GTIN-13, else null.</summary>
+		[Indexed] public string Barcode { get; set; }
 		/// <summary>The food's servings as a JSON array, each with its serving_id, measurement and nutrients as text.</summary>
 		public string Servings { get; set; }
 	}
@@ -51,7 +53,7 @@ namespace FenrevioServer
 				foreach (var food in JsonNode.Parse (File.ReadAllText (foodsFile)).AsArray ())
 					db.Insert (new FoodRow {
 						Id = (string)food ["food_id"], Name = (string)food ["food_name"], Brand = (string)food ["brand_name"],
-						Type = (string)food ["food_type"] ?? "Generic", Servings = food ["servings"].ToJsonString (),
+						Type = (string)food ["food_type"] ?? "Generic", Barcode = (string)food ["barcode"], Servings = food ["servings"].ToJsonString (),
 					});
 			}
 		}
@@ -72,6 +74,12 @@ namespace FenrevioServer
 		{
 			lock (gate)
 				return db.Find<FoodRow> (id);
+		}
+
+		public FoodRow FoodByBarcode (string gtin13)
+		{
+			lock (gate)
+				return db.FindWithQuery<FoodRow> ("SELECT * FROM foods WHERE Barcode = ?", gtin13);
 		}
 
 		public FoodLogRow LogFood (string userId, string foodId, string servingId, double servings, string meal, string timestamp, string date)
