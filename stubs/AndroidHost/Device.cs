@@ -3,12 +3,12 @@
 // resource table, makes the [Application] class and runs its OnCreate, starts the launcher activity
 // ([Activity(MainLauncher = true)]) or another one, and then acts as the user: it reads the screen
 // (the top activity's visible views, dialogs, the latest toast, the last intent sent to another
-// app) and taps, types, picks list rows, turns number pickers, presses back, picks menu items,
-// starts activities and waits. Everything it does runs on the stand-in's one UI thread
-// (Looper.Run): the host's own thread when it made itself the UI thread (Looper.PrepareMainLooper, as Program does: posted work then runs
-// only in the device's acts and waits), else the looper's thread (as in tests). Before each act it
-// lets the work due there run, and after it the work that the act posted. Program maps typed
-// commands to it; tests drive it directly.
+// app) and taps, types, presses enter, picks list rows, turns number pickers, presses back, picks
+// menu items, starts activities and waits. Everything it does runs on the stand-in's one UI thread
+// (Looper.Run): the host's own thread when it made itself the UI thread (Looper.PrepareMainLooper,
+// as Program does: posted work then runs only in the device's acts and waits), else the looper's
+// thread (as in tests). Before each act it lets the work due there run, and after it the work that
+// the act posted. Program maps typed commands to it; tests drive it directly.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -411,6 +411,17 @@ namespace AndroidHost
 				if (!field.Enabled)
 					throw new InvalidOperationException (id + " is disabled");
 				field.Text = text;
+			});
+		}
+
+		/// <summary>Presses the keyboard's enter key (down, then up) in the visible text field with that id name.</summary>
+		public void Enter (string id)
+		{
+			OnUi (() => {
+				NoDialog ();
+				var field = Visible ().OfType<TextView> ().FirstOrDefault (v => IdName (v.Id) == id) ?? throw new ArgumentException ("No visible text field " + id);
+				field.DispatchKeyEvent (new KeyEvent (KeyEventActions.Down, Keycode.Enter));
+				field.DispatchKeyEvent (new KeyEvent (KeyEventActions.Up, Keycode.Enter));
 			});
 		}
 

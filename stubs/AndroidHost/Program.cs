@@ -3,8 +3,9 @@
 // the Device. Options: --data DIR (the app's private folder, default ./appdata), --pref key=value
 // (a shared preference preset; repeatable), --band FILE (a simulated band in range), --activity
 // Full.Class.Name (start that activity instead of the launcher one).
-// Commands: screen, tap ID|TEXT, type ID TEXT, row LISTID N, pick N TEXT (number picker N turned
-// to TEXT), back, menu TITLE (home: the action bar's home button), start CLASS, wait MS, quit.
+// Commands: screen, tap ID|TEXT, type ID TEXT, enter ID (the enter key in that field), row LISTID N,
+// pick N TEXT (number picker N turned to TEXT), back, menu TITLE (home: the action bar's home
+// button), start CLASS, wait MS, quit.
 using System;
 using System.Collections.Generic;
 
@@ -13,7 +14,7 @@ namespace AndroidHost
 	public static class Program
 	{
 		const string Usage = "usage: AndroidHost [--data DIR] [--pref key=value]... [--band FILE] [--activity Full.Class.Name]\n"
-			+ "commands: screen | tap ID|TEXT | type ID TEXT | row LISTID N | pick N TEXT | back | menu TITLE | start CLASS | wait MS | quit";
+			+ "commands: screen | tap ID|TEXT | type ID TEXT | enter ID | row LISTID N | pick N TEXT | back | menu TITLE | start CLASS | wait MS | quit";
 
 		public static int Main (string[] args)
 		{
@@ -93,6 +94,9 @@ namespace AndroidHost
 					device.Type (space < 0 ? rest : rest.Substring (0, space), space < 0 ? "" : rest.Substring (space + 1));
 					break;
 				}
+			case "enter":
+				device.Enter (Required (rest, "enter ID"));
+				break;
 			case "row": {
 					var parts = Required (rest, "row LISTID N").Split (' ', StringSplitOptions.RemoveEmptyEntries);
 					if (parts.Length != 2 || !int.TryParse (parts [1], out var n))

@@ -55,6 +55,7 @@ namespace FenrevioServer
 			var store = new Store (builder.Configuration ["db"] ?? Path.Combine (Directory.GetCurrentDirectory (), "fenrevio.db"));
 			long tokenLifetime = long.TryParse (builder.Configuration ["tokenLifetime"], out var seconds) ? seconds : 3600;
 			var app = builder.Build ();
+			MapFood (app, store);
 
 			IResult Unauthorized () => Results.Text ("Unauthorized", "text/plain", statusCode: 401);
 			IResult Error (int status, string error) => Results.Json (new { success = false, error }, statusCode: status);
@@ -168,7 +169,6 @@ namespace FenrevioServer
 				return Results.Json (new JsonObject { ["success"] = true, ["docs"] = new JsonArray (docs.ToArray ()) });
 			});
 
-			MapFood (app, store);
 			return app;
 		}
 

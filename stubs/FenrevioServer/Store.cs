@@ -178,7 +178,7 @@ namespace FenrevioServer
 			}
 		}
 
-		/// <summary>Uses up a refresh token and gives its user; its access token lasts until it expires (requests sent before the renewal still pass).</summary>
+		/// <summary>Uses up a refresh token and gives its user (its access token lasts until it expires, so requests already sent with it still pass).</summary>
 		public UserRow UseRefreshToken (string refreshToken)
 		{
 			if (string.IsNullOrEmpty (refreshToken))

@@ -34,8 +34,9 @@ namespace FitnessBand.Tests
 				Assert.True (TestApp.Wait<UserRegistrationResponse> (cb => app.CreateAccount ("fay.eater", "fay@example.org", "s3cret!", "Fay", "Eater", cb), 30000).success);
 				var device = new Device (Android.Content.Context.DataDirectory);
 				device.Launch ("FitnessBandAndroid.LogNutritionActivity");
-				device.Row ("LogNutritionCategoryList", 1);        // Fruit
-				device.Row ("quickFoodItemListGridView", 1);       // Banana: searches "banana"
+				device.Tap ("SearchBarEditText");
+				device.Type ("SearchBarEditText", "banana");
+				device.Enter ("SearchBarEditText");
 				Until (device, () => device.Screen ().Contains ("#foodNameLabel \"Banana\""));
 				device.Row ("LogNutritionSearchListView", 0);
 				Until (device, () => device.Screen ().Contains ("#logFoodDetailMealRow"));

@@ -168,10 +168,12 @@ namespace Android.Views
 		public virtual void Invalidate () { }
 		public virtual void PostInvalidate () { }
 		public virtual void RequestLayout () { }
-		public bool RequestFocus () { return true; }
+		bool focused;
+		/// <summary>Takes the focus; the view is told (FocusChange) when it gains it, and when it loses it by ClearFocus.</summary>
+		public bool RequestFocus () { if (!focused) { focused = true; FocusChange?.Invoke (this, new FocusChangeEventArgs (true)); } return true; }
 		public Android.OS.IBinder WindowToken { get { return null; } }
 		public static View Inflate (Context context, int resource, ViewGroup root) { return LayoutInflater.From (context).Inflate (resource, root); }
-		public void ClearFocus () { }
+		public void ClearFocus () { if (focused) { focused = false; FocusChange?.Invoke (this, new FocusChangeEventArgs (false)); } }
 		public bool Post (Action action) { new Android.OS.Handler ().Post (action); return true; }
 		public bool PostDelayed (Action action, long delayMillis) { new Android.OS.Handler ().PostDelayed (action, delayMillis); return true; }
 		public void SetPadding (int left, int top, int right, int bottom) { PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom; }

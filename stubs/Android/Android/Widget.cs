@@ -166,6 +166,8 @@ namespace Android.Widget
 		public EditText (Context context, IAttributeSet attrs) : base (context, attrs) { }
 		public EditText (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
 		public void SetSelection (int index) { }
+		/// <summary>A finger lifted on the field focuses it, then clicks it.</summary>
+		public override bool OnTouchEvent (MotionEvent e) { if (e.Action == MotionEventActions.Up) { RequestFocus (); PerformClick (); } return true; }
 	}
 
 	public class Button : TextView
