@@ -17,7 +17,7 @@ namespace FitnessBand.Tests
 	public class FoodLoggingTests
 	{
 		[Fact]
-		public async Task ASearchedFoodLoggedForDinnerLandsInTheDatabaseAsDinner ()
+		public async Task ASearchedFoodLoggedForBreakfastLandsInTheDatabaseAsBreakfast ()
 		{
 			TestApp.Init ();
 			var probe = new TcpListener (IPAddress.Loopback, 0);
@@ -41,12 +41,12 @@ namespace FitnessBand.Tests
 				device.Row ("LogNutritionSearchListView", 0);
 				Until (device, () => device.Screen ().Contains ("#logFoodDetailMealRow"));
 				device.Tap ("logFoodDetailMealRow");
-				device.Pick (0, "dinner");
+				device.Pick (0, "breakfast");
 				device.Tap ("btnDone");
 				device.Tap ("searchFoodRightButton");
 
 				var logged = app.FitnessBandDataManager.GetFoodItems (app.UserSession.UserId, DateTime.Now).Single ();
-				Assert.Equal (("Banana", "dinner"), (logged.FoodName, logged.Meal));
+				Assert.Equal (("Banana", "breakfast"), (logged.FoodName, logged.Meal));
 				Until (device, () => app.FitnessBandDataManager.GetUnsyncedCalorieConsumeItems (app.UserSession.UserId).Count == 0);   // food/log took it
 				Assert.Empty (device.UiErrors);
 			} finally {
