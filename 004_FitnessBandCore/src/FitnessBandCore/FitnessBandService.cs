@@ -79,13 +79,14 @@ namespace FitnessBandCore
 		public static bool IsFenrevioVue () { return "vue".Equals (SavedDeviceType); }
 		public static bool IsFenrevioAxis () { return "axis".Equals (SavedDeviceType); }
 		public static bool IsFenrevioClassic () { return "classic".Equals (SavedDeviceType) && !SavedNameContains ("duo"); }
-		public static bool IsFenrevioDuo () { return "classic".Equals (SavedDeviceType) && SavedNameContains ("duo"); }
+		// set up as a Duo (SetupDeviceScreen stores duo_round / duo_square), or a classic band that names itself one
+		public static bool IsFenrevioDuo () { return (SavedDeviceType ?? "").StartsWith ("duo") || "classic".Equals (SavedDeviceType) && SavedNameContains ("duo"); }
 
 		/// <summary>
-		/// A FitPro band shows the phone's calls and texts; the classic bands do not.
+		/// A FitPro band shows the phone's calls and texts; the classic bands (the Duo among them) do not.
 		/// </summary>
 		public static bool DeviceSupportsTextAndCalls {
-			get { return !string.IsNullOrEmpty (SavedDeviceType) && !"classic".Equals (SavedDeviceType); }
+			get { return !string.IsNullOrEmpty (SavedDeviceType) && !"classic".Equals (SavedDeviceType) && !IsFenrevioDuo (); }
 		}
 
 		/// <summary>
