@@ -198,6 +198,14 @@ namespace Android.App
 			fragment.Attach (activity, container == 0 ? null : activity.FindViewById (container) as ViewGroup);
 		}
 
+		/// <summary>A fragment named in a layout: added at once into its frame, under the frame's id.</summary>
+		internal void AddFromLayout (Fragment fragment, ViewGroup frame)
+		{
+			fragment.Id = frame.Id;
+			added.Add (fragment);
+			fragment.Attach (activity, frame);
+		}
+
 		void RemoveFragment (Fragment fragment)
 		{
 			if (added.Remove (fragment))

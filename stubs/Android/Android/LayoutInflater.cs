@@ -49,12 +49,15 @@ namespace Android.Views
 		View Create (XElement element)
 		{
 			var attrs = new AttributeSet (element);
-			var type = FindType (element.Name.LocalName);
+			var fragment = element.Name.LocalName == "fragment";
+			var type = fragment ? typeof (Android.Widget.FrameLayout) : FindType (element.Name.LocalName);
 			var view = (View)Activator.CreateInstance (type, context, attrs);
 			inflatedWith.AddOrUpdate (view, attrs);
 			var id = attrs.GetAttributeValue (AndroidNs, "id");
 			if (id != null)
 				view.Id = id.StartsWith ("@android:") ? PlatformId (id.Substring (id.IndexOf ('/') + 1)) : ResourceId ("id", id.Substring (id.IndexOf ('/') + 1));
+			if (fragment && context is Android.App.Activity host) // <fragment android:name>: a frame holding that fragment
+				host.FragmentManager.AddFromLayout ((Android.App.Fragment)Activator.CreateInstance (FindType (attrs.GetAttributeValue (AndroidNs, "name"))), (ViewGroup)view);
 			var text = attrs.GetAttributeValue (AndroidNs, "text");
 			if (text != null && view is Android.Widget.TextView tv)
 				tv.Text = text.StartsWith ("@string/") ? context.GetString (ResourceId ("string", text.Substring (8))) : text;
@@ -140,7 +143,7 @@ namespace Android.Views
 				if (types.TryGetValue (name, out var known))
 					return known;
 				var candidates = name.Contains ('.')
-					? new[] { name, name.Replace ("android.support.v4.widget", "Android.Support.V4.Widget").Replace ("android.support.v4.view", "Android.Support.V4.View") }
+					? new[] { name, name.Replace ("android.support.v4.widget", "Android.Support.V4.Widget").Replace ("android.support.v4.view", "Android.Support.V4.View").Replace ("com.google.android.gms", "Android.Gms") }
 					: new[] { "Android.Widget." + name, "Android.Views." + name, "Android.Webkit." + name };
 				foreach (var asm in AppDomain.CurrentDomain.GetAssemblies ())
 					foreach (var candidate in candidates) {
