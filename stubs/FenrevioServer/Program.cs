@@ -168,6 +168,7 @@ namespace FenrevioServer
 				return Results.Json (new JsonObject { ["success"] = true, ["docs"] = new JsonArray (docs.ToArray ()) });
 			});
 
+			MapSocial (app, store, Caller);
 			return app;
 		}
 

@@ -2,17 +2,96 @@
 // stand-in in-process: following a friend, the leaderboard filter, an advanced setting reaching the
 // band, and a purchase on the billing stand-in.
 using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using AndroidHost;
+using bellalio;
+using FitnessBandCore;
+using Microsoft.Extensions.Hosting;
 using Xunit;
 
 namespace FitnessBand.Tests
 {
-	public class ScreensPart2Tests
+	public class ScreensPart2Tests : IDisposable
 	{
+		readonly SyncingLayer app;
+		Microsoft.AspNetCore.Builder.WebApplication server;
+		string loopback;
+
+		public ScreensPart2Tests ()
+		{
+			TestApp.Init ();
+			app = SyncingLayer.Instance;
+		}
+
 		static Device NewDevice ()
 		{
 			TestApp.Init ();
 			return new Device (Android.Content.Context.DataDirectory);
+		}
+
+		/// <summary>A fresh web-service stand-in in-process, the app pointed at it and signed out.</summary>
+		void StartServer ()
+		{
+			TestApp.Init ();
+			var probe = new TcpListener (IPAddress.Loopback, 0);
+			probe.Start ();
+			string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+			probe.Stop ();
+			server = FenrevioServer.Server.Build (new[] { "--urls", url, "--db", Path.Combine (Path.GetTempPath (), "fenrevio-screens2-" + Guid.NewGuid ().ToString ("N") + ".db") });
+			server.Start ();
+			loopback = CrossPrefs.getString ("api:baseUrl");
+			CrossPrefs.putString ("api:baseUrl", url);
+			app.Logout ();
+		}
+
+		/// <summary>Signs up through the app (which signs the new user in) and gives the user's id.</summary>
+		string SignUp (string first)
+		{
+			var name = first.ToLowerInvariant () + ".runner";
+			var registered = TestApp.Wait<UserRegistrationResponse> (cb => app.CreateAccount (name, name + "@example.org", "s3cret!", first, "Runner", cb), 30000);
+			Assert.True (registered.success);
+			return registered.user._id;
+		}
+
+		public void Dispose ()
+		{
+			if (server == null)
+				return;
+			app.Logout ();
+			CrossPrefs.putString ("api:baseUrl", loopback);
+			server.StopAsync ().Wait ();
+		}
+
+		/// <summary>Ann finds Bob in find mode and follows him: back on her list Bob is there, and stored as her friend.</summary>
+		[Fact]
+		public void FollowingAFriendChangesTheFriendsList ()
+		{
+			StartServer ();
+			string bob = SignUp ("Bob");
+			app.Logout ();
+			SignUp ("Ann");
+			var got = new System.Threading.ManualResetEventSlim (); Uri seen = null;
+			app.GetUserProfile (bob, "small", (id, uri) => { seen = uri; got.Set (); }); got.Wait (10000);
+			var device = NewDevice ();
+			device.Launch ("FriendsScreenActivity");
+			device.Wait (500);
+			Assert.DoesNotContain ("Bob Runner", device.Screen ());
+
+			device.Tap ("addFriendButton");
+			device.Type ("friendSearchBar", "bob");
+			device.Wait (2500);
+			Assert.Contains ("Bob Runner", device.Screen ());
+			device.Tap ("AddFriendIcon");
+			device.Wait (1000);
+			device.Tap ("OK");
+			device.Tap ("backFromFriendsButton");
+			device.Wait (1500);
+
+			Assert.Contains ("Bob Runner", device.Screen ());
+			Assert.Contains (app.GetLocalFriends (), f => f.UserId == bob);
 		}
 
 		/// <summary>The billing stand-in answers unpaid: setup and the (empty) inventory succeed, a purchase fails.</summary>

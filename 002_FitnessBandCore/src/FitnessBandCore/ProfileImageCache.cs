@@ -36,7 +36,6 @@ namespace FitnessBandCore
 				return await GetImageWithUrl (uri, ct, PostProcessWebImage);
 
 			Logger.L("pic", "returning null because request was cancelled for user ID: " + userId);
-			ct.ThrowIfCancellationRequested ();
 			return null;
 		}
 
