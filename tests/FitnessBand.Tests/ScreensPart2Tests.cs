@@ -94,6 +94,39 @@ namespace FitnessBand.Tests
 			Assert.Contains (app.GetLocalFriends (), f => f.UserId == bob);
 		}
 
+		/// <summary>Reports today's steps and meters as the app's web sync does.</summary>
+		void Report (int steps, int meters)
+		{
+			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds ();
+			var body = new DailyActivitiesLogBody (app.UserSession.AccessToken, "sw");
+			body.steps.Add (new DailyActivitiesLogBody.Steps { steps = steps, startTime = now, endTime = now });
+			body.distance.Add (new DailyActivitiesLogBody.Distance { amount = meters, startTime = now, endTime = now });
+			Assert.True (TestApp.Wait<FenrevioResponse> (cb => new DailyActivityLogRequest (body).Execute (cb)).success);
+		}
+
+		/// <summary>Bob leads Ann in steps, Ann leads in distance: the filter's "Most Distance" puts Ann first.</summary>
+		[Fact]
+		public void TheLeaderboardFilterPicksTheRowsItNames ()
+		{
+			StartServer ();
+			string bob = SignUp ("Bob");
+			Report (9000, 3000);
+			app.Logout ();
+			SignUp ("Ann");
+			Report (4000, 7000);
+			Assert.True (TestApp.Wait<FenrevioResponse> (cb => new UserFollowRequest (app.UserSession.AccessToken, bob, UserFollowActionTypes.FOLLOW).Execute (cb)).success);
+			var device = NewDevice ();
+			device.Launch ("LeaderboardScreenActivity");
+			device.Wait (1500);
+			var screen = device.Screen ();
+			Assert.Matches ("(?s)Bob Runner.*9,000 STEPS.*Ann Runner.*4,000 STEPS", screen);
+
+			device.Tap ("Breadcrumb_Filter");
+			device.Tap ("Most Distance");
+			device.Tap ("Breadcrumb_Filter");
+			Assert.Matches ("(?s)Ann Runner.*MILES.*Bob Runner.*MILES", device.Screen ());
+		}
+
 		/// <summary>The billing stand-in answers unpaid: setup and the (empty) inventory succeed, a purchase fails.</summary>
 		[Fact]
 		public void APurchaseOnTheBillingStandInEndsUnpaid ()

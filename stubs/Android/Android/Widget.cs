@@ -378,11 +378,12 @@ namespace Android.Widget
 		protected IAdapter RawAdapter { get; private set; }
 		public int Count { get { return RawAdapter?.Count ?? 0; } }
 
-		/// <summary>Shows the adapter's items, and again each time it tells that they changed.</summary>
+		/// <summary>Shows the adapter's items, and again each time it tells that they changed (a new adapter gets no old views back, as on Android).</summary>
 		protected void SetRawAdapter (IAdapter value)
 		{
 			if (RawAdapter is BaseAdapter old)
 				old.DataSetChanged -= Refresh;
+			RemoveAllViews ();
 			RawAdapter = value;
 			if (RawAdapter is BaseAdapter now)
 				now.DataSetChanged += Refresh;
