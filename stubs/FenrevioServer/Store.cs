@@ -178,7 +178,7 @@ namespace FenrevioServer
 			}
 		}
 
-		/// <summary>Uses up a refresh token (with its access token) and gives its user.</summary>
+		/// <summary>Uses up a refresh token and gives its user (its access token lasts until it expires, so requests already sent with it still pass).</summary>
 		public UserRow UseRefreshToken (string refreshToken)
 		{
 			if (string.IsNullOrEmpty (refreshToken))
@@ -187,7 +187,7 @@ namespace FenrevioServer
 				var token = db.FindWithQuery<TokenRow> ("SELECT * FROM tokens WHERE RefreshToken = ?", refreshToken);
 				if (token == null)
 					return null;
-				db.Execute ("DELETE FROM tokens WHERE RefreshToken = ?", refreshToken);
+				db.Execute ("UPDATE tokens SET RefreshToken = NULL WHERE RefreshToken = ?", refreshToken);
 				return db.Find<UserRow> (token.UserId);
 			}
 		}

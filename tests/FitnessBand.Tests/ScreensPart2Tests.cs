@@ -32,10 +32,16 @@ namespace FitnessBand.Tests
 			return new Device (Android.Content.Context.DataDirectory);
 		}
 
-		/// <summary>A fresh web-service stand-in in-process, the app pointed at it and signed out.</summary>
+		/// <summary>
+		/// A fresh web-service stand-in in-process, the app pointed at it and signed out, with no
+		/// screen of an earlier test still up (a resumed one would sign the next user out on a 401).
+		/// </summary>
 		void StartServer ()
 		{
-			TestApp.Init ();
+			Android.OS.Looper.Run (() => {
+				foreach (var activity in Android.App.ActivityStack.Activities.Reverse ().ToList ())
+					activity.Finish ();
+			});
 			var probe = new TcpListener (IPAddress.Loopback, 0);
 			probe.Start ();
 			string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
