@@ -133,6 +133,28 @@ namespace FitnessBand.Tests
 			Assert.Matches ("(?s)Ann Runner.*MILES.*Bob Runner.*MILES", device.Screen ());
 		}
 
+		/// <summary>The vibration switch turned off in Settings > Advanced: on leaving the screen the band's system settings have the vibrator off.</summary>
+		[Fact]
+		public void AnAdvancedSettingSavedReachesTheBand ()
+		{
+			StartServer ();
+			SignUp ("Cy");
+			var band = TestApp.LoadBand ();
+			CrossPrefs.putString (FitnessBandService.BLUETOOTH_IDENTIFIER, band.Address);
+			CrossPrefs.putString (PrefConsts.CONNECTED_DEVICE_TYPE, "link");
+			BandSyncTests.WaitFor ("BLE_DEVICE_CONNECTED", () => app.FitnessBandConnection.AutoConnect ());
+			var device = NewDevice ();
+			device.Launch ("SettingsScreenActivity");
+			device.Tap ("Advanced");
+			device.Wait (1000);
+			Assert.NotEqual (0, band.SystemSettings [2] & 0x04);    // vibrator bit
+
+			device.Tap ("Vibration");
+			device.Back ();
+
+			Assert.True (System.Threading.SpinWait.SpinUntil (() => (band.SystemSettings [2] & 0x04) == 0, 20000), device.Screen ());
+		}
+
 		/// <summary>The billing stand-in answers unpaid: setup and the (empty) inventory succeed, a purchase fails.</summary>
 		[Fact]
 		public void APurchaseOnTheBillingStandInEndsUnpaid ()
