@@ -79,8 +79,6 @@ namespace FitnessBand.Tests
 			string bob = SignUp ("Bob");
 			app.Logout ();
 			SignUp ("Ann");
-			var got = new System.Threading.ManualResetEventSlim (); Uri seen = null;
-			app.GetUserProfile (bob, "small", (id, uri) => { seen = uri; got.Set (); }); got.Wait (10000);
 			var device = NewDevice ();
 			device.Launch ("FriendsScreenActivity");
 			device.Wait (500);
@@ -124,8 +122,7 @@ namespace FitnessBand.Tests
 			var device = NewDevice ();
 			device.Launch ("LeaderboardScreenActivity");
 			device.Wait (1500);
-			var screen = device.Screen ();
-			Assert.Matches ("(?s)Bob Runner.*9,000 STEPS.*Ann Runner.*4,000 STEPS", screen);
+			Assert.Matches ("(?s)Bob Runner.*9,000 STEPS.*Ann Runner.*4,000 STEPS", device.Screen ());
 
 			device.Tap ("Breadcrumb_Filter");
 			device.Tap ("Most Distance");
