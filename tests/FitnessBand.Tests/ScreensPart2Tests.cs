@@ -32,16 +32,19 @@ namespace FitnessBand.Tests
 			return new Device (Android.Content.Context.DataDirectory);
 		}
 
-		/// <summary>
-		/// A fresh web-service stand-in in-process, the app pointed at it and signed out, with no
-		/// screen of an earlier test still up (a resumed one would sign the next user out on a 401).
-		/// </summary>
-		void StartServer ()
+		/// <summary>Closes the screens still up (a resumed one would sign the next test's user out on a 401).</summary>
+		static void CloseScreens ()
 		{
 			Android.OS.Looper.Run (() => {
 				foreach (var activity in Android.App.ActivityStack.Activities.Reverse ().ToList ())
 					activity.Finish ();
 			});
+		}
+
+		/// <summary>A fresh web-service stand-in in-process, the app pointed at it and signed out, no screen up.</summary>
+		void StartServer ()
+		{
+			CloseScreens ();
 			var probe = new TcpListener (IPAddress.Loopback, 0);
 			probe.Start ();
 			string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
@@ -64,6 +67,7 @@ namespace FitnessBand.Tests
 
 		public void Dispose ()
 		{
+			CloseScreens ();
 			if (server == null)
 				return;
 			app.Logout ();
