@@ -169,6 +169,7 @@ namespace FenrevioServer
 				return Results.Json (new JsonObject { ["success"] = true, ["docs"] = new JsonArray (docs.ToArray ()) });
 			});
 
+			MapSocial (app, store, Caller);
 			return app;
 		}
 

@@ -1,0 +1,172 @@
+// The social and settings screens (002) driven through the host's Device, with the web-service
+// stand-in in-process: following a friend, the leaderboard filter, an advanced setting reaching the
+// band, and a purchase on the billing stand-in.
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using AndroidHost;
+using bellalio;
+using FitnessBandCore;
+using Microsoft.Extensions.Hosting;
+using Xunit;
+
+namespace FitnessBand.Tests
+{
+	public class ScreensPart2Tests : IDisposable
+	{
+		readonly SyncingLayer app;
+		Microsoft.AspNetCore.Builder.WebApplication server;
+		string loopback;
+
+		public ScreensPart2Tests ()
+		{
+			TestApp.Init ();
+			app = SyncingLayer.Instance;
+		}
+
+		static Device NewDevice ()
+		{
+			TestApp.Init ();
+			return new Device (Android.Content.Context.DataDirectory);
+		}
+
+		/// <summary>Closes the screens still up (a resumed one would sign the next test's user out on a 401).</summary>
+		static void CloseScreens ()
+		{
+			Android.OS.Looper.Run (() => {
+				foreach (var activity in Android.App.ActivityStack.Activities.Reverse ().ToList ())
+					activity.Finish ();
+			});
+		}
+
+		/// <summary>A fresh web-service stand-in in-process, the app pointed at it and signed out, no screen up.</summary>
+		void StartServer ()
+		{
+			CloseScreens ();
+			var probe = new TcpListener (IPAddress.Loopback, 0);
+			probe.Start ();
+			string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+			probe.Stop ();
+			server = FenrevioServer.Server.Build (new[] { "--urls", url, "--db", Path.Combine (Path.GetTempPath (), "fenrevio-screens2-" + Guid.NewGuid ().ToString ("N") + ".db") });
+			server.Start ();
+			loopback = CrossPrefs.getString ("api:baseUrl");
+			CrossPrefs.putString ("api:baseUrl", url);
+			app.Logout ();
+		}
+
+		/// <summary>Signs up through the app (which signs the new user in) and gives the user's id.</summary>
+		string SignUp (string first)
+		{
+			var name = first.ToLowerInvariant () + ".runner";
+			var registered = TestApp.Wait<UserRegistrationResponse> (cb => app.CreateAccount (name, name + "@example.org", "s3cret!", first, "Runner", cb), 30000);
+			Assert.True (registered.success);
+			return registered.user._id;
+		}
+
+		public void Dispose ()
+		{
+			CloseScreens ();
+			if (server == null)
+				return;
+			app.Logout ();
+			CrossPrefs.putString ("api:baseUrl", loopback);
+			server.StopAsync ().Wait ();
+		}
+
+		/// <summary>Ann finds Bob in find mode and follows him: back on her list Bob is there, and stored as her friend.</summary>
+		[Fact]
+		public void FollowingAFriendChangesTheFriendsList ()
+		{
+			StartServer ();
+			string bob = SignUp ("Bob");
+			app.Logout ();
+			SignUp ("Ann");
+			var device = NewDevice ();
+			device.Launch ("FriendsScreenActivity");
+			device.Wait (500);
+			Assert.DoesNotContain ("Bob Runner", device.Screen ());
+
+			device.Tap ("addFriendButton");
+			device.Type ("friendSearchBar", "bob");
+			device.Wait (2500);
+			Assert.Contains ("Bob Runner", device.Screen ());
+			device.Tap ("AddFriendIcon");
+			device.Wait (1000);
+			device.Tap ("OK");
+			device.Tap ("backFromFriendsButton");
+			device.Wait (1500);
+
+			Assert.Contains ("Bob Runner", device.Screen ());
+			Assert.Contains (app.GetLocalFriends (), f => f.UserId == bob);
+		}
+
+		/// <summary>Reports today's steps and meters as the app's web sync does.</summary>
+		void Report (int steps, int meters)
+		{
+			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds ();
+			var body = new DailyActivitiesLogBody (app.UserSession.AccessToken, "sw");
+			body.steps.Add (new DailyActivitiesLogBody.Steps { steps = steps, startTime = now, endTime = now });
+			body.distance.Add (new DailyActivitiesLogBody.Distance { amount = meters, startTime = now, endTime = now });
+			Assert.True (TestApp.Wait<FenrevioResponse> (cb => new DailyActivityLogRequest (body).Execute (cb)).success);
+		}
+
+		/// <summary>Bob leads Ann in steps, Ann leads in distance: the filter's "Most Distance" puts Ann first.</summary>
+		[Fact]
+		public void TheLeaderboardFilterPicksTheRowsItNames ()
+		{
+			StartServer ();
+			string bob = SignUp ("Bob");
+			Report (9000, 3000);
+			app.Logout ();
+			SignUp ("Ann");
+			Report (4000, 7000);
+			Assert.True (TestApp.Wait<FenrevioResponse> (cb => new UserFollowRequest (app.UserSession.AccessToken, bob, UserFollowActionTypes.FOLLOW).Execute (cb)).success);
+			var device = NewDevice ();
+			device.Launch ("LeaderboardScreenActivity");
+			device.Wait (1500);
+			Assert.Matches ("(?s)Bob Runner.*9,000 STEPS.*Ann Runner.*4,000 STEPS", device.Screen ());
+
+			device.Tap ("Breadcrumb_Filter");
+			device.Tap ("Most Distance");
+			device.Tap ("Breadcrumb_Filter");
+			Assert.Matches ("(?s)Ann Runner.*MILES.*Bob Runner.*MILES", device.Screen ());
+		}
+
+		/// <summary>The vibration switch turned off in Settings > Advanced: on leaving the screen the band's system settings have the vibrator off.</summary>
+		[Fact]
+		public void AnAdvancedSettingSavedReachesTheBand ()
+		{
+			StartServer ();
+			SignUp ("Cy");
+			var band = TestApp.LoadBand ();
+			CrossPrefs.putString (FitnessBandService.BLUETOOTH_IDENTIFIER, band.Address);
+			CrossPrefs.putString (PrefConsts.CONNECTED_DEVICE_TYPE, "link");
+			BandSyncTests.WaitFor ("BLE_DEVICE_CONNECTED", () => app.FitnessBandConnection.AutoConnect ());
+			var device = NewDevice ();
+			device.Launch ("SettingsScreenActivity");
+			device.Tap ("Advanced");
+			device.Wait (1000);
+			Assert.NotEqual (0, band.SystemSettings [2] & 0x04);    // vibrator bit
+
+			device.Tap ("Vibration");
+			device.Back ();
+
+			Assert.True (System.Threading.SpinWait.SpinUntil (() => (band.SystemSettings [2] & 0x04) == 0, 20000), device.Screen ());
+		}
+
+		/// <summary>The billing stand-in answers unpaid: setup and the (empty) inventory succeed, a purchase fails.</summary>
+		[Fact]
+		public void APurchaseOnTheBillingStandInEndsUnpaid ()
+		{
+			var device = NewDevice ();
+			device.Launch ("FitnessBandAndroid.InAppPurchaseScreen");
+			device.Wait (500);
+			Assert.Contains ("Inventory Queried\\nresult: IabResult: Inventory refresh successful", device.Screen ());
+
+			device.Tap ("purchaseTestButton");
+			Assert.Contains ("Purchased Item\\nresult: IabResult: Unable to buy item", device.Screen ());
+		}
+	}
+}
