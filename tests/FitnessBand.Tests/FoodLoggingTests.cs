@@ -17,7 +17,7 @@ namespace FitnessBand.Tests
 	public class FoodLoggingTests
 	{
 		[Fact]
-		public async Task ASearchedFoodLoggedForBreakfastLandsInTheDatabaseAsBreakfast ()
+		public void ASearchedFoodLoggedForBreakfastLandsInTheDatabaseAsBreakfast ()
 		{
 			TestApp.Init ();
 			var probe = new TcpListener (IPAddress.Loopback, 0);
@@ -50,9 +50,8 @@ namespace FitnessBand.Tests
 				Until (device, () => app.FitnessBandDataManager.GetUnsyncedCalorieConsumeItems (app.UserSession.UserId).Count == 0);   // food/log took it
 				Assert.Empty (device.UiErrors);
 			} finally {
-				app.Logout ();
+				TestApp.SignOutOnceIdle ();    // the server stays up: the app may still be talking to it
 				CrossPrefs.putString ("api:baseUrl", loopback);
-				await server.StopAsync ();
 			}
 		}
 

@@ -47,7 +47,7 @@ namespace FitnessBand.Tests
 				Assert.Equal (band.Address, app.FitnessBandConnection.SavedDeviceIdentifier ());
 				Assert.Equal ("link", CrossPrefs.getString (PrefConsts.CONNECTED_DEVICE_TYPE));
 			} finally {
-				StartTests.SignOutOnceIdle ();
+				TestApp.SignOutOnceIdle ();
 				CrossPrefs.putString ("api:baseUrl", loopback);
 			}
 		}

@@ -32,19 +32,10 @@ namespace FitnessBand.Tests
 			return new Device (Android.Content.Context.DataDirectory);
 		}
 
-		/// <summary>Closes the screens still up (a resumed one would sign the next test's user out on a 401).</summary>
-		static void CloseScreens ()
-		{
-			Android.OS.Looper.Run (() => {
-				foreach (var activity in Android.App.ActivityStack.Activities.Reverse ().ToList ())
-					activity.Finish ();
-			});
-		}
-
 		/// <summary>A fresh web-service stand-in in-process, the app pointed at it and signed out, no screen up.</summary>
 		void StartServer ()
 		{
-			CloseScreens ();
+			TestApp.CloseScreens ();
 			var probe = new TcpListener (IPAddress.Loopback, 0);
 			probe.Start ();
 			string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
@@ -67,12 +58,12 @@ namespace FitnessBand.Tests
 
 		public void Dispose ()
 		{
-			CloseScreens ();
-			if (server == null)
+			if (server == null) {
+				TestApp.CloseScreens ();
 				return;
-			app.Logout ();
+			}
+			TestApp.SignOutOnceIdle ();    // the server stays up: the app may still be talking to it
 			CrossPrefs.putString ("api:baseUrl", loopback);
-			server.StopAsync ().Wait ();
 		}
 
 		/// <summary>Ann finds Bob in find mode and follows him: back on her list Bob is there, and stored as her friend.</summary>

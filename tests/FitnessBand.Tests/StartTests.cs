@@ -35,22 +35,15 @@ namespace FitnessBand.Tests
 		{
 			TestApp.Init ();
 			CrossPrefs.putString ("api:baseUrl", Url);
-			SignOutOnceIdle ();
+			TestApp.SignOutOnceIdle ();
 		}
 
 		public void Dispose ()
 		{
-			SignOutOnceIdle ();
+			TestApp.SignOutOnceIdle ();
 			CrossPrefs.putString ("api:baseUrl", TestApp.Server.Url);
 		}
 
-		/// <summary>Signs out once the user details the start asked for have come (signing out under way would leave the app's chain without a user).</summary>
-		internal static void SignOutOnceIdle ()
-		{
-			var inProgress = typeof (SyncingLayer).GetField ("isUserDetailsInProgress", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-			SpinWait.SpinUntil (() => !(bool)inProgress.GetValue (SyncingLayer.Instance), 20000);
-			SyncingLayer.Instance.Logout ();
-		}
 
 		/// <summary>The app started as the launcher starts it, its web service at baseUrl.</summary>
 		internal static Device Launch (string baseUrl)

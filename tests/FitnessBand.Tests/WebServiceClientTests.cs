@@ -71,6 +71,7 @@ namespace FitnessBand.Tests
 		/// </summary>
 		public static Android.Bluetooth.SimulatedBand LoadBand ()
 		{
+			CloseScreens ();
 			if (Android.App.Application.Context == null)
 				new Android.App.Application ();
 			var service = FitnessBandCore.SyncingLayer.Instance.FitnessBandConnection;
@@ -90,6 +91,24 @@ namespace FitnessBand.Tests
 			if (!SpinWait.SpinUntil (() => syncState.SyncState == FitnessBandCore.SyncState.None, 20000))
 				MessageManager.SendMessage ("SyncCancelled", null);
 			return Android.Bluetooth.SimulatedBand.Load (BandLinkTests.SampleBand ());
+		}
+
+		/// <summary>Closes the screens an earlier test left up, as closing the app does (a resumed one goes on syncing, or signs the next user out on a 401).</summary>
+		public static void CloseScreens ()
+		{
+			Android.OS.Looper.Run (() => {
+				foreach (var activity in Android.App.ActivityStack.Activities.Reverse ().ToList ())
+					activity.Finish ();
+			});
+		}
+
+		/// <summary>Closes the screens and signs out once the user details a start asked for have come (signing out under way would leave the app's chain without a user).</summary>
+		public static void SignOutOnceIdle ()
+		{
+			CloseScreens ();
+			var inProgress = typeof (FitnessBandCore.SyncingLayer).GetField ("isUserDetailsInProgress", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+			SpinWait.SpinUntil (() => !(bool)inProgress.GetValue (FitnessBandCore.SyncingLayer.Instance), 20000);
+			FitnessBandCore.SyncingLayer.Instance.Logout ();
 		}
 
 		public static T Wait<T> (Action<Action<T>> start, int millis = 10000) where T : class
