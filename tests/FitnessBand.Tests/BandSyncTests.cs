@@ -117,7 +117,7 @@ namespace FitnessBand.Tests
 			var syncer = new FitnessBandSyncer (layer.FitnessBandConnection, layer, DateTime.Now);
 			using (var ended = new ManualResetEventSlim ()) {
 				layer.FitnessBandConnection.RequestCurrentCalorieData ((caloriesIn, caloriesOut, distance, steps, bpm) => { }, ended.Set, false, false, syncer);
-				Assert.True (ended.Wait (60000));
+				Assert.True (ended.Wait (120000));    // a request queued before it times out first
 			}
 			Assert.True (syncer.IsSyncCancelled);
 		}
