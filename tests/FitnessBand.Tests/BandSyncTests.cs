@@ -39,7 +39,7 @@ namespace FitnessBand.Tests
 			return band;
 		}
 
-		internal static object WaitFor (string message, Action start, int millis = 60000)
+		public static object WaitFor (string message, Action start, int millis = 60000)
 		{
 			object got = null;
 			var listener = new object ();
@@ -113,11 +113,15 @@ namespace FitnessBand.Tests
 			layer.UserSession.AccessToken = "";
 			WaitFor ("BLE_DEVICE_CONNECTED", () => layer.FitnessBandConnection.AutoConnect ());
 			layer.UserSession.AccessToken = "token";
+			using (var answered = new ManualResetEventSlim ()) {    // what the new link queued first is done once a request is answered
+				layer.FitnessBandConnection.RequestCurrentCalorieData ((caloriesIn, caloriesOut, distance, steps, bpm) => answered.Set (), null, false, false);
+				Assert.True (answered.Wait (60000));
+			}
 			band.Silent = true;
 			var syncer = new FitnessBandSyncer (layer.FitnessBandConnection, layer, DateTime.Now);
 			using (var ended = new ManualResetEventSlim ()) {
 				layer.FitnessBandConnection.RequestCurrentCalorieData ((caloriesIn, caloriesOut, distance, steps, bpm) => { }, ended.Set, false, false, syncer);
-				Assert.True (ended.Wait (120000));    // a request queued before it times out first
+				Assert.True (ended.Wait (60000));
 			}
 			Assert.True (syncer.IsSyncCancelled);
 		}

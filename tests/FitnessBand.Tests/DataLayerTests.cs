@@ -33,7 +33,7 @@ namespace FitnessBand.Tests
 		}
 
 		/// <summary>A day as the band hands it: hour i holds steps + i, meters + i and calories + i.</summary>
-		internal static DailyData BandDay (DateTime date, int steps, int meters, int calories)
+		public static DailyData BandDay (DateTime date, int steps, int meters, int calories)
 		{
 			var day = new DailyData (date) { Step = 24 * steps + 276, Distance = 24 * meters + 276, CaloriesBurned = 24 * calories + 276 };
 			for (int i = 0; i < 24; i++)
