@@ -20,6 +20,7 @@ namespace FitnessBand.Tests
 			TestApp.Server.Answer = r => (200, "{}");
 			if (Android.App.Application.Context == null)
 				new Android.App.Application ();
+			TestApp.SignOutOnceIdle ();    // no earlier sign-in's chain signs this user out mid-sync
 			var band = TestApp.LoadBand ();
 			if (classic) {
 				band.Model = "classic";

@@ -14,7 +14,7 @@ namespace FitnessBand.Tests
 	public class FenrevioServerTests
 	{
 		[Fact]
-		public async Task AnAccountMadeThroughTheAppSignsInWithItsPasswordOnly ()
+		public void AnAccountMadeThroughTheAppSignsInWithItsPasswordOnly ()
 		{
 			TestApp.Init ();
 			var probe = new TcpListener (IPAddress.Loopback, 0);
@@ -57,9 +57,8 @@ namespace FitnessBand.Tests
 				Assert.Null (TestApp.Wait<AuthResponse> (cb => app.LoginUser ("ann.runner", "wrong", cb), 30000));
 				Assert.Empty (app.UserSession.AccessToken);
 			} finally {
-				app.Logout ();
+				TestApp.SignOutOnceIdle ();    // the server stays up: the app may still be talking to it
 				CrossPrefs.putString ("api:baseUrl", loopback);
-				await server.StopAsync ();
 			}
 		}
 	}
