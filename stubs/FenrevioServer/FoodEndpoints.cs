@@ -27,21 +27,13 @@ namespace FenrevioServer
 {
 	public static partial class Server
 	{
-		static void MapFood (WebApplication app, Store store)
+		static void MapFood (WebApplication app, Store store, Func<HttpRequest, UserRow> caller)
 		{
 			store.LoadFoods (Path.Combine (AppContext.BaseDirectory, "foods.json"));
 
-			IResult Unauthorized () => Results.Text ("Unauthorized", "text/plain", statusCode: 401);
-			IResult Error (int status, string error) => Results.Json (new { success = false, error }, statusCode: status);
-			UserRow Caller (HttpRequest request)
-			{
-				string header = request.Headers.Authorization.ToString ();
-				string token = header.StartsWith ("Bearer ", StringComparison.OrdinalIgnoreCase) ? header.Substring (7).Trim () : request.Query ["access_token"].ToString ();
-				return store.UserOfAccessToken (token);
-			}
 
 			app.MapGet ("food/search", (HttpRequest request) => {
-				if (Caller (request) == null)
+				if (caller (request) == null)
 					return Unauthorized ();
 				var foods = store.SearchFoods (request.Query ["term"]);
 				var found = foods.Select (f => (JsonNode)new JsonObject {
@@ -57,7 +49,7 @@ namespace FenrevioServer
 			});
 
 			app.MapGet ("food/full/{foodId}", (string foodId, HttpRequest request) => {
-				if (Caller (request) == null)
+				if (caller (request) == null)
 					return Unauthorized ();
 				var food = store.FindFood (foodId);
 				if (food == null)
@@ -72,7 +64,7 @@ namespace FenrevioServer
 			});
 
 			app.MapGet ("food/log", (HttpRequest request) => {
-				var user = Caller (request);
+				var user = caller (request);
 				if (user == null)
 					return Unauthorized ();
 				var q = request.Query;

@@ -48,6 +48,10 @@ namespace FenrevioServer
 		/// <summary>The user's parts that user/update keeps, as the app sends them.</summary>
 		static readonly string[] ProfileParts = { "personal", "health", "privacy", "calendar", "account", "sharing", "fitnessBand" };
 
+		/// <summary>The answers every endpoint file gives: an unknown or expired token, and a refusal with its reason.</summary>
+		static IResult Unauthorized () => Results.Text ("Unauthorized", "text/plain", statusCode: 401);
+		static IResult Error (int status, string error) => Results.Json (new { success = false, error }, statusCode: status);
+
 		public static WebApplication Build (string[] args)
 		{
 			var builder = WebApplication.CreateBuilder (args);
@@ -55,10 +59,6 @@ namespace FenrevioServer
 			var store = new Store (builder.Configuration ["db"] ?? Path.Combine (Directory.GetCurrentDirectory (), "fenrevio.db"));
 			long tokenLifetime = long.TryParse (builder.Configuration ["tokenLifetime"], out var seconds) ? seconds : 3600;
 			var app = builder.Build ();
-			MapFood (app, store);
-
-			IResult Unauthorized () => Results.Text ("Unauthorized", "text/plain", statusCode: 401);
-			IResult Error (int status, string error) => Results.Json (new { success = false, error }, statusCode: status);
 			UserRow Caller (HttpRequest request)
 			{
 				string header = request.Headers.Authorization.ToString ();
@@ -169,6 +169,7 @@ namespace FenrevioServer
 				return Results.Json (new JsonObject { ["success"] = true, ["docs"] = new JsonArray (docs.ToArray ()) });
 			});
 
+			MapFood (app, store, Caller);
 			MapSocial (app, store, Caller);
 			return app;
 		}

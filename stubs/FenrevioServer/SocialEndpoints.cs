@@ -29,9 +29,6 @@ namespace FenrevioServer
 
 		static void MapSocial (WebApplication app, Store store, Func<HttpRequest, UserRow> caller)
 		{
-			IResult Unauthorized () => Results.Text ("Unauthorized", "text/plain", statusCode: 401);
-			IResult Error (int status, string error) => Results.Json (new { success = false, error }, statusCode: status);
-
 			app.MapGet ("user/lookup", (HttpRequest request) => {
 				var user = caller (request);
 				if (user == null)
