@@ -381,7 +381,7 @@ namespace Android.Widget
 		protected IAdapter RawAdapter { get; private set; }
 		public int Count { get { return RawAdapter?.Count ?? 0; } }
 
-		/// <summary>Shows the adapter's items, and again each time it tells that they changed (a new adapter gets no old views back, as on Android).</summary>
+		/// <summary>Shows the adapter's items, and again after it tells that they changed (a new adapter gets no old views back, as on Android).</summary>
 		protected void SetRawAdapter (IAdapter value)
 		{
 			if (RawAdapter is BaseAdapter old)
@@ -390,10 +390,22 @@ namespace Android.Widget
 			RawAdapter = value;
 			if (RawAdapter is BaseAdapter now)
 				now.DataSetChanged += Refresh;
-			Refresh (this, EventArgs.Empty);
+			OnDataChanged ();
 		}
 
-		void Refresh (object sender, EventArgs e) { OnDataChanged (); }
+		bool refreshPosted;
+
+		/// <summary>The adapter told its items changed: as Android does, the rows are made again on the UI thread's next turn (once for several tellings), not inside the telling.</summary>
+		void Refresh (object sender, EventArgs e)
+		{
+			if (refreshPosted)
+				return;
+			refreshPosted = true;
+			Post (() => {
+				refreshPosted = false;
+				OnDataChanged ();
+			});
+		}
 
 		/// <summary>A view per item (views no longer shown are offered back to the adapter).</summary>
 		protected virtual void OnDataChanged ()
