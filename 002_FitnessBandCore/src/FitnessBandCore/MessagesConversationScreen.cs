@@ -34,7 +34,7 @@ namespace FitnessBandCore
 		public RelativeLayout ContentView{get;set;}
 		public View ViewToTranslate{get;set;}
 
-		Thread updateChecker;
+		CancellationTokenSource updateChecker;
 		MessagesConversationListAdapter adapter;
 
 		#region UI Objects
@@ -139,21 +139,23 @@ namespace FitnessBandCore
 		{
 			base.OnAppear (animated);
 			checkForMessagesUpdates = true;
-			updateChecker = new Thread (() => {
+			// .NET cannot abort a thread: the checker waits on a token that OnDisappear cancels.
+			CancellationTokenSource cancel = updateChecker = new CancellationTokenSource ();
+			new Thread (() => {
 				while(checkForMessagesUpdates)
 				{
-					Thread.Sleep(30000);
+					if (cancel.Token.WaitHandle.WaitOne (30000))
+						return;
 					BusinessLayer.GetConversation(conversationId, NewMessageRecieved);
 				}
-			});
-			updateChecker.Start ();
+			}).Start ();
 		}
 
 		protected override void OnDisappear (bool animated)
 		{
 			base.OnDisappear (animated);
 			checkForMessagesUpdates = false;
-			updateChecker.Abort ();
+			updateChecker.Cancel ();
 		}
 
 		const int MaxMessageLength = 28;
