@@ -1,5 +1,6 @@
 // The right drawer: the signed-in user's notifications from the database, newest first, each row
-// its title and message. UnviewedCount is how many are not yet viewed; tapping a row marks it viewed.
+// its title and message. UnviewedCount is how many are not yet viewed; tapping a row marks it viewed,
+// on the web service too for one that came from there.
 // It reloads when the app hears of new notifications and asks the web for them as it appears.
 using System.Collections.Generic;
 using System.Linq;
@@ -54,6 +55,8 @@ namespace FitnessBandAndroid
 				return;
 			item.HasBeenViewed = true;
 			BusinessLayer.SaveNotification(item);
+			if (item.WebId != null)
+				new NotificationsViewedRequest(BusinessLayer.UserSession.AccessToken, new List<string> { item.WebId }).Execute(null);
 			BusinessLayer.UpdateNoteCount(adapter.Items);
 			Reload();
 		}
