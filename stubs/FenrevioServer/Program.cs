@@ -13,6 +13,8 @@
  *   POST v1/user_logs           {time, type, value};  GET v1/user_logs ?before&after&type, newest first
  *   GET  user/equipment/get-create ?userId&softwareNumber&id
  *   GET  notifications/unviewed ?access_token
+ * The user's followRequests, followers, pendingFollowing and following come from the follows kept
+ * (SocialEndpoints); messages and comments are in MessageEndpoints, the news feed in FeedEndpoints.
  * Authorised endpoints take the token as the app sends it (Bearer header, else access_token in the
  * query); a token unknown or expired answers 401 with the body "Unauthorized", the word on which
  * BaseRestRequest renews the user's token and runs the request again.
@@ -171,6 +173,8 @@ namespace FenrevioServer
 
 			MapFood (app, store, Caller);
 			MapSocial (app, store, Caller);
+			MapMessages (app, store, Caller);
+			MapFeed (app, store, Caller);
 			return app;
 		}
 
@@ -200,8 +204,13 @@ namespace FenrevioServer
 			json ["created"] = user.Created;
 			json ["login"] = new JsonObject { ["type"] = "fenrevio", ["fenrevio"] = new JsonObject { ["email"] = user.Email, ["username"] = user.Username } };
 			json ["equipment"] = new JsonArray (store.Equipment (user.Id).Select (e => (JsonNode)JsonValue.Create (e.Id)).ToArray ());
-			foreach (var list in new[] { "linkedUsers", "followRequests", "followers", "pendingFollowing", "following" })
-				json [list] = new JsonArray ();
+			json ["linkedUsers"] = new JsonArray ();
+			var follows = store.Follows (user.Id);
+			JsonArray Ids (IEnumerable<string> ids) => new JsonArray (ids.Select (id => (JsonNode)id).ToArray ());
+			json ["followRequests"] = Ids (follows.Where (f => f.FolloweeId == user.Id && f.Pending).Select (f => f.FollowerId));
+			json ["followers"] = Ids (follows.Where (f => f.FolloweeId == user.Id && !f.Pending).Select (f => f.FollowerId));
+			json ["pendingFollowing"] = Ids (follows.Where (f => f.FollowerId == user.Id && f.Pending).Select (f => f.FolloweeId));
+			json ["following"] = Ids (follows.Where (f => f.FollowerId == user.Id && !f.Pending).Select (f => f.FolloweeId));
 			return json;
 		}
 

@@ -91,6 +91,15 @@ namespace FenrevioServer
 			}
 		}
 
+		/// <summary>The follows the user takes part in, as follower or as the one followed, pending ones too.</summary>
+		public List<FollowRow> Follows (string userId)
+		{
+			lock (gate) {
+				SocialTables ();
+				return db.Query<FollowRow> ("SELECT * FROM follows WHERE FollowerId = ? OR FolloweeId = ?", userId, userId);
+			}
+		}
+
 		/// <summary>Keeps a reported amount; a second report of the same category and start replaces the first.</summary>
 		public void ReportActivity (string userId, string category, double amount, long startTime)
 		{
