@@ -3,12 +3,14 @@
 // resource table, makes the [Application] class and runs its OnCreate, starts the launcher activity
 // ([Activity(MainLauncher = true)]) or another one, and then acts as the user: it reads the screen
 // (the top activity's visible views, dialogs, the latest toast, the last intent sent to another
-// app) and taps, types, presses enter, picks list rows, turns number pickers, presses back, picks
-// menu items, starts activities and waits. Everything it does runs on the stand-in's one UI thread
-// (Looper.Run): the host's own thread when it made itself the UI thread (Looper.PrepareMainLooper,
-// as Program does: posted work then runs only in the device's acts and waits), else the looper's
-// thread (as in tests). Before each act it lets the work due there run, and after it the work that
-// the act posted. Program maps typed commands to it; tests drive it directly.
+// app) and taps, types, presses enter, picks list rows, turns number pickers, pulls a view down,
+// swipes a list row, presses back, picks menu items, starts activities and waits (a finger's
+// stroke goes through the views' own touch handling, as Android sends it). Everything it does runs
+// on the stand-in's one UI thread (Looper.Run): the host's own thread when it made itself the UI
+// thread (Looper.PrepareMainLooper, as Program does: posted work then runs only in the device's acts
+// and waits), else the looper's thread (as in tests). Before each act it lets the work due there
+// run, and after it the work that the act posted. Program maps typed commands to it; tests drive it
+// directly.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -401,7 +403,7 @@ namespace AndroidHost
 				for (var v = view; v != null; v = v.Parent as View) {
 					if (v.Parent is AdapterView list && !(v is AdapterView)) {
 						int position = list.IndexOfChild (v);
-						if (v.PerformClick () || list.PerformItemClick (v, position, ItemId (list, position)))
+						if (Touch (v) || v.PerformClick () || list.PerformItemClick (v, position, ItemId (list, position)))
 							return;
 						continue;
 					}
@@ -442,7 +444,7 @@ namespace AndroidHost
 			});
 		}
 
-		/// <summary>Clicks row n (from 0) of the visible list with that id name.</summary>
+		/// <summary>Taps row n (from 0) of the visible list with that id name: the row's touch listener, else the list's item click, else the row's click.</summary>
 		public void Row (string listId, int n)
 		{
 			OnUi (() => {
@@ -451,7 +453,7 @@ namespace AndroidHost
 					?? throw new ArgumentException ("No visible list " + listId);
 				if (n < 0 || n >= list.ChildCount)
 					throw new ArgumentException (listId + " has " + list.ChildCount + " rows");
-				if (!list.PerformItemClick (list.GetChildAt (n), n, ItemId (list, n)) && !list.GetChildAt (n).PerformClick ())
+				if (!Touch (list.GetChildAt (n)) && !list.PerformItemClick (list.GetChildAt (n), n, ItemId (list, n)) && !list.GetChildAt (n).PerformClick ())
 					throw new InvalidOperationException ("Nothing answers a tap on row " + n + " of " + listId);
 			});
 		}
@@ -465,6 +467,106 @@ namespace AndroidHost
 				int i = Array.FindIndex (Entries (picker), e => string.Equals (e.Trim (), text.Trim (), StringComparison.OrdinalIgnoreCase));
 				picker.Value = picker.MinValue + (i >= 0 ? i : throw new ArgumentException ("Number picker " + n + " has no " + text));
 			});
+		}
+
+		/// <summary>
+		/// Pulls the visible view with that id name (or text) down, as a finger does: put on it near
+		/// its top, drawn half the screen down in small steps, lifted.
+		/// </summary>
+		public void Pull (string idOrText)
+		{
+			OnUi (() => {
+				NoDialog ();
+				var view = FindOnUi (idOrText);
+				Place (view);
+				float height = Current.WindowManager.DefaultDisplay.Height;
+				var points = Enumerable.Range (0, 26).Select (i => (view.Width / 2f, height * (0.05f + 0.02f * i))).ToArray ();
+				if (!Stroke (view, points))
+					throw new InvalidOperationException ("Nothing answers a pull on " + idOrText);
+			});
+		}
+
+		/// <summary>
+		/// Swipes row n (from 0) of the visible list with that id name to the left (or to the right),
+		/// as a finger does: put on the row, drawn most of the way across it in small steps, lifted.
+		/// </summary>
+		public void Swipe (string listId, int n, bool right = false)
+		{
+			OnUi (() => {
+				NoDialog ();
+				var list = Visible ().OfType<AdapterView> ().FirstOrDefault (v => IdName (v.Id) == listId)
+					?? throw new ArgumentException ("No visible list " + listId);
+				if (n < 0 || n >= list.ChildCount)
+					throw new ArgumentException (listId + " has " + list.ChildCount + " rows");
+				var row = list.GetChildAt (n);
+				Place (row);
+				var points = Enumerable.Range (0, 11).Select (i => (row.Width * (right ? 0.1f + 0.08f * i : 0.9f - 0.08f * i), row.Height / 2f)).ToArray ();
+				if (!Stroke (row, points))
+					throw new InvalidOperationException ("Nothing answers a swipe on row " + n + " of " + listId);
+			});
+		}
+
+		/// <summary>
+		/// Gives the view and its parents a place on the screen where they have none (the stand-in lays
+		/// out nothing), as a phone's layout would: a view fills its parent (the top one the screen), a
+		/// list's rows stand one under the other, a tenth of the list high.
+		/// </summary>
+		void Place (View view)
+		{
+			var parent = view.Parent as View;
+			if (parent != null)
+				Place (parent);
+			if (view.Width > 0 || view.Height > 0)
+				return;
+			var display = Current.WindowManager.DefaultDisplay;
+			if (parent is AdapterView list) {
+				int row = list.Height / 10, i = list.IndexOfChild (view);
+				view.Layout (0, i * row, list.Width, (i + 1) * row);
+			} else
+				view.Layout (0, 0, parent?.Width ?? display.Width, parent?.Height ?? display.Height);
+		}
+
+		/// <summary>
+		/// A finger put on the view at the first point (in the view's own coordinates), moved through the
+		/// others and lifted at the last, each event sent as Android sends it: every group from the root
+		/// down may take it (OnInterceptTouchEvent; the view that had the stroke then gets a cancel), else
+		/// the view that took the first event gets it; the first goes to the view, then, while none takes
+		/// it, to its parents in turn. False if none takes the first.
+		/// </summary>
+		static bool Stroke (View view, (float X, float Y)[] points)
+		{
+			var path = new List<View> ();
+			for (var v = view; v != null; v = v.Parent as View)
+				path.Insert (0, v);
+			// the point in the coordinates of the view at k on the path
+			MotionEvent At (int k, MotionEventActions action, (float X, float Y) p)
+			{
+				for (int i = path.Count - 1; i > k; i--) {
+					p.X += path [i].Left - path [i - 1].ScrollX;
+					p.Y += path [i].Top - path [i - 1].ScrollY;
+				}
+				return new MotionEvent (action, p.X, p.Y);
+			}
+			int target = -1;
+			for (int n = 0; n < points.Length; n++) {
+				var action = n == 0 ? MotionEventActions.Down : n == points.Length - 1 ? MotionEventActions.Up : MotionEventActions.Move;
+				int taker = -1;
+				for (int k = 0; k < (n == 0 ? path.Count - 1 : target) && taker < 0; k++)
+					if (path [k] is ViewGroup group && group.OnInterceptTouchEvent (At (k, action, points [n])))
+						taker = k;
+				if (n == 0) {
+					for (target = taker >= 0 ? taker : path.Count - 1; target >= 0; target--)
+						if (path [target].DispatchTouchEvent (At (target, action, points [n])))
+							break;
+					if (target < 0)
+						return false;
+				} else if (taker >= 0) {
+					path [target].DispatchTouchEvent (At (target, MotionEventActions.Cancel, points [n]));
+					target = taker;
+				} else
+					path [target].DispatchTouchEvent (At (target, action, points [n]));
+			}
+			return true;
 		}
 
 		/// <summary>A number picker's entries: its displayed values, else its numbers.</summary>

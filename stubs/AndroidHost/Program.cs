@@ -4,8 +4,9 @@
 // (a shared preference preset; repeatable), --band FILE (a simulated band in range), --activity
 // Full.Class.Name (start that activity instead of the launcher one).
 // Commands: screen, tap ID|TEXT, type ID TEXT, enter ID (the enter key in that field), row LISTID N,
-// pick N TEXT (number picker N turned to TEXT), back, menu TITLE (home: the action bar's home
-// button), start CLASS, wait MS, quit.
+// pick N TEXT (number picker N turned to TEXT; a date or time picker's wheels are number pickers),
+// pull ID|TEXT (a finger drags that view down), swipe LISTID N [right] (row N swiped left, or
+// right), back, menu TITLE (home: the action bar's home button), start CLASS, wait MS, quit.
 using System;
 using System.Collections.Generic;
 
@@ -14,7 +15,7 @@ namespace AndroidHost
 	public static class Program
 	{
 		const string Usage = "usage: AndroidHost [--data DIR] [--pref key=value]... [--band FILE] [--activity Full.Class.Name]\n"
-			+ "commands: screen | tap ID|TEXT | type ID TEXT | enter ID | row LISTID N | pick N TEXT | back | menu TITLE | start CLASS | wait MS | quit";
+			+ "commands: screen | tap ID|TEXT | type ID TEXT | enter ID | row LISTID N | pick N TEXT | pull ID|TEXT | swipe LISTID N [right] | back | menu TITLE | start CLASS | wait MS | quit";
 
 		public static int Main (string[] args)
 		{
@@ -109,6 +110,16 @@ namespace AndroidHost
 					if (parts.Length != 2 || !int.TryParse (parts [0], out var n))
 						throw new ArgumentException ("pick N TEXT");
 					device.Pick (n, parts [1]);
+					break;
+				}
+			case "pull":
+				device.Pull (Required (rest, "pull ID|TEXT"));
+				break;
+			case "swipe": {
+					var parts = Required (rest, "swipe LISTID N [right]").Split (' ', StringSplitOptions.RemoveEmptyEntries);
+					if (parts.Length < 2 || parts.Length > 3 || !int.TryParse (parts [1], out var n) || (parts.Length == 3 && parts [2] != "right"))
+						throw new ArgumentException ("swipe LISTID N [right]");
+					device.Swipe (parts [0], n, parts.Length == 3);
 					break;
 				}
 			case "back":

@@ -165,6 +165,15 @@ namespace FitnessBandAndroid
 
 		public override bool OnInterceptTouchEvent(MotionEvent ev)
 		{
+			Follow(ev);
+			return swiping || base.OnInterceptTouchEvent(ev);
+		}
+
+		/// <summary>
+		/// Follows a touch: where it went down, and whether it moved far enough sideways to be a swipe.
+		/// </summary>
+		void Follow(MotionEvent ev)
+		{
 			switch (ev.Action)
 			{
 				case MotionEventActions.Down:
@@ -178,11 +187,12 @@ namespace FitnessBandAndroid
 						swiping = true;
 					break;
 			}
-			return swiping || base.OnInterceptTouchEvent(ev);
 		}
 
 		public override bool OnTouchEvent(MotionEvent ev)
 		{
+			// A touch that no row took comes here without passing OnInterceptTouchEvent.
+			Follow(ev);
 			if (ev.Action == MotionEventActions.Up && swiping)
 			{
 				swiping = false;

@@ -473,6 +473,9 @@ namespace Android.Widget
 		/// <summary>Nothing scrolls on screen: the rows stay as they are.</summary>
 		public void SmoothScrollToPosition (int position) { }
 
+		/// <summary>A list takes a finger put on it that no row took (to follow it); a row's click comes from the host's row and tap.</summary>
+		public override bool OnTouchEvent (MotionEvent e) { return e.Action == MotionEventActions.Down; }
+
 		public override bool PerformItemClick (View view, int position, long id)
 		{
 			if (Adapter is BaseAdapter b && !b.IsEnabled (position))
