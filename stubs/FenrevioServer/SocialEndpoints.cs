@@ -5,7 +5,8 @@
  *   GET  user/follow     ?userId&action (follow|unfollow|approve|ignore|remove)&access_token
  *   GET  user/following  ?access_token: the users the caller follows (UserFollowingResponse)
  *   POST activities/daily/report, activities/daily/update: a DailyActivitiesLogBody; keeps its steps,
- *                        distance (meters) and calories burned and consumed
+ *                        distance (meters), calories burned and consumed, sleep, heart rate and active
+ *                        time (activities/daily/get, ActivityEndpoints, gives them back)
  *   GET  user/profile/{size}/{userId}: redirects to the user's picture; no pictures are uploaded
  *                        here, so every user has the default one (a grey dot, PNG)
  *   GET  activities/leaderboard ?access_token&options[daily]&options[allTime]&options[categories][]:
@@ -68,16 +69,21 @@ namespace FenrevioServer
 					var user = store.UserOfAccessToken (body?["access_token"]?.GetValue<string> ());
 					if (user == null)
 						return Unauthorized ();
-					void Keep (string list, string category, string amount, string time)
+					// a sleep has no amount, only its type; calories burned have their activity
+					void Keep (string list, string category, string amount, string time, string details = null)
 					{
 						foreach (var entry in body [list] as JsonArray ?? new JsonArray ())
-							if (entry?[amount] != null && entry [time] != null)
-								store.ReportActivity (user.Id, category, entry [amount].GetValue<double> (), entry [time].GetValue<long> ());
+							if ((amount == null || entry?[amount] != null) && entry?[time] != null)
+								store.ReportActivity (user.Id, category, amount == null ? 0 : entry [amount].GetValue<double> (), entry [time].GetValue<long> (),
+								                      entry ["endTime"]?.GetValue<long> () ?? entry [time].GetValue<long> (), details == null ? "" : entry [details]?.ToString () ?? "");
 					}
 					Keep ("steps", "steps", "steps", "startTime");
 					Keep ("distance", "meters", "amount", "startTime");
-					Keep ("caloriesBurned", "caloriesBurned", "amount", "startTime");
+					Keep ("caloriesBurned", "caloriesBurned", "amount", "startTime", "activity");
 					Keep ("caloriesConsumed", "caloriesConsumed", "amount", "timeStamp");
+					Keep ("sleep", "sleep", null, "startTime", "type");
+					Keep ("heartRate", "heartRate", "heartRate", "startTime");
+					Keep ("active", "active", "activeTime", "startTime");
 					return Results.Json (new { success = true });
 				});
 

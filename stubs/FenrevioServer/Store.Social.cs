@@ -1,7 +1,8 @@
 /*
  * The web-service stand-in's social tables (SocialEndpoints): who follows whom (a follow waits for
  * approval when the followed user's privacy asks for it) and the activity the app reports for its
- * user (activities/daily/report and /update), which the leaderboard adds up.
+ * user (activities/daily/report and /update), which the leaderboard adds up and activities/daily/get
+ * gives back (ActivityEndpoints).
  */
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -24,11 +25,15 @@ namespace FenrevioServer
 	{
 		[PrimaryKey] public string Id { get; set; }
 		[Indexed] public string UserId { get; set; }
-		/// <summary>steps, meters, caloriesBurned or caloriesConsumed: the leaderboard's categories.</summary>
+		/// <summary>steps, meters, caloriesBurned or caloriesConsumed (the leaderboard's categories), sleep, heartRate or active.</summary>
 		public string Category { get; set; }
 		public double Amount { get; set; }
 		/// <summary>Unix milliseconds the amount starts at (a reading's time stamp).</summary>
 		public long StartTime { get; set; }
+		/// <summary>Unix milliseconds the amount ends at (a reading: its start).</summary>
+		public long EndTime { get; set; }
+		/// <summary>The kind within the category: a sleep's type (deep, light, awake), calories' activity; "" for none.</summary>
+		public string Details { get; set; }
 	}
 
 	public partial class Store
@@ -91,13 +96,13 @@ namespace FenrevioServer
 			}
 		}
 
-		/// <summary>Keeps a reported amount; a second report of the same category and start replaces the first.</summary>
-		public void ReportActivity (string userId, string category, double amount, long startTime)
+		/// <summary>Keeps a reported amount; a second report of the same category, kind and start replaces the first.</summary>
+		public void ReportActivity (string userId, string category, double amount, long startTime, long endTime, string details)
 		{
 			lock (gate) {
 				SocialTables ();
-				db.Execute ("DELETE FROM activity WHERE UserId = ? AND Category = ? AND StartTime = ?", userId, category, startTime);
-				db.Insert (new ActivityRow { Id = NewId (), UserId = userId, Category = category, Amount = amount, StartTime = startTime });
+				db.Execute ("DELETE FROM activity WHERE UserId = ? AND Category = ? AND StartTime = ? AND IFNULL(Details, '') = ?", userId, category, startTime, details);
+				db.Insert (new ActivityRow { Id = NewId (), UserId = userId, Category = category, Amount = amount, StartTime = startTime, EndTime = endTime, Details = details });
 			}
 		}
 

@@ -17,7 +17,7 @@ namespace FitnessBand.Tests
 		internal SimulatedBand SignedInWithSavedBand (bool classic = false)
 		{
 			TestApp.Init ();
-			TestApp.Server.Answer = r => (200, "{}");
+			TestApp.Server.Answer = r => (200, r.Url.AbsolutePath.EndsWith ("activities/daily/get") ? "{\"success\":true}" : "{}");    // a new user: no days on the web yet
 			if (Android.App.Application.Context == null)
 				new Android.App.Application ();
 			TestApp.SignOutOnceIdle ();    // no earlier sign-in's chain signs this user out mid-sync
@@ -34,7 +34,10 @@ namespace FitnessBand.Tests
 			layer.FitnessBandDataManager.DeleteUsers ();
 			layer.FitnessBandDataManager.SaveUser (layer.UserSession.User);
 			layer.hasCompletedSetup = true;
-			layer.FitnessBandDataManager.SaveWebSyncLog (new WebSyncLog { UserId = UserId, SyncFromWeb = true, SyncTime = DateTimeUtils.UnixTimeNow () });
+			// the user's first sync only fetches their days from the web service; the band is read from the next sync on
+			Assert.False (DailyActivitiesHelper.HasUserSyncedWeb ());
+			new FitnessBandSyncer (layer.FitnessBandConnection, layer, DateTime.Now).Sync ();
+			Assert.True (SpinWait.SpinUntil (DailyActivitiesHelper.HasUserSyncedWeb, 30000), "no initial web sync");
 			CrossPrefs.putString (FitnessBandService.BLUETOOTH_IDENTIFIER, band.Address);
 			CrossPrefs.putString (PrefConsts.CONNECTED_DEVICE_TYPE, classic ? "classic" : "link");
 			return band;
