@@ -114,13 +114,13 @@ namespace FitnessBandCore
 
 						switch (sleepCurr.sleepState) {
 						case (int)BleConnectionManager.WearableSleeps.Sleep.SleepStates.Asleep:
-							sleepItem.SetType (2);
+							sleepItem.SetType (0);
 							break;
 						case (int)BleConnectionManager.WearableSleeps.Sleep.SleepStates.Light:
 							sleepItem.SetType (1);
 							break;
 						case (int)BleConnectionManager.WearableSleeps.Sleep.SleepStates.Awake:
-							sleepItem.SetType (0);
+							sleepItem.SetType (2);
 							break;
 						default:
 							sleepItem.SetType (sleepCurr.sleepState);
