@@ -241,7 +241,7 @@ namespace AndroidHost
 			var drawers = group as Android.Support.V4.Widget.DrawerLayout;
 			for (int i = 0; i < group.ChildCount; i++) {
 				var child = group.GetChildAt (i);
-				if (child.Visibility != ViewStates.Visible)
+				if (child.Visibility != ViewStates.Visible || MovedOut (group, child))
 					continue;
 				if (drawers != null && i > 0 && !drawers.IsDrawerOpen (DrawerSide (child))) {
 					s.Append (' ', (depth + 1) * 2).AppendLine ("(" + SideName (DrawerSide (child)) + " drawer, closed)");
@@ -257,6 +257,9 @@ namespace AndroidHost
 			var gravity = Android.Views.LayoutInflater.AttributesOf (child)?.GetAttributeValue (AndroidNs, "layout_gravity") ?? "";
 			return gravity.Contains ("end") || gravity.Contains ("right") ? Android.Support.V4.View.GravityCompat.End : Android.Support.V4.View.GravityCompat.Start;
 		}
+
+		/// <summary>A child moved sideways out of its parent (a swiped row's front view) is out of sight.</summary>
+		static bool MovedOut (ViewGroup group, View child) => group.Width > 0 && Math.Abs (child.TranslationX) >= group.Width;
 
 		static string SideName (int side) { return side == Android.Support.V4.View.GravityCompat.End ? "end" : "start"; }
 
@@ -340,7 +343,7 @@ namespace AndroidHost
 			var drawers = group as Android.Support.V4.Widget.DrawerLayout;
 			for (int i = 0; i < group.ChildCount; i++) {
 				var child = group.GetChildAt (i);
-				if (drawers != null && i > 0 && !drawers.IsDrawerOpen (DrawerSide (child)))
+				if (drawers != null && i > 0 && !drawers.IsDrawerOpen (DrawerSide (child)) || MovedOut (group, child))
 					continue;
 				foreach (var v in Visible (child))
 					yield return v;
