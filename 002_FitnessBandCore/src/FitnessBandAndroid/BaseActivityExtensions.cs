@@ -57,7 +57,7 @@ namespace FitnessBandAndroid
 				var intent = new Intent(activity, typeof(MainActivity));
 
 				intent.AddFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
-				activity.StartActivity(typeof(MainActivity));
+				activity.StartActivity(intent);
 			});
 		}
 	}
