@@ -1,7 +1,7 @@
 // Stand-in for the platform's own fragments (Android.App.Fragment, DialogFragment, ListFragment,
 // FragmentManager and FragmentTransaction), beside the Support ones: a committed transaction
 // (Add/Replace/Remove) runs on the UI thread, runs the fragment lifecycle and puts the fragment's
-// view into its container; one added to the back stack is undone by PopBackStack. A DialogFragment
+// view into its container (a container id that no view of the activity has is refused); one added to the back stack is undone by PopBackStack. A DialogFragment
 // shows its dialog (Dialog.Showing) instead of a container, and dismissing one removes the other.
 using System;
 using System.Collections.Generic;
@@ -191,11 +191,14 @@ namespace Android.App
 			return true;
 		}
 
+		/// <summary>Into the view with the container's id (none for 0); as on Android, a container id the activity's views lack is refused.</summary>
 		void AddFragment (int container, Fragment fragment)
 		{
+			var frame = container == 0 ? null : activity.FindViewById (container) as ViewGroup
+				?? throw new Java.Lang.IllegalArgumentException ("No view found for id 0x" + container.ToString ("x") + " (" + LayoutInflater.ResourceName ("id", container) + ") for fragment " + fragment.GetType ().Name);
 			fragment.Id = container;
 			added.Add (fragment);
-			fragment.Attach (activity, container == 0 ? null : activity.FindViewById (container) as ViewGroup);
+			fragment.Attach (activity, frame);
 		}
 
 		/// <summary>A fragment named in a layout: added at once into its frame, under the frame's id.</summary>

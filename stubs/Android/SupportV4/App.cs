@@ -2,7 +2,8 @@
 // (Add/Replace/Remove/AddToBackStack/Commit, pop) run the fragment lifecycle and put the
 // fragment's view into the container id; a DialogFragment shows its dialog (Dialog.Showing)
 // instead, and dismissing one removes the other; a ListFragment's view is its list, whose tapped
-// rows call OnListItemClick; NotificationCompat.Builder builds a plain notification.
+// rows call OnListItemClick; back pops the Support back stack, then the platform fragments' one,
+// then finishes the activity; NotificationCompat.Builder builds a plain notification.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -193,11 +194,12 @@ namespace Android.Support.V4.App
 		protected override void OnResume () { base.OnResume (); SupportFragmentManager.ResumeAll (); }
 		protected override void OnPause () { SupportFragmentManager.PauseAll (); base.OnPause (); }
 
+		/// <summary>Pops the Support back stack, else the platform fragments' one, else finishes, as Android does.</summary>
 		public virtual void OnBackPressed ()
 		{
 			if (SupportFragmentManager.BackStackEntryCount > 0)
 				SupportFragmentManager.PopBackStackImmediate ();
-			else
+			else if (!FragmentManager.PopBackStackImmediate ())
 				Finish ();
 		}
 	}
