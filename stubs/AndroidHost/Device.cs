@@ -2,9 +2,10 @@
 // app's data folder, presets shared preferences, puts a simulated band in range, loads the app's
 // resource table, makes the [Application] class and runs its OnCreate, starts the launcher activity
 // ([Activity(MainLauncher = true)]) or another one, and then acts as the user: it reads the screen
-// (the top activity's visible views, dialogs, the latest toast, the last intent sent to another
-// app) and taps, types, presses enter, picks list rows, turns number pickers, presses back, picks
-// menu items, starts activities and waits. Everything it does runs on the stand-in's one UI thread
+// (the top activity's visible views with a field's error and a seek bar's progress, dialogs, the
+// latest toast, the last intent sent to another app) and taps (a view its layout makes not
+// clickable passes the tap to its parent), types, presses enter, picks list rows, turns number
+// pickers, drags seek bars, presses back, picks menu items, starts activities and waits. Everything it does runs on the stand-in's one UI thread
 // (Looper.Run): the host's own thread when it made itself the UI thread (Looper.PrepareMainLooper,
 // as Program does: posted work then runs only in the device's acts and waits), else the looper's
 // thread (as in tests). Before each act it lets the work due there run, and after it the work that
@@ -189,7 +190,7 @@ namespace AndroidHost
 
 		/// <summary>
 		/// The screen as text: the activity in front (and the task below it), its action bar, its
-		/// visible view tree (type, #id name, "text", checked, disabled; a list's rows numbered),
+		/// visible view tree (type, #id name, "text", error, progress/max, checked, disabled; a list's rows numbered),
 		/// the dialogs open, the latest toast, the last intent to another app, and the errors the
 		/// app threw on the UI thread since the last screen.
 		/// </summary>
@@ -268,7 +269,11 @@ namespace AndroidHost
 				s.Append (' ').Append (Quote (text.Text));
 				if (string.IsNullOrEmpty (text.Text) && !string.IsNullOrEmpty (text.Hint))
 					s.Append (" hint=").Append (Quote (text.Hint));
+				if (!string.IsNullOrEmpty (text.Error))
+					s.Append (" error=").Append (Quote (text.Error));
 			}
+			if (view is SeekBar seek)
+				s.Append (' ').Append (seek.Progress).Append ('/').Append (seek.Max);
 			if (view is NumberPicker picker)
 				s.Append (' ').Append (Quote (Entries (picker).ElementAtOrDefault (picker.Value - picker.MinValue)));
 			var check = view.GetType ().GetProperty ("Checked", typeof (bool));
@@ -399,6 +404,8 @@ namespace AndroidHost
 				if (!view.Enabled)
 					throw new InvalidOperationException (idOrText + " is disabled");
 				for (var v = view; v != null; v = v.Parent as View) {
+					if (NotClickable (v))
+						continue;
 					if (v.Parent is AdapterView list && !(v is AdapterView)) {
 						int position = list.IndexOfChild (v);
 						if (v.PerformClick () || list.PerformItemClick (v, position, ItemId (list, position)))
@@ -411,6 +418,10 @@ namespace AndroidHost
 				throw new InvalidOperationException ("Nothing answers a tap on " + idOrText);
 			});
 		}
+
+		/// <summary>A view its layout makes not clickable (android:clickable="false") takes no tap: it goes to its parent.</summary>
+		static bool NotClickable (View view) =>
+			Android.Views.LayoutInflater.AttributesOf (view)?.GetAttributeValue (AndroidNs, "clickable") == "false";
 
 		/// <summary>A finger down and up on the view: true if its touch listener (or its own touch handling) took them.</summary>
 		static bool Touch (View view) =>
@@ -464,6 +475,18 @@ namespace AndroidHost
 				var picker = Visible ().OfType<NumberPicker> ().ElementAtOrDefault (n) ?? throw new ArgumentException ("No visible number picker " + n);
 				int i = Array.FindIndex (Entries (picker), e => string.Equals (e.Trim (), text.Trim (), StringComparison.OrdinalIgnoreCase));
 				picker.Value = picker.MinValue + (i >= 0 ? i : throw new ArgumentException ("Number picker " + n + " has no " + text));
+			});
+		}
+
+		/// <summary>Moves the seek bar that is, or is first inside, the visible view with that id name (or text) to that progress, as a finger drags it: its change handlers hear it.</summary>
+		public void Seek (string idOrText, int progress)
+		{
+			OnUi (() => {
+				NoDialog ();
+				var bar = Visible (FindOnUi (idOrText)).OfType<SeekBar> ().FirstOrDefault () ?? throw new ArgumentException ("No seek bar in " + idOrText);
+				if (!bar.Enabled)
+					throw new InvalidOperationException (idOrText + " is disabled");
+				bar.Progress = progress;
 			});
 		}
 

@@ -4,7 +4,8 @@
 // (a shared preference preset; repeatable), --band FILE (a simulated band in range), --activity
 // Full.Class.Name (start that activity instead of the launcher one).
 // Commands: screen, tap ID|TEXT, type ID TEXT, enter ID (the enter key in that field), row LISTID N,
-// pick N TEXT (number picker N turned to TEXT), back, menu TITLE (home: the action bar's home
+// pick N TEXT (number picker N turned to TEXT), seek ID N (the seek bar in view ID moved to
+// progress N), back, menu TITLE (home: the action bar's home
 // button), start CLASS, wait MS, quit.
 using System;
 using System.Collections.Generic;
@@ -14,7 +15,7 @@ namespace AndroidHost
 	public static class Program
 	{
 		const string Usage = "usage: AndroidHost [--data DIR] [--pref key=value]... [--band FILE] [--activity Full.Class.Name]\n"
-			+ "commands: screen | tap ID|TEXT | type ID TEXT | enter ID | row LISTID N | pick N TEXT | back | menu TITLE | start CLASS | wait MS | quit";
+			+ "commands: screen | tap ID|TEXT | type ID TEXT | enter ID | row LISTID N | pick N TEXT | seek ID N | back | menu TITLE | start CLASS | wait MS | quit";
 
 		public static int Main (string[] args)
 		{
@@ -109,6 +110,13 @@ namespace AndroidHost
 					if (parts.Length != 2 || !int.TryParse (parts [0], out var n))
 						throw new ArgumentException ("pick N TEXT");
 					device.Pick (n, parts [1]);
+					break;
+				}
+			case "seek": {
+					var parts = Required (rest, "seek ID N").Split (' ', StringSplitOptions.RemoveEmptyEntries);
+					if (parts.Length != 2 || !int.TryParse (parts [1], out var progress))
+						throw new ArgumentException ("seek ID N");
+					device.Seek (parts [0], progress);
 					break;
 				}
 			case "back":
