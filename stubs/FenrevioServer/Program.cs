@@ -171,6 +171,7 @@ namespace FenrevioServer
 
 			MapFood (app, store, Caller);
 			MapSocial (app, store, Caller);
+			MapSettings (app, store, Caller);
 			return app;
 		}
 
