@@ -5,8 +5,9 @@
 // Full.Class.Name (start that activity instead of the launcher one).
 // Commands: screen, tap ID|TEXT, type ID TEXT, enter ID (the enter key in that field), row LISTID N,
 // pick N TEXT (number picker N turned to TEXT; a date or time picker's wheels are number pickers),
-// pull ID|TEXT (a finger drags that view down), swipe LISTID N [right] (row N swiped left, or
-// right), back, menu TITLE (home: the action bar's home button), start CLASS, wait MS, quit.
+// seek ID N (the seek bar in view ID moved to progress N), pull ID|TEXT (a finger drags that view
+// down), swipe LISTID N [right] (row N swiped left, or right), back, menu TITLE (home: the action
+// bar's home button), start CLASS, wait MS, quit.
 using System;
 using System.Collections.Generic;
 
@@ -15,7 +16,7 @@ namespace AndroidHost
 	public static class Program
 	{
 		const string Usage = "usage: AndroidHost [--data DIR] [--pref key=value]... [--band FILE] [--activity Full.Class.Name]\n"
-			+ "commands: screen | tap ID|TEXT | type ID TEXT | enter ID | row LISTID N | pick N TEXT | pull ID|TEXT | swipe LISTID N [right] | back | menu TITLE | start CLASS | wait MS | quit";
+			+ "commands: screen | tap ID|TEXT | type ID TEXT | enter ID | row LISTID N | pick N TEXT | seek ID N | pull ID|TEXT | swipe LISTID N [right] | back | menu TITLE | start CLASS | wait MS | quit";
 
 		public static int Main (string[] args)
 		{
@@ -110,6 +111,13 @@ namespace AndroidHost
 					if (parts.Length != 2 || !int.TryParse (parts [0], out var n))
 						throw new ArgumentException ("pick N TEXT");
 					device.Pick (n, parts [1]);
+					break;
+				}
+			case "seek": {
+					var parts = Required (rest, "seek ID N").Split (' ', StringSplitOptions.RemoveEmptyEntries);
+					if (parts.Length != 2 || !int.TryParse (parts [1], out var progress))
+						throw new ArgumentException ("seek ID N");
+					device.Seek (parts [0], progress);
 					break;
 				}
 			case "pull":
