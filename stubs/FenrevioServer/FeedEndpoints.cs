@@ -8,7 +8,7 @@
  *                             the caller's own items
  * Times are unix ms; the filter names the item types wanted ("distance", "caloriesConsumed"; none
  * gives both). A "distance" item is a user's reported day (entity "Day:{userId}-{yyyyMMdd}"; its
- * related object carries the day's distance, calories burned and span, with the day as workoutId),
+ * related object carries the day's distance, calories burned and active time, with the day as workoutId),
  * a "caloriesConsumed" item a logged food (entity "Food:{food log id}", related: the food with its
  * servings, servingSize the logged serving's index, servings and meal); each has its comments
  * (discuss/comment/{entity}, MessageEndpoints).
@@ -63,7 +63,7 @@ namespace FenrevioServer
 				foreach (var day in store.FeedDays (names.Keys, since, until))
 					items.Add ((day.First, FeedItem (store, "distance", day.Id, "Day:" + day.Id, day.UserId, names [day.UserId], (int)Math.Round (day.Meters), day.First, day.Last, new JsonObject {
 						["_id"] = day.Id, ["id"] = day.Id, ["workoutId"] = day.Id, ["type"] = "walk",
-						["distance"] = (int)Math.Round (day.Meters), ["calories"] = (int)Math.Round (day.CaloriesBurned), ["duration"] = day.Last - day.First,
+						["distance"] = (int)Math.Round (day.Meters), ["calories"] = (int)Math.Round (day.CaloriesBurned), ["duration"] = (long)(day.ActiveMinutes * 60000),
 					})));
 			if (filter.Count == 0 || filter.Contains ("caloriesConsumed"))
 				foreach (var (log, time, food) in store.FeedFoods (names.Keys, since, until)) {

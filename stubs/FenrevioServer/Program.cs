@@ -173,6 +173,8 @@ namespace FenrevioServer
 
 			MapFood (app, store, Caller);
 			MapSocial (app, store, Caller);
+			MapActivity (app, store, Caller);
+			MapSettings (app, store, Caller);
 			MapMessages (app, store, Caller);
 			MapFeed (app, store, Caller);
 			return app;

@@ -15,9 +15,9 @@ namespace FenrevioServer
 	{
 		public string Id;
 		public string UserId;
-		/// <summary>Unix ms of the day's first and latest readings.</summary>
+		/// <summary>Unix ms of the start of the day's first reading and the end of its latest.</summary>
 		public long First, Last;
-		public double Meters, CaloriesBurned, Steps;
+		public double Meters, CaloriesBurned, ActiveMinutes;
 	}
 
 	public partial class Store
@@ -37,13 +37,13 @@ namespace FenrevioServer
 					if (!days.TryGetValue (id, out var day))
 						days [id] = day = new FeedDay { Id = id, UserId = userId, First = row.StartTime, Last = row.StartTime };
 					day.First = Math.Min (day.First, row.StartTime);
-					day.Last = Math.Max (day.Last, row.StartTime);
+					day.Last = Math.Max (day.Last, Math.Max (row.StartTime, row.EndTime));
 					if (row.Category == "meters")
 						day.Meters += row.Amount;
 					else if (row.Category == "caloriesBurned")
 						day.CaloriesBurned += row.Amount;
-					else if (row.Category == "steps")
-						day.Steps += row.Amount;
+					else if (row.Category == "active")
+						day.ActiveMinutes += row.Amount;
 				}
 			}
 			return days.Values.Where (d => d.Meters > 0).ToList ();
