@@ -1,5 +1,6 @@
 // Stand-in for Android.OS: the one UI thread (a looper that runs posted work in order on a
-// dedicated thread, or on the host's thread when the host makes it the UI thread), handlers and bundles.
+// dedicated thread, or on the host's thread when the host makes it the UI thread; as on Xamarin.Android,
+// an await begun on it goes on on it), handlers and bundles.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -73,6 +74,15 @@ namespace Android.OS
 					throw new InvalidOperationException ("The main looper already runs on another thread");
 				main.thread = System.Threading.Thread.CurrentThread;
 			}
+			SynchronizationContext.SetSynchronizationContext (new UiContext ());
+		}
+
+		/// <summary>The UI thread's synchronization context (Xamarin.Android gives the main thread one): what an await begun there continues with is posted back to it.</summary>
+		sealed class UiContext : SynchronizationContext
+		{
+			public override void Post (SendOrPostCallback d, object state) { main.Post (() => d (state)); }
+			public override void Send (SendOrPostCallback d, object state) { Run (() => d (state)); }
+			public override SynchronizationContext CreateCopy () { return this; }
 		}
 
 		/// <summary>On the UI thread that PrepareMainLooper made: runs the work due, and what falls due, for that long (0: only what is due now).</summary>
@@ -114,6 +124,7 @@ namespace Android.OS
 
 		void Loop ()
 		{
+			SynchronizationContext.SetSynchronizationContext (new UiContext ());
 			while (true) {
 				Action next;
 				lock (queue) {
