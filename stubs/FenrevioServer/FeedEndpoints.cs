@@ -12,6 +12,9 @@
  * a "caloriesConsumed" item a logged food (entity "Food:{food log id}", related: the food with its
  * servings, servingSize the logged serving's index, servings and meal); each has its comments
  * (discuss/comment/{entity}, MessageEndpoints).
+ *   GET  webImages/{id}/250x150.png, {bucket}/webImages/{id}/250x150.png: a workout's picture (the app
+ *                             asks the host in the preference workoutImages:baseUrl); none are kept
+ *                             here, so every workout has the default picture
  */
 using System;
 using System.Collections.Generic;
@@ -48,6 +51,9 @@ namespace FenrevioServer
 				var filter = (options ["filter"] as JsonArray ?? new JsonArray ()).Select (f => f?.GetValue<string> ()).ToList ();
 				return Feed (store, new List<UserRow> { user }, Option ("startTime"), Option ("endTime"), (int)Option ("page"), (int)Option ("pageSize"), filter);
 			});
+
+			app.MapGet ("webImages/{id}/250x150.png", () => Results.Bytes (DefaultPicture, "image/png"));
+			app.MapGet ("{bucket}/webImages/{id}/250x150.png", () => Results.Bytes (DefaultPicture, "image/png"));
 		}
 
 		/// <summary>One page of the people's items between two times, newest first.</summary>

@@ -42,7 +42,7 @@ namespace FitnessBandCore
 				if (_isFoodItem) {
 					url = FeedItem.related.food.img == null ? string.Empty : FeedItem.related.food.img.full ?? FeedItem.related.food.img.square;
 				} else if (_isWorkoutItem) {
-					url = String.Format ("https://media.example/webImages/{0}/250x150.png", FeedItem.related.workoutId);
+					url = String.Format ((CrossPrefs.getString ("workoutImages:baseUrl") ?? "https://media.example/") + "webImages/{0}/250x150.png", FeedItem.related.workoutId);
 				}
 				return url;
 			}

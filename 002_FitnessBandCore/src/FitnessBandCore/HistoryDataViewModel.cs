@@ -82,7 +82,7 @@ namespace FitnessBandCore
             {
                 if (_feedItem.ItemType == ProfileHistoryResponse.Item.Type.WorkoutItem)
                 {
-                    return new Uri(string.Format("https://s3.amazonaws.com/{0}/webImages/{1}/250x150.png", Bucket, _feedItem.related.workoutId));
+                    return new Uri(string.Format((CrossPrefs.getString("workoutImages:baseUrl") ?? "https://s3.amazonaws.com/") + "{0}/webImages/{1}/250x150.png", Bucket, _feedItem.related.workoutId));
                 }
 
                 if (_feedItem.ItemType == ProfileHistoryResponse.Item.Type.FoodItem)
@@ -164,9 +164,11 @@ namespace FitnessBandCore
                 return;
             }
 
-            if (currentUrisBeingLoaded.ContainsKey(ImageUrl))
+            // Another load of this image runs: wait until none does (two waiters must not both start one).
+            TaskCompletionSource<bool> loading;
+            while (currentUrisBeingLoaded.TryGetValue(ImageUrl, out loading))
             {
-                await currentUrisBeingLoaded[ImageUrl].Task;
+                await loading.Task;
             }
             currentUrisBeingLoaded[ImageUrl] = new TaskCompletionSource<bool>();
 
