@@ -14,7 +14,7 @@ namespace FitnessBandCore
 
 		protected override string GetActionPrompt (ProfileHistoryResponse.Item feedItem)
 		{
-			if (feedItem.ItemType == ProfileHistoryResponse.Item.Type.Other) {
+			if (feedItem.ItemType == ProfileHistoryResponse.Item.Type.FoodItem) {
 				return Vernacular.Catalog.GetString ("You had");
 			} else if (feedItem.ItemType == ProfileHistoryResponse.Item.Type.WorkoutItem) {
 				return Vernacular.Catalog.GetString ("You completed a workout");
