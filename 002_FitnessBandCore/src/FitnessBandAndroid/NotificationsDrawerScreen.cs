@@ -30,7 +30,7 @@ namespace FitnessBandAndroid
 
 		protected override void OnAppear(bool animated)
 		{
-			MessageManager.AddListener(this, count => RunOnMainThread(Reload), "IFIT_NEW_NOTIFICATION_MESSAGE");
+			MessageManager.AddListener(this, count => RunOnMainThread(Reload), "FENREVIO_NEW_NOTIFICATION_MESSAGE");
 			Reload();
 			if (BusinessLayer.IsAuthenticated())
 				BusinessLayer.RefreshNotifications();
@@ -38,7 +38,7 @@ namespace FitnessBandAndroid
 
 		protected override void OnDisappear(bool animated)
 		{
-			MessageManager.RemoveListener(this, "IFIT_NEW_NOTIFICATION_MESSAGE");
+			MessageManager.RemoveListener(this, "FENREVIO_NEW_NOTIFICATION_MESSAGE");
 		}
 
 		void Reload()

@@ -3618,7 +3618,7 @@ namespace FitnessBandCore {
 				}
 			}
 			
-			MessageManager.SendMessage ("IFIT_NEW_NOTIFICATION_MESSAGE", count);
+			MessageManager.SendMessage (SyncMessageManagerConsts.FENREVIO_NEW_NOTIFICATION_MESSAGE, count);
 		}
 
 		#endregion
