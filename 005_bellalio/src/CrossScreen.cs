@@ -2,7 +2,7 @@
  * The Support fragment that every screen of the app extends. The fragment lifecycle calls the
  * screen's own hooks: SetupView once its view exists, OnLoad once the activity is ready, and
  * OnAppear / OnDisappear as it is resumed and paused. Its progress and alert dialogs and its
- * messages go up on the UI thread.
+ * messages go up on the UI thread; the progress dialog is one for all screens.
  */
 using System;
 using Android.Content;
@@ -69,9 +69,10 @@ namespace bellalio
 				Activity.RunOnUiThread (action);
 		}
 
-		Android.App.ProgressDialog progress;
+		/// <summary>The one progress dialog of the app: a screen may put it up and the screen it opens take it down.</summary>
+		static Android.App.ProgressDialog progress;
 
-		/// <summary>Shows a progress dialog in place of any this screen shows.</summary>
+		/// <summary>Shows a progress dialog in place of any shown.</summary>
 		public virtual void ShowProgress (string title = null, string message = null, bool canDismiss = false)
 		{
 			RunOnMainThread (() => {
