@@ -4,7 +4,8 @@
  *   GET  conversations ?access_token   the caller's conversations, latest first, as a bare list
  *                                      (Discussion: _id, discussion, updated)
  *   GET  v1/conversations/{id}         one of the caller's conversations with its participants and
- *                                      messages, oldest first (NewConversationResponse)
+ *                                      messages, oldest first (NewConversationResponse); 404 with no
+ *                                      body for another's
  *   POST conversation/send             {access_token, body, recipients[]}: a new conversation of the
  *                                      caller and the recipients; each recipient gets an unviewed
  *                                      "message" notification
@@ -43,7 +44,7 @@ namespace FenrevioServer
 					return Unauthorized ();
 				var conversation = store.FindConversation (id);
 				if (conversation == null || !conversation.Participants.Split (',').Contains (user.Id))
-					return Error (404, "Conversation not found.");
+					return Results.NotFound ();
 				var comments = store.Comments ("Conversation:" + id).Select (c => (JsonNode)new JsonObject {
 					["id"] = c.Id, ["user_id"] = c.UserId, ["name"] = NameOf (store, c.UserId), ["text"] = c.Text, ["time"] = c.Time,
 				});
