@@ -2,9 +2,10 @@
 // app's data folder, presets shared preferences, puts a simulated band in range, loads the app's
 // resource table, makes the [Application] class and runs its OnCreate, starts the launcher activity
 // ([Activity(MainLauncher = true)]) or another one, and then acts as the user: it reads the screen
-// (the top activity's visible views, dialogs, the latest toast, the last intent sent to another
-// app) and taps, types, presses enter, picks list rows, turns number pickers, presses back, picks
-// menu items, starts activities and waits. Everything it does runs on the stand-in's one UI thread
+// (the top activity's visible views, with the picture an image view shows, dialogs, the latest
+// toast, the last intent sent to another app) and taps (a view by id, text or picture; "ID#N" is
+// the Nth view with that id), types, presses enter, picks list rows (a spinner's from its
+// drop-down), turns number pickers, presses back, picks menu items, starts activities and waits. Everything it does runs on the stand-in's one UI thread
 // (Looper.Run): the host's own thread when it made itself the UI thread (Looper.PrepareMainLooper,
 // as Program does: posted work then runs only in the device's acts and waits), else the looper's
 // thread (as in tests). Before each act it lets the work due there run, and after it the work that
@@ -189,7 +190,7 @@ namespace AndroidHost
 
 		/// <summary>
 		/// The screen as text: the activity in front (and the task below it), its action bar, its
-		/// visible view tree (type, #id name, "text", checked, disabled; a list's rows numbered),
+		/// visible view tree (type, #id name, "text", @picture, checked, disabled; a list's rows numbered),
 		/// the dialogs open, the latest toast, the last intent to another app, and the errors the
 		/// app threw on the UI thread since the last screen.
 		/// </summary>
@@ -271,6 +272,8 @@ namespace AndroidHost
 			}
 			if (view is NumberPicker picker)
 				s.Append (' ').Append (Quote (Entries (picker).ElementAtOrDefault (picker.Value - picker.MinValue)));
+			if (DrawableName (view) is string picture)
+				s.Append (" @").Append (picture);
 			var check = view.GetType ().GetProperty ("Checked", typeof (bool));
 			if (check != null)
 				s.Append ((bool)check.GetValue (view) ? " checked" : " unchecked");
@@ -278,6 +281,10 @@ namespace AndroidHost
 				s.Append (" disabled");
 			return s.ToString ();
 		}
+
+		/// <summary>The name of the drawable resource an image view shows (the picture a phone shows), if it shows one.</summary>
+		static string DrawableName (View view) =>
+			(view as ImageView)?.Drawable is Android.Graphics.Drawables.ResourceDrawable drawable ? Android.Views.LayoutInflater.ResourceName ("drawable", drawable.Id) : null;
 
 		static string IdName (int id)
 		{
@@ -345,7 +352,7 @@ namespace AndroidHost
 			}
 		}
 
-		/// <summary>A visible view by its id name, else by its text (exact, then ignoring case).</summary>
+		/// <summary>A visible view by its id name (or "ID#N", the Nth with it), else by its text (exact, then ignoring case), else by its picture's name.</summary>
 		public View Find (string idOrText)
 		{
 			return OnUi (() => FindOnUi (idOrText));
@@ -355,9 +362,20 @@ namespace AndroidHost
 		{
 			var views = Visible ().ToList ();
 			return views.FirstOrDefault (v => IdName (v.Id) == idOrText)
+				?? NthWithId (views, idOrText)
 				?? views.FirstOrDefault (v => v is TextView t && (t.Text ?? "").Trim () == idOrText.Trim ())
 				?? views.FirstOrDefault (v => v is TextView t && string.Equals ((t.Text ?? "").Trim (), idOrText.Trim (), StringComparison.OrdinalIgnoreCase))
+				?? views.FirstOrDefault (v => DrawableName (v) == idOrText)
 				?? throw new ArgumentException ("No visible view " + idOrText);
+		}
+
+		/// <summary>"ID#N": the Nth (from 1) visible view with that id name, where several share it.</summary>
+		static View NthWithId (List<View> views, string idAndN)
+		{
+			int hash = idAndN.LastIndexOf ('#');
+			if (hash <= 0 || !int.TryParse (idAndN.Substring (hash + 1), out var n) || n < 1)
+				return null;
+			return views.Where (v => IdName (v.Id) == idAndN.Substring (0, hash)).ElementAtOrDefault (n - 1);
 		}
 
 		/// <summary>The dialog on top when it shows a view of its own (not an alert): touches go to its views.</summary>
@@ -416,13 +434,13 @@ namespace AndroidHost
 		static bool Touch (View view) =>
 			view.DispatchTouchEvent (new MotionEvent (MotionEventActions.Down)) & view.DispatchTouchEvent (new MotionEvent (MotionEventActions.Up));
 
-		/// <summary>Types text into the visible text field with that id name (or showing that hint), as a keyboard does: its text events fire.</summary>
+		/// <summary>Types text into the visible text field with that id name ("ID#N": the Nth with it; or showing that hint), as a keyboard does: its text events fire.</summary>
 		public void Type (string id, string text)
 		{
 			OnUi (() => {
 				NoDialog ();
 				var views = Visible ().ToList ();
-				var field = views.FirstOrDefault (v => IdName (v.Id) == id) as TextView
+				var field = (views.FirstOrDefault (v => IdName (v.Id) == id) ?? NthWithId (views, id)) as TextView
 					?? views.OfType<EditText> ().FirstOrDefault (v => string.Equals (v.Hint, id, StringComparison.OrdinalIgnoreCase))
 					?? throw new ArgumentException ("No visible text field " + id);
 				if (!field.Enabled)
@@ -442,16 +460,18 @@ namespace AndroidHost
 			});
 		}
 
-		/// <summary>Clicks row n (from 0) of the visible list with that id name.</summary>
+		/// <summary>Clicks row n (from 0) of the visible list with that id name (a spinner: picks item n of its drop-down).</summary>
 		public void Row (string listId, int n)
 		{
 			OnUi (() => {
 				NoDialog ();
 				var list = Visible ().OfType<AdapterView> ().FirstOrDefault (v => IdName (v.Id) == listId)
 					?? throw new ArgumentException ("No visible list " + listId);
-				if (n < 0 || n >= list.ChildCount)
-					throw new ArgumentException (listId + " has " + list.ChildCount + " rows");
-				if (!list.PerformItemClick (list.GetChildAt (n), n, ItemId (list, n)) && !list.GetChildAt (n).PerformClick ())
+				int rows = list is Spinner ? list.Count : list.ChildCount;    // a spinner shows its selected row only; its drop-down holds them all
+				if (n < 0 || n >= rows)
+					throw new ArgumentException (listId + " has " + rows + " rows");
+				var row = list.GetChildAt (list is Spinner ? 0 : n);
+				if (!list.PerformItemClick (row, n, ItemId (list, n)) && !row.PerformClick ())
 					throw new InvalidOperationException ("Nothing answers a tap on row " + n + " of " + listId);
 			});
 		}

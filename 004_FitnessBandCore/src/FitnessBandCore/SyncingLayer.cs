@@ -2640,6 +2640,8 @@ namespace FitnessBandCore {
 				}
 
 				UserSession.User.ProfilePicUrl = profilePicUrl;
+				FitnessBandDataManager.SaveUser (UserSession.User);
+				SetFitnessBandWatchSetting ();
 
 				LogWeight (user.personal.weightKg, logResponse => {
 					 GetLastWeight (weightResponse => {
