@@ -449,12 +449,13 @@ namespace AndroidHost
 			});
 		}
 
-		/// <summary>Presses the keyboard's enter key (down, then up) in the visible text field with that id name.</summary>
+		/// <summary>Presses the keyboard's enter key (down, then up) in the visible text field with that id name ("ID#N": the Nth with it).</summary>
 		public void Enter (string id)
 		{
 			OnUi (() => {
 				NoDialog ();
-				var field = Visible ().OfType<TextView> ().FirstOrDefault (v => IdName (v.Id) == id) ?? throw new ArgumentException ("No visible text field " + id);
+				var views = Visible ().ToList ();
+				var field = (views.OfType<TextView> ().FirstOrDefault (v => IdName (v.Id) == id) ?? NthWithId (views, id) as TextView) ?? throw new ArgumentException ("No visible text field " + id);
 				field.DispatchKeyEvent (new KeyEvent (KeyEventActions.Down, Keycode.Enter));
 				field.DispatchKeyEvent (new KeyEvent (KeyEventActions.Up, Keycode.Enter));
 			});

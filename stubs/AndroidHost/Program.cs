@@ -4,7 +4,7 @@
 // (a shared preference preset; repeatable), --band FILE (a simulated band in range), --activity
 // Full.Class.Name (start that activity instead of the launcher one).
 // Commands: screen, tap ID|TEXT|PICTURE (an image view by its drawable's name, as screen shows it
-// after @), type ID TEXT (ID#N: the Nth field with that id), enter ID (the enter key in that field),
+// after @), type ID TEXT (ID#N: the Nth field with that id), enter ID (the enter key in that field; ID#N too),
 // row LISTID N (a spinner: item N of its drop-down), pick N TEXT (number picker N turned to TEXT),
 // back, menu TITLE (home: the action bar's home button), start CLASS, wait MS, quit.
 using System;
@@ -15,7 +15,7 @@ namespace AndroidHost
 	public static class Program
 	{
 		const string Usage = "usage: AndroidHost [--data DIR] [--pref key=value]... [--band FILE] [--activity Full.Class.Name]\n"
-			+ "commands: screen | tap ID[#N]|TEXT|PICTURE | type ID[#N] TEXT | enter ID | row LISTID N | pick N TEXT | back | menu TITLE | start CLASS | wait MS | quit";
+			+ "commands: screen | tap ID[#N]|TEXT|PICTURE | type ID[#N] TEXT | enter ID[#N] | row LISTID N | pick N TEXT | back | menu TITLE | start CLASS | wait MS | quit";
 
 		public static int Main (string[] args)
 		{

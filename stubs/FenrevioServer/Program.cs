@@ -172,6 +172,7 @@ namespace FenrevioServer
 			MapFood (app, store, Caller);
 			MapSocial (app, store, Caller);
 			MapActivity (app, store, Caller);
+			MapFirmware (app, builder.Configuration ["firmware"] ?? Path.Combine (AppContext.BaseDirectory, "firmware"));
 			return app;
 		}
 

@@ -1,7 +1,8 @@
 // The app's base activity: a FragmentActivity with an action bar that shows one screen at a time
 // in its main content and titles it, and that, while in front, answers the app-wide messages:
 // sign-out and an unauthorized request (BaseActivityExtensions), a sync tried with Bluetooth off,
-// and a band found by a scan while none is saved (DevicePickerDialog lists them to pick one).
+// a band found by a scan while none is saved (DevicePickerDialog lists them to pick one), and a
+// newer firmware for the band (FirmwareUpdateDialog shows the update it starts).
 using System;
 using Android.Content;
 using Android.OS;
@@ -33,6 +34,17 @@ namespace FitnessBandAndroid
 			MessageManager.AddListener(this, msg => this.LogoutCleanupGoToPrelogin(this, msg), SyncMessageManagerConsts.LOGOUT_CLEANUP_PRELOGIN);
 			MessageManager.AddListener(this, msg => this.HandleUnauthorizedRequest(this, msg), BaseRestRequest.UnauthorizedRequest);
 			MessageManager.AddListener(this, msg => RunOnUiThread(ShowDevicePicker), SyncMessageManagerConsts.BLE_DEVICE_DISCOVERED);
+			MessageManager.AddListener(this, msg => RunOnUiThread(() => ShowFirmwareUpdate((FirmwareUpdater)msg)), SyncMessageManagerConsts.FIRMWARE_UPDATE_AVAILABLE);
+		}
+
+		void ShowFirmwareUpdate(FirmwareUpdater firmwareUpdater)
+		{
+			if (FirmwareUpdater.UpdatePopupShowing)
+				return;
+			FirmwareUpdater.UpdatePopupShowing = true;
+			var dialog = new FirmwareUpdateDialog(firmwareUpdater) { Cancelable = false };
+			dialog.Show(FragmentManager, "FirmwareUpdate");
+			dialog.StartUpdate();
 		}
 
 		void ShowDevicePicker()
@@ -48,6 +60,7 @@ namespace FitnessBandAndroid
 			MessageManager.RemoveListener(this, SyncMessageManagerConsts.LOGOUT_CLEANUP_PRELOGIN);
 			MessageManager.RemoveListener(this, BaseRestRequest.UnauthorizedRequest);
 			MessageManager.RemoveListener(this, SyncMessageManagerConsts.BLE_DEVICE_DISCOVERED);
+			MessageManager.RemoveListener(this, SyncMessageManagerConsts.FIRMWARE_UPDATE_AVAILABLE);
 			base.OnPause();
 		}
 

@@ -2,8 +2,8 @@
  * The band link that SyncingLayer creates: it scans for bands (BleScanner), connects to the chosen
  * or saved one, and runs the *Communication requests one at a time from a queue, each with the
  * connection's wearable protocol (FitPro bands) or the classic packets. It tells the app what
- * happens through MessageManager (BLE_SCAN_*, BLE_DEVICE_*, DEVICE_LINK_FAIL, SET_SETTINGS_TO_DEVICE,
- * SYNC_ATTEMPTED_BLUETOOTH_OFF) and hands received data to SyncingLayer's FitnessBandCommCallbacks.
+ * happens through MessageManager (BLE_SCAN_*, BLE_DEVICE_*, DEVICE_LINK_FAIL, SET_SETTINGS_TO_DEVICE and
+ * GOT_SETTINGS_FROM_DEVICE once the band took the settings, SYNC_ATTEMPTED_BLUETOOTH_OFF) and hands received data to SyncingLayer's FitnessBandCommCallbacks.
  * A classic band's packets are read by Bluetooth.TranslateBluetoothData with the service as the
  * translation client (and passed on to a client set with SetBluetoothTranslationClient).
  * The saved band is kept in the preferences BLUETOOTH_IDENTIFIER and BLUETOOTH_DISPLAY_NAME; the
@@ -678,6 +678,7 @@ namespace FitnessBandCore
 		{
 			fitnessBandSetting = setting;
 			MessageManager.SendMessage (SyncMessageManagerConsts.SET_SETTINGS_TO_DEVICE, setting);
+			MessageManager.SendMessage (SyncMessageManagerConsts.GOT_SETTINGS_FROM_DEVICE, setting);
 		}
 
 		public void NotifyNewRunData (RunData run)
