@@ -80,12 +80,17 @@ namespace bellalio
 			});
 		}
 
+		/// <summary>Takes the progress dialog down, also once the screen has left its activity (popped as its work ended).</summary>
 		public virtual void HideProgress ()
 		{
-			RunOnMainThread (() => {
+			Action hide = () => {
 				progress?.Dismiss ();
 				progress = null;
-			});
+			};
+			if (Activity != null)
+				Activity.RunOnUiThread (hide);
+			else
+				new Android.OS.Handler (Android.OS.Looper.MainLooper).Post (hide);
 		}
 
 		/// <summary>A short message over the screen (a toast).</summary>

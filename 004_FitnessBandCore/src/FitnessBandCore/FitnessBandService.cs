@@ -3,7 +3,8 @@
  * or saved one, and runs the *Communication requests one at a time from a queue, each with the
  * connection's wearable protocol (FitPro bands) or the classic packets. It tells the app what
  * happens through MessageManager (BLE_SCAN_*, BLE_DEVICE_*, DEVICE_LINK_FAIL, SET_SETTINGS_TO_DEVICE and
- * GOT_SETTINGS_FROM_DEVICE once the band took the settings, SYNC_ATTEMPTED_BLUETOOTH_OFF) and hands received data to SyncingLayer's FitnessBandCommCallbacks.
+ * GOT_SETTINGS_FROM_DEVICE once the band took the settings, BAND_CALIBRATION_DATA with the strides a
+ * classic band answers, SYNC_ATTEMPTED_BLUETOOTH_OFF) and hands received data to SyncingLayer's FitnessBandCommCallbacks.
  * A classic band's packets are read by Bluetooth.TranslateBluetoothData with the service as the
  * translation client (and passed on to a client set with SetBluetoothTranslationClient).
  * The saved band is kept in the preferences BLUETOOTH_IDENTIFIER and BLUETOOTH_DISPLAY_NAME; the
@@ -745,6 +746,7 @@ namespace FitnessBandCore
 		{
 			this.walkStride = walkStride;
 			this.runStride = runStride;
+			MessageManager.SendMessage (SyncMessageManagerConsts.BAND_CALIBRATION_DATA, new[] { walkStride, runStride });
 			Forward (x => x.NotifyNewCalibration (walkStride, runStride));
 		}
 
