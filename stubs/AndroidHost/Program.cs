@@ -6,8 +6,10 @@
 // Commands: screen, tap ID|TEXT|PICTURE (an image view by its drawable's name, as screen shows it
 // after @), type ID TEXT (ID#N: the Nth field with that id), enter ID (the enter key in that field;
 // ID#N too), row LISTID N (a spinner: item N of its drop-down), pick N TEXT (number picker N turned
-// to TEXT), seek ID N (the seek bar in view ID moved to progress N), back, menu TITLE (home: the
-// action bar's home button), start CLASS, wait MS, quit.
+// to TEXT; a date or time picker's wheels are number pickers), seek ID N (the seek bar in view ID
+// moved to progress N), pull ID|TEXT (a finger drags that view down), swipe LISTID N [right] (row N
+// swiped left, or right), back, menu TITLE (home: the action bar's home button), start CLASS,
+// wait MS, quit.
 using System;
 using System.Collections.Generic;
 
@@ -16,7 +18,7 @@ namespace AndroidHost
 	public static class Program
 	{
 		const string Usage = "usage: AndroidHost [--data DIR] [--pref key=value]... [--band FILE] [--activity Full.Class.Name]\n"
-			+ "commands: screen | tap ID[#N]|TEXT|PICTURE | type ID[#N] TEXT | enter ID[#N] | row LISTID N | pick N TEXT | seek ID N | back | menu TITLE | start CLASS | wait MS | quit";
+			+ "commands: screen | tap ID[#N]|TEXT|PICTURE | type ID[#N] TEXT | enter ID[#N] | row LISTID N | pick N TEXT | seek ID N | pull ID|TEXT | swipe LISTID N [right] | back | menu TITLE | start CLASS | wait MS | quit";
 
 		public static int Main (string[] args)
 		{
@@ -118,6 +120,16 @@ namespace AndroidHost
 					if (parts.Length != 2 || !int.TryParse (parts [1], out var progress))
 						throw new ArgumentException ("seek ID N");
 					device.Seek (parts [0], progress);
+					break;
+				}
+			case "pull":
+				device.Pull (Required (rest, "pull ID|TEXT"));
+				break;
+			case "swipe": {
+					var parts = Required (rest, "swipe LISTID N [right]").Split (' ', StringSplitOptions.RemoveEmptyEntries);
+					if (parts.Length < 2 || parts.Length > 3 || !int.TryParse (parts [1], out var n) || (parts.Length == 3 && parts [2] != "right"))
+						throw new ArgumentException ("swipe LISTID N [right]");
+					device.Swipe (parts [0], n, parts.Length == 3);
 					break;
 				}
 			case "back":
