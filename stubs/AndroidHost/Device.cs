@@ -220,7 +220,7 @@ namespace AndroidHost
 				}
 				foreach (var dialog in Dialog.Showing) {
 					s.AppendLine ("dialog: " + DialogLine (dialog));
-					if (dialog.ContentView != null && !(dialog is AlertDialog))
+					if (dialog.ContentView != null)
 						Dump (s, dialog.ContentView, 1, null);
 				}
 				if (Toast.LastShown != null)
@@ -389,12 +389,12 @@ namespace AndroidHost
 			return views.Where (v => IdName (v.Id) == idAndN.Substring (0, hash)).ElementAtOrDefault (n - 1);
 		}
 
-		/// <summary>The dialog on top when it shows a view of its own (not an alert): touches go to its views.</summary>
+		/// <summary>The dialog on top when it shows a view of its own (an alert too, given one: a date or time picker): touches go to its views.</summary>
 		static Dialog OpenContentDialog ()
 		{
 			var open = Dialog.Showing;
 			var top = open.Count > 0 ? open [open.Count - 1] : null;
-			return top != null && top.ContentView != null && !(top is AlertDialog) ? top : null;
+			return top != null && top.ContentView != null ? top : null;
 		}
 
 		/// <summary>A dialog on top takes the touch: none may be showing unless the act is on it.</summary>
