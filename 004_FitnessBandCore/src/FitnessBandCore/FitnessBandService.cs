@@ -3,7 +3,9 @@
  * or saved one, and runs the *Communication requests one at a time from a queue, each with the
  * connection's wearable protocol (FitPro bands) or the classic packets. It tells the app what
  * happens through MessageManager (BLE_SCAN_*, BLE_DEVICE_*, DEVICE_LINK_FAIL, SET_SETTINGS_TO_DEVICE,
- * SYNC_ATTEMPTED_BLUETOOTH_OFF) and hands received data to SyncingLayer's FitnessBandCommCallbacks.
+ * SYNC_ATTEMPTED_BLUETOOTH_OFF; BLE_DEVICE_CONNECT_FAILED carries ErrorHelper's whyFailed and
+ * errorCode, and also ends an auto-connect whose scan never found the saved band) and hands received
+ * data to SyncingLayer's FitnessBandCommCallbacks.
  * A classic band's packets are read by Bluetooth.TranslateBluetoothData with the service as the
  * translation client (and passed on to a client set with SetBluetoothTranslationClient).
  * The saved band is kept in the preferences BLUETOOTH_IDENTIFIER and BLUETOOTH_DISPLAY_NAME; the
@@ -161,7 +163,7 @@ namespace FitnessBandCore
 
 		public void Shutdown ()
 		{
-			StopScan ();
+			StopAutoConnect ();
 			DisconnectDevice ();
 		}
 
@@ -209,6 +211,7 @@ namespace FitnessBandCore
 
 		public void ConnectToDevice (BleDevice device)
 		{
+			autoConnecting = false;
 			StopScan ();
 			if (connection != null) {
 				connection.Disconnect ();
@@ -278,7 +281,7 @@ namespace FitnessBandCore
 
 		public bool TryConnectToKnownDeviceWithoutScanning ()
 		{
-			if (connectedDevice == null || connectedDevice.Identifier != SavedDeviceIdentifier () || IsConnected ()) {
+			if (connectedDevice == null || connectedDevice.Identifier != SavedDeviceIdentifier () || IsConnected () || !IsBluetoothEnabled ()) {
 				return false;
 			}
 			ConnectToDevice (connectedDevice);
@@ -830,6 +833,10 @@ namespace FitnessBandCore
 		{
 			scanning = false;
 			MessageManager.SendMessage (SyncMessageManagerConsts.BLE_SCAN_ENDED, null);
+			if (autoConnecting) {
+				autoConnecting = false;
+				ConnectFailed ("The saved band was not found by the scan", ErrorHelper.CODE_DEVICE_SCAN_TIMED_OUT);
+			}
 			if (scanTimeoutCallback != null) {
 				scanTimeoutCallback ();
 			}
@@ -863,7 +870,16 @@ namespace FitnessBandCore
 		{
 			connecting = false;
 			Logger.L (TAG, "Connection failed: " + errorCode + " " + errorMessage);
-			MessageManager.SendMessage (SyncMessageManagerConsts.BLE_DEVICE_CONNECT_FAILED, errorMessage);
+			ConnectFailed (errorCode + " " + errorMessage, ErrorHelper.CODE_CANT_CONNECT_TO_KNOWN_DEVICE);
+		}
+
+		/// <summary>Tells the app why the link to the band failed, with ErrorHelper's code (MessagesDialog's connection-failed dialog reads both).</summary>
+		void ConnectFailed (string whyFailed, int errorCode)
+		{
+			MessageManager.SendMessage (SyncMessageManagerConsts.BLE_DEVICE_CONNECT_FAILED, new Dictionary<string, object> {
+				{ ErrorHelper.KEY_WHY_FAILED, whyFailed },
+				{ ErrorHelper.KEY_ERROR_CODE, errorCode }
+			});
 		}
 
 		/// <summary>
