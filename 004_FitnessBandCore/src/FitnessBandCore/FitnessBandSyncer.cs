@@ -202,7 +202,7 @@ namespace FitnessBandCore
 
       try
       {
-        string dataDateStr = data.Year + "." + data.Month + "." + data.Day;
+        string dataDateStr = (data.Year + 2000) + "." + data.Month + "." + data.Day;
         DateTime dataDate = DateTime.Parse(dataDateStr);
         if (allHourliesThere && (earliestEither.Subtract(dataDate).Days <= 0))
         {
