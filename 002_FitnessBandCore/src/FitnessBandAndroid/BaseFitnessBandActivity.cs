@@ -1,7 +1,9 @@
 // The app's base activity: a FragmentActivity with an action bar that shows one screen at a time
 // in its main content and titles it, and that, while in front, answers the app-wide messages:
 // sign-out and an unauthorized request (BaseActivityExtensions), a sync tried with Bluetooth off,
-// and a band found by a scan while none is saved (DevicePickerDialog lists them to pick one).
+// and a band found by a scan while none is saved (DevicePickerDialog lists them to pick one). It
+// puts the band's failures and warnings before the user as MessagesDialog's dialogs (a failed sync,
+// a failed connection to the saved band, a low battery) and opens the hard-reset help when asked.
 using System;
 using Android.Content;
 using Android.OS;
@@ -12,7 +14,7 @@ using FitnessBandCore;
 
 namespace FitnessBandAndroid
 {
-	public class BaseFitnessBandActivity : FragmentActivity, IBaseActivity
+	public class BaseFitnessBandActivity : FragmentActivity, IBaseActivity, BatteryLevelListener
 	{
 		/// <summary>False while a screen must not be left with the back button (MainActivity then closes the app).</summary>
 		public static bool ShouldBackButtonBeAllowed = true;
@@ -33,6 +35,19 @@ namespace FitnessBandAndroid
 			MessageManager.AddListener(this, msg => this.LogoutCleanupGoToPrelogin(this, msg), SyncMessageManagerConsts.LOGOUT_CLEANUP_PRELOGIN);
 			MessageManager.AddListener(this, msg => this.HandleUnauthorizedRequest(this, msg), BaseRestRequest.UnauthorizedRequest);
 			MessageManager.AddListener(this, msg => RunOnUiThread(ShowDevicePicker), SyncMessageManagerConsts.BLE_DEVICE_DISCOVERED);
+			var messages = new MessagesDialog(this, BusinessLayer);
+			MessageManager.AddListener(this, msg => messages.MsgDeviceSyncFailedShow(FitnessBandApp.GetInstance().lastEnterForeground, msg), SyncMessageManagerConsts.SYNC_FAILED);
+			MessageManager.AddListener(this, msg => messages.MsgDialogBleDeviceConnectionFailedShow(FitnessBandApp.GetInstance().lastEnterForeground, msg), SyncMessageManagerConsts.BLE_DEVICE_CONNECT_FAILED);
+			MessageManager.AddListener(this, msg => {
+				if (TrackMessageManagerConsts.HARD_RESET_SCREEN.Equals(msg))
+					RunOnUiThread(() => HelpSettingsScreen.GoToHardResetHelp(SupportFragmentManager));
+			}, TrackMessageManagerConsts.GO_TO_SCREEN);
+			BusinessLayer.FitnessBandConnection.AddBatteryLevelListener(this);
+		}
+
+		public void BatteryLevelChange(int newLevel)
+		{
+			new MessagesDialog(this, BusinessLayer).MsgBatteryLevelChangeShow(newLevel);
 		}
 
 		void ShowDevicePicker()
@@ -48,6 +63,10 @@ namespace FitnessBandAndroid
 			MessageManager.RemoveListener(this, SyncMessageManagerConsts.LOGOUT_CLEANUP_PRELOGIN);
 			MessageManager.RemoveListener(this, BaseRestRequest.UnauthorizedRequest);
 			MessageManager.RemoveListener(this, SyncMessageManagerConsts.BLE_DEVICE_DISCOVERED);
+			MessageManager.RemoveListener(this, SyncMessageManagerConsts.SYNC_FAILED);
+			MessageManager.RemoveListener(this, SyncMessageManagerConsts.BLE_DEVICE_CONNECT_FAILED);
+			MessageManager.RemoveListener(this, TrackMessageManagerConsts.GO_TO_SCREEN);
+			BusinessLayer.FitnessBandConnection.RemoveBatteryLevelListener(this);
 			base.OnPause();
 		}
 
@@ -96,7 +115,7 @@ namespace FitnessBandAndroid
 
 		const string GcmSenderId = "YOUR_GCM_SENDER_ID";
 
-		/// <summary>A sync was tried with Bluetooth off: say so, once each time the app comes to the front.</summary>
+		/// <summary>A sync was tried with Bluetooth off: MessagesDialog says so, once each time the app comes to the front.</summary>
 		public void SyncAttemptedWithBluetoothOff(object syncing)
 		{
 			var app = FitnessBandApp.GetInstance();
@@ -104,9 +123,7 @@ namespace FitnessBandAndroid
 				return;
 			if (app != null)
 				app.lastBleDisabledAlert = DateTime.Now;
-			CrossScreen.ShowDialog(this, Vernacular.Catalog.GetString("Bluetooth is off"),
-				Vernacular.Catalog.GetString("Turn on Bluetooth to sync your band."),
-				new[] { Vernacular.Catalog.GetString("OK") }, null, true);
+			new MessagesDialog(this, BusinessLayer).MsgBluetoothNotTurnedOn();
 		}
 	}
 }

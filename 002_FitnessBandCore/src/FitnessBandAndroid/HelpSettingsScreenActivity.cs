@@ -131,25 +131,31 @@ namespace FitnessBandAndroid
 				}
 				break;
 			case (HelpSettingsListProvider.HelpListRows.HardResetRow):
-				if (fitnessBandIsFenrevioAct) {
-					GoToWebHelpScreen ("file:///android_asset/htmlFiles/ActHardReset.html", Catalog.GetString ("HARD RESET"));
-				} else if (fitnessBandIsFenrevioVue) {
-					GoToWebHelpScreen ("file:///android_asset/htmlFiles/VueHardReset.html", Catalog.GetString ("HARD RESET"));
-				} else if(fitnessBandIsFenrevioLink) {
-					GoToWebHelpScreen ("file:///android_asset/htmlFiles/LinkHardReset.html", Catalog.GetString ("HARD RESET"));
-				} else if(fitnessBandIsFenrevioClassic) {
-					GoToWebHelpScreen ("file:///android_asset/htmlFiles/ClassicHardReset.html", Catalog.GetString ("HARD RESET"));
-				} else if(fitnessBandIsFenrevioDuo) {
-					GoToWebHelpScreen ("file:///android_asset/htmlFiles/DuoHardReset.html", Catalog.GetString ("HARD RESET"));
-				} else if(fitnessBandIsFenrevioAxis) {
-					GoToWebHelpScreen ("file:///android_asset/htmlFiles/AxisHardReset.html", Catalog.GetString ("HARD RESET"));
-				} else {
-					GoToWebHelpScreen ("file:///android_asset/htmlFiles/HardReset.html", Catalog.GetString ("HARD RESET"));
-				}
+				GoToHardResetHelp (FragmentManager);
 				break;
 			case (HelpSettingsListProvider.HelpListRows.TroubleshootingVideoRow):
 				GoToSupportVideo ();
 				break;
+			}
+		}
+		
+		/// <summary>The saved band model's hard-reset page (the Help row; BusinessLayer.GoToHardResetHelp asks for it too).</summary>
+		public static void GoToHardResetHelp (Android.Support.V4.App.FragmentManager fragmentManager)
+		{
+			if (FitnessBandService.IsFenrevioAct ()) {
+				GoToWebHelpScreen ("file:///android_asset/htmlFiles/ActHardReset.html", Catalog.GetString ("HARD RESET"), fragmentManager);
+			} else if (FitnessBandService.IsFenrevioVue ()) {
+				GoToWebHelpScreen ("file:///android_asset/htmlFiles/VueHardReset.html", Catalog.GetString ("HARD RESET"), fragmentManager);
+			} else if(FitnessBandService.IsFenrevioLink ()) {
+				GoToWebHelpScreen ("file:///android_asset/htmlFiles/LinkHardReset.html", Catalog.GetString ("HARD RESET"), fragmentManager);
+			} else if(FitnessBandService.IsFenrevioClassic ()) {
+				GoToWebHelpScreen ("file:///android_asset/htmlFiles/ClassicHardReset.html", Catalog.GetString ("HARD RESET"), fragmentManager);
+			} else if(FitnessBandService.IsFenrevioDuo ()) {
+				GoToWebHelpScreen ("file:///android_asset/htmlFiles/DuoHardReset.html", Catalog.GetString ("HARD RESET"), fragmentManager);
+			} else if(FitnessBandService.IsFenrevioAxis ()) {
+				GoToWebHelpScreen ("file:///android_asset/htmlFiles/AxisHardReset.html", Catalog.GetString ("HARD RESET"), fragmentManager);
+			} else {
+				GoToWebHelpScreen ("file:///android_asset/htmlFiles/HardReset.html", Catalog.GetString ("HARD RESET"), fragmentManager);
 			}
 		}
 		
