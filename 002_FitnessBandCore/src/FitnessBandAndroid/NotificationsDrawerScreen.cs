@@ -1,6 +1,7 @@
 // The right drawer: the signed-in user's notifications from the database, newest first, each row
 // its title and message. UnviewedCount is how many are not yet viewed; tapping a row marks it viewed.
-// It reloads when the app hears of new notifications and asks the web for them as it appears.
+// It reloads when the app hears of new notifications or of a refresh of them, and asks the web for
+// them as it appears.
 using System.Collections.Generic;
 using System.Linq;
 using Android.OS;
@@ -29,7 +30,8 @@ namespace FitnessBandAndroid
 
 		protected override void OnAppear(bool animated)
 		{
-			MessageManager.AddListener(this, count => RunOnMainThread(Reload), "IFIT_NEW_NOTIFICATION_MESSAGE");
+			MessageManager.AddListener(this, count => RunOnMainThread(Reload), SyncMessageManagerConsts.FENREVIO_NEW_NOTIFICATION_MESSAGE);
+			MessageManager.AddListener(this, msg => RunOnMainThread(Reload), SyncMessageManagerConsts.REFRESH_FENREVIO_NOTIFICATIONS);
 			Reload();
 			if (BusinessLayer.IsAuthenticated())
 				BusinessLayer.RefreshNotifications();
@@ -37,7 +39,8 @@ namespace FitnessBandAndroid
 
 		protected override void OnDisappear(bool animated)
 		{
-			MessageManager.RemoveListener(this, "IFIT_NEW_NOTIFICATION_MESSAGE");
+			MessageManager.RemoveListener(this, SyncMessageManagerConsts.FENREVIO_NEW_NOTIFICATION_MESSAGE);
+			MessageManager.RemoveListener(this, SyncMessageManagerConsts.REFRESH_FENREVIO_NOTIFICATIONS);
 		}
 
 		void Reload()

@@ -75,13 +75,13 @@ namespace FitnessBandAndroid
 		public override void OnResume ()
 		{
 			base.OnResume ();
-			MessageManager.AddListener (this, obj => OnNewNotificationMessage(obj), "FENREVIO_NEW_NOTIFICATION_MESSAGE");
+			MessageManager.AddListener (this, obj => OnNewNotificationMessage(obj), SyncMessageManagerConsts.FENREVIO_NEW_NOTIFICATION_MESSAGE);
 		}
 
 		public override void OnPause ()
 		{
 			base.OnPause ();
-			MessageManager.RemoveListener (this, "FENREVIO_NEW_NOTIFICATION_MESSAGE");
+			MessageManager.RemoveListener (this, SyncMessageManagerConsts.FENREVIO_NEW_NOTIFICATION_MESSAGE);
 		}
 
 		UserHistoryFeedAdapter _adapter;

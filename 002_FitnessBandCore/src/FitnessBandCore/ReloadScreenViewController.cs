@@ -159,7 +159,7 @@ namespace FitnessBandCore
             MessageManager.AddListener(this, ReloadView, "UPDATE_VIEW_DATA");
             MessageManager.AddListener(this, SyncStateChanged, "SYNC_STATE_CHANGED");
             MessageManager.AddListener(this, FetchingInitialWebData, "FETCHING_INITIAL_WEB_DATA");
-            MessageManager.AddListener(this, OnNewNotificationMessage, "IFIT_NEW_NOTIFICATION_MESSAGE");
+            MessageManager.AddListener(this, OnNewNotificationMessage, SyncMessageManagerConsts.FENREVIO_NEW_NOTIFICATION_MESSAGE);
 
             ReloadView(null);
             FetchInitialWebDataIfNecessary();
@@ -179,7 +179,7 @@ namespace FitnessBandCore
         {
             MessageManager.RemoveListener(this, "UPDATE_VIEW_DATA");
             MessageManager.RemoveListener(this, "SYNC_STATE_CHANGED");
-            MessageManager.RemoveListener(this, "IFIT_NEW_NOTIFICATION_MESSAGE");
+            MessageManager.RemoveListener(this, SyncMessageManagerConsts.FENREVIO_NEW_NOTIFICATION_MESSAGE);
         }
 
         /*

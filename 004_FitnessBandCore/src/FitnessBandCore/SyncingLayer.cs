@@ -3605,7 +3605,7 @@ namespace FitnessBandCore {
 				});
 			}
 
-			MessageManager.SendMessage ("REFRESH_IFIT_NOTIFICATIONS");
+			MessageManager.SendMessage (SyncMessageManagerConsts.REFRESH_FENREVIO_NOTIFICATIONS);
 		}
 
 		public void UpdateNoteCount (List<NotificationListItemModel> tempItems)
@@ -3618,7 +3618,7 @@ namespace FitnessBandCore {
 				}
 			}
 			
-			MessageManager.SendMessage ("IFIT_NEW_NOTIFICATION_MESSAGE", count);
+			MessageManager.SendMessage (SyncMessageManagerConsts.FENREVIO_NEW_NOTIFICATION_MESSAGE, count);
 		}
 
 		#endregion
