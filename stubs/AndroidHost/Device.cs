@@ -5,7 +5,8 @@
 // (the top activity's visible views with a field's error and a seek bar's progress, dialogs, the
 // latest toast, the last intent sent to another app) and taps (a view its layout makes not
 // clickable passes the tap to its parent), types, presses enter, picks list rows, turns number
-// pickers, drags seek bars, presses back, picks menu items, starts activities and waits. Everything it does runs on the stand-in's one UI thread
+// pickers, drags seek bars, presses back, picks menu items, starts activities and waits; it also
+// turns the phone's Bluetooth off and on. Everything it does runs on the stand-in's one UI thread
 // (Looper.Run): the host's own thread when it made itself the UI thread (Looper.PrepareMainLooper,
 // as Program does: posted work then runs only in the device's acts and waits), else the looper's
 // thread (as in tests). Before each act it lets the work due there run, and after it the work that
@@ -146,6 +147,12 @@ namespace AndroidHost
 			if (type == null || !typeof (Activity).IsAssignableFrom (type))
 				throw new ArgumentException ("No activity " + name + " in the app");
 			return type;
+		}
+
+		/// <summary>Turns the phone's Bluetooth on or off, as its settings do (off drops the band's link; the app hears of it by broadcast).</summary>
+		public void Bluetooth (bool on)
+		{
+			OnUi (() => Android.Bluetooth.BluetoothAdapter.DefaultAdapter.State = on ? Android.Bluetooth.State.On : Android.Bluetooth.State.Off);
 		}
 
 		/// <summary>Runs the UI loop for that long (posted and delayed work, answers from background threads).</summary>

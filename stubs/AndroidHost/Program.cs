@@ -6,7 +6,7 @@
 // Commands: screen, tap ID|TEXT, type ID TEXT, enter ID (the enter key in that field), row LISTID N,
 // pick N TEXT (number picker N turned to TEXT), seek ID N (the seek bar in view ID moved to
 // progress N), back, menu TITLE (home: the action bar's home
-// button), start CLASS, wait MS, quit.
+// button), start CLASS, wait MS, bluetooth on|off (the phone's Bluetooth), quit.
 using System;
 using System.Collections.Generic;
 
@@ -15,7 +15,7 @@ namespace AndroidHost
 	public static class Program
 	{
 		const string Usage = "usage: AndroidHost [--data DIR] [--pref key=value]... [--band FILE] [--activity Full.Class.Name]\n"
-			+ "commands: screen | tap ID|TEXT | type ID TEXT | enter ID | row LISTID N | pick N TEXT | seek ID N | back | menu TITLE | start CLASS | wait MS | quit";
+			+ "commands: screen | tap ID|TEXT | type ID TEXT | enter ID | row LISTID N | pick N TEXT | seek ID N | back | menu TITLE | start CLASS | wait MS | bluetooth on|off | quit";
 
 		public static int Main (string[] args)
 		{
@@ -132,6 +132,11 @@ namespace AndroidHost
 				if (!int.TryParse (rest, out var millis))
 					throw new ArgumentException ("wait MS");
 				device.Wait (millis);
+				break;
+			case "bluetooth":
+				if (rest != "on" && rest != "off")
+					throw new ArgumentException ("bluetooth on|off");
+				device.Bluetooth (rest == "on");
 				break;
 			default:
 				throw new ArgumentException ("unknown command " + command + "\n" + Usage);

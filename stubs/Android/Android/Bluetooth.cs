@@ -2,7 +2,8 @@
 // and the GATT client with its callback. There is no radio: the device in range is a simulated
 // band (SimulatedBand). As on Android, GATT calls return at once and their results reach the
 // BluetoothGattCallback later on a background thread, one callback at a time and in order. Turning
-// the adapter on or off is broadcast (ActionStateChanged).
+// the adapter on or off is broadcast (ActionStateChanged); while it is off nothing connects, and
+// turning it off drops the band's link.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -43,13 +44,15 @@ namespace Android.Bluetooth
 		public const string ExtraState = "android.bluetooth.adapter.extra.STATE";
 		State state = State.On;
 
-		/// <summary>Turning the adapter on or off tells the receivers of ActionStateChanged.</summary>
+		/// <summary>Turning the adapter on or off tells the receivers of ActionStateChanged; off drops the band's link.</summary>
 		public State State {
 			get { return state; }
 			set {
 				if (state == value)
 					return;
 				state = value;
+				if (value == State.Off)
+					SimulatedBand.InRange?.DropLink ();
 				Broadcasts.Send (new Intent (ActionStateChanged).PutExtra (ExtraState, (int)value));
 			}
 		}
@@ -176,7 +179,7 @@ namespace Android.Bluetooth
 		internal void Connect ()
 		{
 			Queue (() => {
-				bool accepted = Device.Band.Connect (this);
+				bool accepted = BluetoothAdapter.DefaultAdapter.IsEnabled && Device.Band.Connect (this);
 				Device.ConnectionState = accepted ? ProfileState.Connected : ProfileState.Disconnected;
 				callback.OnConnectionStateChange (this, accepted ? GattStatus.Success : GattStatus.Failure, Device.ConnectionState);
 			});

@@ -4,7 +4,8 @@
 // BleConnectionWearable): reads get the files built from the data it holds, writes are kept (time,
 // user, goal, system settings, offset totals, messages, popups) and echoed. Its data comes from a
 // JSON file (Load, the host's --band option) or is set in code; dates are given as days before
-// today (DaysAgo) or set in code (Date). Tests can make it drop the link (DropLink) or stay silent (Silent).
+// today (DaysAgo) or set in code (Date). Tests can make it drop the link (DropLink) or stay silent (Silent);
+// a band file can make it leave one request unanswered (SilentAt), as a band silent for a while mid-sync.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -83,6 +84,9 @@ namespace Android.Bluetooth
 		/// <summary>While true the band takes requests but answers none.</summary>
 		[JsonIgnore]
 		public bool Silent { get; set; }
+
+		/// <summary>The file (the protocol's number, e.g. 14 for sleep) whose next request the band leaves unanswered, once (a band file's "silentAt").</summary>
+		public int? SilentAt { get; set; }
 
 		public class Day
 		{
@@ -329,6 +333,10 @@ namespace Android.Bluetooth
 					return;
 				writes.Remove (type);
 				file = data.ToArray ();
+				if (type == SilentAt) {
+					SilentAt = null;
+					return;
+				}
 			}
 			if (op == OpConsole) { AnswerConsole (arg, file); return; }
 			byte[] answer;
