@@ -9,7 +9,7 @@
 // to TEXT; a date or time picker's wheels are number pickers), seek ID N (the seek bar in view ID
 // moved to progress N), pull ID|TEXT (a finger drags that view down), swipe LISTID N [right] (row N
 // swiped left, or right), back, menu TITLE (home: the action bar's home button), start CLASS,
-// wait MS, quit.
+// wait MS, bluetooth on|off (the phone's Bluetooth), quit.
 using System;
 using System.Collections.Generic;
 
@@ -18,7 +18,7 @@ namespace AndroidHost
 	public static class Program
 	{
 		const string Usage = "usage: AndroidHost [--data DIR] [--pref key=value]... [--band FILE] [--activity Full.Class.Name]\n"
-			+ "commands: screen | tap ID[#N]|TEXT|PICTURE | type ID[#N] TEXT | enter ID[#N] | row LISTID N | pick N TEXT | seek ID N | pull ID|TEXT | swipe LISTID N [right] | back | menu TITLE | start CLASS | wait MS | quit";
+			+ "commands: screen | tap ID[#N]|TEXT|PICTURE | type ID[#N] TEXT | enter ID[#N] | row LISTID N | pick N TEXT | seek ID N | pull ID|TEXT | swipe LISTID N [right] | back | menu TITLE | start CLASS | wait MS | bluetooth on|off | quit";
 
 		public static int Main (string[] args)
 		{
@@ -145,6 +145,11 @@ namespace AndroidHost
 				if (!int.TryParse (rest, out var millis))
 					throw new ArgumentException ("wait MS");
 				device.Wait (millis);
+				break;
+			case "bluetooth":
+				if (rest != "on" && rest != "off")
+					throw new ArgumentException ("bluetooth on|off");
+				device.Bluetooth (rest == "on");
 				break;
 			default:
 				throw new ArgumentException ("unknown command " + command + "\n" + Usage);

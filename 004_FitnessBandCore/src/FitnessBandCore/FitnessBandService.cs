@@ -4,7 +4,9 @@
  * connection's wearable protocol (FitPro bands) or the classic packets. It tells the app what
  * happens through MessageManager (BLE_SCAN_*, BLE_DEVICE_*, DEVICE_LINK_FAIL, SET_SETTINGS_TO_DEVICE and
  * GOT_SETTINGS_FROM_DEVICE once the band took the settings, BAND_CALIBRATION_DATA with the strides a
- * classic band answers, SYNC_ATTEMPTED_BLUETOOTH_OFF) and hands received data to SyncingLayer's FitnessBandCommCallbacks.
+ * classic band answers, SYNC_ATTEMPTED_BLUETOOTH_OFF; BLE_DEVICE_CONNECT_FAILED carries ErrorHelper's
+ * whyFailed and errorCode, and also ends an auto-connect whose scan never found the saved band) and
+ * hands received data to SyncingLayer's FitnessBandCommCallbacks.
  * A classic band's packets are read by Bluetooth.TranslateBluetoothData with the service as the
  * translation client (and passed on to a client set with SetBluetoothTranslationClient).
  * The saved band is kept in the preferences BLUETOOTH_IDENTIFIER and BLUETOOTH_DISPLAY_NAME; the
@@ -162,7 +164,7 @@ namespace FitnessBandCore
 
 		public void Shutdown ()
 		{
-			StopScan ();
+			StopAutoConnect ();
 			DisconnectDevice ();
 		}
 
@@ -210,6 +212,7 @@ namespace FitnessBandCore
 
 		public void ConnectToDevice (BleDevice device)
 		{
+			autoConnecting = false;
 			StopScan ();
 			if (connection != null) {
 				connection.Disconnect ();
@@ -279,7 +282,7 @@ namespace FitnessBandCore
 
 		public bool TryConnectToKnownDeviceWithoutScanning ()
 		{
-			if (connectedDevice == null || connectedDevice.Identifier != SavedDeviceIdentifier () || IsConnected ()) {
+			if (connectedDevice == null || connectedDevice.Identifier != SavedDeviceIdentifier () || IsConnected () || !IsBluetoothEnabled ()) {
 				return false;
 			}
 			ConnectToDevice (connectedDevice);
@@ -833,6 +836,10 @@ namespace FitnessBandCore
 		{
 			scanning = false;
 			MessageManager.SendMessage (SyncMessageManagerConsts.BLE_SCAN_ENDED, null);
+			if (autoConnecting) {
+				autoConnecting = false;
+				ConnectFailed ("The saved band was not found by the scan", ErrorHelper.CODE_DEVICE_SCAN_TIMED_OUT);
+			}
 			if (scanTimeoutCallback != null) {
 				scanTimeoutCallback ();
 			}
@@ -866,7 +873,16 @@ namespace FitnessBandCore
 		{
 			connecting = false;
 			Logger.L (TAG, "Connection failed: " + errorCode + " " + errorMessage);
-			MessageManager.SendMessage (SyncMessageManagerConsts.BLE_DEVICE_CONNECT_FAILED, errorMessage);
+			ConnectFailed (errorCode + " " + errorMessage, ErrorHelper.CODE_CANT_CONNECT_TO_KNOWN_DEVICE);
+		}
+
+		/// <summary>Tells the app why the link to the band failed, with ErrorHelper's code (MessagesDialog's connection-failed dialog reads both).</summary>
+		void ConnectFailed (string whyFailed, int errorCode)
+		{
+			MessageManager.SendMessage (SyncMessageManagerConsts.BLE_DEVICE_CONNECT_FAILED, new Dictionary<string, object> {
+				{ ErrorHelper.KEY_WHY_FAILED, whyFailed },
+				{ ErrorHelper.KEY_ERROR_CODE, errorCode }
+			});
 		}
 
 		/// <summary>
