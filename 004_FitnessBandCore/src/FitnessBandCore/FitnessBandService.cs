@@ -668,6 +668,9 @@ namespace FitnessBandCore
 		public void NotifyBatteryLevel (int level)
 		{
 			batteryLevel = level;
+			// the dashboard shows the level and, as the last sync, when it came
+			CrossPrefs.putInt (PrefConsts.BATTERY_LEVEL_PERCENTAGE, level);
+			CrossPrefs.putInt (PrefConsts.BATTERY_LEVEL_RECEIVED_DATE, DateTimeUtils.UnixTimeNow ());
 			batteryLevelListeners.ToList ().ForEach (x => x.BatteryLevelChange (level));
 			if (translationClient != null) {
 				translationClient.NotifyBatteryLevel (level);
