@@ -292,7 +292,7 @@ namespace FitnessBandCore
 			activeBurnItem.fillFoodImg(this.ImageFromFile("active_burn.png"));
 
 			leftGoalTitle.Clear();
-			if (SyncingLayer.Instance.UserSession.User.UnitSystem.Equals("standard"))
+			if (!SyncingLayer.Instance.IsUserMetric())
 			{
 				if (todayuserdistanceinmiles >= 0.1)
 				{
