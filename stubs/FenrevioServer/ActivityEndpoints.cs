@@ -6,8 +6,20 @@
  *                        caloriesConsumed, active, sleep and heartRate, every item {_id, userId,
  *                        value, startTime, endTime[, typeDetails]} (DailyActivitiesResponse); a user
  *                        with none gets empty lists
+ *   POST v1/activity_logs {type, start, end, duration (ms), workout_id, redundant, stats}: keeps the
+ *                        workout in the caller's activity logs and answers it (ActivityLogsResponse,
+ *                        with its summary: calories, meters and steps at their running total, bpm
+ *                        average and maximum)
+ *   GET  v1/activity_logs/types ?access_token: the activities a workout can be logged as
+ *                        (PossibleActivitiesResponse: name, type, calorieRate in calories a minute,
+ *                        from the activity's MET and the caller's weight, 70 kg when none is known)
+ *   GET  activities/daily-target/get ?access_token&goals: the caller's targets (UserGoalsResponse;
+ *                        all 0 until the user sets them)
+ *   POST activities/daily-target/set {access_token, goals {steps, meters, caloriesBurned,
+ *                        caloriesConsumed, netCalories, sleep (minutes)}}: keeps them
  */
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
@@ -21,6 +33,15 @@ namespace FenrevioServer
 		static readonly (string list, string category)[] DailyLists = {
 			("steps", "steps"), ("distance", "meters"), ("caloriesBurned", "caloriesBurned"), ("caloriesConsumed", "caloriesConsumed"),
 			("active", "active"), ("sleep", "sleep"), ("heartRate", "heartRate"),
+		};
+
+		/// <summary>The activity types a workout is logged as (ActivityLogsRequestCore.FilterType's names), with their METs.</summary>
+		static readonly (string name, string type, double met)[] ActivityTypes = {
+			("Aerobics", "aerobics", 7.3), ("Basketball", "basketball", 6.5), ("Bicycling", "bicycling", 7.5),
+			("Dancing", "dancing", 5.0), ("Golf", "golf", 4.8), ("Hiking", "hiking", 6.0), ("Rowing", "rowing", 7.0),
+			("Running", "run", 9.8), ("Soccer", "soccer", 7.0), ("Spinning", "spinning", 8.5),
+			("Stair Climbing", "stairclimbing", 8.8), ("Swimming", "swimming", 6.0), ("Tennis", "tennis", 7.3),
+			("Walking", "walk", 3.5), ("Weight Lifting", "weightlifting", 3.5), ("Yoga", "yoga", 2.5),
 		};
 
 		static void MapActivity (WebApplication app, Store store, Func<HttpRequest, UserRow> caller)
@@ -45,6 +66,80 @@ namespace FenrevioServer
 					}).ToArray ());
 				return Results.Json (answer);
 			});
+
+			app.MapPost ("v1/activity_logs", async (HttpRequest request) => {
+				var user = caller (request);
+				if (user == null)
+					return Unauthorized ();
+				var body = await ReadJson (request) as JsonObject;
+				long Number (string name) => body?[name] is JsonValue v && v.TryGetValue (out long n) ? n : 0;
+				string type = body?["type"]?.ToString ();
+				if (string.IsNullOrEmpty (type) || Number ("start") <= 0 || Number ("end") < Number ("start"))
+					return Error (400, "type, start and end are required.");
+				var log = store.AddActivityLog (new ActivityLogRow {
+					UserId = user.Id, Type = type, Start = Number ("start"), End = Number ("end"), Duration = Number ("duration"),
+					WorkoutId = (body ["workout_id"] ?? body ["list_workout_id"])?.ToString (), Redundant = body ["redundant"]?.ToString () == "true",
+					Stats = (body ["stats"] as JsonObject ?? new JsonObject ()).ToJsonString (),
+				});
+				var answer = ActivityLogJson (log);
+				answer ["success"] = true;
+				return Results.Json (answer, statusCode: 201);
+			});
+
+			app.MapGet ("v1/activity_logs/types", (HttpRequest request) => {
+				var user = caller (request);
+				if (user == null)
+					return Unauthorized ();
+				var personal = JsonNode.Parse (user.Profile) ["personal"];
+				double weightKg = double.TryParse (personal?["weightKg"]?.ToString (), NumberStyles.Float, CultureInfo.InvariantCulture, out double kg) && kg > 0 ? kg : 70;
+				return Results.Json (new JsonArray (ActivityTypes.Select (t => (JsonNode)new JsonObject {
+					["name"] = t.name, ["type"] = t.type, ["calorieRate"] = Math.Round (t.met * weightKg / 60, 2),
+				}).ToArray ()));
+			});
+
+			app.MapGet ("activities/daily-target/get", (HttpRequest request) => {
+				var user = caller (request);
+				return user == null ? Unauthorized () : Results.Json (new JsonObject { ["success"] = true, ["goals"] = TargetsJson (store.DailyTargets (user.Id)) });
+			});
+
+			app.MapPost ("activities/daily-target/set", async (HttpRequest request) => {
+				var body = await ReadJson (request) as JsonObject;
+				var user = store.UserOfAccessToken (body?["access_token"]?.ToString ());
+				if (user == null)
+					return Unauthorized ();
+				if (body ["goals"] is not JsonObject goals)
+					return Error (400, "goals are required.");
+				int Goal (string name) => goals [name] is JsonValue v && v.TryGetValue (out int n) ? n : 0;
+				store.SaveDailyTargets (new DailyTargetRow {
+					UserId = user.Id, Steps = Goal ("steps"), Meters = Goal ("meters"), CaloriesBurned = Goal ("caloriesBurned"),
+					CaloriesConsumed = Goal ("caloriesConsumed"), NetCalories = Goal ("netCalories"), Sleep = Goal ("sleep"),
+				});
+				return Results.Json (new JsonObject { ["success"] = true, ["goals"] = TargetsJson (store.DailyTargets (user.Id)) });
+			});
+		}
+
+		static JsonObject TargetsJson (DailyTargetRow t) => new JsonObject {
+			["steps"] = t.Steps, ["meters"] = t.Meters, ["caloriesBurned"] = t.CaloriesBurned,
+			["caloriesConsumed"] = t.CaloriesConsumed, ["netCalories"] = t.NetCalories, ["sleep"] = t.Sleep,
+		};
+
+		/// <summary>A workout as ActivityLogsResponse reads it, its summary worked out from its stats.</summary>
+		static JsonObject ActivityLogJson (ActivityLogRow log)
+		{
+			var stats = JsonNode.Parse (log.Stats).AsObject ();
+			double[] Values (string series) => (stats [series] as JsonArray ?? new JsonArray ())
+				.Select (p => p?["value"] is JsonValue v && v.TryGetValue (out double d) ? d : 0).ToArray ();
+			double Total (string series) => Values (series).DefaultIfEmpty ().Max ();
+			var bpm = Values ("bpm").Where (b => b > 0).ToArray ();
+			return new JsonObject {
+				["id"] = log.Id, ["user_id"] = log.UserId, ["type"] = log.Type, ["start"] = log.Start, ["end"] = log.End,
+				["duration"] = log.Duration, ["workout_id"] = log.WorkoutId, ["stats"] = stats,
+				["summary"] = new JsonObject {
+					["total_calories"] = Total ("calories"), ["total_meters"] = Total ("meters"), ["total_steps"] = (int)Total ("steps"),
+					["total_elevation_gain"] = Total ("elevation"), ["average_bpm"] = bpm.Length > 0 ? Math.Round (bpm.Average ()) : 0,
+					["max_bpm"] = bpm.DefaultIfEmpty ().Max (),
+				},
+			};
 		}
 	}
 }

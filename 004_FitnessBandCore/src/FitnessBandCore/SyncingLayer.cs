@@ -2950,6 +2950,10 @@ namespace FitnessBandCore {
 				var request = new ActivityLogsRequestCore(UserSession.AccessToken, 0, startDateUnix * 1000, string.Empty, string.Empty);
 				request.ExecuteList(response => {
 					if (response == null || response.Count == 0) {
+						// nothing to take from the web: the workouts not sent yet still go
+						if (callback != null) {
+							callback();
+						}
 						return;
 					}
 
