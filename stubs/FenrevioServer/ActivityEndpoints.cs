@@ -5,7 +5,9 @@
  *                        start in the range, one list each of steps, distance, caloriesBurned,
  *                        caloriesConsumed, active, sleep and heartRate, every item {_id, userId,
  *                        value, startTime, endTime[, typeDetails]} (DailyActivitiesResponse); a user
- *                        with none gets empty lists
+ *                        with none gets empty lists. The foods logged in the range (food/log) are
+ *                        calories consumed too, each with the food log and its food as related, the
+ *                        calories as the app counts them (a serving's, rounded, times the servings)
  *   POST v1/activity_logs {type, start, end, duration (ms), workout_id, redundant, stats}: keeps the
  *                        workout in the caller's activity logs and answers it (ActivityLogsResponse,
  *                        with its summary: calories, meters and steps at their running total, bpm
@@ -64,6 +66,25 @@ namespace FenrevioServer
 							item ["typeDetails"] = r.Details;
 						return (JsonNode)item;
 					}).ToArray ());
+				foreach (var (log, food) in store.LoggedFoods (user.Id)) {
+					long time = FoodLogTime (log);
+					var serving = food == null ? null : JsonNode.Parse (food.Servings).AsArray ().FirstOrDefault (v => v?["serving_id"]?.ToString () == log.ServingId);
+					if (time < start || time >= end || serving == null)
+						continue;
+					double.TryParse (serving ["calories"]?.ToString (), NumberStyles.Float, CultureInfo.InvariantCulture, out double calories);
+					answer ["caloriesConsumed"].AsArray ().Add (new JsonObject {
+						["_id"] = log.Id, ["userId"] = log.UserId, ["value"] = (int)(Math.Round (calories) * log.Servings),
+						["startTime"] = time, ["endTime"] = time, ["relatedId"] = log.Id,
+						["related"] = new JsonObject {
+							["_id"] = log.Id, ["userId"] = log.UserId, ["foodId"] = log.FoodId, ["servingId"] = log.ServingId, ["servings"] = log.Servings,
+							["meal"] = log.Meal, ["timestamp"] = log.Timestamp, ["date"] = log.Date,
+							["food"] = new JsonObject {
+								["food_id"] = food.Id, ["food_name"] = food.Name, ["brand_name"] = food.Brand, ["food_type"] = food.Type,
+								["servings"] = new JsonObject { ["serving"] = JsonNode.Parse (food.Servings) },
+							},
+						},
+					});
+				}
 				return Results.Json (answer);
 			});
 
@@ -117,6 +138,12 @@ namespace FenrevioServer
 				return Results.Json (new JsonObject { ["success"] = true, ["goals"] = TargetsJson (store.DailyTargets (user.Id)) });
 			});
 		}
+
+		/// <summary>A food log's time in unix ms: the app sends it as "yyyy-MM-dd HH:mm:ss +0000" (UTC).</summary>
+		static long FoodLogTime (FoodLogRow log) =>
+			DateTime.TryParseExact ((log.Timestamp ?? "").Split (" +") [0], "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture,
+			                        DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out var at)
+				? new DateTimeOffset (at).ToUnixTimeMilliseconds () : -1;
 
 		static JsonObject TargetsJson (DailyTargetRow t) => new JsonObject {
 			["steps"] = t.Steps, ["meters"] = t.Meters, ["caloriesBurned"] = t.CaloriesBurned,

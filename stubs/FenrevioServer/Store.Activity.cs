@@ -1,7 +1,7 @@
 /*
  * The web-service stand-in's activity tables (ActivityEndpoints): the workouts the app logs
  * (v1/activity_logs) and the user's daily targets (activities/daily-target); and the queries over the
- * activity table that the daily reports fill (Store.Social).
+ * activity table that the daily reports fill (Store.Social) and over the food diary (Store.Food).
  */
 using System.Collections.Generic;
 using SQLite;
@@ -58,6 +58,17 @@ namespace FenrevioServer
 			lock (gate) {
 				SocialTables ();
 				return db.Query<ActivityRow> ("SELECT * FROM activity WHERE UserId = ? AND StartTime >= ? AND StartTime < ? ORDER BY StartTime", userId, start, end);
+			}
+		}
+
+		/// <summary>The foods the user logged (food/log, Store.Food), with the food each is of.</summary>
+		public List<(FoodLogRow log, FoodRow food)> LoggedFoods (string userId)
+		{
+			lock (gate) {
+				var logged = new List<(FoodLogRow, FoodRow)> ();
+				foreach (var log in db.Query<FoodLogRow> ("SELECT * FROM food_log WHERE UserId = ?", userId))
+					logged.Add ((log, db.Find<FoodRow> (log.FoodId)));
+				return logged;
 			}
 		}
 
