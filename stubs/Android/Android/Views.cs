@@ -1,6 +1,8 @@
 // Stand-in for Android.Views: a real view tree with no renderer. Properties hold their values
 // and events fire when the host taps or types (or presses a key: DispatchKeyEvent); Layout tells
-// LayoutChange; a started view animation ends by itself after its duration.
+// LayoutChange; a started view animation ends by itself after its duration. A view never laid out
+// is measured as wide as a phone would make it (MeasuredWidth: its layout params, its parent's and
+// its children's widths; no text metrics).
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -69,7 +71,8 @@ namespace Android.Views
 		public Android.Content.Res.Resources Resources { get { return Context?.Resources ?? Android.Content.Res.Resources.Instance; } }
 		public int Width { get; protected set; }
 		public int Height { get; protected set; }
-		public int MeasuredWidth { get { return Width; } }
+		/// <summary>The width the view was laid out or measured to, else the plain measure of PlainWidth.</summary>
+		public int MeasuredWidth { get { return Width != 0 ? Width : PlainWidth (); } }
 		public int MeasuredHeight { get { return Height; } }
 		public int Left { get; set; }
 		public int Top { get; set; }
@@ -190,6 +193,23 @@ namespace Android.Views
 
 		public static int MeasureSpecMode (int spec) { return spec & unchecked((int)0xC0000000); }
 
+		/// <summary>
+		/// The width a phone's layout pass would give the view (there is none here): its fixed width;
+		/// when it matches its parent, the parent's (the display's at the top), unless the parent lets
+		/// it be as wide as its content (a horizontal scroll view); else as far as its children reach.
+		/// Text is not measured: a leaf that wraps its content is 0 wide.
+		/// </summary>
+		int PlainWidth ()
+		{
+			int width = LayoutParameters?.Width ?? ViewGroup.LayoutParams.MatchParent;
+			if (width >= 0)
+				return width;
+			var parent = Parent as ViewGroup;
+			if (width == ViewGroup.LayoutParams.MatchParent && !(parent?.ChildWidthIsItsContent ?? false))
+				return parent != null ? parent.MeasuredWidth - parent.PaddingLeft - parent.PaddingRight : Android.Util.DisplayMetrics.Default.WidthPixels;
+			return (this as ViewGroup)?.ChildrenWidth () ?? 0;
+		}
+
 		public class LongClickEventArgs : EventArgs
 		{
 			public LongClickEventArgs (bool handled) { Handled = handled; }
@@ -300,6 +320,31 @@ namespace Android.Views
 		}
 
 		public virtual bool OnInterceptTouchEvent (MotionEvent ev) { return false; }
+
+		/// <summary>True where a child that matches this view's width is as wide as its content instead.</summary>
+		internal virtual bool ChildWidthIsItsContent { get { return false; } }
+
+		/// <summary>How far the children reach (with their margins, and this view's padding); children that match this view's width are left out.</summary>
+		internal virtual int ChildrenWidth ()
+		{
+			int width = 0;
+			foreach (var child in ShownChildren ())
+				width = Math.Max (width, Margins (child) + child.MeasuredWidth);
+			return PaddingLeft + width + PaddingRight;
+		}
+
+		internal IEnumerable<View> ShownChildren ()
+		{
+			foreach (var child in children)
+				if (child.Visibility != ViewStates.Gone && child.LayoutParameters?.Width != LayoutParams.MatchParent)
+					yield return child;
+		}
+
+		internal static int Margins (View child)
+		{
+			var margins = child.LayoutParameters as MarginLayoutParams;
+			return margins == null ? 0 : margins.LeftMargin + margins.RightMargin;
+		}
 		/// <summary>The layout parameters a child added without any gets (each layout its own kind).</summary>
 		protected virtual LayoutParams GenerateDefaultLayoutParams () { return new LayoutParams (LayoutParams.WrapContent, LayoutParams.WrapContent); }
 

@@ -26,6 +26,17 @@ namespace Android.Widget
 		public LinearLayout (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
 		public Orientation Orientation { get; set; }
 		public float WeightSum { get; set; }
+
+		/// <summary>A horizontal row is as wide as its children side by side.</summary>
+		internal override int ChildrenWidth ()
+		{
+			if (Orientation != Orientation.Horizontal)
+				return base.ChildrenWidth ();
+			int width = 0;
+			foreach (var child in ShownChildren ())
+				width += Margins (child) + child.MeasuredWidth;
+			return PaddingLeft + width + PaddingRight;
+		}
 		protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams ()
 		{
 			return Orientation == Orientation.Vertical ? new LayoutParams (LayoutParams.MatchParent, LayoutParams.WrapContent) : new LayoutParams (LayoutParams.WrapContent, LayoutParams.WrapContent);
@@ -299,6 +310,8 @@ namespace Android.Widget
 		public HorizontalScrollView (Context context, IAttributeSet attrs) : base (context, attrs) { }
 		public HorizontalScrollView (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs, defStyle) { }
 		public void SmoothScrollTo (int x, int y) { ScrollTo (x, y); }
+		/// <summary>Its child is measured with no bound on its width: as wide as its content.</summary>
+		internal override bool ChildWidthIsItsContent { get { return true; } }
 	}
 
 	public class ScrollView : FrameLayout
