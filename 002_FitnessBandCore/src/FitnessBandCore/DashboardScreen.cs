@@ -3,7 +3,8 @@
 // steps, calories consumed and sleep against the device goals, the net calories chart, the latest and
 // resting heart rate and the band's battery, read from the database through ChartDataManager,
 // SyncingLayer and HeartRateData. Pulling the page down syncs the band; tapping an item opens its
-// detail dashboard (Steps, Calories, Sleep, HeartRate) through the activity's SetMainFragment.
+// detail dashboard (Steps, Calories, Sleep, HeartRate) through the activity's SetMainFragment; the
+// band item's log icon opens Log Workout and its feed icon the News Feed.
 using System;
 using Android.OS;
 using Android.Views;
@@ -75,6 +76,11 @@ namespace FitnessBandCore
 			heartRateItem.SetIcon (ImageFromFile ("heart_rate.png"));
 			heartRateItem.ShowDividerLine (false);
 			heartRateItem.RunWhenTapped = () => ShowDetailDashboard (new HeartRateDashboardScreen ());
+
+			// the band item's icons: log a workout (an activity log, as the Steps detail's centre button
+			// does) and the news feed of activity logs (as the drawer's News Feed)
+			activeItem.logIconTapHandler = () => (Activity as NavigationDrawerActivity)?.SetMainFragment (new LogWorkoutScreen (), true, false);
+			activeItem.feedIconTapHandler = () => new DrawerNavigationCommand (typeof (CommunityScreenActivity), Activity).Execute ();
 
 			dashboardChart.SetLeftArrowOnClick ((sender, e) => ChangeDay (-1));
 			dashboardChart.SetRightArrowOnClick ((sender, e) => ChangeDay (1));
