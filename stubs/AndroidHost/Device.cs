@@ -1,6 +1,6 @@
 // The host's device: it does Android's part for the app built on the Android stand-in. It sets the
-// app's data folder, presets shared preferences, puts a simulated band in range, loads the app's
-// resource table, makes the [Application] class and runs its OnCreate, starts the launcher activity
+// app's data folder, presets shared preferences, puts a simulated band in range (which keeps what
+// the app wrote to it across runs, beside its file), loads the app's resource table, makes the [Application] class and runs its OnCreate, starts the launcher activity
 // ([Activity(MainLauncher = true)]) or another one, and then acts as the user: it reads the screen
 // (the top activity's visible views, dialogs, the latest toast, the last intent sent to another
 // app) and taps, types, presses enter, picks list rows, turns number pickers, presses back, picks
@@ -71,7 +71,7 @@ namespace AndroidHost
 				editor.Commit ();
 			}
 			if (bandFile != null)
-				Android.Bluetooth.SimulatedBand.Load (Path.GetFullPath (bandFile));
+				Android.Bluetooth.SimulatedBand.Load (Path.GetFullPath (bandFile), keepState: true);
 
 			Looper.UncaughtException += e => { lock (uiErrors) uiErrors.Add (e); };
 		}

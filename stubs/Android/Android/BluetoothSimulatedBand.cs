@@ -3,8 +3,8 @@
 // and answers the file requests written to it in the band's protocol (documented at the top of
 // BleConnectionWearable): reads get the files built from the data it holds, writes are kept (time,
 // user, goal, system settings, offset totals, messages, popups) and echoed. Its data comes from a
-// JSON file (Load, the host's --band option) or is set in code; dates are given as days before
-// today (DaysAgo) or set in code (Date). Tests can make it drop the link (DropLink) or stay silent (Silent).
+// JSON file (Load, the host's --band option, which also keeps what the app wrote across runs:
+// BluetoothSimulatedBandState) or is set in code; dates are given as days before today (DaysAgo) or set in code (Date). Tests can make it drop the link (DropLink) or stay silent (Silent).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -334,6 +334,8 @@ namespace Android.Bluetooth
 			byte[] answer;
 			if (op == OpWrite) {
 				answer = Store (type, file) ? FileBytes (type, 0) : null;
+				lock (sync)
+					KeepState ();
 				if (answer == null) {
 					Reply (OpError, type, arg, new [] { ErrorBadFile });
 					return;

@@ -151,9 +151,11 @@ namespace Android.Bluetooth
 				case DeleteData:
 					Sleeps.Clear ();
 					Workouts.Clear ();
+					erasedAt = DateTime.Now;
 					answer.Add (Packet (DeleteData));
 					break;
 				}
+				KeepState ();
 			}
 			BluetoothGatt gatt;
 			lock (sync) {
