@@ -187,7 +187,7 @@ namespace FitnessBandCore
 			float steps = chartData.GetValueForDayWithDailyTotal (CurrentDate, ChartDataManager.STEPS);
 			float caloriesConsumed = chartData.GetValueForDayWithDailyTotal (CurrentDate, ChartDataManager.CALORIES_CONSUMED);
 			float caloriesBurned = chartData.GetValueForDayWithDailyTotal (CurrentDate, ChartDataManager.CALORIES_BURNED);
-			float sleepHours = chartData.GetValueForDay (CurrentDate, ChartDataManager.SLEEP);
+			float sleepHours = SleepDataByNight.GetNightData (chartData, CurrentDate).sleepTotal;    // the night's, as the Sleep detail and Stats count it
 
 			stepsItem.SetProgressPrecent (goals.Steps > 0 ? steps / goals.Steps : 0f);
 			caloriesItem.SetProgressPrecent (goals.CaloriesConsumed > 0 ? caloriesConsumed / goals.CaloriesConsumed : 0f);
