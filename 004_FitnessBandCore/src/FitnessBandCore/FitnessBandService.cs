@@ -268,6 +268,8 @@ namespace FitnessBandCore
 		{
 			if (Wearable != null) {
 				Enqueue (new GetBatteryLevelCommunication (this, Wearable));
+			} else if (connection != null) {
+				connection.GetBatteryLevel ();    // a classic band's level comes in on 0x2A19 (Bluetooth.TranslateBluetoothData)
 			}
 		}
 
