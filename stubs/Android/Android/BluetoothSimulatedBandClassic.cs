@@ -3,7 +3,7 @@
 // and notifies its answers on 0x1520, in the layout documented in the app's FitnessBandConsts and
 // Bluetooth.TranslateBluetoothData (header 0xA5 and the command; big-endian numbers). It serves the
 // days, sleep and workouts it holds and keeps what the app sets (watch settings, stride, in-calories,
-// pushed messages).
+// pushed messages); told its totals (in-calories), it counts the difference into the hour in progress.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,8 +31,14 @@ namespace Android.Bluetooth
 		public byte[][] ClassicSettings { get; } = new byte[3][];
 		public int WalkStrideCm { get; set; }
 		public int RunStrideCm { get; set; }
-		/// <summary>The in-calories packet the app last set; the band shows (and reports) those totals from then on.</summary>
-		public byte[] InCalories { get; set; }
+		/// <summary>The calories in the app last set for today (null: the day's own).</summary>
+		public int? CaloriesInToday { get; set; }
+		/// <summary>
+		/// What the app's in-calories added to today's counters (calories out, meters, steps), by the hour
+		/// it was set in: the band counts the difference between the totals it is told and its own into
+		/// the hour in progress, so its days and its totals go on agreeing.
+		/// </summary>
+		public Dictionary<int, int[]> AddedToday { get; set; } = new Dictionary<int, int[]> ();
 		readonly StringBuilder pushedText = new StringBuilder ();
 
 		IDictionary<string, string[]> ClassicServices {
@@ -115,20 +121,19 @@ namespace Android.Bluetooth
 					answer.Add (Packet (DataEnd));
 					break;
 				case SetInCalories:
-					InCalories = packet;
+					var counted = ClassicHours (Today ()).Aggregate (new int[3], (sum, h) => new [] { sum [0] + h.Calories, sum [1] + h.WalkMeters + h.RunMeters, sum [2] + h.WalkSteps + h.RunSteps });
+					var added = AddedToday.TryGetValue (DateTime.Now.Hour, out var before) ? before : new int[3];
+					AddedToday [DateTime.Now.Hour] = new [] { added [0] + Number (packet, 6, 2) - counted [0], added [1] + Number (packet, 8, 3) - counted [1], added [2] + Number (packet, 11, 3) - counted [2] };
+					CaloriesInToday = Number (packet, 2, 2);
 					answer.Add (Packet (SetInCalories));
 					break;
 				case GetInCalories:
-					var today = Days.FirstOrDefault (d => d.Date == DateTime.Today);
+					var hours = ClassicHours (Today ());
 					var totals = Packet (GetInCalories);
-					if (InCalories != null) {
-						Array.Copy (InCalories, 2, totals, 2, 12);
-					} else if (today != null) {
-						Set (totals, 2, 2, today.CaloriesIn);
-						Set (totals, 6, 2, today.Hours.Sum (h => h.Calories));
-						Set (totals, 8, 3, today.Hours.Sum (h => h.WalkMeters + h.RunMeters));
-						Set (totals, 11, 3, today.Hours.Sum (h => h.WalkSteps + h.RunSteps));
-					}
+					Set (totals, 2, 2, CaloriesInToday ?? Today ()?.CaloriesIn ?? 0);
+					Set (totals, 6, 2, hours.Sum (h => h.Calories));
+					Set (totals, 8, 3, hours.Sum (h => h.WalkMeters + h.RunMeters));
+					Set (totals, 11, 3, hours.Sum (h => h.WalkSteps + h.RunSteps));
 					answer.Add (totals);
 					break;
 				case SetVibration:
@@ -167,17 +172,39 @@ namespace Android.Bluetooth
 				gatt.Notify (ClassicTransfers, reply);
 		}
 
+		Day Today ()
+		{
+			return Days.FirstOrDefault (d => d.Date == DateTime.Today);
+		}
+
+		/// <summary>A day's hours as the band counts them: today's with what the app's in-calories added.</summary>
+		List<Hour> ClassicHours (Day day)
+		{
+			var hours = day?.Hours.ToList () ?? new List<Hour> ();
+			if (day != Today ())
+				return hours;
+			foreach (var added in AddedToday) {
+				var hour = hours.FirstOrDefault (h => h.At == added.Key) ?? new Hour { At = added.Key };
+				hours.Remove (hour);
+				hours.Add (new Hour {
+					At = hour.At, Calories = Math.Max (0, hour.Calories + added.Value [0]), WalkMeters = Math.Max (0, hour.WalkMeters + added.Value [1]),
+					RunMeters = hour.RunMeters, WalkSteps = Math.Max (0, hour.WalkSteps + added.Value [2]), RunSteps = hour.RunSteps, HeartRate = hour.HeartRate });
+			}
+			return hours;
+		}
+
 		IEnumerable<byte[]> ClassicDay (Day day)
 		{
+			var hours = ClassicHours (day);
 			var summary = DatePacket (DailyData, day.Date);
-			Set (summary, 5, 3, day.Hours.Sum (h => h.WalkSteps + h.RunSteps));
-			Set (summary, 8, 3, day.Hours.Sum (h => h.WalkMeters + h.RunMeters));
-			Set (summary, 11, 2, day.Hours.Sum (h => h.Calories));
-			Set (summary, 13, 2, day.CaloriesIn);
-			Set (summary, 15, 3, day.Hours.Sum (h => h.RunSteps));
+			Set (summary, 5, 3, hours.Sum (h => h.WalkSteps + h.RunSteps));
+			Set (summary, 8, 3, hours.Sum (h => h.WalkMeters + h.RunMeters));
+			Set (summary, 11, 2, hours.Sum (h => h.Calories));
+			Set (summary, 13, 2, day == Today () ? CaloriesInToday ?? day.CaloriesIn : day.CaloriesIn);
+			Set (summary, 15, 3, hours.Sum (h => h.RunSteps));
 			yield return summary;
 			for (int at = 0; at < 24; at++) {
-				var hour = day.Hours.FirstOrDefault (h => h.At == at) ?? new Hour { At = at };
+				var hour = hours.FirstOrDefault (h => h.At == at) ?? new Hour { At = at };
 				var packet = DatePacket (HourlyData, day.Date);
 				packet [5] = (byte)at;
 				Set (packet, 6, 2, hour.WalkSteps + hour.RunSteps);

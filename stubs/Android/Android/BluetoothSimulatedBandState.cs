@@ -29,7 +29,8 @@ namespace Android.Bluetooth
 			public List<Popup> Popups;
 			public byte[][] ClassicSettings;
 			public int WalkStrideCm, RunStrideCm;
-			public byte[] InCalories;
+			public int? CaloriesInToday;
+			public Dictionary<int, int[]> AddedToday;
 			/// <summary>When a classic band last erased its nights and workouts.</summary>
 			public DateTime? ErasedAt;
 		}
@@ -62,7 +63,8 @@ namespace Android.Bluetooth
 			RunStrideCm = kept.RunStrideCm;
 			if (kept.Day == DateTime.Today) {
 				OffsetTotals = kept.OffsetTotals ?? OffsetTotals;
-				InCalories = kept.InCalories;
+				CaloriesInToday = kept.CaloriesInToday;
+				AddedToday = kept.AddedToday ?? AddedToday;
 			}
 			erasedAt = kept.ErasedAt;
 			if (erasedAt != null) {
@@ -79,7 +81,7 @@ namespace Android.Bluetooth
 			var kept = new State {
 				Day = DateTime.Today, ClockOffset = clockOffset, UserSettings = UserSettings, GoalSettings = GoalSettings,
 				SystemSettings = SystemSettings, OffsetTotals = OffsetTotals, Messages = Messages, Popups = Popups,
-				ClassicSettings = ClassicSettings, WalkStrideCm = WalkStrideCm, RunStrideCm = RunStrideCm, InCalories = InCalories,
+				ClassicSettings = ClassicSettings, WalkStrideCm = WalkStrideCm, RunStrideCm = RunStrideCm, CaloriesInToday = CaloriesInToday, AddedToday = AddedToday,
 				ErasedAt = erasedAt,
 			};
 			File.WriteAllText (statePath, JsonConvert.SerializeObject (kept, Formatting.Indented));
