@@ -25,24 +25,7 @@ namespace FitnessBand.Tests
 				Assert.True (TestApp.Wait<UserRegistrationResponse> (cb => app.CreateAccount (name, name + "@example.org", "s3cret!", "Lin", "Owner", cb), 30000).success);
 				app.Logout ();
 
-				var device = new Device (Android.Content.Context.DataDirectory);
-				device.Launch ();
-				Until (device, "loginButton").Tap ("loginButton");
-				device.Type ("login_username_field", name);
-				device.Type ("login_password_field", "s3cret!");
-				device.Tap ("login_login_btn");
-				Until (device, "nextBtn").Tap ("nextBtn");
-				Until (device, "listView").Row ("listView", 1);
-				device.Tap ("nextButton");
-				device.Tap ("nextButton");
-				Until (device, "SEARCHING FOR YOUR LINK");
-				Until (device, "FitPro Link").Row ("device_list", 0);
-				Until (device, "YOU'RE CONNECTED").Tap ("nextButton");
-				Until (device, "calSlider").Tap ("button");
-				Until (device, "settingListView").Tap ("btnNext");
-				foreach (var page in new[] { "SEE YOUR GOALS", "VIEW BATTERY LIFE", "START A WORKOUT", "ROWS BELOW FOR STATS", "TO LOG CALORIES" })
-					Until (device, page).Tap ("nextButton");
-				Until (device, "dashboard_screen_progress_bar_steps");
+				var device = SignInAndSetUpTheLink (name);
 				Assert.Empty (device.UiErrors);
 				Assert.Equal (band.Address, app.FitnessBandConnection.SavedDeviceIdentifier ());
 				Assert.Equal ("link", CrossPrefs.getString (PrefConsts.CONNECTED_DEVICE_TYPE));
@@ -50,6 +33,30 @@ namespace FitnessBand.Tests
 				TestApp.SignOutOnceIdle ();
 				CrossPrefs.putString ("api:baseUrl", loopback);
 			}
+		}
+
+		/// <summary>Starts the app, signs in (password s3cret!) and sets up the Link in range, up to the dashboard.</summary>
+		internal static Device SignInAndSetUpTheLink (string name)
+		{
+			var device = new Device (Android.Content.Context.DataDirectory);
+			device.Launch ();
+			Until (device, "loginButton").Tap ("loginButton");
+			device.Type ("login_username_field", name);
+			device.Type ("login_password_field", "s3cret!");
+			device.Tap ("login_login_btn");
+			Until (device, "nextBtn").Tap ("nextBtn");
+			Until (device, "listView").Row ("listView", 1);
+			device.Tap ("nextButton");
+			device.Tap ("nextButton");
+			Until (device, "SEARCHING FOR YOUR LINK");
+			Until (device, "FitPro Link").Row ("device_list", 0);
+			Until (device, "YOU'RE CONNECTED").Tap ("nextButton");
+			Until (device, "calSlider").Tap ("button");
+			Until (device, "settingListView").Tap ("btnNext");
+			foreach (var page in new[] { "SEE YOUR GOALS", "VIEW BATTERY LIFE", "START A WORKOUT", "ROWS BELOW FOR STATS", "TO LOG CALORIES" })
+				Until (device, page).Tap ("nextButton");
+			Until (device, "dashboard_screen_progress_bar_steps");
+			return device;
 		}
 
 		static Device Until (Device device, string shown)
