@@ -272,6 +272,8 @@ namespace FitnessBandCore
 		{
 			if (Wearable != null) {
 				Enqueue (new GetBatteryLevelCommunication (this, Wearable));
+			} else if (connection != null) {
+				connection.GetBatteryLevel ();    // a classic band's level comes in on 0x2A19 (Bluetooth.TranslateBluetoothData)
 			}
 		}
 
@@ -672,6 +674,9 @@ namespace FitnessBandCore
 		public void NotifyBatteryLevel (int level)
 		{
 			batteryLevel = level;
+			// the dashboard shows the level and, as the last sync, when it came
+			CrossPrefs.putInt (PrefConsts.BATTERY_LEVEL_PERCENTAGE, level);
+			CrossPrefs.putInt (PrefConsts.BATTERY_LEVEL_RECEIVED_DATE, DateTimeUtils.UnixTimeNow ());
 			batteryLevelListeners.ToList ().ForEach (x => x.BatteryLevelChange (level));
 			if (translationClient != null) {
 				translationClient.NotifyBatteryLevel (level);
