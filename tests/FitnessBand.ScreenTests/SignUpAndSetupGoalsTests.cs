@@ -1,7 +1,7 @@
 // Sign-up's field messages, the Facebook login page, the set-up's goal sliders and signing out,
 // driven through the host's Device against the start tests' web-service stand-in: a refused sign-up
 // makes no account; back closes the Facebook page; a goal moved in set-up is stored and sent to the
-// band; after signing out, back on the slides leaves the app.
+// band and the server; after signing out, back on the slides leaves the app.
 using System;
 using System.Net.Http;
 using System.Text;
@@ -56,7 +56,7 @@ namespace FitnessBand.Tests
 			}
 		}
 
-		/// <summary>In the set-up of a Link, the steps slider moved to 7,000 shows it, and Next stores it and sends it to the band.</summary>
+		/// <summary>In the set-up of a Link, the steps slider moved to 7,000 shows it, and Next stores it and sends it to the band and the server.</summary>
 		[Fact]
 		public void AStepsGoalMovedInSetupIsStoredAndReachesTheBand ()
 		{
@@ -95,6 +95,10 @@ namespace FitnessBand.Tests
 
 				Assert.Equal (7000, app.GetDeviceGoals ().Steps);
 				Assert.True (SpinWait.SpinUntil (() => band.GoalSettings.Steps == 7000, 30000), "the band's steps goal: " + band.GoalSettings.Steps);
+				string targets = null;
+				using (var http = new HttpClient ())
+					SpinWait.SpinUntil (() => (targets = http.GetStringAsync (StartTests.Url + "activities/daily-target/get?access_token=" + app.UserSession.AccessToken).Result).Contains ("\"steps\":7000"), 30000);
+				Assert.Contains ("\"steps\":7000", targets);
 				Assert.Empty (device.UiErrors);
 			} finally {
 				TestApp.SignOutOnceIdle ();
