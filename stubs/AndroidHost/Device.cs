@@ -1,17 +1,19 @@
 // The host's device: it does Android's part for the app built on the Android stand-in. It sets the
-// app's data folder, presets shared preferences, puts a simulated band in range, loads the app's
-// resource table, makes the [Application] class and runs its OnCreate, starts the launcher activity
+// app's data folder, presets shared preferences, puts a simulated band in range (which keeps what
+// the app wrote to it across runs, beside its file), loads the app's resource table, makes the [Application] class and runs its OnCreate, starts the launcher activity
 // ([Activity(MainLauncher = true)]) or another one, and then acts as the user: it reads the screen
-// (the top activity's visible views with a field's error and a seek bar's progress, dialogs, the
-// latest toast, the last intent sent to another app) and taps (a view its layout makes not
-// clickable passes the tap to its parent), types, presses enter, picks list rows, turns number
-// pickers, drags seek bars, pulls a view down, swipes a list row, presses back, picks menu items,
-// starts activities and waits (a finger's stroke goes through the views' own touch handling, as
-// Android sends it). Everything it does runs on the stand-in's one UI thread (Looper.Run): the
-// host's own thread when it made itself the UI thread (Looper.PrepareMainLooper, as Program does:
-// posted work then runs only in the device's acts and waits), else the looper's thread (as in
-// tests). Before each act it lets the work due there run, and after it the work that the act
-// posted. Program maps typed commands to it; tests drive it directly.
+// (the top activity's visible views with a field's error, a seek bar's progress and the picture an
+// image view shows, dialogs, the latest toast, the last intent sent to another app) and taps (a view
+// by id, text or picture; "ID#N" is the Nth view with that id; a view its layout makes not
+// clickable passes the tap to its parent), types, presses enter, picks list rows (a spinner's from
+// its drop-down), turns number pickers, drags seek bars, pulls a view down, swipes a list row,
+// presses back, picks menu items, starts activities and waits (a finger's stroke goes through the
+// views' own touch handling, as Android sends it); it also turns the phone's Bluetooth off and on.
+// Everything it does runs on the stand-in's one UI thread (Looper.Run): the host's own thread when
+// it made itself the UI thread (Looper.PrepareMainLooper, as Program does: posted work then runs
+// only in the device's acts and waits), else the looper's thread (as in tests). Before each act it
+// lets the work due there run, and after it the work that the act posted. Program maps typed
+// commands to it; tests drive it directly.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -74,7 +76,7 @@ namespace AndroidHost
 				editor.Commit ();
 			}
 			if (bandFile != null)
-				Android.Bluetooth.SimulatedBand.Load (Path.GetFullPath (bandFile));
+				Android.Bluetooth.SimulatedBand.Load (Path.GetFullPath (bandFile), keepState: true);
 
 			Looper.UncaughtException += e => { lock (uiErrors) uiErrors.Add (e); };
 		}
@@ -150,6 +152,12 @@ namespace AndroidHost
 			return type;
 		}
 
+		/// <summary>Turns the phone's Bluetooth on or off, as its settings do (off drops the band's link; the app hears of it by broadcast).</summary>
+		public void Bluetooth (bool on)
+		{
+			OnUi (() => Android.Bluetooth.BluetoothAdapter.DefaultAdapter.State = on ? Android.Bluetooth.State.On : Android.Bluetooth.State.Off);
+		}
+
 		/// <summary>Runs the UI loop for that long (posted and delayed work, answers from background threads).</summary>
 		public void Wait (int millis)
 		{
@@ -192,7 +200,7 @@ namespace AndroidHost
 
 		/// <summary>
 		/// The screen as text: the activity in front (and the task below it), its action bar, its
-		/// visible view tree (type, #id name, "text", error, progress/max, checked, disabled; a list's rows numbered),
+		/// visible view tree (type, #id name, "text", error, progress/max, @picture, checked, disabled; a list's rows numbered),
 		/// the dialogs open, the latest toast, the last intent to another app, and the errors the
 		/// app threw on the UI thread since the last screen.
 		/// </summary>
@@ -218,7 +226,7 @@ namespace AndroidHost
 				}
 				foreach (var dialog in Dialog.Showing) {
 					s.AppendLine ("dialog: " + DialogLine (dialog));
-					if (dialog.ContentView != null && !(dialog is AlertDialog))
+					if (dialog.ContentView != null)
 						Dump (s, dialog.ContentView, 1, null);
 				}
 				if (Toast.LastShown != null)
@@ -281,6 +289,8 @@ namespace AndroidHost
 				s.Append (' ').Append (seek.Progress).Append ('/').Append (seek.Max);
 			if (view is NumberPicker picker)
 				s.Append (' ').Append (Quote (Entries (picker).ElementAtOrDefault (picker.Value - picker.MinValue)));
+			if (DrawableName (view) is string picture)
+				s.Append (" @").Append (picture);
 			var check = view.GetType ().GetProperty ("Checked", typeof (bool));
 			if (check != null)
 				s.Append ((bool)check.GetValue (view) ? " checked" : " unchecked");
@@ -288,6 +298,10 @@ namespace AndroidHost
 				s.Append (" disabled");
 			return s.ToString ();
 		}
+
+		/// <summary>The name of the drawable resource an image view shows (the picture a phone shows), if it shows one.</summary>
+		static string DrawableName (View view) =>
+			(view as ImageView)?.Drawable is Android.Graphics.Drawables.ResourceDrawable drawable ? Android.Views.LayoutInflater.ResourceName ("drawable", drawable.Id) : null;
 
 		static string IdName (int id)
 		{
@@ -355,7 +369,7 @@ namespace AndroidHost
 			}
 		}
 
-		/// <summary>A visible view by its id name, else by its text (exact, then ignoring case).</summary>
+		/// <summary>A visible view by its id name (or "ID#N", the Nth with it), else by its text (exact, then ignoring case), else by its picture's name.</summary>
 		public View Find (string idOrText)
 		{
 			return OnUi (() => FindOnUi (idOrText));
@@ -365,17 +379,28 @@ namespace AndroidHost
 		{
 			var views = Visible ().ToList ();
 			return views.FirstOrDefault (v => IdName (v.Id) == idOrText)
+				?? NthWithId (views, idOrText)
 				?? views.FirstOrDefault (v => v is TextView t && (t.Text ?? "").Trim () == idOrText.Trim ())
 				?? views.FirstOrDefault (v => v is TextView t && string.Equals ((t.Text ?? "").Trim (), idOrText.Trim (), StringComparison.OrdinalIgnoreCase))
+				?? views.FirstOrDefault (v => DrawableName (v) == idOrText)
 				?? throw new ArgumentException ("No visible view " + idOrText);
 		}
 
-		/// <summary>The dialog on top when it shows a view of its own (not an alert): touches go to its views.</summary>
+		/// <summary>"ID#N": the Nth (from 1) visible view with that id name, where several share it.</summary>
+		static View NthWithId (List<View> views, string idAndN)
+		{
+			int hash = idAndN.LastIndexOf ('#');
+			if (hash <= 0 || !int.TryParse (idAndN.Substring (hash + 1), out var n) || n < 1)
+				return null;
+			return views.Where (v => IdName (v.Id) == idAndN.Substring (0, hash)).ElementAtOrDefault (n - 1);
+		}
+
+		/// <summary>The dialog on top when it shows a view of its own (an alert too, given one: a date or time picker): touches go to its views.</summary>
 		static Dialog OpenContentDialog ()
 		{
 			var open = Dialog.Showing;
 			var top = open.Count > 0 ? open [open.Count - 1] : null;
-			return top != null && top.ContentView != null && !(top is AlertDialog) ? top : null;
+			return top != null && top.ContentView != null ? top : null;
 		}
 
 		/// <summary>A dialog on top takes the touch: none may be showing unless the act is on it.</summary>
@@ -432,13 +457,13 @@ namespace AndroidHost
 		static bool Touch (View view) =>
 			view.DispatchTouchEvent (new MotionEvent (MotionEventActions.Down)) & view.DispatchTouchEvent (new MotionEvent (MotionEventActions.Up));
 
-		/// <summary>Types text into the visible text field with that id name (or showing that hint), as a keyboard does: its text events fire.</summary>
+		/// <summary>Types text into the visible text field with that id name ("ID#N": the Nth with it; or showing that hint), as a keyboard does: its text events fire.</summary>
 		public void Type (string id, string text)
 		{
 			OnUi (() => {
 				NoDialog ();
 				var views = Visible ().ToList ();
-				var field = views.FirstOrDefault (v => IdName (v.Id) == id) as TextView
+				var field = (views.FirstOrDefault (v => IdName (v.Id) == id) ?? NthWithId (views, id)) as TextView
 					?? views.OfType<EditText> ().FirstOrDefault (v => string.Equals (v.Hint, id, StringComparison.OrdinalIgnoreCase))
 					?? throw new ArgumentException ("No visible text field " + id);
 				if (!field.Enabled)
@@ -447,27 +472,31 @@ namespace AndroidHost
 			});
 		}
 
-		/// <summary>Presses the keyboard's enter key (down, then up) in the visible text field with that id name.</summary>
+		/// <summary>Presses the keyboard's enter key (down, then up) in the visible text field with that id name ("ID#N": the Nth with it).</summary>
 		public void Enter (string id)
 		{
 			OnUi (() => {
 				NoDialog ();
-				var field = Visible ().OfType<TextView> ().FirstOrDefault (v => IdName (v.Id) == id) ?? throw new ArgumentException ("No visible text field " + id);
+				var views = Visible ().ToList ();
+				var field = (views.OfType<TextView> ().FirstOrDefault (v => IdName (v.Id) == id) ?? NthWithId (views, id) as TextView) ?? throw new ArgumentException ("No visible text field " + id);
 				field.DispatchKeyEvent (new KeyEvent (KeyEventActions.Down, Keycode.Enter));
 				field.DispatchKeyEvent (new KeyEvent (KeyEventActions.Up, Keycode.Enter));
 			});
 		}
 
-		/// <summary>Taps row n (from 0) of the visible list with that id name: the row's touch listener, else the list's item click, else the row's click.</summary>
+		/// <summary>Taps row n (from 0) of the visible list with that id name: the row's touch listener, else the list's item click, else the row's click (a spinner: picks item n of its drop-down).</summary>
 		public void Row (string listId, int n)
 		{
 			OnUi (() => {
 				NoDialog ();
 				var list = Visible ().OfType<AdapterView> ().FirstOrDefault (v => IdName (v.Id) == listId)
 					?? throw new ArgumentException ("No visible list " + listId);
-				if (n < 0 || n >= list.ChildCount)
-					throw new ArgumentException (listId + " has " + list.ChildCount + " rows");
-				if (!Touch (list.GetChildAt (n)) && !list.PerformItemClick (list.GetChildAt (n), n, ItemId (list, n)) && !list.GetChildAt (n).PerformClick ())
+				int rows = list is Spinner ? list.Count : list.ChildCount;    // a spinner shows its selected row only; its drop-down holds them all
+				if (n < 0 || n >= rows)
+					throw new ArgumentException (listId + " has " + rows + " rows");
+				var row = list.GetChildAt (list is Spinner ? 0 : n);
+				bool touched = !(list is Spinner) && Touch (row);
+				if (!touched && !list.PerformItemClick (row, n, ItemId (list, n)) && !row.PerformClick ())
 					throw new InvalidOperationException ("Nothing answers a tap on row " + n + " of " + listId);
 			});
 		}

@@ -175,6 +175,7 @@ namespace FenrevioServer
 			MapSocial (app, store, Caller);
 			MapActivity (app, store, Caller);
 			MapSettings (app, store, Caller);
+			MapFirmware (app, builder.Configuration ["firmware"] ?? Path.Combine (AppContext.BaseDirectory, "firmware"));
 			MapMessages (app, store, Caller);
 			MapFeed (app, store, Caller);
 			return app;
