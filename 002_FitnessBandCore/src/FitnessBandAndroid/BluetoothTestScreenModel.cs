@@ -44,7 +44,7 @@ namespace FitnessBandAndroid
 
                     FitnessBandService service = BusinessLayer.Instance.FitnessBandConnection as FitnessBandService;
             
-                    if (service.ConnectedDeviceType != BleConnectionManager.BleDeviceType.Classic)
+                    if (service.ConnectedDeviceType == BleConnectionManager.BleDeviceType.Classic)
                     {
                         databytesString = _worker.GetDeviceLinkCommandData();
                     }

@@ -102,7 +102,7 @@ namespace FitnessBandCore
         private bool TestSetGetSetting()
         {
             // Try both sets of values
-            FitnessBandSetting setting = new FitnessBandSetting();
+            FitnessBandSetting setting = SyncingLayer.GetFitnessBandSetting();
             setting.Age = 11;
             setting.DisplayTimeout = 23;
             setting.GoalCaloriesBurned = 2453;

@@ -269,11 +269,13 @@ namespace FitnessBandCore
 		{
 			int retVal = 0;
 
+			var tmpId = log.Id;
 			log.Id = 0;
 			var tmpUserId = log.UserId;
 			log.UserId = null;
 
 			retVal = SafeInsert(log);
+			log.Id = tmpId;
 			log.UserId = tmpUserId;
 
 			return retVal;
