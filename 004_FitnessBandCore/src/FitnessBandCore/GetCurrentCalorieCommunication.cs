@@ -1,6 +1,6 @@
 /*
- * Reads the band's running totals for today. A FitPro band answers with its current totals, then
- * its offset totals; a classic band with the in-calories packet (in-calories at 2, out-calories at
+ * Reads the band's running totals for today. A FitPro band answers with its current totals (its own
+ * counts), then its offset totals (the web's share): the day's totals are their sum; a classic band with the in-calories packet (in-calories at 2, out-calories at
  * 6, distance at 8, steps at 11). The last totals stay in the statics that the sync reads.
  * The callback gets (caloriesIn, caloriesOut, distance, steps, heartRateBpm); finishCallback runs
  * when the communication ends without them.
@@ -74,7 +74,8 @@ namespace FitnessBandCore
 			CommunicationReceived (offsetTotals.comms [offsetTotals.comms.Count - 1].bytes);
 			OffsetTotals = offsetTotals;
 			var totals = CurrentTotals;
-			Deliver (totals.caloriesConsumed, totals.caloriesBurned, totals.distanceMetersTotal, totals.stepsRun + totals.stepsWalk, totals.heartRateBpm);
+			Deliver (totals.caloriesConsumed + offsetTotals.caloriesConsumed, totals.caloriesBurned + offsetTotals.caloriesBurned, totals.distanceMetersTotal + offsetTotals.distanceMetersTotal,
+				totals.stepsRun + totals.stepsWalk + offsetTotals.stepsRun + offsetTotals.stepsWalk, totals.heartRateBpm);
 		}
 
 		void Deliver (int caloriesIn, int caloriesOut, int distance, int steps, int heartRateBpm)

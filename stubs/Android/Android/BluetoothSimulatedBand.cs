@@ -415,7 +415,7 @@ namespace Android.Bluetooth
 					break;
 				case CURRENT_TOTALS:
 					var today = Days.OrderBy (d => d.Date).LastOrDefault ();
-					PutTotals (f, Add (today != null ? DayTotals (today) : new Totals (), OffsetTotals));
+					PutTotals (f, today != null ? DayTotals (today) : new Totals ());    // its own counts: the offsets are a file of their own
 					break;
 				case OFFSET_TOTALS:
 					PutTotals (f, OffsetTotals);
@@ -567,15 +567,6 @@ namespace Android.Bluetooth
 				CaloriesBurned = list.Sum (h => h.Calories), Steps = walk + run, WalkSteps = walk, RunSteps = run,
 				Meters = walkMeters + runMeters, WalkMeters = walkMeters, RunMeters = runMeters,
 				HeartRate = rates.Count > 0 ? (int)Math.Round (rates.Average (h => h.HeartRate)) : 0 };
-		}
-
-		static Totals Add (Totals a, Totals b)
-		{
-			return new Totals {
-				CaloriesConsumed = a.CaloriesConsumed + b.CaloriesConsumed, CaloriesBurned = a.CaloriesBurned + b.CaloriesBurned,
-				Steps = a.Steps + b.Steps, WalkSteps = a.WalkSteps + b.WalkSteps, RunSteps = a.RunSteps + b.RunSteps,
-				CycleSteps = a.CycleSteps + b.CycleSteps, OtherSteps = a.OtherSteps + b.OtherSteps, Meters = a.Meters + b.Meters,
-				WalkMeters = a.WalkMeters + b.WalkMeters, RunMeters = a.RunMeters + b.RunMeters, HeartRate = a.HeartRate };
 		}
 
 		static void PutTotals (List<byte> f, Totals t)
