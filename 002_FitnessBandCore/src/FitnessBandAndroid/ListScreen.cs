@@ -95,7 +95,10 @@ namespace FitnessBandAndroid
 					navDrawer.SetMainFragment(settingsFragment, false, true);
 				});
 
-			var prototypeCommand = new DrawerNavigationCommand(typeof(ProtoListScreen));
+			var prototypeCommand = new FitnessBandCore.ActionCommand(() => 
+				{
+					((Activity)context).FragmentManager.BeginTransaction().Replace(Resource.Id.fragment_container, new ProtoListScreen()).AddToBackStack(null).Commit();
+				});
 			var mainCommand = new DrawerNavigationCommand(typeof(FitnessBandCore.DashboardScreen));
 			var statsCommand = new DrawerNavigationCommand(typeof(FitnessBandCore.StatsScreen));
 			var tipsCommand = new FitnessBandCore.ActionCommand(() => 
@@ -131,6 +134,15 @@ namespace FitnessBandAndroid
 
 		public override void ItemSelected(int position) {
 			((SimpleListAdapter)Adapter).ItemSelected (position);
+		}
+	}
+
+	public class MainMenuScreen : ListScreen
+	{
+		public override void OnCreate(Android.OS.Bundle bundle)
+		{
+			Model = new MainMenuScreenModel(Activity, Activity.SupportFragmentManager, (NavigationDrawerActivity)Activity, BusinessLayer);
+			base.OnCreate(bundle);
 		}
 	}
 }

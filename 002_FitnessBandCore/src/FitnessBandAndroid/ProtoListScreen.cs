@@ -29,7 +29,7 @@ namespace FitnessBandAndroid
 			base.OnListItemClick(l, v, position, id);
 			NavItem navItem = navItems[position];
 			Intent intent = null;
-			if (navItem.screen == string.Empty) {
+			if (navItem.screen == string.Empty || Type.GetType("FitnessBandAndroid." + navItem.screen) == null) {
 				intent = new Intent(Activity, typeof(ProtoDefaultScreen));
 				intent.PutExtra("Title", navItem.title);
 			} else {

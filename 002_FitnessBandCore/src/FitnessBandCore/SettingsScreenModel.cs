@@ -222,6 +222,7 @@ namespace FitnessBandCore
                 items.Add(new SimpleListItemModel(Resource.Drawable.icon, Vernacular.Catalog.GetString("Test New Firmware"), false, ToggleNewFirmwareTest));
                 items.Add(new SimpleListItemModel(Resource.Drawable.icon, Vernacular.Catalog.GetString("Gen Sleep Jan2"), false, GenSleepCommand));
                 items.Add(new SimpleListItemModel(Resource.Drawable.icon, Vernacular.Catalog.GetString("Automated Connection Test"), false, AutomatedTCCommand));
+                items.Add(new SimpleListItemModel(Resource.Drawable.icon, Vernacular.Catalog.GetString("Main Menu"), true, new FragmentNavigationCommand(manager, typeof(MainMenuScreen))));
             }
 
             Adapter = new SimpleListAdapter(context, items);

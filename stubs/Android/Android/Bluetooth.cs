@@ -111,6 +111,8 @@ namespace Android.Bluetooth
 
 		public string Name { get { return Band.AdvertisedName; } }
 		public string Address { get { return Band.Address; } }
+		/// <summary>As on Android, a device reads as its address (e.g. in a list of devices).</summary>
+		public override string ToString () { return Address; }
 
 		public BluetoothGatt ConnectGatt (Context context, bool autoConnect, BluetoothGattCallback callback)
 		{

@@ -197,7 +197,7 @@ namespace Android.Support.V4.App
 		{
 			if (SupportFragmentManager.BackStackEntryCount > 0)
 				SupportFragmentManager.PopBackStackImmediate ();
-			else
+			else if (!FragmentManager.PopBackStackImmediate ())    // then the platform's fragments, as Activity does
 				Finish ();
 		}
 	}
