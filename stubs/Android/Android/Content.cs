@@ -63,6 +63,8 @@ namespace Android.Content
 		public virtual void UnbindService (IServiceConnection conn) { Android.App.Service.Unbind (conn); }
 		public virtual Intent RegisterReceiver (BroadcastReceiver receiver, IntentFilter filter) { Broadcasts.Register (this, receiver, filter); return null; }
 		public virtual void UnregisterReceiver (BroadcastReceiver receiver) { Broadcasts.Unregister (receiver); }
+		/// <summary>Sends the intent to the receivers whose filter has its action (registered ones and those the app declares).</summary>
+		public virtual void SendBroadcast (Intent intent) { Broadcasts.Send (intent); }
 
 		public virtual ISharedPreferences GetSharedPreferences (string name, FileCreationMode mode)
 		{

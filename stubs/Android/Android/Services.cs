@@ -2,7 +2,8 @@
 // service named by the intent; an IntentService handles each intent on a worker thread; BindService
 // makes it if asked and hands its OnBind binder to the connection on the UI thread, another app's
 // service is looked up by its bind action; a service that only bindings made is destroyed when the
-// last one unbinds), BroadcastReceiver, PendingIntent,
+// last one unbinds), BroadcastReceiver (and the receivers the app declares with [BroadcastReceiver]
+// and [IntentFilter]: SendBroadcast makes one for each broadcast that matches), PendingIntent,
 // TaskStackBuilder (the pending intent of its last intent), broadcast receivers (registered with an
 // intent filter; a broadcast, such as the Bluetooth adapter's state change, reaches them on the UI
 // thread), notifications (Notification.Builder;
@@ -18,6 +19,14 @@ namespace Android.App
 	[AttributeUsage (AttributeTargets.Class)]
 	public sealed class ServiceAttribute : Attribute
 	{
+	}
+
+	/// <summary>The broadcasts a receiver declared to the system takes: those with one of these actions.</summary>
+	[AttributeUsage (AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class IntentFilterAttribute : Attribute
+	{
+		public IntentFilterAttribute (string[] actions) { Actions = actions; }
+		public string[] Actions { get; }
 	}
 
 	public abstract class Service : ContextWrapper
@@ -208,6 +217,14 @@ namespace Android.Content
 		public abstract void OnReceive (Context context, Intent intent);
 	}
 
+	/// <summary>A receiver the app declares to the system (with its intent filters): made for each broadcast that matches.</summary>
+	[AttributeUsage (AttributeTargets.Class)]
+	public sealed class BroadcastReceiverAttribute : Attribute
+	{
+		/// <summary>The permission a sender must hold (the system's push service holds its own).</summary>
+		public string Permission { get; set; }
+	}
+
 	/// <summary>What a pending intent hands out to be started by another.</summary>
 	public class IntentSender : Java.Lang.Object
 	{
@@ -222,7 +239,11 @@ namespace Android.Content
 		public bool HasAction (string action) { return actions.Contains (action); }
 	}
 
-	/// <summary>The receivers registered by the app; a broadcast reaches those whose filter has its action, on the UI thread.</summary>
+	/// <summary>
+	/// The receivers registered by the app; a broadcast reaches those whose filter has its action, on
+	/// the UI thread, and a new instance of each receiver the app declares ([BroadcastReceiver] in the
+	/// application's assembly) with an [IntentFilter] naming the action.
+	/// </summary>
 	static class Broadcasts
 	{
 		static readonly List<(BroadcastReceiver receiver, IntentFilter filter, Context context)> registered = new List<(BroadcastReceiver, IntentFilter, Context)> ();
@@ -238,6 +259,13 @@ namespace Android.Content
 			foreach (var (receiver, filter, context) in all)
 				if (filter.HasAction (intent.Action))
 					new Android.OS.Handler ().Post (() => receiver.OnReceive (context, intent));
+			var app = Android.App.Application.Context;
+			if (app == null)
+				return;
+			foreach (var type in app.GetType ().Assembly.GetTypes ())
+				if (typeof (BroadcastReceiver).IsAssignableFrom (type) && !type.IsAbstract && type.IsDefined (typeof (BroadcastReceiverAttribute), false)
+					&& Array.Exists ((Android.App.IntentFilterAttribute[])type.GetCustomAttributes (typeof (Android.App.IntentFilterAttribute), false), f => Array.IndexOf (f.Actions, intent.Action) >= 0))
+					new Android.OS.Handler ().Post (() => ((BroadcastReceiver)Activator.CreateInstance (type)).OnReceive (app, intent));
 		}
 	}
 }
