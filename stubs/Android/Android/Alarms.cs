@@ -1,5 +1,6 @@
 // Stand-in for Android's AlarmManager and the PendingIntent that starts a service or an activity: an
-// alarm is kept (the host and tests read Alarms) and, when its time comes, sends its intent.
+// alarm is kept (the host and tests read Alarms) and, when its time comes, sends its intent; Later
+// lets time pass for the alarms (those due within it go off now).
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -43,7 +44,7 @@ namespace Android.App
 			SystemServices.Makers [Context.AlarmService] = () => new AlarmManager ();
 		}
 
-		readonly List<(PendingIntent operation, long triggerAtMillis, Timer timer)> alarms = new List<(PendingIntent, long, Timer)> ();
+		readonly List<(PendingIntent operation, long triggerAtMillis, Timer timer, DateTime due)> alarms = new List<(PendingIntent, long, Timer, DateTime)> ();
 
 		/// <summary>The alarms set and not yet gone off: when (elapsed-realtime millis) and what.</summary>
 		public IList<(PendingIntent operation, long triggerAtMillis)> Alarms {
@@ -61,8 +62,16 @@ namespace Android.App
 				operation.Send ();
 			}, null, Timeout.Infinite, Timeout.Infinite);
 			lock (alarms)
-				alarms.Add ((operation, triggerAtMillis, timer));
+				alarms.Add ((operation, triggerAtMillis, timer, DateTime.UtcNow.AddMilliseconds (Math.Max (0, triggerAtMillis - now))));
 			timer.Change (Math.Max (0, triggerAtMillis - now), Timeout.Infinite);
+		}
+
+		/// <summary>Lets that much time pass for the alarms: those due within it go off now.</summary>
+		public void Later (TimeSpan time)
+		{
+			lock (alarms)
+				foreach (var a in alarms.FindAll (a => a.due <= DateTime.UtcNow + time))
+					a.timer.Change (0, Timeout.Infinite);
 		}
 
 		public void Cancel (PendingIntent operation)
