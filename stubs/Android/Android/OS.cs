@@ -1,5 +1,6 @@
 // Stand-in for Android.OS: the one UI thread (a looper that runs posted work in order on a
-// dedicated thread, or on the host's thread when the host makes it the UI thread), handlers and bundles.
+// dedicated thread, or on the host's thread when the host makes it the UI thread; an error thrown
+// there reaches the app's AppDomain.UnhandledException handlers and ends the app), handlers and bundles.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -104,6 +105,13 @@ namespace Android.OS
 		/// <summary>Told of each error that posted work threw on the UI thread (the host shows them).</summary>
 		public static event Action<System.Exception> UncaughtException;
 
+		/// <summary>
+		/// Ends the app after an error on the UI thread, once its handlers (AppDomain.UnhandledException)
+		/// have seen it: by default the process exits, as Android ends a crashed app's process; a host
+		/// that outlives the app (a test) sets its own ending.
+		/// </summary>
+		public static Action<System.Exception> EndApp = e => System.Environment.Exit (1);
+
 		/// <summary>True while nothing is due now and nothing runs.</summary>
 		public static bool IsIdle {
 			get {
@@ -141,8 +149,10 @@ namespace Android.OS
 			try {
 				next ();
 			} catch (System.Exception e) {
-				Console.Error.WriteLine ("Uncaught exception on the UI thread: " + e);
+				Console.Error.WriteLine ("Uncaught exception on the UI thread, the app ends: " + e);
+				System.Runtime.ExceptionServices.ExceptionHandling.RaiseAppDomainUnhandledExceptionEvent (e);
 				UncaughtException?.Invoke (e);
+				EndApp (e);
 			}
 		}
 	}
