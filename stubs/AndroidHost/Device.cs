@@ -3,8 +3,11 @@
 // resource table, makes the [Application] class and runs its OnCreate, starts the launcher activity
 // ([Activity(MainLauncher = true)]) or another one, and then acts as the user: it reads the screen
 // (the top activity's visible views, dialogs, the latest toast, the last intent sent to another
-// app) and taps, types, presses enter, picks list rows, turns number pickers, presses back, picks
-// menu items, starts activities and waits. Everything it does runs on the stand-in's one UI thread
+// app, the notifications posted) and taps, types (into a dialog's fields too), presses enter, picks
+// list rows, turns number pickers, presses back, picks menu items, starts activities, delivers push
+// messages, lets time pass for the app's alarms and waits. A crash on the UI thread ends the app: in
+// the host program the process ends (the next start sends the crash report), in a test the app's
+// screens close. Everything it does runs on the stand-in's one UI thread
 // (Looper.Run): the host's own thread when it made itself the UI thread (Looper.PrepareMainLooper,
 // as Program does: posted work then runs only in the device's acts and waits), else the looper's
 // thread (as in tests). Before each act it lets the work due there run, and after it the work that
@@ -74,6 +77,17 @@ namespace AndroidHost
 				Android.Bluetooth.SimulatedBand.Load (Path.GetFullPath (bandFile));
 
 			Looper.UncaughtException += e => { lock (uiErrors) uiErrors.Add (e); };
+			if (!hosted)
+				Looper.EndApp = e => CloseApp ();    // a test outlives the app: its screens close, the next Launch starts it again
+		}
+
+		/// <summary>Closes the app's dialogs and activities (on the UI thread).</summary>
+		static void CloseApp ()
+		{
+			foreach (var dialog in Dialog.Showing)
+				dialog.Dismiss ();
+			foreach (var activity in ActivityStack.Activities.Reverse ().ToList ())
+				activity.Finish ();
 		}
 
 		static Type[] TypesOf (Assembly assembly)
@@ -99,10 +113,7 @@ namespace AndroidHost
 		{
 			var type = activityClass == null ? LauncherType ?? throw new InvalidOperationException ("No [Activity(MainLauncher = true)] in the app") : ActivityType (activityClass);
 			OnUi (() => {
-				foreach (var dialog in Dialog.Showing)
-					dialog.Dismiss ();
-				foreach (var activity in ActivityStack.Activities.Reverse ().ToList ())
-					activity.Finish ();
+				CloseApp ();
 				if (!ApplicationType.IsInstanceOfType (Application.Context)) {
 					Application app;
 					try {
@@ -145,6 +156,26 @@ namespace AndroidHost
 			if (type == null || !typeof (Activity).IsAssignableFrom (type))
 				throw new ArgumentException ("No activity " + name + " in the app");
 			return type;
+		}
+
+		/// <summary>
+		/// Delivers a push message as Google's push service does: a RECEIVE broadcast with these
+		/// extras (e.g. alert, message, badge; type, description) to the app's receivers.
+		/// </summary>
+		public void Push (IEnumerable<KeyValuePair<string, string>> extras)
+		{
+			OnUi (() => {
+				var intent = new Intent ("com.google.android.c2dm.intent.RECEIVE");
+				foreach (var extra in extras)
+					intent.PutExtra (extra.Key, extra.Value);
+				Application.Context.SendBroadcast (intent);
+			});
+		}
+
+		/// <summary>Lets that many minutes pass for the alarms the app set: those due within them go off now.</summary>
+		public void Later (int minutes)
+		{
+			OnUi (() => ((AlarmManager)Application.Context.GetSystemService (Context.AlarmService)).Later (TimeSpan.FromMinutes (minutes)));
 		}
 
 		/// <summary>Runs the UI loop for that long (posted and delayed work, answers from background threads).</summary>
@@ -215,13 +246,18 @@ namespace AndroidHost
 				}
 				foreach (var dialog in Dialog.Showing) {
 					s.AppendLine ("dialog: " + DialogLine (dialog));
-					if (dialog.ContentView != null && !(dialog is AlertDialog))
+					if (dialog.ContentView != null)
 						Dump (s, dialog.ContentView, 1, null);
 				}
 				if (Toast.LastShown != null)
 					s.AppendLine ("toast: " + Quote (Toast.LastShown));
 				if (ActivityStack.LastOutsideIntent != null)
 					s.AppendLine ("outside intent: " + ActivityStack.LastOutsideIntent.Action + " " + ActivityStack.LastOutsideIntent.Data);
+				var notifications = ((NotificationManager)Application.Context?.GetSystemService (Context.NotificationService))?.Posted;
+				if (notifications != null)
+					lock (notifications)
+						foreach (var posted in notifications.OrderBy (n => n.Key))
+							s.AppendLine ("notification " + posted.Key + ": " + Quote (posted.Value.Title) + " " + Quote (posted.Value.Text));
 				lock (uiErrors) {
 					foreach (var e in uiErrors.Skip (uiErrorsShown))
 						s.AppendLine ("error: " + e.GetType ().Name + ": " + e.Message);
@@ -416,12 +452,19 @@ namespace AndroidHost
 		static bool Touch (View view) =>
 			view.DispatchTouchEvent (new MotionEvent (MotionEventActions.Down)) & view.DispatchTouchEvent (new MotionEvent (MotionEventActions.Up));
 
-		/// <summary>Types text into the visible text field with that id name (or showing that hint), as a keyboard does: its text events fire.</summary>
+		/// <summary>
+		/// Types text into the visible text field with that id name (or showing that hint), as a
+		/// keyboard does: its text events fire. A dialog on top with a view of its own (an alert's
+		/// too) takes the typing into its fields.
+		/// </summary>
 		public void Type (string id, string text)
 		{
 			OnUi (() => {
-				NoDialog ();
-				var views = Visible ().ToList ();
+				var open = Dialog.Showing;
+				var dialog = open.Count > 0 && open [open.Count - 1].ContentView != null ? open [open.Count - 1] : null;
+				if (dialog == null)
+					NoDialog ();
+				var views = (dialog != null ? Visible (dialog.ContentView) : Visible ()).ToList ();
 				var field = views.FirstOrDefault (v => IdName (v.Id) == id) as TextView
 					?? views.OfType<EditText> ().FirstOrDefault (v => string.Equals (v.Hint, id, StringComparison.OrdinalIgnoreCase))
 					?? throw new ArgumentException ("No visible text field " + id);

@@ -5,7 +5,8 @@
 // Full.Class.Name (start that activity instead of the launcher one).
 // Commands: screen, tap ID|TEXT, type ID TEXT, enter ID (the enter key in that field), row LISTID N,
 // pick N TEXT (number picker N turned to TEXT), back, menu TITLE (home: the action bar's home
-// button), start CLASS, wait MS, quit.
+// button), start CLASS, push key=value ... (a push message with those extras, as Google's push
+// service delivers it), later MINUTES (the app's alarms due within them go off now), wait MS, quit.
 using System;
 using System.Collections.Generic;
 
@@ -14,7 +15,7 @@ namespace AndroidHost
 	public static class Program
 	{
 		const string Usage = "usage: AndroidHost [--data DIR] [--pref key=value]... [--band FILE] [--activity Full.Class.Name]\n"
-			+ "commands: screen | tap ID|TEXT | type ID TEXT | enter ID | row LISTID N | pick N TEXT | back | menu TITLE | start CLASS | wait MS | quit";
+			+ "commands: screen | tap ID|TEXT | type ID TEXT | enter ID | row LISTID N | pick N TEXT | back | menu TITLE | start CLASS | push key=value ... | later MINUTES | wait MS | quit";
 
 		public static int Main (string[] args)
 		{
@@ -119,6 +120,26 @@ namespace AndroidHost
 				break;
 			case "start":
 				device.Start (Required (rest, "start CLASS"));
+				break;
+			case "push": {
+					// key=value pairs; a word without '=' goes on with the value before it (values may hold spaces)
+					var extras = new List<KeyValuePair<string, string>> ();
+					foreach (var word in Required (rest, "push key=value ...").Split (' ', StringSplitOptions.RemoveEmptyEntries)) {
+						int eq = word.IndexOf ('=');
+						if (eq > 0)
+							extras.Add (new KeyValuePair<string, string> (word.Substring (0, eq), word.Substring (eq + 1)));
+						else if (extras.Count > 0)
+							extras [extras.Count - 1] = new KeyValuePair<string, string> (extras [extras.Count - 1].Key, extras [extras.Count - 1].Value + " " + word);
+						else
+							throw new ArgumentException ("push key=value ...");
+					}
+					device.Push (extras);
+					break;
+				}
+			case "later":
+				if (!int.TryParse (rest, out var minutes))
+					throw new ArgumentException ("later MINUTES");
+				device.Later (minutes);
 				break;
 			case "wait":
 				if (!int.TryParse (rest, out var millis))
