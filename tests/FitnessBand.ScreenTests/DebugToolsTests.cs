@@ -1,0 +1,102 @@
+// The developer tools and the app's background services, through the host's Device: a debug row's
+// Bluetooth set/get test with the sample band, a push message turned into a notification by the
+// app's receiver, the background sync started by the app's own alarm, and a crash on the UI thread
+// sent at the next start.
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using AndroidHost;
+using bellalio;
+using FitnessBandCore;
+using Xunit;
+
+namespace FitnessBand.Tests
+{
+	public class DebugToolsTests
+	{
+		public DebugToolsTests ()
+		{
+			TestApp.Init ();
+		}
+
+		/// <summary>Ten taps on About's app version show the debug rows; Bluetooth Test > Test set/get then finds the band keeps what it was set.</summary>
+		[Fact]
+		public void TheBluetoothTestsSetGetPassesWithTheSampleBand ()
+		{
+			var app = SyncingLayer.Instance;
+			TestApp.SignOutOnceIdle ();
+			string loopback = CrossPrefs.getString ("api:baseUrl");
+			CrossPrefs.putString ("api:baseUrl", StartTests.Url);
+			try {
+				string name = "dev" + Guid.NewGuid ().ToString ("N").Substring (0, 6);
+				Assert.True (TestApp.Wait<UserRegistrationResponse> (cb => app.CreateAccount (name, name + "@example.org", "s3cret!!", "Dev", "Tools", cb), 30000).success);
+				var band = TestApp.LoadBand ();
+				CrossPrefs.putString (FitnessBandService.BLUETOOTH_IDENTIFIER, band.Address);
+				CrossPrefs.putString (PrefConsts.CONNECTED_DEVICE_TYPE, "link");
+				BandSyncTests.WaitFor ("BLE_DEVICE_CONNECTED", () => app.FitnessBandConnection.AutoConnect ());
+
+				var device = new Device (Android.Content.Context.DataDirectory);
+				device.Launch ("SettingsScreenActivity");
+				device.Tap ("About");
+				for (int i = 0; i < 10; i++)
+					device.Row ("listView", 2);    // "App Version: ..."
+				device.Launch ("SettingsScreenActivity");
+				device.Tap ("BLUETOOTH TEST");
+				device.Tap ("Test set/get");
+				var screen = StartTests.WaitForScreen (device, "Test set/get result");
+				Assert.Contains ("Things appear to be working!", screen);
+			} finally {
+				AboutScreenListViewModel.shouldShowDebug = false;
+				TestApp.SignOutOnceIdle ();
+				CrossPrefs.putString ("api:baseUrl", loopback);
+			}
+		}
+
+		/// <summary>A push message as Google's service delivers it reaches the app's receiver and becomes the app's notification.</summary>
+		[Fact]
+		public void APushMessageBecomesANotification ()
+		{
+			var device = new Device (Android.Content.Context.DataDirectory);
+			device.Launch ("FitnessBandAndroid.ProtoDefaultScreen");
+			device.Push (new[] { Extra ("type", "message"), Extra ("description", "Ann sent you a message") });
+			var posted = ((Android.App.NotificationManager)Android.App.Application.Context.GetSystemService (Android.Content.Context.NotificationService)).Posted;
+			Assert.True (SpinWait.SpinUntil (() => { lock (posted) return posted.TryGetValue (FitnessBandAndroid.MyIntentService.NOTIFICATION_ID, out var n) && n.Text == "Ann sent you a message"; }, 10000));
+			Assert.Equal ("Message from Vantor", posted [FitnessBandAndroid.MyIntentService.NOTIFICATION_ID].Title);
+			TestApp.CloseScreens ();
+		}
+
+		static System.Collections.Generic.KeyValuePair<string, string> Extra (string key, string value) => new System.Collections.Generic.KeyValuePair<string, string> (key, value);
+
+		/// <summary>Half an hour on, the alarm the app set when it started runs DataSyncService, which syncs the signed-in user's band.</summary>
+		[Fact]
+		public void TheAppsAlarmRunsTheBackgroundSyncHalfAnHourOn ()
+		{
+			var device = new Device (Android.Content.Context.DataDirectory);
+			device.Launch ("FitnessBandAndroid.ProtoDefaultScreen");    // the app made (its alarm set) with a screen that does not sync
+			new BandSyncTests ().SignedInWithSavedBand ();
+			try {
+				BandSyncTests.WaitFor ("FINISHED_WEB_SYNC", () => BandSyncTests.WaitFor ("FINISHED_SYNC", () => device.Later (30)));
+			} finally {
+				TestApp.SignOutOnceIdle ();
+			}
+		}
+
+		/// <summary>An error on the UI thread ends the app after its handler keeps the report; the next start sends it.</summary>
+		[Fact]
+		public void ACrashOnTheUiThreadIsSentAtTheNextStart ()
+		{
+			var device = new Device (Android.Content.Context.DataDirectory);
+			device.Launch ("FitnessBandAndroid.ProtoDefaultScreen");
+			string crash = "ui crash " + Guid.NewGuid ().ToString ("N");
+			new Android.OS.Handler ().Post (() => throw new InvalidOperationException (crash));
+			Assert.True (SpinWait.SpinUntil (() => device.Current == null, 10000), "the app did not end");
+			Assert.Contains (device.UiErrors, e => e.Message == crash);
+
+			device.Launch ();
+			var sent = Path.Combine (Android.Content.Context.DataDirectory, "crashes", "sent");
+			Assert.True (SpinWait.SpinUntil (() => Directory.Exists (sent) && Directory.GetFiles (sent).Any (f => File.ReadAllText (f).Contains (crash)), 10000), "not sent");
+			TestApp.CloseScreens ();
+		}
+	}
+}
