@@ -80,8 +80,8 @@ namespace AndroidHost
 				Android.Bluetooth.SimulatedBand.Load (Path.GetFullPath (bandFile));
 
 			Looper.UncaughtException += e => { lock (uiErrors) uiErrors.Add (e); };
-			if (!hosted)
-				Looper.EndApp = e => CloseApp ();    // a test outlives the app: its screens close, the next Launch starts it again
+			// A crash ends the app: the host program's process exits; a test outlives the app, whose screens close (the next Launch starts it again).
+			Looper.EndApp = hosted ? (Action<Exception>)(e => System.Environment.Exit (1)) : e => CloseApp ();
 		}
 
 		/// <summary>Closes the app's dialogs and activities (on the UI thread).</summary>

@@ -29,12 +29,7 @@ namespace FitnessBand.Tests
 			string loopback = CrossPrefs.getString ("api:baseUrl");
 			CrossPrefs.putString ("api:baseUrl", StartTests.Url);
 			try {
-				string name = "dev" + Guid.NewGuid ().ToString ("N").Substring (0, 6);
-				Assert.True (TestApp.Wait<UserRegistrationResponse> (cb => app.CreateAccount (name, name + "@example.org", "s3cret!!", "Dev", "Tools", cb), 30000).success);
-				var band = TestApp.LoadBand ();
-				CrossPrefs.putString (FitnessBandService.BLUETOOTH_IDENTIFIER, band.Address);
-				CrossPrefs.putString (PrefConsts.CONNECTED_DEVICE_TYPE, "link");
-				BandSyncTests.WaitFor ("BLE_DEVICE_CONNECTED", () => app.FitnessBandConnection.AutoConnect ());
+				SignedInWithTheSampleBand (app, "dev");
 
 				var device = new Device (Android.Content.Context.DataDirectory);
 				device.Launch ("SettingsScreenActivity");
@@ -45,12 +40,24 @@ namespace FitnessBand.Tests
 				device.Tap ("BLUETOOTH TEST");
 				device.Tap ("Test set/get");
 				var screen = StartTests.WaitForScreen (device, "Test set/get result");
-				Assert.Contains ("Things appear to be working!", screen);
+				Assert.True (screen.Contains ("Things appear to be working!"), screen);
 			} finally {
 				AboutScreenListViewModel.shouldShowDebug = false;
 				TestApp.SignOutOnceIdle ();
+				((FitnessBandService)app.FitnessBandConnection).NotifyWatchSetting (null);    // the test's setting is no band's (a next new user would start from it)
 				CrossPrefs.putString ("api:baseUrl", loopback);
 			}
+		}
+
+		/// <summary>A new account on the server signed in (as signing up does), the sample band connected as its Link.</summary>
+		static void SignedInWithTheSampleBand (SyncingLayer app, string prefix)
+		{
+			string name = prefix + Guid.NewGuid ().ToString ("N").Substring (0, 6);
+			Assert.True (TestApp.Wait<UserRegistrationResponse> (cb => app.CreateAccount (name, name + "@example.org", "s3cret!!", "Dev", "Tools", cb), 30000).success);
+			var band = TestApp.LoadBand ();
+			CrossPrefs.putString (FitnessBandService.BLUETOOTH_IDENTIFIER, band.Address);
+			CrossPrefs.putString (PrefConsts.CONNECTED_DEVICE_TYPE, "link");
+			BandSyncTests.WaitFor ("BLE_DEVICE_CONNECTED", () => app.FitnessBandConnection.AutoConnect ());
 		}
 
 		/// <summary>A push message as Google's service delivers it reaches the app's receiver and becomes the app's notification.</summary>
@@ -72,13 +79,25 @@ namespace FitnessBand.Tests
 		[Fact]
 		public void TheAppsAlarmRunsTheBackgroundSyncHalfAnHourOn ()
 		{
+			var app = SyncingLayer.Instance;
+			TestApp.SignOutOnceIdle ();    // no user for the app's start to renew
 			var device = new Device (Android.Content.Context.DataDirectory);
-			device.Launch ("FitnessBandAndroid.ProtoDefaultScreen");    // the app made (its alarm set) with a screen that does not sync
-			new BandSyncTests ().SignedInWithSavedBand ();
+			device.Launch ("FitnessBandAndroid.ProtoDefaultScreen");    // the app made, its alarm set
+			TestApp.CloseScreens ();
+			string loopback = CrossPrefs.getString ("api:baseUrl");
+			CrossPrefs.putString ("api:baseUrl", StartTests.Url);
 			try {
-				BandSyncTests.WaitFor ("FINISHED_WEB_SYNC", () => BandSyncTests.WaitFor ("FINISHED_SYNC", () => device.Later (30)));
+				SignedInWithTheSampleBand (app, "bg");
+				app.hasCompletedSetup = true;    // as set-up ends
+				var alarms = (Android.App.AlarmManager)Android.App.Application.Context.GetSystemService (Android.Content.Context.AlarmService);
+				Assert.Contains (alarms.Alarms, a => a.operation.Intent.Component == typeof (FitnessBandAndroid.DataSyncService));
+				Assert.True (SpinWait.SpinUntil (app.SyncStateManager.ShouldStartAnotherSync, 30000), "sync state " + app.SyncStateManager.SyncState);    // no sync under way
+
+				BandSyncTests.WaitFor ("STARTED_SYNC_WITH_CONNECTED_DEVICE", () => device.Later (30));
+				Assert.DoesNotContain (alarms.Alarms, a => a.operation.Intent.Component == typeof (FitnessBandAndroid.DataSyncService));
 			} finally {
 				TestApp.SignOutOnceIdle ();
+				CrossPrefs.putString ("api:baseUrl", loopback);
 			}
 		}
 

@@ -14,7 +14,7 @@ namespace FitnessBand.Tests
 		/// <summary>Each test's own user, so that one test's days are not another's.</summary>
 		readonly string UserId = "sync-" + Guid.NewGuid ().ToString ("N");
 
-		public SimulatedBand SignedInWithSavedBand (bool classic = false)
+		internal SimulatedBand SignedInWithSavedBand (bool classic = false)
 		{
 			TestApp.Init ();
 			TestApp.Server.Answer = r => (200, r.Url.AbsolutePath.EndsWith ("activities/daily/get") ? "{\"success\":true}" : "{}");    // a new user: no days on the web yet

@@ -107,10 +107,10 @@ namespace Android.OS
 
 		/// <summary>
 		/// Ends the app after an error on the UI thread, once its handlers (AppDomain.UnhandledException)
-		/// have seen it: by default the process exits, as Android ends a crashed app's process; a host
-		/// that outlives the app (a test) sets its own ending.
+		/// have seen it, as Android ends a crashed app's process: the host sets how (its process exits;
+		/// in a test, whose process outlives the app, the app's screens close). Unset, the app goes on.
 		/// </summary>
-		public static Action<System.Exception> EndApp = e => System.Environment.Exit (1);
+		public static Action<System.Exception> EndApp;
 
 		/// <summary>True while nothing is due now and nothing runs.</summary>
 		public static bool IsIdle {
@@ -152,7 +152,7 @@ namespace Android.OS
 				Console.Error.WriteLine ("Uncaught exception on the UI thread, the app ends: " + e);
 				System.Runtime.ExceptionServices.ExceptionHandling.RaiseAppDomainUnhandledExceptionEvent (e);
 				UncaughtException?.Invoke (e);
-				EndApp (e);
+				EndApp?.Invoke (e);
 			}
 		}
 	}
