@@ -3,12 +3,15 @@
 // the Device. Options: --data DIR (the app's private folder, default ./appdata), --pref key=value
 // (a shared preference preset; repeatable), --band FILE (a simulated band in range), --activity
 // Full.Class.Name (start that activity instead of the launcher one).
-// Commands: screen, tap ID|TEXT, type ID TEXT, enter ID (the enter key in that field), row LISTID N,
-// pick N TEXT (number picker N turned to TEXT; a date or time picker's wheels are number pickers),
-// seek ID N (the seek bar in view ID moved to progress N), pull ID|TEXT (a finger drags that view
-// down), swipe LISTID N [right] (row N swiped left, or right), back, menu TITLE (home: the action
-// bar's home button), start CLASS, push key=value ... (a push message with those extras, as Google's
-// push service delivers it), later MINUTES (the app's alarms due within them go off now), wait MS, quit.
+// Commands: screen, tap ID|TEXT|PICTURE (an image view by its drawable's name, as screen shows it
+// after @), type ID TEXT (ID#N: the Nth field with that id), enter ID (the enter key in that field;
+// ID#N too), row LISTID N (a spinner: item N of its drop-down), pick N TEXT (number picker N turned
+// to TEXT; a date or time picker's wheels are number pickers), seek ID N (the seek bar in view ID
+// moved to progress N), pull ID|TEXT (a finger drags that view down), swipe LISTID N [right] (row N
+// swiped left, or right), back, menu TITLE (home: the action bar's home button), start CLASS,
+// push key=value ... (a push message with those extras, as Google's push service delivers it),
+// later MINUTES (the app's alarms due within them go off now), wait MS, bluetooth on|off (the
+// phone's Bluetooth), quit.
 using System;
 using System.Collections.Generic;
 
@@ -17,7 +20,7 @@ namespace AndroidHost
 	public static class Program
 	{
 		const string Usage = "usage: AndroidHost [--data DIR] [--pref key=value]... [--band FILE] [--activity Full.Class.Name]\n"
-			+ "commands: screen | tap ID|TEXT | type ID TEXT | enter ID | row LISTID N | pick N TEXT | seek ID N | pull ID|TEXT | swipe LISTID N [right] | back | menu TITLE | start CLASS | push key=value ... | later MINUTES | wait MS | quit";
+			+ "commands: screen | tap ID[#N]|TEXT|PICTURE | type ID[#N] TEXT | enter ID[#N] | row LISTID N | pick N TEXT | seek ID N | pull ID|TEXT | swipe LISTID N [right] | back | menu TITLE | start CLASS | push key=value ... | later MINUTES | wait MS | bluetooth on|off | quit";
 
 		public static int Main (string[] args)
 		{
@@ -164,6 +167,11 @@ namespace AndroidHost
 				if (!int.TryParse (rest, out var millis))
 					throw new ArgumentException ("wait MS");
 				device.Wait (millis);
+				break;
+			case "bluetooth":
+				if (rest != "on" && rest != "off")
+					throw new ArgumentException ("bluetooth on|off");
+				device.Bluetooth (rest == "on");
 				break;
 			default:
 				throw new ArgumentException ("unknown command " + command + "\n" + Usage);

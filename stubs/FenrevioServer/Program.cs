@@ -173,6 +173,7 @@ namespace FenrevioServer
 			MapSocial (app, store, Caller);
 			MapActivity (app, store, Caller);
 			MapSettings (app, store, Caller);
+			MapFirmware (app, builder.Configuration ["firmware"] ?? Path.Combine (AppContext.BaseDirectory, "firmware"));
 			return app;
 		}
 

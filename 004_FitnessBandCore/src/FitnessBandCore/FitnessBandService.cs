@@ -2,8 +2,11 @@
  * The band link that SyncingLayer creates: it scans for bands (BleScanner), connects to the chosen
  * or saved one, and runs the *Communication requests one at a time from a queue, each with the
  * connection's wearable protocol (FitPro bands) or the classic packets. It tells the app what
- * happens through MessageManager (BLE_SCAN_*, BLE_DEVICE_*, DEVICE_LINK_FAIL, SET_SETTINGS_TO_DEVICE,
- * SYNC_ATTEMPTED_BLUETOOTH_OFF) and hands received data to SyncingLayer's FitnessBandCommCallbacks.
+ * happens through MessageManager (BLE_SCAN_*, BLE_DEVICE_*, DEVICE_LINK_FAIL, SET_SETTINGS_TO_DEVICE and
+ * GOT_SETTINGS_FROM_DEVICE once the band took the settings, BAND_CALIBRATION_DATA with the strides a
+ * classic band answers, SYNC_ATTEMPTED_BLUETOOTH_OFF; BLE_DEVICE_CONNECT_FAILED carries ErrorHelper's
+ * whyFailed and errorCode, and also ends an auto-connect whose scan never found the saved band) and
+ * hands received data to SyncingLayer's FitnessBandCommCallbacks.
  * A classic band's packets are read by Bluetooth.TranslateBluetoothData with the service as the
  * translation client (and passed on to a client set with SetBluetoothTranslationClient).
  * The saved band is kept in the preferences BLUETOOTH_IDENTIFIER and BLUETOOTH_DISPLAY_NAME; the
@@ -161,7 +164,7 @@ namespace FitnessBandCore
 
 		public void Shutdown ()
 		{
-			StopScan ();
+			StopAutoConnect ();
 			DisconnectDevice ();
 		}
 
@@ -209,6 +212,7 @@ namespace FitnessBandCore
 
 		public void ConnectToDevice (BleDevice device)
 		{
+			autoConnecting = false;
 			StopScan ();
 			if (connection != null) {
 				connection.Disconnect ();
@@ -268,6 +272,8 @@ namespace FitnessBandCore
 		{
 			if (Wearable != null) {
 				Enqueue (new GetBatteryLevelCommunication (this, Wearable));
+			} else if (connection != null) {
+				connection.GetBatteryLevel ();    // a classic band's level comes in on 0x2A19 (Bluetooth.TranslateBluetoothData)
 			}
 		}
 
@@ -278,7 +284,7 @@ namespace FitnessBandCore
 
 		public bool TryConnectToKnownDeviceWithoutScanning ()
 		{
-			if (connectedDevice == null || connectedDevice.Identifier != SavedDeviceIdentifier () || IsConnected ()) {
+			if (connectedDevice == null || connectedDevice.Identifier != SavedDeviceIdentifier () || IsConnected () || !IsBluetoothEnabled ()) {
 				return false;
 			}
 			ConnectToDevice (connectedDevice);
@@ -668,6 +674,9 @@ namespace FitnessBandCore
 		public void NotifyBatteryLevel (int level)
 		{
 			batteryLevel = level;
+			// the dashboard shows the level and, as the last sync, when it came
+			CrossPrefs.putInt (PrefConsts.BATTERY_LEVEL_PERCENTAGE, level);
+			CrossPrefs.putInt (PrefConsts.BATTERY_LEVEL_RECEIVED_DATE, DateTimeUtils.UnixTimeNow ());
 			batteryLevelListeners.ToList ().ForEach (x => x.BatteryLevelChange (level));
 			if (translationClient != null) {
 				translationClient.NotifyBatteryLevel (level);
@@ -678,6 +687,7 @@ namespace FitnessBandCore
 		{
 			fitnessBandSetting = setting;
 			MessageManager.SendMessage (SyncMessageManagerConsts.SET_SETTINGS_TO_DEVICE, setting);
+			MessageManager.SendMessage (SyncMessageManagerConsts.GOT_SETTINGS_FROM_DEVICE, setting);
 		}
 
 		public void NotifyNewRunData (RunData run)
@@ -744,6 +754,7 @@ namespace FitnessBandCore
 		{
 			this.walkStride = walkStride;
 			this.runStride = runStride;
+			MessageManager.SendMessage (SyncMessageManagerConsts.BAND_CALIBRATION_DATA, new[] { walkStride, runStride });
 			Forward (x => x.NotifyNewCalibration (walkStride, runStride));
 		}
 
@@ -830,6 +841,10 @@ namespace FitnessBandCore
 		{
 			scanning = false;
 			MessageManager.SendMessage (SyncMessageManagerConsts.BLE_SCAN_ENDED, null);
+			if (autoConnecting) {
+				autoConnecting = false;
+				ConnectFailed ("The saved band was not found by the scan", ErrorHelper.CODE_DEVICE_SCAN_TIMED_OUT);
+			}
 			if (scanTimeoutCallback != null) {
 				scanTimeoutCallback ();
 			}
@@ -863,7 +878,16 @@ namespace FitnessBandCore
 		{
 			connecting = false;
 			Logger.L (TAG, "Connection failed: " + errorCode + " " + errorMessage);
-			MessageManager.SendMessage (SyncMessageManagerConsts.BLE_DEVICE_CONNECT_FAILED, errorMessage);
+			ConnectFailed (errorCode + " " + errorMessage, ErrorHelper.CODE_CANT_CONNECT_TO_KNOWN_DEVICE);
+		}
+
+		/// <summary>Tells the app why the link to the band failed, with ErrorHelper's code (MessagesDialog's connection-failed dialog reads both).</summary>
+		void ConnectFailed (string whyFailed, int errorCode)
+		{
+			MessageManager.SendMessage (SyncMessageManagerConsts.BLE_DEVICE_CONNECT_FAILED, new Dictionary<string, object> {
+				{ ErrorHelper.KEY_WHY_FAILED, whyFailed },
+				{ ErrorHelper.KEY_ERROR_CODE, errorCode }
+			});
 		}
 
 		/// <summary>

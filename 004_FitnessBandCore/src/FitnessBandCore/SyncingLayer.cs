@@ -2640,6 +2640,8 @@ namespace FitnessBandCore {
 				}
 
 				UserSession.User.ProfilePicUrl = profilePicUrl;
+				FitnessBandDataManager.SaveUser (UserSession.User);
+				SetFitnessBandWatchSetting ();
 
 				LogWeight (user.personal.weightKg, logResponse => {
 					 GetLastWeight (weightResponse => {
@@ -2950,6 +2952,10 @@ namespace FitnessBandCore {
 				var request = new ActivityLogsRequestCore(UserSession.AccessToken, 0, startDateUnix * 1000, string.Empty, string.Empty);
 				request.ExecuteList(response => {
 					if (response == null || response.Count == 0) {
+						// nothing to take from the web: the workouts not sent yet still go
+						if (callback != null) {
+							callback();
+						}
 						return;
 					}
 
@@ -3605,7 +3611,7 @@ namespace FitnessBandCore {
 				});
 			}
 
-			MessageManager.SendMessage ("REFRESH_IFIT_NOTIFICATIONS");
+			MessageManager.SendMessage (SyncMessageManagerConsts.REFRESH_FENREVIO_NOTIFICATIONS);
 		}
 
 		public void UpdateNoteCount (List<NotificationListItemModel> tempItems)
@@ -3618,7 +3624,7 @@ namespace FitnessBandCore {
 				}
 			}
 			
-			MessageManager.SendMessage ("IFIT_NEW_NOTIFICATION_MESSAGE", count);
+			MessageManager.SendMessage (SyncMessageManagerConsts.FENREVIO_NEW_NOTIFICATION_MESSAGE, count);
 		}
 
 		#endregion
