@@ -3,12 +3,15 @@
 // the app wrote to it across runs, beside its file), loads the app's resource table, makes the [Application] class and runs its OnCreate, starts the launcher activity
 // ([Activity(MainLauncher = true)]) or another one, and then acts as the user: it reads the screen
 // (the top activity's visible views with a field's error, a seek bar's progress and the picture an
-// image view shows, dialogs, the latest toast, the last intent sent to another app) and taps (a view
-// by id, text or picture; "ID#N" is the Nth view with that id; a view its layout makes not
-// clickable passes the tap to its parent), types, presses enter, picks list rows (a spinner's from
-// its drop-down), turns number pickers, drags seek bars, pulls a view down, swipes a list row,
-// presses back, picks menu items, starts activities and waits (a finger's stroke goes through the
-// views' own touch handling, as Android sends it); it also turns the phone's Bluetooth off and on.
+// image view shows, dialogs, the latest toast, the last intent sent to another app, the
+// notifications posted) and taps (a view by id, text or picture; "ID#N" is the Nth view with that
+// id; a view its layout makes not clickable passes the tap to its parent), types (into a dialog's
+// fields too), presses enter, picks list rows (a spinner's from its drop-down), turns number
+// pickers, drags seek bars, pulls a view down, swipes a list row, presses back, picks menu items,
+// starts activities, delivers push messages, lets time pass for the app's alarms and waits (a
+// finger's stroke goes through the views' own touch handling, as Android sends it); it also turns
+// the phone's Bluetooth off and on. A crash on the UI thread ends the app: in the host program the
+// process ends (the next start sends the crash report), in a test the app's screens close.
 // Everything it does runs on the stand-in's one UI thread (Looper.Run): the host's own thread when
 // it made itself the UI thread (Looper.PrepareMainLooper, as Program does: posted work then runs
 // only in the device's acts and waits), else the looper's thread (as in tests). Before each act it
@@ -79,6 +82,17 @@ namespace AndroidHost
 				Android.Bluetooth.SimulatedBand.Load (Path.GetFullPath (bandFile), keepState: true);
 
 			Looper.UncaughtException += e => { lock (uiErrors) uiErrors.Add (e); };
+			// A crash ends the app: the host program's process exits; a test outlives the app, whose screens close (the next Launch starts it again).
+			Looper.EndApp = hosted ? (Action<Exception>)(e => System.Environment.Exit (1)) : e => CloseApp ();
+		}
+
+		/// <summary>Closes the app's dialogs and activities (on the UI thread).</summary>
+		static void CloseApp ()
+		{
+			foreach (var dialog in Dialog.Showing)
+				dialog.Dismiss ();
+			foreach (var activity in ActivityStack.Activities.Reverse ().ToList ())
+				activity.Finish ();
 		}
 
 		static Type[] TypesOf (Assembly assembly)
@@ -104,10 +118,7 @@ namespace AndroidHost
 		{
 			var type = activityClass == null ? LauncherType ?? throw new InvalidOperationException ("No [Activity(MainLauncher = true)] in the app") : ActivityType (activityClass);
 			OnUi (() => {
-				foreach (var dialog in Dialog.Showing)
-					dialog.Dismiss ();
-				foreach (var activity in ActivityStack.Activities.Reverse ().ToList ())
-					activity.Finish ();
+				CloseApp ();
 				if (!ApplicationType.IsInstanceOfType (Application.Context)) {
 					Application app;
 					try {
@@ -156,6 +167,26 @@ namespace AndroidHost
 		public void Bluetooth (bool on)
 		{
 			OnUi (() => Android.Bluetooth.BluetoothAdapter.DefaultAdapter.State = on ? Android.Bluetooth.State.On : Android.Bluetooth.State.Off);
+		}
+
+		/// <summary>
+		/// Delivers a push message as Google's push service does: a RECEIVE broadcast with these
+		/// extras (e.g. alert, message, badge; type, description) to the app's receivers.
+		/// </summary>
+		public void Push (IEnumerable<KeyValuePair<string, string>> extras)
+		{
+			OnUi (() => {
+				var intent = new Intent ("com.google.android.c2dm.intent.RECEIVE");
+				foreach (var extra in extras)
+					intent.PutExtra (extra.Key, extra.Value);
+				Application.Context.SendBroadcast (intent);
+			});
+		}
+
+		/// <summary>Lets that many minutes pass for the alarms the app set: those due within them go off now.</summary>
+		public void Later (int minutes)
+		{
+			OnUi (() => ((AlarmManager)Application.Context.GetSystemService (Context.AlarmService)).Later (TimeSpan.FromMinutes (minutes)));
 		}
 
 		/// <summary>Runs the UI loop for that long (posted and delayed work, answers from background threads).</summary>
@@ -233,6 +264,11 @@ namespace AndroidHost
 					s.AppendLine ("toast: " + Quote (Toast.LastShown));
 				if (ActivityStack.LastOutsideIntent != null)
 					s.AppendLine ("outside intent: " + ActivityStack.LastOutsideIntent.Action + " " + ActivityStack.LastOutsideIntent.Data);
+				var notifications = ((NotificationManager)Application.Context?.GetSystemService (Context.NotificationService))?.Posted;
+				if (notifications != null)
+					lock (notifications)
+						foreach (var posted in notifications.OrderBy (n => n.Key))
+							s.AppendLine ("notification " + posted.Key + ": " + Quote (posted.Value.Title) + " " + Quote (posted.Value.Text));
 				lock (uiErrors) {
 					foreach (var e in uiErrors.Skip (uiErrorsShown))
 						s.AppendLine ("error: " + e.GetType ().Name + ": " + e.Message);
@@ -457,12 +493,19 @@ namespace AndroidHost
 		static bool Touch (View view) =>
 			view.DispatchTouchEvent (new MotionEvent (MotionEventActions.Down)) & view.DispatchTouchEvent (new MotionEvent (MotionEventActions.Up));
 
-		/// <summary>Types text into the visible text field with that id name ("ID#N": the Nth with it; or showing that hint), as a keyboard does: its text events fire.</summary>
+		/// <summary>
+		/// Types text into the visible text field with that id name ("ID#N": the Nth with it; or showing
+		/// that hint), as a keyboard does: its text events fire. A dialog on top with a view of its own
+		/// (an alert's too) takes the typing into its fields.
+		/// </summary>
 		public void Type (string id, string text)
 		{
 			OnUi (() => {
-				NoDialog ();
-				var views = Visible ().ToList ();
+				var open = Dialog.Showing;
+				var dialog = open.Count > 0 && open [open.Count - 1].ContentView != null ? open [open.Count - 1] : null;
+				if (dialog == null)
+					NoDialog ();
+				var views = (dialog != null ? Visible (dialog.ContentView) : Visible ()).ToList ();
 				var field = (views.FirstOrDefault (v => IdName (v.Id) == id) ?? NthWithId (views, id)) as TextView
 					?? views.OfType<EditText> ().FirstOrDefault (v => string.Equals (v.Hint, id, StringComparison.OrdinalIgnoreCase))
 					?? throw new ArgumentException ("No visible text field " + id);

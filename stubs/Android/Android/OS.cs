@@ -1,6 +1,7 @@
 // Stand-in for Android.OS: the one UI thread (a looper that runs posted work in order on a
 // dedicated thread, or on the host's thread when the host makes it the UI thread; as on Xamarin.Android,
-// an await begun on it goes on on it), handlers and bundles.
+// an await begun on it goes on on it, and an error thrown there reaches the app's
+// AppDomain.UnhandledException handlers and ends the app), handlers and bundles.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -114,6 +115,13 @@ namespace Android.OS
 		/// <summary>Told of each error that posted work threw on the UI thread (the host shows them).</summary>
 		public static event Action<System.Exception> UncaughtException;
 
+		/// <summary>
+		/// Ends the app after an error on the UI thread, once its handlers (AppDomain.UnhandledException)
+		/// have seen it, as Android ends a crashed app's process: the host sets how (its process exits;
+		/// in a test, whose process outlives the app, the app's screens close). Unset, the app goes on.
+		/// </summary>
+		public static Action<System.Exception> EndApp;
+
 		/// <summary>True while nothing is due now and nothing runs.</summary>
 		public static bool IsIdle {
 			get {
@@ -152,8 +160,10 @@ namespace Android.OS
 			try {
 				next ();
 			} catch (System.Exception e) {
-				Console.Error.WriteLine ("Uncaught exception on the UI thread: " + e);
+				Console.Error.WriteLine ("Uncaught exception on the UI thread, the app ends: " + e);
+				System.Runtime.ExceptionServices.ExceptionHandling.RaiseAppDomainUnhandledExceptionEvent (e);
 				UncaughtException?.Invoke (e);
+				EndApp?.Invoke (e);
 			}
 		}
 	}
