@@ -14,7 +14,8 @@
 // process ends (the next start sends the crash report), in a test the app's screens close.
 // Everything it does runs on the stand-in's one UI thread (Looper.Run): the host's own thread when
 // it made itself the UI thread (Looper.PrepareMainLooper, as Program does: posted work then runs
-// only in the device's acts and waits), else the looper's thread (as in tests). Before each act it
+// in the device's acts and waits, and while Program waits for a command), else the looper's thread
+// (as in tests). Before each act it
 // lets the work due there run, and after it the work that the act posted. Program maps typed
 // commands to it; tests drive it directly.
 using System;

@@ -54,7 +54,7 @@ namespace AndroidHost
 				}
 			}
 
-			// This thread is the app's UI thread: posted work runs between commands and during wait.
+			// This thread is the app's UI thread: posted work runs while no command is typed, as a phone's does.
 			Android.OS.Looper.PrepareMainLooper ();
 			Device device;
 			try {
@@ -65,8 +65,17 @@ namespace AndroidHost
 				return 1;
 			}
 
-			string line;
-			while ((line = Console.ReadLine ()) != null) {
+			var lines = new System.Collections.Concurrent.BlockingCollection<string> ();
+			new System.Threading.Thread (() => {
+				for (string read; (read = Console.ReadLine ()) != null;)
+					lines.Add (read);
+				lines.CompleteAdding ();
+			}) { IsBackground = true }.Start ();
+			while (!lines.IsCompleted) {
+				if (!lines.TryTake (out string line)) {
+					Android.OS.Looper.RunPending (50);
+					continue;
+				}
 				line = line.Trim ();
 				if (line.Length == 0 || line.StartsWith ("#"))
 					continue;

@@ -77,7 +77,7 @@ namespace FitnessBand.Tests
 			return screen;
 		}
 
-		/// <summary>Ann writes to Bob from Messages; Bob finds the conversation in his list and reads it.</summary>
+		/// <summary>Ann writes to Bob from Messages and, pulling her list, finds it there; Bob finds the conversation in his list and reads it.</summary>
 		[Fact]
 		public void AMessageSentIsReadByTheOtherUser ()
 		{
@@ -92,6 +92,8 @@ namespace FitnessBand.Tests
 			device.Type ("Message", "Lunch at noon?");
 			device.Tap ("Send");
 			Until (device, s => !s.Contains ("hint=\"Message\"") && !s.Contains ("dialog:"));
+			device.Pull ("messages_list");    // her list, pulled down, refreshes with the conversation
+			Until (device, s => s.Contains ("#conversation_list_message \"Lunch at noon?\""));
 			Assert.Empty (device.UiErrors);
 
 			SignIn ("Bob");
@@ -102,7 +104,7 @@ namespace FitnessBand.Tests
 			Assert.Empty (device.UiErrors);
 		}
 
-		/// <summary>Cy approves followers: Ann's follow waits until Cy, finding her, accepts it; then Cy has her as a follower and she follows Cy.</summary>
+		/// <summary>Cy approves followers: Ann's follow waits until Cy, finding her, accepts it and follows her back; then each follows the other.</summary>
 		[Fact]
 		public void AFollowRequestAcceptedMakesTheFollow ()
 		{
@@ -125,10 +127,14 @@ namespace FitnessBand.Tests
 			Until (device, s => s.Contains ("Accept pending follow request?"));
 			device.Tap ("Accept");
 			Until (device, s => s.Contains ("Would you also like to follow this user?"));
-			device.Tap ("No");
+			device.Tap ("Yes");
+			Until (device, s => s.Contains ("You have successfully followed this user"));
+			device.Tap ("OK");
+			Until (device, s => s.Contains ("#AddFriendIcon @settings_deleteled"));    // the found row shows her followed
 
 			var details = TestApp.Wait<UserDetailsResponse> (cb => new UserDetailsRequest (cy).Execute (cb)).user;
 			Assert.Equal (new[] { ann }, details.followers);
+			Assert.Equal (new[] { ann }, details.following);
 			Assert.Empty (details.followRequests);
 			Assert.Equal (new[] { cy }, TestApp.Wait<UserDetailsResponse> (cb => new UserDetailsRequest (ann).Execute (cb)).user.following);
 			Assert.Empty (device.UiErrors);

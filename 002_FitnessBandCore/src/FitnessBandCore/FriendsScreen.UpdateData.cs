@@ -271,6 +271,7 @@ namespace FitnessBandCore
 			RunOnMainThread (delegate {
 				if (serverIssues)
 					ShowDialog(string.Empty, Catalog.GetString("Unable to load Friends"), new[] { Catalog.GetString("OK") }, null);
+				fModel = tmpModel;
 				FriendsAqcuired(tmpModel, token);
 				GetMutualFriends(tmpModel, token);
 			});

@@ -91,7 +91,7 @@ namespace Android.Support.V4.App
 				return false;
 			if (drawerLayout.IsDrawerOpen (Android.Support.V4.View.GravityCompat.Start))
 				drawerLayout.CloseDrawer (Android.Support.V4.View.GravityCompat.Start);
-			else if (drawerLayout.GetDrawerLockMode (Android.Support.V4.View.GravityCompat.Start) == Android.Support.V4.Widget.DrawerLayout.LockModeUnlocked)
+			else    // a lock holds off the user's swipe only: the home item opens a locked drawer too
 				drawerLayout.OpenDrawer (Android.Support.V4.View.GravityCompat.Start);
 			return true;
 		}
