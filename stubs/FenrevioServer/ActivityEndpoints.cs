@@ -12,6 +12,8 @@
  *                        workout in the caller's activity logs and answers it (ActivityLogsResponse,
  *                        with its summary: calories, meters and steps at their running total, bpm
  *                        average and maximum)
+ *   GET  v1/activity_logs ?after&before&type (unix ms): the caller's logs in that time, as the POST
+ *                        answers each (a second phone or a reinstall takes them back)
  *   GET  v1/activity_logs/types ?access_token: the activities a workout can be logged as
  *                        (PossibleActivitiesResponse: name, type, calorieRate in calories a minute,
  *                        from the activity's MET and the caller's weight, 70 kg when none is known)
@@ -105,6 +107,15 @@ namespace FenrevioServer
 				var answer = ActivityLogJson (log);
 				answer ["success"] = true;
 				return Results.Json (answer, statusCode: 201);
+			});
+
+			app.MapGet ("v1/activity_logs", (HttpRequest request) => {
+				var user = caller (request);
+				if (user == null)
+					return Unauthorized ();
+				long Bound (string name) => long.TryParse (request.Query [name], out long n) ? n : 0;
+				var logs = store.ActivityLogs (user.Id, Bound ("after"), Bound ("before"), request.Query ["type"].ToString ());
+				return Results.Json (new JsonArray (logs.Select (l => (JsonNode)ActivityLogJson (l)).ToArray ()));
 			});
 
 			app.MapGet ("v1/activity_logs/types", (HttpRequest request) => {

@@ -83,6 +83,16 @@ namespace FenrevioServer
 			}
 		}
 
+		/// <summary>The user's logs that end after and start before the times given (unix ms; 0: no bound), of that type when one is given.</summary>
+		public List<ActivityLogRow> ActivityLogs (string userId, long after, long before, string type)
+		{
+			lock (gate) {
+				ActivityTables ();
+				return db.Query<ActivityLogRow> ("SELECT * FROM activity_logs WHERE UserId = ? AND End >= ? AND (? = 0 OR Start <= ?) AND (? = '' OR Type = ?) ORDER BY Start",
+				                                 userId, after, before, before, type, type);
+			}
+		}
+
 		/// <summary>The user's targets; a user who never set any has all of them 0.</summary>
 		public DailyTargetRow DailyTargets (string userId)
 		{
