@@ -19,6 +19,7 @@ namespace FitnessBand.Tests
 		public DataLayerTests ()
 		{
 			TestApp.Init ();
+			TestApp.SignOutOnceIdle ();    // an earlier test's sync ends first: its chart refresh would run on the chart data these tests read
 			layer = SyncingLayer.Instance;
 			layer.UserSession.AccessToken = "token";
 			layer.UserSession.UserId = UserId;

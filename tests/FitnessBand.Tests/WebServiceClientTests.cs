@@ -85,12 +85,19 @@ namespace FitnessBand.Tests
 					gone.Wait (10000);
 				MessageManager.RemoveListener (owner, "BLE_DEVICE_DISCONNECTED");
 			}
-			// An earlier test's sync may still be at its web part or charts: the app refuses a new sync
-			// until the state is idle, so wait for that, else end it as a cancelled sync does.
+			UntilSyncIdle ();
+			return Android.Bluetooth.SimulatedBand.Load (BandLinkTests.SampleBand ());
+		}
+
+		/// <summary>
+		/// An earlier sync may still be at its web part or charts: the app refuses a new sync until the
+		/// state is idle, so wait for that, else end it as a cancelled sync does.
+		/// </summary>
+		static void UntilSyncIdle ()
+		{
 			var syncState = FitnessBandCore.SyncingLayer.Instance.SyncStateManager;
 			if (!SpinWait.SpinUntil (() => syncState.SyncState == FitnessBandCore.SyncState.None, 20000))
 				MessageManager.SendMessage ("SyncCancelled", null);
-			return Android.Bluetooth.SimulatedBand.Load (BandLinkTests.SampleBand ());
 		}
 
 		/// <summary>Closes the screens an earlier test left up, as closing the app does (a resumed one goes on syncing, or signs the next user out on a 401).</summary>
@@ -102,10 +109,15 @@ namespace FitnessBand.Tests
 			});
 		}
 
-		/// <summary>Closes the screens and signs out once the user details a start asked for have come (signing out under way would leave the app's chain without a user).</summary>
+		/// <summary>
+		/// Closes the screens and signs out once the sync under way and the user details a start asked
+		/// for have come (signing out under way would leave the app's chain without a user, and a sync's
+		/// web part would send the next request with this user's token to the next test's server).
+		/// </summary>
 		public static void SignOutOnceIdle ()
 		{
 			CloseScreens ();
+			UntilSyncIdle ();
 			var inProgress = typeof (FitnessBandCore.SyncingLayer).GetField ("isUserDetailsInProgress", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 			SpinWait.SpinUntil (() => !(bool)inProgress.GetValue (FitnessBandCore.SyncingLayer.Instance), 20000);
 			FitnessBandCore.SyncingLayer.Instance.Logout ();
