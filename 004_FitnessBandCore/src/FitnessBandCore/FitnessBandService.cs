@@ -638,10 +638,15 @@ namespace FitnessBandCore
 			}
 		}
 
+		/// <summary>
+		/// Drops the requests of that kind that have not started yet, but those of a sync still under
+		/// way: a cancelled sync lets go of its requests after the sync that follows it (the sync-failed
+		/// dialog's Retry) may have queued its own.
+		/// </summary>
 		void RemoveQueued<T> () where T : BluetoothCommunication
 		{
 			lock (communicationQueue) {
-				communicationQueue.RemoveAll (x => x is T && !x.Started);
+				communicationQueue.RemoveAll (x => x is T && !x.Started && (x.Syncer == null || x.Syncer.IsSyncCancelled));
 			}
 		}
 
