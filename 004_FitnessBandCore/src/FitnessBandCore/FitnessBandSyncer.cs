@@ -657,9 +657,9 @@ namespace FitnessBandCore
     {
       bellalio.Logger.L("FitnessBandSyncer", "CancelAndfinishSyncListeners");
       isSyncing = false;
-      bellalio.MessageManager.SendMessage("REFRESH_DATA_CACHE", webSyncDate);
       bellalio.MessageManager.SendMessage("STARTED_UPDATING_CHART_DATA", null);
       bellalio.Logger.L("SyncingLayer", "SENDING STARTED_UPDATING_CHART_DATA");
+      bellalio.MessageManager.SendMessage("REFRESH_DATA_CACHE", webSyncDate);
 
       bellalio.MessageManager.RemoveListener(this, "ON_APP_TO_BACKGROUND");
       bellalio.MessageManager.RemoveListener(this, "BLE_DEVICE_DISCONNECTED");

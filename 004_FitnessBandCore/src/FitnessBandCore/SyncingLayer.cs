@@ -1241,8 +1241,8 @@ namespace FitnessBandCore {
 			var timeFrame = SyncTimeFrame.SINCE_DAY;
 			if (SyncStateManager.ShouldStartAnotherSync()) {
                 Instance.SyncAllWeb(() => {
-					MessageManager.SendMessage("REFRESH_DATA_CACHE", webSyncDate);
 					MessageManager.SendMessage("STARTED_UPDATING_CHART_DATA");
+					MessageManager.SendMessage("REFRESH_DATA_CACHE", webSyncDate);
 				}, webSyncDate, timeFrame);
 			}
 		}
