@@ -124,7 +124,13 @@ namespace FitnessBandCore
 							return detailsResponse1;
 						}));
 				}
-				await Task.WhenAll(detailsTasks);
+				// A cancelled token (a search, the other mode or leaving the screen) drops the list, as
+				// FriendSearch does.
+				try {
+					await Task.WhenAll(detailsTasks);
+				} catch (OperationCanceledException) {
+					return;
+				}
 
 				RunOnMainThread (delegate {
 					FriendsAqcuired (tmpModel, cts.Token);
@@ -383,7 +389,11 @@ namespace FitnessBandCore
 					shady.Release();
 				}));
 			}
-			await Task.WhenAll(friendTasks);
+			try {
+				await Task.WhenAll(friendTasks);
+			} catch (OperationCanceledException) {
+				return;
+			}
 
 			// Snapshot taken after all detail tasks finish, so stored items include the fetched
 			// names and mutual friends.
