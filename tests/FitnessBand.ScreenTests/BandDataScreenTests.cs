@@ -88,7 +88,8 @@ namespace FitnessBand.Tests
 			// the server holds today's steps, the nights with their deep sleep, and the band's workouts
 			string userId = app.UserSession.UserId;
 			DailyActivitiesResponse web = null;
-			SpinWait.SpinUntil (() => (web = APIRequest.GetDailyActivitiesRequestAsync (app.UserSession.AccessToken, DateTime.Today, DateTime.Now.AddHours (1)).Result).sleep.Count > 0, 30000);
+			// (the server keeps an upload's items one by one: wait for the deep sleep, not the first night's item)
+			SpinWait.SpinUntil (() => (web = APIRequest.GetDailyActivitiesRequestAsync (app.UserSession.AccessToken, DateTime.Today, DateTime.Now.AddHours (1)).Result).sleep.Any (s => s.typeDetails == SleepItem.TYPE_DEEP), 30000);
 			Assert.Equal (Steps (0), web.steps.Sum (s => s.value));
 			Assert.Contains (web.sleep, s => s.typeDetails == SleepItem.TYPE_DEEP);
 			SpinWait.SpinUntil (() => ServerWorkouts (userId) == band.Workouts.Count, 30000);

@@ -81,16 +81,15 @@ namespace FitnessBand.Tests
 
 			device.Tap ("addFriendButton");
 			device.Type ("friendSearchBar", "bob");
-			device.Wait (2500);
-			Assert.Contains ("Bob Runner", device.Screen ());
+			StartTests.WaitForScreen (device, "Bob Runner");
 			device.Tap ("AddFriendIcon");
-			device.Wait (1000);
+			StartTests.WaitForScreen (device, "You have successfully followed this user");
 			device.Tap ("OK");
 			device.Tap ("backFromFriendsButton");
-			device.Wait (1500);
 
-			Assert.Contains ("Bob Runner", device.Screen ());
+			System.Threading.SpinWait.SpinUntil (() => app.GetLocalFriends ().Any (f => f.UserId == bob), 30000);
 			Assert.Contains (app.GetLocalFriends (), f => f.UserId == bob);
+			StartTests.WaitForScreen (device, "Bob Runner");
 		}
 
 		/// <summary>Reports today's steps and meters as the app's web sync does.</summary>
@@ -116,7 +115,7 @@ namespace FitnessBand.Tests
 			Assert.True (TestApp.Wait<FenrevioResponse> (cb => new UserFollowRequest (app.UserSession.AccessToken, bob, UserFollowActionTypes.FOLLOW).Execute (cb)).success);
 			var device = NewDevice ();
 			device.Launch ("LeaderboardScreenActivity");
-			device.Wait (1500);
+			StartTests.WaitForScreen (device, "4,000 STEPS");
 			Assert.Matches ("(?s)Bob Runner.*9,000 STEPS.*Ann Runner.*4,000 STEPS", device.Screen ());
 
 			device.Tap ("Breadcrumb_Filter");

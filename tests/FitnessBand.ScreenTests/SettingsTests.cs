@@ -84,9 +84,11 @@ namespace FitnessBand.Tests
 			var service = (FitnessBandService)app.FitnessBandConnection;
 			Assert.Equal ("2.3.1", service.GetBandVersion ());
 			var device = new Device (Android.Content.Context.DataDirectory);
-			device.Launch ("SettingsScreenActivity");
+			// coming to the front syncs the band again, and Update Device refuses to start during a sync
+			BandSyncTests.WaitFor ("FINISHED_WEB_SYNC", () => device.Launch ("SettingsScreenActivity"));
+			Assert.True (SpinWait.SpinUntil (() => app.SyncStateManager.SyncState == SyncState.None, 30000), "the start's sync did not end");
 			device.Tap ("Advanced");
-			device.Wait (1000);
+			StartTests.WaitForScreen (device, "\"Update Device\"");
 			device.Tap ("Update Device");
 
 			StartTests.WaitForScreen (device, "dialog: Dialog title=\"Updating Device\"");
