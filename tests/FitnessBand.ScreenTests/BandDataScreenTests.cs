@@ -52,7 +52,7 @@ namespace FitnessBand.Tests
 			CrossPrefs.putString ("api:baseUrl", Url);
 			string name = "band.owner" + Guid.NewGuid ().ToString ("N").Substring (0, 6);
 			Assert.True (TestApp.Wait<UserRegistrationResponse> (cb => app.CreateAccount (name, name + "@example.org", "s3cret!", "Ban", "Owner", cb), 30000).success);
-			app.Logout ();
+			TestApp.SignOutOnceIdle ();    // the sign-up's own sign-in chain ends first
 			return OnboardingTests.SignInAndSetUpTheLink (name);
 		}
 

@@ -23,7 +23,7 @@ namespace FitnessBand.Tests
 			string name = "link.owner" + Guid.NewGuid ().ToString ("N").Substring (0, 6);
 			try {
 				Assert.True (TestApp.Wait<UserRegistrationResponse> (cb => app.CreateAccount (name, name + "@example.org", "s3cret!", "Lin", "Owner", cb), 30000).success);
-				app.Logout ();
+				TestApp.SignOutOnceIdle ();    // the sign-up's own sign-in chain ends first
 
 				var device = SignInAndSetUpTheLink (name);
 				Assert.Empty (device.UiErrors);
