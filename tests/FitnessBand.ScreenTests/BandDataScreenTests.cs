@@ -52,7 +52,7 @@ namespace FitnessBand.Tests
 			CrossPrefs.putString ("api:baseUrl", Url);
 			string name = "band.owner" + Guid.NewGuid ().ToString ("N").Substring (0, 6);
 			Assert.True (TestApp.Wait<UserRegistrationResponse> (cb => app.CreateAccount (name, name + "@example.org", "s3cret!", "Ban", "Owner", cb), 30000).success);
-			app.Logout ();
+			TestApp.SignOutOnceIdle ();    // the sign-up's own sign-in chain ends first
 			return OnboardingTests.SignInAndSetUpTheLink (name);
 		}
 
@@ -88,7 +88,8 @@ namespace FitnessBand.Tests
 			// the server holds today's steps, the nights with their deep sleep, and the band's workouts
 			string userId = app.UserSession.UserId;
 			DailyActivitiesResponse web = null;
-			SpinWait.SpinUntil (() => (web = APIRequest.GetDailyActivitiesRequestAsync (app.UserSession.AccessToken, DateTime.Today, DateTime.Now.AddHours (1)).Result).sleep.Count > 0, 30000);
+			// (the server keeps an upload's items one by one: wait for the deep sleep, not the first night's item)
+			SpinWait.SpinUntil (() => (web = APIRequest.GetDailyActivitiesRequestAsync (app.UserSession.AccessToken, DateTime.Today, DateTime.Now.AddHours (1)).Result).sleep.Any (s => s.typeDetails == SleepItem.TYPE_DEEP), 30000);
 			Assert.Equal (Steps (0), web.steps.Sum (s => s.value));
 			Assert.Contains (web.sleep, s => s.typeDetails == SleepItem.TYPE_DEEP);
 			SpinWait.SpinUntil (() => ServerWorkouts (userId) == band.Workouts.Count, 30000);
