@@ -89,11 +89,12 @@ namespace FitnessBand.Tests
 			string userId = app.UserSession.UserId;
 			DailyActivitiesResponse web = null;
 			// (the server keeps an upload's items one by one: wait for the deep sleep, not the first night's item)
-			SpinWait.SpinUntil (() => (web = APIRequest.GetDailyActivitiesRequestAsync (app.UserSession.AccessToken, DateTime.Today, DateTime.Now.AddHours (1)).Result).sleep.Any (s => s.typeDetails == SleepItem.TYPE_DEEP), 30000);
+			SpinWait.SpinUntil (() => (web = APIRequest.GetDailyActivitiesRequestAsync (app.UserSession.AccessToken, DateTime.Today, DateTime.Today.AddDays (1)).Result).sleep.Any (s => s.typeDetails == SleepItem.TYPE_DEEP), 30000);
 			Assert.Equal (Steps (0), web.steps.Sum (s => s.value));
 			Assert.Contains (web.sleep, s => s.typeDetails == SleepItem.TYPE_DEEP);
-			SpinWait.SpinUntil (() => ServerWorkouts (userId) == band.Workouts.Count, 30000);
-			Assert.Equal (band.Workouts.Count, ServerWorkouts (userId));
+			int ended = band.Workouts.Count (w => w.Date + w.End <= DateTime.Now);    // (before 07:25 today's is still to come)
+			SpinWait.SpinUntil (() => ServerWorkouts (userId) == ended, 30000);
+			Assert.Equal (ended, ServerWorkouts (userId));
 
 			// Stats opens on today's column; the filter regroups it by weeks from today
 			device.Menu ("home");
