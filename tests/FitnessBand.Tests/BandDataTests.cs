@@ -87,7 +87,7 @@ namespace FitnessBand.Tests
 				Assert.True (SpinWait.SpinUntil (DailyActivitiesHelper.HasUserSyncedWeb, 30000));
 				int TodaysSteps () => layer.FitnessBandDataManager.GetStepItems (layer.UserSession.UserId, DateTimeUtils.BeginningOfDayLocal (DateTime.Today), DateTimeUtils.EndOfDayLocal (DateTime.Today)).Sum (s => s.Steps);
 				Sync ();
-				Assert.True (SpinWait.SpinUntil (() => band.OffsetTotals.CaloriesBurned != 0, 30000));    // the sync's last act: the band is told the day's totals
+				SpinWait.SpinUntil (() => band.OffsetTotals.CaloriesBurned != 0, 10000);    // the sync's last act, when the day's totals differ from the band's: the band is told them
 				int before = TodaysSteps ();
 
 				// the phone restarts while the band records 1500 more steps today

@@ -77,7 +77,7 @@ namespace FitnessBand.Tests
 			var layer = SyncingLayer.Instance;
 
 			SyncAndCheckTodaysStepsAndSleep (band);
-			Assert.NotEmpty (layer.FitnessBandDataManager.GetHeartRateItems (UserId, DateTimeUtils.BeginningOfDayLocal (DateTime.Today), DateTimeUtils.UnixTimeNow ()));
+			Assert.NotEmpty (layer.FitnessBandDataManager.GetHeartRateItems (UserId, DateTimeUtils.BeginningOfDayLocal (DateTime.Today.AddDays (-1)), DateTimeUtils.UnixTimeNow ()));    // since yesterday: none yet just after midnight
 			var goalCaloriesConsumed = layer.GetDeviceGoals ().CaloriesConsumed;
 			SpinWait.SpinUntil (() => band.GoalSettings.CaloriesConsumed == goalCaloriesConsumed, 10000);
 			Assert.Equal (goalCaloriesConsumed, band.GoalSettings.CaloriesConsumed);
