@@ -31,12 +31,14 @@ namespace FitnessBand.Tests
 			try {
 				SignedInWithTheSampleBand (app, "dev");
 
+				// each start renews the user's details and writes the band's settings from them: the set/get
+				// test's own writes wait for those
 				var device = new Device (Android.Content.Context.DataDirectory);
-				device.Launch ("SettingsScreenActivity");
+				BandSyncTests.WaitFor ("USER_DETAILS_RESPONSE", () => device.Launch ("SettingsScreenActivity"));
 				device.Tap ("About");
 				for (int i = 0; i < 10; i++)
 					device.Row ("listView", 2);    // "App Version: ..."
-				device.Launch ("SettingsScreenActivity");
+				BandSyncTests.WaitFor ("USER_DETAILS_RESPONSE", () => device.Launch ("SettingsScreenActivity"));
 				device.Tap ("BLUETOOTH TEST");
 				device.Tap ("Test set/get");
 				var screen = StartTests.WaitForScreen (device, "Test set/get result");
