@@ -135,9 +135,10 @@ namespace FitnessBand.Tests
 			CrossPrefs.putString (PrefConsts.CONNECTED_DEVICE_TYPE, "link");
 			BandSyncTests.WaitFor ("BLE_DEVICE_CONNECTED", () => app.FitnessBandConnection.AutoConnect ());
 			var device = NewDevice ();
-			device.Launch ("SettingsScreenActivity");
+			// the start renews the user's details and writes the band's settings from them first
+			BandSyncTests.WaitFor ("USER_DETAILS_RESPONSE", () => device.Launch ("SettingsScreenActivity"));
 			device.Tap ("Advanced");
-			device.Wait (1000);
+			StartTests.WaitForScreen (device, "\"Vibration\"");
 			Assert.NotEqual (0, band.SystemSettings [2] & 0x04);    // vibrator bit
 
 			device.Tap ("Vibration");
