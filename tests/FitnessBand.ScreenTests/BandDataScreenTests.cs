@@ -86,14 +86,17 @@ namespace FitnessBand.Tests
 			device.Tap ("rightArrow");
 
 			// the server holds today's steps, the nights with their deep sleep, and the band's workouts
+			// (a sleep is kept once it has ended: from yesterday on there is a deep one at any hour; the
+			// server keeps an upload's items one by one, so wait for the deep sleep, not the first item)
 			string userId = app.UserSession.UserId;
 			DailyActivitiesResponse web = null;
-			// (the server keeps an upload's items one by one: wait for the deep sleep, not the first night's item)
-			SpinWait.SpinUntil (() => (web = APIRequest.GetDailyActivitiesRequestAsync (app.UserSession.AccessToken, DateTime.Today, DateTime.Now.AddHours (1)).Result).sleep.Any (s => s.typeDetails == SleepItem.TYPE_DEEP), 30000);
-			Assert.Equal (Steps (0), web.steps.Sum (s => s.value));
+			SpinWait.SpinUntil (() => (web = APIRequest.GetDailyActivitiesRequestAsync (app.UserSession.AccessToken, DateTime.Today.AddDays (-1), DateTime.Now.AddHours (1)).Result).sleep.Any (s => s.typeDetails == SleepItem.TYPE_DEEP), 30000);
+			long today = new DateTimeOffset (DateTime.Today).ToUnixTimeMilliseconds ();
+			Assert.Equal (Steps (0), web.steps.Where (s => s.startTime >= today).Sum (s => s.value));
 			Assert.Contains (web.sleep, s => s.typeDetails == SleepItem.TYPE_DEEP);
-			SpinWait.SpinUntil (() => ServerWorkouts (userId) == band.Workouts.Count, 30000);
-			Assert.Equal (band.Workouts.Count, ServerWorkouts (userId));
+			int ended = band.Workouts.Count (w => w.Date + w.End <= DateTime.Now);    // (the app keeps a workout once it has ended)
+			SpinWait.SpinUntil (() => ServerWorkouts (userId) == ended, 30000);
+			Assert.Equal (ended, ServerWorkouts (userId));
 
 			// Stats opens on today's column; the filter regroups it by weeks from today
 			device.Menu ("home");
