@@ -116,6 +116,7 @@ namespace FitnessBand.Tests
 			var device = NewDevice ();
 			device.Launch ("LeaderboardScreenActivity");
 			StartTests.WaitForScreen (device, "4,000 STEPS");
+			System.Threading.SpinWait.SpinUntil (() => !device.Screen ().Contains ("dialog:"), 10000);    // the loading's progress goes after the rows show
 			Assert.Matches ("(?s)Bob Runner.*9,000 STEPS.*Ann Runner.*4,000 STEPS", device.Screen ());
 
 			device.Tap ("Breadcrumb_Filter");
