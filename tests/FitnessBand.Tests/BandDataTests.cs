@@ -87,7 +87,9 @@ namespace FitnessBand.Tests
 				Assert.True (SpinWait.SpinUntil (DailyActivitiesHelper.HasUserSyncedWeb, 30000));
 				int TodaysSteps () => layer.FitnessBandDataManager.GetStepItems (layer.UserSession.UserId, DateTimeUtils.BeginningOfDayLocal (DateTime.Today), DateTimeUtils.EndOfDayLocal (DateTime.Today)).Sum (s => s.Steps);
 				Sync ();
-				Assert.True (SpinWait.SpinUntil (() => band.OffsetTotals.CaloriesBurned != 0, 30000));    // the sync's last act: the band is told the day's totals
+				// the sync's end: its last act tells the band the day's totals where they differ from the band's (just after
+				// midnight they may not: no hour of the day has passed)
+				Assert.True (SpinWait.SpinUntil (() => layer.SyncStateManager.SyncState == SyncState.None, 30000));
 				int before = TodaysSteps ();
 
 				// the phone restarts while the band records 1500 more steps today

@@ -77,7 +77,8 @@ namespace FitnessBand.Tests
 			var layer = SyncingLayer.Instance;
 
 			SyncAndCheckTodaysStepsAndSleep (band);
-			Assert.NotEmpty (layer.FitnessBandDataManager.GetHeartRateItems (UserId, DateTimeUtils.BeginningOfDayLocal (DateTime.Today), DateTimeUtils.UnixTimeNow ()));
+			// (the app keeps the readings that have begun: from yesterday on there are some at any hour)
+			Assert.NotEmpty (layer.FitnessBandDataManager.GetHeartRateItems (UserId, DateTimeUtils.BeginningOfDayLocal (DateTime.Today.AddDays (-1)), DateTimeUtils.UnixTimeNow ()));
 			var goalCaloriesConsumed = layer.GetDeviceGoals ().CaloriesConsumed;
 			SpinWait.SpinUntil (() => band.GoalSettings.CaloriesConsumed == goalCaloriesConsumed, 10000);
 			Assert.Equal (goalCaloriesConsumed, band.GoalSettings.CaloriesConsumed);
