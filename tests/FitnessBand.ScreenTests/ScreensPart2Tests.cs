@@ -116,6 +116,7 @@ namespace FitnessBand.Tests
 			var device = NewDevice ();
 			device.Launch ("LeaderboardScreenActivity");
 			StartTests.WaitForScreen (device, "4,000 STEPS");
+			Assert.True (System.Threading.SpinWait.SpinUntil (() => Android.App.Dialog.Showing.Count == 0, 20000), device.Screen ());    // the board's loading ends
 			Assert.Matches ("(?s)Bob Runner.*9,000 STEPS.*Ann Runner.*4,000 STEPS", device.Screen ());
 
 			device.Tap ("Breadcrumb_Filter");
