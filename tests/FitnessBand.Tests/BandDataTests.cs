@@ -1,5 +1,5 @@
 // What the band's data rests on: the sleep states as the app stores them, a band day that changes
-// between syncs across a restart, and a logged food the web sync gives back.
+// between syncs across a restart, and a logged workout and food the web sync gives back.
 using System;
 using System.IO;
 using System.Linq;
@@ -101,6 +101,25 @@ namespace FitnessBand.Tests
 				SimulatedBand.Load (file, keepState: true);
 				Sync ();
 				Assert.Equal (before + 1500, TodaysSteps ());    // a band that forgot what the app wrote looks reset: the database's numbers would stay
+			} finally {
+				Done (loopback);
+			}
+		}
+
+		/// <summary>A workout the user logged from another phone comes down with the web sync.</summary>
+		[Fact]
+		public void AWorkoutLoggedOnAnotherPhoneComesDownWithTheWebSync ()
+		{
+			TestApp.Init ();
+			string loopback = CrossPrefs.getString ("api:baseUrl");
+			var app = SyncingLayer.Instance;
+			try {
+				SignedUp ();
+				ulong start = (ulong)DateTimeOffset.UtcNow.AddHours (-3).ToUnixTimeSeconds () * 1000;
+				Assert.True (TestApp.Wait<FenrevioResponse> (cb => new ActivityLogRequest (app.UserSession.AccessToken, null, 1800000, "run", start, start + 1800000, new LogActivityStats ()).Execute (cb), 30000).success);
+				string userId = app.UserSession.UserId;
+				app.SyncWorkoutsWithWeb ();
+				Assert.True (SpinWait.SpinUntil (() => app.FitnessBandDataManager.GetWorkoutItems (userId, false).Any (w => w.StartTime == (int)(start / 1000) && w.Duration == 1800), 30000));
 			} finally {
 				Done (loopback);
 			}
