@@ -18,18 +18,8 @@ namespace FitnessBand.Tests
 	{
 		static readonly string Db = Path.Combine (Path.GetTempPath (), "fenrevio-band-" + Guid.NewGuid ().ToString ("N") + ".db");
 		/// <summary>The stand-in these tests share (stopped by none: the app may still be talking to it).</summary>
-		static readonly string Url = StartServer ();
+		static readonly string Url = TestApp.StartServer (Db);
 		readonly string loopback;
-
-		static string StartServer ()
-		{
-			var probe = new TcpListener (IPAddress.Loopback, 0);
-			probe.Start ();
-			string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-			probe.Stop ();
-			FenrevioServer.Server.Build (new[] { "--urls", url, "--db", Db }).Start ();
-			return url;
-		}
 
 		public BandDataScreenTests ()
 		{

@@ -20,12 +20,7 @@ namespace FitnessBand.Tests
 		public void ASearchedFoodLoggedForBreakfastLandsInTheDatabaseAsBreakfast ()
 		{
 			TestApp.Init ();
-			var probe = new TcpListener (IPAddress.Loopback, 0);
-			probe.Start ();
-			string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-			probe.Stop ();
-			var server = FenrevioServer.Server.Build (new[] { "--urls", url, "--db", Path.Combine (Path.GetTempPath (), "fenrevio-food-" + Guid.NewGuid ().ToString ("N") + ".db") });
-			server.Start ();
+			string url = TestApp.StartServer (Path.Combine (Path.GetTempPath (), "fenrevio-food-" + Guid.NewGuid ().ToString ("N") + ".db"));
 			string loopback = CrossPrefs.getString ("api:baseUrl");
 			CrossPrefs.putString ("api:baseUrl", url);
 			var app = SyncingLayer.Instance;

@@ -17,7 +17,7 @@ namespace FitnessBand.Tests
 	public class ScreensPart2Tests : IDisposable
 	{
 		readonly SyncingLayer app;
-		Microsoft.AspNetCore.Builder.WebApplication server;
+		string server;
 		string loopback;
 
 		public ScreensPart2Tests ()
@@ -36,14 +36,9 @@ namespace FitnessBand.Tests
 		void StartServer ()
 		{
 			TestApp.CloseScreens ();
-			var probe = new TcpListener (IPAddress.Loopback, 0);
-			probe.Start ();
-			string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-			probe.Stop ();
-			server = FenrevioServer.Server.Build (new[] { "--urls", url, "--db", Path.Combine (Path.GetTempPath (), "fenrevio-screens2-" + Guid.NewGuid ().ToString ("N") + ".db") });
-			server.Start ();
+			server = TestApp.StartServer (Path.Combine (Path.GetTempPath (), "fenrevio-screens2-" + Guid.NewGuid ().ToString ("N") + ".db"));
 			loopback = CrossPrefs.getString ("api:baseUrl");
-			CrossPrefs.putString ("api:baseUrl", url);
+			CrossPrefs.putString ("api:baseUrl", server);
 			app.Logout ();
 		}
 

@@ -25,11 +25,7 @@ namespace FitnessBand.Tests
 		{
 			TestApp.Init ();
 			TestApp.CloseScreens ();
-			var probe = new TcpListener (IPAddress.Loopback, 0);
-			probe.Start ();
-			string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-			probe.Stop ();
-			FenrevioServer.Server.Build (new[] { "--urls", url, "--db", Path.Combine (Path.GetTempPath (), "fenrevio-settings-" + Guid.NewGuid ().ToString ("N") + ".db") }).Start ();
+			string url = TestApp.StartServer (Path.Combine (Path.GetTempPath (), "fenrevio-settings-" + Guid.NewGuid ().ToString ("N") + ".db"));
 			loopback = CrossPrefs.getString ("api:baseUrl");
 			CrossPrefs.putString ("api:baseUrl", url);
 			CrossPrefs.putString ("firmware:baseUrl", url);

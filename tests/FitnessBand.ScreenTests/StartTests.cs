@@ -19,17 +19,7 @@ namespace FitnessBand.Tests
 	public class StartTests : IDisposable
 	{
 		/// <summary>The web-service stand-in the start tests share (stopped by no test: the app may still be talking to it).</summary>
-		internal static readonly string Url = StartServer ();
-
-		static string StartServer ()
-		{
-			var probe = new TcpListener (IPAddress.Loopback, 0);
-			probe.Start ();
-			string serverUrl = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-			probe.Stop ();
-			FenrevioServer.Server.Build (new[] { "--urls", serverUrl, "--db", Path.Combine (Path.GetTempPath (), "fenrevio-start-" + Guid.NewGuid ().ToString ("N") + ".db") }).Start ();
-			return serverUrl;
-		}
+		internal static readonly string Url = TestApp.StartServer (Path.Combine (Path.GetTempPath (), "fenrevio-start-" + Guid.NewGuid ().ToString ("N") + ".db"));
 
 		public StartTests ()
 		{

@@ -38,17 +38,7 @@ namespace FitnessBand.Tests
 		}
 
 		/// <summary>A web-service stand-in of this class's own (stopped by none: the app may still be talking to it).</summary>
-		static readonly string Url = StartServer ();
-
-		static string StartServer ()
-		{
-			var probe = new TcpListener (IPAddress.Loopback, 0);
-			probe.Start ();
-			string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-			probe.Stop ();
-			FenrevioServer.Server.Build (new[] { "--urls", url, "--db", Path.Combine (Path.GetTempPath (), "fenrevio-data-" + Guid.NewGuid ().ToString ("N") + ".db") }).Start ();
-			return url;
-		}
+		static readonly string Url = TestApp.StartServer (Path.Combine (Path.GetTempPath (), "fenrevio-data-" + Guid.NewGuid ().ToString ("N") + ".db"));
 
 		/// <summary>A new account on the stand-in, signed in through the app once the earlier tests' band and sync are done with.</summary>
 		static SimulatedBand SignedUp ()

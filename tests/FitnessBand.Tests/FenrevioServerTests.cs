@@ -17,13 +17,7 @@ namespace FitnessBand.Tests
 		public void AnAccountMadeThroughTheAppSignsInWithItsPasswordOnly ()
 		{
 			TestApp.Init ();
-			var probe = new TcpListener (IPAddress.Loopback, 0);
-			probe.Start ();
-			string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-			probe.Stop ();
-			var db = Path.Combine (Path.GetTempPath (), "fenrevio-test-" + Guid.NewGuid ().ToString ("N") + ".db");
-			var server = FenrevioServer.Server.Build (new[] { "--urls", url, "--db", db });
-			server.Start ();
+			string url = TestApp.StartServer (Path.Combine (Path.GetTempPath (), "fenrevio-test-" + Guid.NewGuid ().ToString ("N") + ".db"));
 			string loopback = CrossPrefs.getString ("api:baseUrl");
 			CrossPrefs.putString ("api:baseUrl", url);
 			var app = SyncingLayer.Instance;

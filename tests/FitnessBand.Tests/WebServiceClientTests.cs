@@ -8,6 +8,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using bellalio;
+using Microsoft.Extensions.Hosting;
 using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
@@ -56,6 +57,17 @@ namespace FitnessBand.Tests
 	public static class TestApp
 	{
 		public static readonly LoopbackServer Server = new LoopbackServer ();
+
+		/// <summary>Starts a web-service stand-in in this process on a free port, its rows kept in that database file, and gives its URL (stopped by no test: the app may still be talking to it).</summary>
+		public static string StartServer (string db)
+		{
+			var probe = new TcpListener (IPAddress.Loopback, 0);
+			probe.Start ();
+			string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+			probe.Stop ();
+			FenrevioServer.Server.Build (new[] { "--urls", url, "--db", db }).Start ();
+			return url;
+		}
 
 		static TestApp ()
 		{
