@@ -40,6 +40,17 @@ namespace FitnessBand.Tests
 		{
 			var device = new Device (Android.Content.Context.DataDirectory);
 			device.Launch ();
+			SignInAndConnectTheLink (device, name).Tap ("button");
+			Until (device, "settingListView").Tap ("btnNext");
+			foreach (var page in new[] { "SEE YOUR GOALS", "VIEW BATTERY LIFE", "START A WORKOUT", "ROWS BELOW FOR STATS", "TO LOG CALORIES" })
+				Until (device, page).Tap ("nextButton");
+			Until (device, "dashboard_screen_progress_bar_steps");
+			return device;
+		}
+
+		/// <summary>On the started app, signs in (password s3cret!) and connects the Link in range, up to set-up's goals page.</summary>
+		internal static Device SignInAndConnectTheLink (Device device, string name)
+		{
 			Until (device, "loginButton").Tap ("loginButton");
 			device.Type ("login_username_field", name);
 			device.Type ("login_password_field", "s3cret!");
@@ -51,12 +62,7 @@ namespace FitnessBand.Tests
 			Until (device, "SEARCHING FOR YOUR LINK");
 			Until (device, "FitPro Link").Row ("device_list", 0);
 			Until (device, "YOU'RE CONNECTED").Tap ("nextButton");
-			Until (device, "calSlider").Tap ("button");
-			Until (device, "settingListView").Tap ("btnNext");
-			foreach (var page in new[] { "SEE YOUR GOALS", "VIEW BATTERY LIFE", "START A WORKOUT", "ROWS BELOW FOR STATS", "TO LOG CALORIES" })
-				Until (device, page).Tap ("nextButton");
-			Until (device, "dashboard_screen_progress_bar_steps");
-			return device;
+			return Until (device, "calSlider");
 		}
 
 		static Device Until (Device device, string shown)

@@ -72,18 +72,7 @@ namespace FitnessBand.Tests
 				Assert.True (TestApp.Wait<UserRegistrationResponse> (cb => app.CreateAccount (name, name + "@example.org", "s3cret!", "Gus", "Goal", cb), 30000).success);
 				app.Logout ();
 
-				var device = StartTests.Launch (StartTests.Url);
-				Until (device, "loginButton").Tap ("loginButton");
-				device.Type ("login_username_field", name);
-				device.Type ("login_password_field", "s3cret!");
-				device.Tap ("login_login_btn");
-				Until (device, "nextBtn").Tap ("nextBtn");
-				Until (device, "listView").Row ("listView", 1);
-				device.Tap ("nextButton");
-				device.Tap ("nextButton");
-				Until (device, "FitPro Link").Row ("device_list", 0);
-				Until (device, "YOU'RE CONNECTED").Tap ("nextButton");
-				Until (device, "calSlider");
+				var device = OnboardingTests.SignInAndConnectTheLink (StartTests.Launch (StartTests.Url), name);
 
 				device.Seek ("stepsSlider", 5000);    // from the slider's minimum, 2,000
 				var screen = device.Screen ();
