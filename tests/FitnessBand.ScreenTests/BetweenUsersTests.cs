@@ -69,7 +69,7 @@ namespace FitnessBand.Tests
 			string screen = null;
 			for (int i = 0; i < 150 && !shown (screen = device.Screen ()); i++)
 				device.Wait (100);
-			Assert.True (shown (screen), screen);
+			Assert.True (shown (screen), screen + string.Join ("\n", device.UiErrors));
 			return screen;
 		}
 
