@@ -403,18 +403,21 @@ namespace Android.Widget
 			RawAdapter = value;
 			if (RawAdapter is BaseAdapter now)
 				now.DataSetChanged += Refresh;
+			refreshPosted = false;    // the rows made now answer what was told before
 			OnDataChanged ();
 		}
 
 		bool refreshPosted;
 
-		/// <summary>The adapter told its items changed: as Android does, the rows are made again on the UI thread's next turn (once for several tellings), not inside the telling.</summary>
+		/// <summary>The adapter told its items changed: as Android does, the rows are made again on the UI thread's next turn (once for several tellings, and not when a new adapter's rows were made since), not inside the telling.</summary>
 		void Refresh (object sender, EventArgs e)
 		{
 			if (refreshPosted)
 				return;
 			refreshPosted = true;
 			Post (() => {
+				if (!refreshPosted)
+					return;
 				refreshPosted = false;
 				OnDataChanged ();
 			});
