@@ -184,6 +184,20 @@ namespace AndroidHost
 			});
 		}
 
+		/// <summary>
+		/// The person's part on the Facebook login page that the app shows: signs in there as firstName
+		/// lastName and allows the app, or declines (firstName null); the page goes on to the address the app gave it.
+		/// </summary>
+		public void Facebook (string firstName, string lastName)
+		{
+			OnUi (() => {
+				NoDialog ();
+				var page = Visible ().OfType<Android.Webkit.WebView> ().FirstOrDefault (v => v.Url != null && v.Url.StartsWith ("https://www.facebook.com/dialog/oauth"))
+					?? throw new InvalidOperationException ("No Facebook page is shown");
+				page.Navigate (global::Facebook.FacebookClient.LoginPageAnswer (page.Url, firstName, lastName));
+			});
+		}
+
 		/// <summary>Lets that many minutes pass for the alarms the app set: those due within them go off now.</summary>
 		public void Later (int minutes)
 		{

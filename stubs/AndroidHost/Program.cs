@@ -10,8 +10,9 @@
 // moved to progress N), pull ID|TEXT (a finger drags that view down), swipe LISTID N [right] (row N
 // swiped left, or right), back, menu TITLE (home: the action bar's home button), start CLASS,
 // push key=value ... (a push message with those extras, as Google's push service delivers it),
-// later MINUTES (the app's alarms due within them go off now), wait MS, bluetooth on|off (the
-// phone's Bluetooth), quit.
+// facebook FIRST LAST|cancel (on the Facebook page shown: signs in as that person and allows the
+// app, or declines), later MINUTES (the app's alarms due within them go off now), wait MS,
+// bluetooth on|off (the phone's Bluetooth), quit.
 using System;
 using System.Collections.Generic;
 
@@ -20,7 +21,7 @@ namespace AndroidHost
 	public static class Program
 	{
 		const string Usage = "usage: AndroidHost [--data DIR] [--pref key=value]... [--band FILE] [--activity Full.Class.Name]\n"
-			+ "commands: screen | tap ID[#N]|TEXT|PICTURE | type ID[#N] TEXT | enter ID[#N] | row LISTID N | pick N TEXT | seek ID N | pull ID|TEXT | swipe LISTID N [right] | back | menu TITLE | start CLASS | push key=value ... | later MINUTES | wait MS | bluetooth on|off | quit";
+			+ "commands: screen | tap ID[#N]|TEXT|PICTURE | type ID[#N] TEXT | enter ID[#N] | row LISTID N | pick N TEXT | seek ID N | pull ID|TEXT | swipe LISTID N [right] | back | menu TITLE | start CLASS | push key=value ... | facebook FIRST LAST|cancel | later MINUTES | wait MS | bluetooth on|off | quit";
 
 		public static int Main (string[] args)
 		{
@@ -165,6 +166,16 @@ namespace AndroidHost
 							throw new ArgumentException ("push key=value ...");
 					}
 					device.Push (extras);
+					break;
+				}
+			case "facebook": {
+					var parts = Required (rest, "facebook FIRST LAST|cancel").Split (' ', StringSplitOptions.RemoveEmptyEntries);
+					if (parts.Length == 1 && parts [0] == "cancel")
+						device.Facebook (null, null);
+					else if (parts.Length == 2)
+						device.Facebook (parts [0], parts [1]);
+					else
+						throw new ArgumentException ("facebook FIRST LAST|cancel");
 					break;
 				}
 			case "later":

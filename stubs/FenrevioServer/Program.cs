@@ -2,12 +2,17 @@
  * Stands in for the app's web service, the host behind BaseRestRequest.DefaultFenrevioUrl (point the
  * app at it with the shared preference api:baseUrl). It keeps what the app sends in its own SQLite
  * file (Store) and answers from that, in the shapes the app's request and response classes read:
- *   POST oauth/token            password grant (JSON body, username or email) and refresh_token grant
- *                               (form); a wrong login answers 400 with an error, which the app reads
- *                               as a failed sign-in
+ *   POST oauth/token            password grant (JSON body, username or email), refresh_token grant
+ *                               (form) and external grant with provider facebook (the Facebook token);
+ *                               a wrong login answers 400 with an error, which the app reads as a failed
+ *                               sign-in; a Facebook person linked to no account answers without a token
+ *                               or an error, which the app reads as "no account yet"
  *   GET  v1/me                  the token's account (NewMeResponse)
  *   POST user/register          form login[fenrevio][username|email|password|firstname|lastname]
- *   POST v1/users               JSON {email, username, first_name, last_name, password, gender, birthday}
+ *   POST v1/users               JSON {email, username, first_name, last_name, password, gender, birthday,
+ *                               facebook_token}; the account is linked to the token's Facebook person
+ *   GET  user/facebook/connect  ?access_token&token: links the token's Facebook person to the user;
+ *                               user/facebook/disconnect ?access_token unlinks the user's
  *   GET  user/{userId}/detail   the stored user (UserDetailsResponse), no token
  *   POST user/update            ?access_token, body the user; keeps its personal, privacy, ... parts
  *   POST v1/user_logs           {time, type, value};  GET v1/user_logs ?before&after&type, newest first
@@ -71,12 +76,18 @@ namespace FenrevioServer
 			app.MapPost ("oauth/token", async (HttpRequest request) => {
 				var fields = await ReadFields (request);
 				string grant = fields.GetValueOrDefault ("grant_type");
+				bool facebook = grant == "external" && fields.GetValueOrDefault ("provider") == "facebook";
+				string person = facebook ? FacebookPerson (fields.GetValueOrDefault ("access_token")) : null;
 				UserRow user = grant == "password" ? store.CheckPassword (fields.GetValueOrDefault ("username"), fields.GetValueOrDefault ("password"))
 					: grant == "refresh_token" ? store.UseRefreshToken (fields.GetValueOrDefault ("refresh_token"))
+					: person != null ? store.UserOfFacebook (person)
 					: null;
+				if (user == null && person != null)
+					return Results.Json (new { success = false, code = "no_account", message = "No account is linked to this Facebook person yet." }, statusCode: 404);
 				if (user == null) {
-					string code = grant == "password" || grant == "refresh_token" ? "invalid_grant" : "unsupported_grant_type";
-					string message = grant == "password" ? "Wrong username or password." : grant == "refresh_token" ? "The refresh token is not valid." : "This grant type is not supported.";
+					string code = grant == "password" || grant == "refresh_token" || facebook ? "invalid_grant" : "unsupported_grant_type";
+					string message = grant == "password" ? "Wrong username or password." : grant == "refresh_token" ? "The refresh token is not valid."
+						: facebook ? "The Facebook token is not valid." : "This grant type is not supported.";
 					return Results.Json (new { success = false, error = code, code, message }, statusCode: 400);
 				}
 				var token = store.IssueToken (user.Id, tokenLifetime);
@@ -102,8 +113,32 @@ namespace FenrevioServer
 					["firstname"] = fields.GetValueOrDefault ("first_name"), ["lastname"] = fields.GetValueOrDefault ("last_name"),
 					["gender"] = fields.GetValueOrDefault ("gender"), ["birthday"] = fields.GetValueOrDefault ("birthday"),
 				};
+				string facebook = fields.GetValueOrDefault ("facebook_token"), person = FacebookPerson (facebook);
+				if (facebook != null && person == null)
+					return Error (400, "The Facebook token is not valid.");
 				var (user, status, error) = store.CreateUser (fields.GetValueOrDefault ("username"), fields.GetValueOrDefault ("email"), fields.GetValueOrDefault ("password"), personal);
+				if (user != null && person != null)
+					store.LinkFacebook (person, user.Id);
 				return user == null ? Error (status, error) : Results.Json (UserInfo (user), statusCode: 201);
+			});
+
+			app.MapGet ("user/facebook/connect", (HttpRequest request) => {
+				var user = Caller (request);
+				if (user == null)
+					return Unauthorized ();
+				string person = FacebookPerson (request.Query ["token"]);
+				if (person == null)
+					return Error (400, "The Facebook token is not valid.");
+				store.LinkFacebook (person, user.Id);
+				return Results.Json (new { success = true });
+			});
+
+			app.MapGet ("user/facebook/disconnect", (HttpRequest request) => {
+				var user = Caller (request);
+				if (user == null)
+					return Unauthorized ();
+				store.UnlinkFacebook (user.Id);
+				return Results.Json (new { success = true });
 			});
 
 			app.MapGet ("user/{userId}/detail", (string userId) => {
@@ -179,6 +214,13 @@ namespace FenrevioServer
 			MapMessages (app, store, Caller);
 			MapFeed (app, store, Caller);
 			return app;
+		}
+
+		/// <summary>The Facebook person a token of Facebook's login page stands for (fb.ID.FIRST.LAST, as the Facebook stand-in makes them), else null.</summary>
+		static string FacebookPerson (string token)
+		{
+			var parts = (token ?? "").Split ('.');
+			return parts.Length == 4 && parts [0] == "fb" && parts [1].Length > 0 && parts [1].All (char.IsAsciiDigit) ? parts [1] : null;
 		}
 
 		/// <summary>The account as v1/me and v1/users answer it (NewMeResponse, NewUserInfoGetResponse).</summary>

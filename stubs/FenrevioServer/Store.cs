@@ -1,7 +1,8 @@
 /*
  * The web-service stand-in's SQLite file (sqlite-net-pcl, as the app uses): accounts with their
- * profile as the app last sent it, the tokens handed out, the user's equipment, user logs and
- * notifications. One connection, used under a lock; every query takes its values as parameters.
+ * profile as the app last sent it, the tokens handed out, the Facebook persons linked to accounts,
+ * the user's equipment, user logs and notifications. One connection, used under a lock; every
+ * query takes its values as parameters.
  */
 using System;
 using System.Collections.Generic;
@@ -34,6 +35,14 @@ namespace FenrevioServer
 		[Indexed] public string UserId { get; set; }
 		/// <summary>Unix seconds after which the access token is refused.</summary>
 		public long ExpiresAt { get; set; }
+	}
+
+	/// <summary>A Facebook person (the id in the tokens of its login page) linked to an account.</summary>
+	[Table ("facebook_links")]
+	public class FacebookLinkRow
+	{
+		[PrimaryKey] public string PersonId { get; set; }
+		[Indexed] public string UserId { get; set; }
 	}
 
 	[Table ("equipment")]
@@ -81,6 +90,7 @@ namespace FenrevioServer
 			db = new SQLiteConnection (path);
 			db.CreateTable<UserRow> ();
 			db.CreateTable<TokenRow> ();
+			db.CreateTable<FacebookLinkRow> ();
 			db.CreateTable<EquipmentRow> ();
 			db.CreateTable<UserLogRow> ();
 			db.CreateTable<NotificationRow> ();
@@ -188,6 +198,28 @@ namespace FenrevioServer
 				var token = db.FindWithQuery<TokenRow> ("SELECT * FROM tokens WHERE RefreshToken = ?", refreshToken);
 				return token == null ? null : db.Find<UserRow> (token.UserId);
 			}
+		}
+
+		// -- Facebook links --
+
+		public UserRow UserOfFacebook (string personId)
+		{
+			lock (gate) {
+				var link = db.Find<FacebookLinkRow> (personId);
+				return link == null ? null : db.Find<UserRow> (link.UserId);
+			}
+		}
+
+		public void LinkFacebook (string personId, string userId)
+		{
+			lock (gate)
+				db.InsertOrReplace (new FacebookLinkRow { PersonId = personId, UserId = userId });
+		}
+
+		public void UnlinkFacebook (string userId)
+		{
+			lock (gate)
+				db.Execute ("DELETE FROM facebook_links WHERE UserId = ?", userId);
 		}
 
 		// -- equipment --

@@ -65,6 +65,13 @@ namespace Android.Webkit
 				client.OnPageFinished (this, url);
 			});
 		}
+
+		/// <summary>The page shown goes on to url by itself (a link, a form, a redirect): the client is asked first whether it takes the load over.</summary>
+		public void Navigate (string url)
+		{
+			if (!client.ShouldOverrideUrlLoading (this, url))
+				LoadUrl (url);
+		}
 	}
 }
 
