@@ -1,6 +1,6 @@
-// Sign-up's field messages, the Facebook login page, the set-up's goal sliders and signing out,
+// Sign-up's field messages, signing in with Facebook, the set-up's goal sliders and signing out,
 // driven through the host's Device against the start tests' web-service stand-in: a refused sign-up
-// makes no account; back closes the Facebook page; a goal moved in set-up is stored and sent to the
+// makes no account; Facebook's sign-in makes the account once and enters it after; a goal moved in set-up is stored and sent to the
 // band and the server; after signing out, back on the slides leaves the app.
 using System;
 using System.Net.Http;
@@ -95,9 +95,9 @@ namespace FitnessBand.Tests
 			}
 		}
 
-		/// <summary>Sign in with Facebook shows the login page over the sign-in screen (Facebook never grants here), and back closes it, not the app.</summary>
+		/// <summary>Sign in with Facebook as a new person: asked, "no account" leads to the registration screen filled from Facebook, which makes the account; the next Facebook sign-in as that person enters it at once.</summary>
 		[Fact]
-		public void TheFacebookLoginPageShowsAndBackReturnsToTheSignInScreen ()
+		public void SigningInWithFacebookMakesTheAccountOnceAndEntersItAfter ()
 		{
 			TestApp.Init ();
 			TestApp.SignOutOnceIdle ();
@@ -105,13 +105,32 @@ namespace FitnessBand.Tests
 				var device = StartTests.Launch (StartTests.Url);
 				device.Tap ("loginButton");
 				device.Tap ("facebook_login_button");
-				Assert.Contains ("FrameLayout #contentBaseLayout\n        WebView\n", device.Screen ());
-				device.Back ();
+				device.Facebook ("Fay", "Book");
+				Assert.Contains ("#fnameTF \"Fay\"", StartTests.WaitForScreen (device, "dialog: AlertDialog \"Do you already have"));
+				device.Tap ("No");
+				device.Tap ("OK");
 				var screen = device.Screen ();
-				Assert.Contains ("#login_login_btn", screen);
-				Assert.DoesNotContain ("WebView", screen);
-				Assert.DoesNotContain ("dialog:", screen);
-				Assert.Empty (device.UiErrors);
+				Assert.Contains ("#lnameTF \"Book\"", screen);
+				Assert.Contains ("#emailTF \"fay.book@example.com\"", screen);
+				foreach (var (field, text) in new[] { ("usernameTF", "faybook"), ("passwordTF", "s3cret!!"), ("confirmPasswordTF", "s3cret!!") })
+					device.Type (field, text);
+				device.Tap ("signUpActionButton");
+				StartTests.WaitForScreen (device, "#HeightButton");
+				foreach (var picker in new[] { "HeightButton", "WeightButton", "BirthdayButton" }) {
+					device.Tap (picker);
+					device.Tap ("RegistrationTwoDoneButton");
+				}
+				device.Tap ("SignUpButton");
+				StartTests.WaitForScreen (device, "#customerName \"HI FAY\"");
+				string userId = SyncingLayer.Instance.UserSession.UserId;
+
+				TestApp.SignOutOnceIdle ();
+				device = StartTests.Launch (StartTests.Url);
+				device.Tap ("loginButton");
+				device.Tap ("facebook_login_button");
+				device.Facebook ("Fay", "Book");
+				Assert.DoesNotContain ("dialog:", StartTests.WaitForScreen (device, "#customerName \"HI FAY\""));
+				Assert.Equal (userId, SyncingLayer.Instance.UserSession.UserId);
 			} finally {
 				TestApp.SignOutOnceIdle ();
 			}
