@@ -153,7 +153,7 @@ namespace bellalio
                     obj.date = this.AsString(reader);
                     break;
                 case "servings":
-                    obj.servings = this.AsInt(reader);
+                    obj.servings = this.AsDouble(reader);
                     break;
                 case "timestamp":
                     obj.timestamp = this.AsString(reader);

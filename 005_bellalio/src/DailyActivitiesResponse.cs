@@ -90,7 +90,7 @@ namespace bellalio
             public string meal { get; set; }
             public int foodId { get; set; }
             public string date { get; set; }
-            public int servings { get; set; }
+            public double servings { get; set; }
             public string timestamp { get; set; }
             public int servingSize { get; set; }
             public string id { get; set; }

@@ -126,12 +126,14 @@ namespace FitnessBand.Tests
 				var apple = TestApp.Wait<FoodDetailResponse> (cb => new FoodDetailRequest (app.UserSession.AccessToken, "1001").Execute (cb), 30000);
 				var foods = new FoodsToLog ();
 				foods.AddFoodToLog (new FoodDetailFormatted (apple));
+				foods.FoodItems [0].currentNumOfServings = 1.5f;
 				foods.LogFood (BusinessLayer.Instance);
 				string userId = app.UserSession.UserId;
 				Assert.True (SpinWait.SpinUntil (() => app.FitnessBandDataManager.GetUnsyncedCalorieConsumeItems (userId).Count == 0, 30000));    // food/log took it
 
 				Assert.True (TestApp.Wait<DailyActivitiesResponse> (cb => app.SyncDataFromWeb (cb, DateTime.Today), 30000).success);
-				Assert.Equal ("Apple", app.FitnessBandDataManager.GetFoodItems (userId, DateTime.Now).Single ().FoodName);
+				var food = app.FitnessBandDataManager.GetFoodItems (userId, DateTime.Now).Single ();
+				Assert.Equal (("Apple", 1.5f), (food.FoodName, food.Servings));
 				var eaten = app.FitnessBandDataManager.GetCalorieConsumedItems (userId, DateTimeUtils.BeginningOfDayLocal (DateTime.Now), DateTimeUtils.EndOfDayLocal (DateTime.Now)).Single ();
 				Assert.False (eaten.Deleted);
 				Assert.True (eaten.Calories > 0);
