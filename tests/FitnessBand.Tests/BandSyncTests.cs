@@ -95,6 +95,18 @@ namespace FitnessBand.Tests
 			Assert.NotEmpty (SyncingLayer.Instance.FitnessBandDataManager.GetWorkoutItems (UserId, false));
 		}
 
+		/// <summary>A classic band given its settings (as its set-up ends) gets the stride of the user's height; Calibrate shows it, and saving it is taken.</summary>
+		[Fact]
+		public void AClassicBandGetsTheUsersStrideAndCalibrateShowsAndSavesIt ()
+		{
+			SignedInWithSavedBand (classic: true);
+			WaitFor ("BLE_DEVICE_CONNECTED", () => SyncingLayer.Instance.FitnessBandConnection.AutoConnect ());
+			WaitFor ("BAND_CALIBRATION_DATA", () => BusinessLayer.Instance.SetFitnessBandWatchSetting ());
+			var calibrate = new StrideCalculationListProvider (BusinessLayer.Instance);
+			Assert.Equal ("WALKING - current stride: 28 in", calibrate.GetSectionHeaderText (StrideCalculationListProvider.WalkStrideSection));    // 1.75 m tall
+			Assert.True (calibrate.SaveCalibrationAsync ().Result);
+		}
+
 		[Fact]
 		public void ABandThatDropsTheLinkMidSyncEndsTheSync ()
 		{

@@ -132,6 +132,7 @@ namespace FitnessBandCore
 					break;
 				case 2:
 					bellalio.Logger.L ("Bluetooth", "CommunicationReceived: settings packet 2");
+					(BluetoothCommManager as FitnessBandService).NotifyWatchSetting (Setting);
 					Finish ();
 					break;						
 				}
