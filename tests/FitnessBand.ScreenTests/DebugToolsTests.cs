@@ -1,7 +1,7 @@
 // The developer tools and the app's background services, through the host's Device: a debug row's
-// Bluetooth set/get test with the sample band, a push message turned into a notification by the
-// app's receiver, the background sync started by the app's own alarm, and a crash on the UI thread
-// sent at the next start.
+// Bluetooth set/get test with the sample band, the Main Menu's rows, a push message turned into a
+// notification by the app's receiver, the background sync started by the app's own alarm, and a
+// crash on the UI thread sent at the next start.
 using System;
 using System.IO;
 using System.Linq;
@@ -47,6 +47,34 @@ namespace FitnessBand.Tests
 				AboutScreenListViewModel.shouldShowDebug = false;
 				TestApp.SignOutOnceIdle ();
 				((FitnessBandService)app.FitnessBandConnection).NotifyWatchSetting (null);    // the test's setting is no band's (a next new user would start from it)
+				CrossPrefs.putString ("api:baseUrl", loopback);
+			}
+		}
+
+		/// <summary>The debug rows' Main Menu: Home and Dashboard open the dashboard, Stats the stats.</summary>
+		[Fact]
+		public void TheMainMenusHomeDashboardAndStatsRowsOpenTheirScreens ()
+		{
+			var app = SyncingLayer.Instance;
+			TestApp.SignOutOnceIdle ();
+			string loopback = CrossPrefs.getString ("api:baseUrl");
+			CrossPrefs.putString ("api:baseUrl", StartTests.Url);
+			try {
+				string name = "menu" + Guid.NewGuid ().ToString ("N").Substring (0, 6);
+				Assert.True (TestApp.Wait<UserRegistrationResponse> (cb => app.CreateAccount (name, name + "@example.org", "s3cret!!", "Dev", "Menu", cb), 30000).success);
+				app.hasCompletedSetup = true;
+				AboutScreenListViewModel.shouldShowDebug = true;    // as ten taps on About's app version
+				var device = new Device (Android.Content.Context.DataDirectory);
+				foreach (var (row, shown) in new[] { ("Home", "#dashboard_screen_progress_bar_steps"), ("Dashboard", "#dashboard_screen_progress_bar_steps"), ("Stats", "activity: FitnessBandCore.StatsScreenActivity") }) {
+					device.Launch ("SettingsScreenActivity");
+					device.Tap ("Main Menu");
+					device.Tap (row);
+					StartTests.WaitForScreen (device, shown);
+				}
+				Assert.Empty (device.UiErrors);
+			} finally {
+				AboutScreenListViewModel.shouldShowDebug = false;
+				TestApp.SignOutOnceIdle ();
 				CrossPrefs.putString ("api:baseUrl", loopback);
 			}
 		}

@@ -88,7 +88,7 @@ namespace FitnessBandAndroid
 	{
 		public MainMenuScreenModel(Context context, Android.Support.V4.App.FragmentManager manager, NavigationDrawerActivity navDrawer, BusinessLayer businessLayer) 
 		{
-			var homeCommand = new DrawerNavigationCommand(typeof(FitnessBandCore.StartupSlidesScreen));
+			var homeCommand = new DrawerNavigationCommand(typeof(MainActivity), context);
 			var settingsCommand = new FitnessBandCore.ActionCommand(() => 
 				{
 					var settingsFragment = new SettingsScreen();
@@ -99,8 +99,8 @@ namespace FitnessBandAndroid
 				{
 					((Activity)context).FragmentManager.BeginTransaction().Replace(Resource.Id.fragment_container, new ProtoListScreen()).AddToBackStack(null).Commit();
 				});
-			var mainCommand = new DrawerNavigationCommand(typeof(FitnessBandCore.DashboardScreen));
-			var statsCommand = new DrawerNavigationCommand(typeof(FitnessBandCore.StatsScreen));
+			var mainCommand = new DrawerNavigationCommand(typeof(MainActivity), context);
+			var statsCommand = new DrawerNavigationCommand(typeof(FitnessBandCore.StatsScreenActivity), context);
 			var tipsCommand = new FitnessBandCore.ActionCommand(() => 
 				{
 					TipsScreen f = new TipsScreen();
