@@ -48,9 +48,7 @@ namespace Facebook
 			result = null;
 			if (url == null || !url.GetLeftPart (UriPartial.Path).Equals (LoginSuccessUrl, StringComparison.OrdinalIgnoreCase))
 				return false;
-			var values = (url.Fragment.TrimStart ('#') + "&" + url.Query.TrimStart ('?')).Split ('&')
-				.Select (p => p.Split (new[] { '=' }, 2)).Where (p => p.Length == 2)
-				.ToDictionary (p => p [0], p => WebUtility.UrlDecode (p [1]));
+			var values = Values (url.Fragment.TrimStart ('#') + "&" + url.Query.TrimStart ('?'));
 			values.TryGetValue ("access_token", out var token);
 			values.TryGetValue ("error", out var error);
 			result = new FacebookOAuthResult { AccessToken = token, Error = error };
@@ -73,14 +71,19 @@ namespace Facebook
 		/// </summary>
 		public static string LoginPageAnswer (string loginUrl, string firstName, string lastName)
 		{
-			var query = new Uri (loginUrl).Query.TrimStart ('?').Split ('&').Select (p => p.Split (new[] { '=' }, 2)).Where (p => p.Length == 2)
-				.ToDictionary (p => p [0], p => WebUtility.UrlDecode (p [1]));
-			if (!query.TryGetValue ("redirect_uri", out var redirect))
+			if (!Values (new Uri (loginUrl).Query.TrimStart ('?')).TryGetValue ("redirect_uri", out var redirect))
 				throw new ArgumentException ("The login page was not given a redirect_uri");
 			if (firstName == null)
 				return redirect + "?error=access_denied&error_reason=user_denied";
 			string token = "fb." + PersonId (firstName, lastName) + "." + Base64Url (firstName) + "." + Base64Url (lastName);
 			return redirect + "#access_token=" + WebUtility.UrlEncode (token) + "&expires_in=5183999";
+		}
+
+		/// <summary>The name=value pairs of a query or fragment, decoded.</summary>
+		static Dictionary<string, string> Values (string pairs)
+		{
+			return pairs.Split ('&').Select (p => p.Split (new[] { '=' }, 2)).Where (p => p.Length == 2)
+				.ToDictionary (p => p [0], p => WebUtility.UrlDecode (p [1]));
 		}
 
 		/// <summary>The id, first and last name that a token of the login page stands for; null for any other token.</summary>
