@@ -39,11 +39,11 @@ namespace BleConnectionManager
                 {
                     if (device.Name != null && device.Name.ToLower().Contains("classic"))
                     {
-                        return device.Name.Substring(0, device.Name.IndexOf(" "));
+                        return device.Name.IndexOf(" ") < 0 ? device.Name : device.Name.Substring(0, device.Name.IndexOf(" "));
                     }
                     else if (device.Name != null && device.Name.ToLower().Contains("duo"))
                     {
-                        return device.Name.Substring(0, device.Name.LastIndexOf(" "));
+                        return device.Name.LastIndexOf(" ") < 0 ? device.Name : device.Name.Substring(0, device.Name.LastIndexOf(" "));
                     }
                     else
                     {
