@@ -30,7 +30,7 @@ namespace BleConnectionManager
 		public static int GetSignedIntFromBytes(byte[] bytes, int index, int length, 
 			bool reversed=true)
 		{
-			int difference = (int)Math.Pow(2, length*8)/2 - 1;
+			long difference = (long)Math.Pow(2, length*8)/2 - 1;
 			int unsigned = GetIntFromBytes (bytes, index, length, reversed);
 			if (unsigned > difference) {
 				unsigned -= (int)Math.Pow (2, length * 8);
