@@ -98,6 +98,10 @@ namespace BleConnectionManager
 
         public override void OnEquipmentInfoReceived(EquipmentInfo info)
         {
+            if (IsTimedOut)
+            {
+                return;
+            }
             NumberOfGetTimes++;
             TimeoutCancel.Cancel();
             Results.Infos.Add(info);
