@@ -99,7 +99,7 @@ namespace FitnessBandAndroid
     public override void OnViewCreated(View view, Bundle savedInstanceState)
     {
       webView = view.FindViewById<WebView>(Resource.Id.web_Legal_LegalView);
-      webView.LoadData(viewModel.GetHTMLContent(section, row, out title), "text/html", null);
+      webView.LoadDataWithBaseURL(null, viewModel.GetHTMLContent(section, row, out title), "text/html", "utf-8", null);
     }
 
     /// <summary>

@@ -54,6 +54,13 @@ namespace Android.Webkit
 			LoadUrl ("data:" + mimeType + "," + System.Uri.EscapeDataString (data ?? ""));
 		}
 
+		/// <summary>The page given as text, with the base URL that its links are read against.</summary>
+		public void LoadDataWithBaseURL (string baseUrl, string data, string mimeType, string encoding, string historyUrl)
+		{
+			LoadUrl (baseUrl ?? "about:blank");
+			Data = data;
+		}
+
 		public void LoadUrl (string url)
 		{
 			Url = url;
