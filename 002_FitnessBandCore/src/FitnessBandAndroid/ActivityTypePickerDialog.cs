@@ -77,6 +77,7 @@ namespace FitnessBandAndroid {
             this.picker.MaxValue = this.Provider.GetRowCount (0) - 1;
             this.picker.Value = this.Provider.GetStartingIndexForComponent (0);
             this.picker.DescendantFocusability = global::Android.Views.DescendantFocusability.BlockDescendants;
+            this.picker.ValueChanged -= ItemSelected;
             this.picker.ValueChanged += ItemSelected;
         }
         
