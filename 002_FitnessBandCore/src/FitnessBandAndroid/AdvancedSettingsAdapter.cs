@@ -299,7 +299,7 @@ namespace FitnessBandAndroid
 			{
 				EnableHeartRateSwitch.Checked = !EnableHeartRateSwitch.Checked;
 				newSwitchVal = EnableHeartRateSwitch.Checked;
-				if (!newSwitchVal)
+				if (!newSwitchVal && EnableSleepingHeartRateSwitch != null)
 				{
 					EnableSleepingHeartRateSwitch.Checked = false;
 				}
