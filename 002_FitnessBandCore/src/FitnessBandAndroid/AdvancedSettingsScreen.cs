@@ -140,7 +140,7 @@ namespace FitnessBandAndroid
 				}
 
 				if (Provider.Setting != null) {
-					if (Provider.Setting.UserId != null) { // If the provider has user details
+					if (Provider.Setting.UserId != null && Provider.User != null) { // If the provider has user details
 						if (Provider.User.IsAutoWorkoutOn) {
 							Provider.UpdateWeb (true, OnAutoWorkoutSettingsUpdated);
 						} else {
@@ -175,12 +175,14 @@ namespace FitnessBandAndroid
 			BusinessLayer.SetFitnessBandWatchSetting (Provider.Setting, skipToFrontOfQueue: true);
 
 			if ((BusinessLayer.FitnessBandConnection as FitnessBandService).ConnectedDeviceType == BleConnectionManager.BleDeviceType.ActBand) {
+				MessageManager.RemoveListener( this, "GOT_SETTINGS_FROM_DEVICE");
 				return;
 			}
 
 			try {
 				gotDeviceResponse = await _tcs.Task.TimeoutAfter(10000);
 			} catch (TimeoutException) {
+				MessageManager.RemoveListener( this, "GOT_SETTINGS_FROM_DEVICE");
 				APIRequest.LogTimeout ("Advanced Settings Screen SetFitnessBandWatchSettingAsync", 10000);
 				gotDeviceResponse = false;
 			}
@@ -825,7 +827,7 @@ namespace FitnessBandAndroid
 		private void SavedDeviceUpdatePopUp(string deviceName, FitnessBandService connection)
 		{
 			var title = Catalog.GetString ("Not Connected");
-			var message = Catalog.GetString (string.Format ("You are not currently connected.\nThe last device you were connected to was {0}. Is this correct?", deviceName));
+			var message = string.Format (Catalog.GetString ("You are not currently connected.\nThe last device you were connected to was {0}. Is this correct?"), deviceName);
 
 			Activity.RunOnUiThread (() => {
 				var builder = new AlertDialog.Builder (Activity);
