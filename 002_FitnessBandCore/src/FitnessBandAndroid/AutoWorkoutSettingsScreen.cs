@@ -85,6 +85,10 @@ namespace FitnessBandAndroid
       {
         BusinessLayer.SetFitnessBandWatchSetting(Provider.Setting, false);
       }
+      else
+      {
+        return;
+      }
 
       if (!Adapter.Provider.User.IsAutoWorkoutOn)
       {
