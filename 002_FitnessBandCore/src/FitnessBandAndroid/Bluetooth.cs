@@ -35,6 +35,7 @@ namespace FitnessBandAndroid
     {
         private Context context;
         private BluetoothScreen screen;
+        private Queue<BluetoothGattDescriptor> pendingDescriptors = new Queue<BluetoothGattDescriptor>();
 
         public MyBluetoothGattCallback(Context context, BluetoothScreen screen)
         {
@@ -77,14 +78,15 @@ namespace FitnessBandAndroid
                     foreach(BluetoothGattCharacteristic c in service.Characteristics) {
                         // Each characteristic is enabled locally, and each of its descriptors is
                         // written with the enable-notification value so that the device starts
-                        // sending changes. The results of those writes arrive in
-                        // OnDescriptorWrite.
+                        // sending changes. The writes are sent one at a time, each after the
+                        // result of the previous one arrives in OnDescriptorWrite.
                         gatt.SetCharacteristicNotification(c,true);
                         foreach(BluetoothGattDescriptor d in c.Descriptors) {
                             d.SetValue(BluetoothGattDescriptor.EnableNotificationValue.ToArray());
-                            gatt.WriteDescriptor(d);
+                            pendingDescriptors.Enqueue(d);
                         }
                     }
+                    WriteNextDescriptor(gatt);
                 }
 
             } else {
@@ -111,6 +113,14 @@ namespace FitnessBandAndroid
                 Logger.L("Bluetooth","Wrote GATT Descriptor successfully");
             } else {
                 Logger.L("Bluetooth","Error writing GATT Descriptor: " + status);
+            }
+            WriteNextDescriptor(gatt);
+        }
+
+        private void WriteNextDescriptor(BluetoothGatt gatt)
+        {
+            if (pendingDescriptors.Count > 0) {
+                gatt.WriteDescriptor(pendingDescriptors.Dequeue());
             }
         }
 
@@ -238,7 +248,7 @@ namespace FitnessBandAndroid
 
         void StartBluetoothScan()
         {
-            if (!isScanning)
+            if (!isScanning && bluetoothAdapter != null)
             {
                 isScanning = true;
                 Toast.MakeText(this, "Start Scanning",ToastLength.Short).Show();
@@ -247,6 +257,7 @@ namespace FitnessBandAndroid
                 lblHeartRate.Text = "Scanning";
 
                 // Schedules the automatic stop SCAN_LENGTH after the scan starts.
+                handler.RemoveCallbacksAndMessages(null);
                 handler.PostDelayed(() => StopBluetoothScan(),SCAN_LENGTH);
                 bluetoothAdapter.StartLeScan(this);
             }
