@@ -56,22 +56,23 @@ namespace FitnessBandAndroid
 			_commentTextView.Text = _comment.comment;
 			
 			Bitmap profilePictureBitmap = null;
+			var comment = _comment;
             #pragma warning disable 4014
-			if (viewController.currentProfileBitmaps.ContainsKey(_comment.userId))
+			if (viewController.currentProfileBitmaps.ContainsKey(comment.userId))
 			{
 				try {
-					profilePictureBitmap = await viewController.currentProfileBitmaps[_comment.userId].Task.TimeoutAfter(5000 /* milliseconds */);
+					profilePictureBitmap = await viewController.currentProfileBitmaps[comment.userId].Task.TimeoutAfter(5000 /* milliseconds */);
 				} catch (TimeoutException e) {
 					APIRequest.LogTimeout ("News feed comment - Current profile bitmaps TaskCompletionSource", 5000);
 				}
 			}
 			if (profilePictureBitmap == null)
 			{
-				viewController.currentProfileBitmaps [_comment.userId] = new TaskCompletionSource<Bitmap> (); 
-				profilePictureBitmap = viewController.profileBitmapCache.Get (_comment.userId) as Bitmap;
+				viewController.currentProfileBitmaps [comment.userId] = new TaskCompletionSource<Bitmap> (); 
+				profilePictureBitmap = viewController.profileBitmapCache.Get (comment.userId) as Bitmap;
 				if (profilePictureBitmap == null)
 				{
-					byte[] imageBytes = await _viewModel.GetProfilePictureBytes(_comment.userId, "small");
+					byte[] imageBytes = await _viewModel.GetProfilePictureBytes(comment.userId, "small");
 					if (imageBytes != null) {
                         #pragma warning disable 4014
                         profilePictureBitmap = await ImageHelper.DecodeByteArrayAsyncCarefully(imageBytes, 0, imageBytes.Length, "NewsFeed");
@@ -79,13 +80,14 @@ namespace FitnessBandAndroid
                         profilePictureBitmap = ImageHelper.DecodeResourceCarefully(this.Resources, Resource.Drawable.Profile_Photo_chlorotrace, "NewsFeed");
                     }
 					profilePictureBitmap = ImageHelper.CropBitmapToCircle (profilePictureBitmap, this._profilePicture.Width, 2.0f);
-					viewController.profileBitmapCache.Put (_comment.userId, profilePictureBitmap);
+					viewController.profileBitmapCache.Put (comment.userId, profilePictureBitmap);
 				}
 				TaskCompletionSource<Bitmap> removedSource;
-				viewController.currentProfileBitmaps.TryRemove (_comment.userId, out removedSource);
-				removedSource.SetResult (profilePictureBitmap);
+				if (viewController.currentProfileBitmaps.TryRemove (comment.userId, out removedSource))
+					removedSource.SetResult (profilePictureBitmap);
 			}
-			this._profilePicture.SetImageBitmap(profilePictureBitmap);
+			if (comment == _comment)
+				this._profilePicture.SetImageBitmap(profilePictureBitmap);
 		}
 	}
 }
