@@ -26,6 +26,10 @@ namespace FitnessBandAndroid
     private bool tryingToConnect;
     private int discoveredDeviceCount;
 
+    public DevicePickerDialog()
+    {
+    }
+
     public DevicePickerDialog(BusinessLayer bl, Action onDismissPressed)
     {
       BusinessLayer = bl;
@@ -58,6 +62,12 @@ namespace FitnessBandAndroid
     {
       base.OnResume();
 
+      if (BusinessLayer == null)
+      {
+        Dismiss();
+        return;
+      }
+
       list.ItemClick += ItemSelected;
 
       MessageManager.AddListener(this, OnDeviceConnected, "BLE_DEVICE_CONNECTED");
@@ -84,7 +94,8 @@ namespace FitnessBandAndroid
     {
       try
       {
-        var selectedDevice = BusinessLayer.FitnessBandConnection.DiscoveredDevices()[e.Position];
+        var discoveredDevices = BusinessLayer.FitnessBandConnection.DiscoveredDevices();
+        var selectedDevice = discoveredDevices.Where(d => d != null).ElementAt(e.Position);
         if (selectedDevice.Name.ToUpper().Contains("UD") && selectedDevice.HardwareData != null && selectedDevice.HardwareData.IsAxis())
         {
           BusinessLayer.FitnessBandConnection.HandleAxisInDfuMode();
@@ -104,14 +115,16 @@ namespace FitnessBandAndroid
           return;
         }
         tryingToConnect = true;
-        BusinessLayer.FitnessBandConnection.ConnectDevice(e.Position);
+        BusinessLayer.FitnessBandConnection.ConnectDevice(discoveredDevices.ToList().IndexOf(selectedDevice));
         BusinessLayer.SendDeviceIdToWeb(selectedDevice.Identifier);
       }
       catch (ArgumentOutOfRangeException)
       {
+        return;
       }
       catch (ArgumentException)
       {
+        return;
       }
       if (Activity != null && !Activity.IsFinishing)
       {
@@ -126,7 +139,7 @@ namespace FitnessBandAndroid
       lock (DevicePickerDialog.discoveredDeviceLock)
       {
         var bledata = obj as BleDevice;
-        if (bledata != null && bledata.Name.Contains("UD") && bledata.HardwareData.IsAxis() 
+        if (bledata != null && bledata.Name.Contains("UD") && bledata.HardwareData != null && bledata.HardwareData.IsAxis() 
           && bledata.pairKey == CrossPrefs.getString(PrefConsts.PAIR_KEY))
         {
           SyncingLayer.Instance.FitnessBandConnection.StopScan();
@@ -134,7 +147,7 @@ namespace FitnessBandAndroid
           discoveredDeviceCount++;
           return;
         }
-        if (bledata != null && bledata.Name.Contains("PDU") && bledata.HardwareData.IsAxis() 
+        if (bledata != null && bledata.Name.Contains("PDU") && bledata.HardwareData != null && bledata.HardwareData.IsAxis() 
           && bledata.pairKey == CrossPrefs.getString(PrefConsts.PAIR_KEY))
         {
           SyncingLayer.Instance.FitnessBandConnection.StopScan();
@@ -162,7 +175,7 @@ namespace FitnessBandAndroid
       {
         Activity.RunOnUiThread(() =>
         {
-          pd.Hide();
+          pd.Dismiss();
           this.Dismiss();
         });
       }
