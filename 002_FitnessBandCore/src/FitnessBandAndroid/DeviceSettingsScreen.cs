@@ -67,6 +67,7 @@ namespace FitnessBandAndroid {
 				{
 				case 0:
 					DisconnectDevice(obj => {
+						MessageManager.RemoveListener(this, "BLE_DEVICE_DISCONNECTED");
 						MessageManager.RemoveListener(this, "BLE_DEVICE_CONNECTION_ABORTED");
 						MessageManager.RemoveListener(this, "BLE_DEVICE_DISCOVERED");
 						MessageManager.RemoveListener(this, "BLE_SCAN_TIMEOUT");
@@ -76,6 +77,7 @@ namespace FitnessBandAndroid {
 					if(((FitnessBandCore.SyncingLayer.Instance.FitnessBandConnection) as FitnessBandService).GetSavedBleIdentifier()!=null)
 					{
 						DisconnectDevice(obj => {
+							MessageManager.RemoveListener(this, "BLE_DEVICE_DISCONNECTED");
 							MessageManager.RemoveListener(this, "BLE_DEVICE_CONNECTION_ABORTED");
 							MessageManager.RemoveListener(this, "BLE_DEVICE_DISCOVERED");
 							MessageManager.RemoveListener(this, "BLE_SCAN_TIMEOUT");
@@ -123,6 +125,7 @@ namespace FitnessBandAndroid {
 			}
 			else
 			{
+				MessageManager.RemoveListener(this, "BLE_DEVICE_DISCONNECTED");
 				MessageManager.AddListener(this, callback, "BLE_DEVICE_DISCONNECTED");
 				BusinessLayer.FitnessBandConnection.ForgetCurrentDevice(null);
 			}
