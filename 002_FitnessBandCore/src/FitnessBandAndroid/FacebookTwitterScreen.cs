@@ -63,8 +63,12 @@ namespace FitnessBandAndroid
                 { 
                     Text = txtText.Text
                 };
-                // The share task is started without being awaited, so this method returns at once.
-                facebook.ShareItemAsync (item, fbAccount);
+                // The share task is started without being awaited, so this method returns at once;
+                // a failed share is reported to the user in a toast.
+                facebook.ShareItemAsync (item, fbAccount).ContinueWith (t => {
+                    if (t.IsFaulted)
+                        RunOnUiThread (() => Toast.MakeText (this, "Sharing to Facebook failed.", ToastLength.Long).Show ());
+                });
             } 
             else 
             {
@@ -89,7 +93,10 @@ namespace FitnessBandAndroid
                 { 
                     Text = txtText.Text
                 };
-                twitter.ShareItemAsync (item, tAccount);
+                twitter.ShareItemAsync (item, tAccount).ContinueWith (t => {
+                    if (t.IsFaulted)
+                        RunOnUiThread (() => Toast.MakeText (this, "Sharing to Twitter failed.", ToastLength.Long).Show ());
+                });
             } 
             else 
             {
