@@ -48,6 +48,7 @@ namespace FitnessBandAndroid {
         public override void OnPause () {
             base.OnPause ();
             FitnessBandConnector.StopAutoConnect ();
+            autoConnectStopHandler.RemoveCallbacksAndMessages (null);
         }
 
         void StartLookingForFitnessBand () {
