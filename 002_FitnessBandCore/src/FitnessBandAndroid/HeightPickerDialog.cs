@@ -21,6 +21,10 @@ namespace FitnessBandAndroid
 		Spinner mSpinner;
 		Spinner cmSpinner;
 
+		public HeightPickerDialog()
+		{
+		}
+
 		public HeightPickerDialog(Action<double> callback, HeightPickerProvider provider)
 		{
 			Callback = callback;
@@ -66,7 +70,13 @@ namespace FitnessBandAndroid
 		public override void OnResume()
 		{
 			base.OnResume();
-			SetupSpinners();
+			if (Provider == null)
+			{
+				Dismiss();
+				return;
+			}
+			if (mSpinner.Adapter == null)
+				SetupSpinners();
 		}
 
 		void SetupSpinners()
