@@ -374,8 +374,15 @@ namespace FitnessBandAndroid
 
                             }, hour, minute, true);
 
+                        timePicker.CancelEvent += (s, args) => {
+                            _currentField = null;
+                            et.ClearFocus ();
+                        };
+
                         if (_context != null && !((Activity)_context).IsFinishing)
                             timePicker.Show ();
+                    } else {
+                        _currentField = null;
                     }
 
                     imm.HideSoftInputFromWindow (et.WindowToken, 0);
@@ -411,8 +418,13 @@ namespace FitnessBandAndroid
                                 }).Create();
 
                         if (_context != null && !((Activity)_context).IsFinishing)
-                            builder.Show ();
+                            builder.Show ().CancelEvent += (s, args) => {
+                                _currentField = null;
+                                et.ClearFocus ();
+                            };
 
+                    } else {
+                        _currentField = null;
                     }
 
                     imm.HideSoftInputFromWindow (et.WindowToken, 0);
@@ -438,7 +450,7 @@ namespace FitnessBandAndroid
                            || formInputType == FormListProvider.RowItemInputType.Integer) {
 
                     double num;
-                    var numStr = et.Text.Replace (",", string.Empty);
+                    var numStr = et.Text.Replace (System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberGroupSeparator, string.Empty);
 
                     var charIndex = numStr.IndexOf (" ");
                     numStr = numStr.Substring (0, charIndex > 0 ? charIndex : numStr.Length);
