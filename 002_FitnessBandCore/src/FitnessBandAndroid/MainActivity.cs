@@ -37,7 +37,10 @@ namespace FitnessBandAndroid
 			if(backButtonEnabled)
 			{
 				if (!BaseFitnessBandActivity.ShouldBackButtonBeAllowed)
-				this.FinishAffinity ();
+				{
+					this.FinishAffinity ();
+					return;
+				}
 
 				var activeFragment = GetActiveFragment();
 				if (activeFragment != null && activeFragment.HasChildBackStack)
