@@ -49,6 +49,7 @@ namespace FitnessBandAndroid
         /// Points the user tapped on the map, in tap order; together they form the drawn route.
         /// </summary>
         private List<LatLng> userPoints = new List<LatLng>();
+        private bool mapHandlersAdded;
 
         /// <summary>
         /// Enabled fine-accuracy provider chosen at startup, or an empty string when none
@@ -169,6 +170,11 @@ namespace FitnessBandAndroid
                 map.UiSettings.MyLocationButtonEnabled = true;
                 map.MyLocationEnabled = true;
                 map.UiSettings.TiltGesturesEnabled = false;
+                if (mapHandlersAdded)
+                {
+                    return;
+                }
+                mapHandlersAdded = true;
                 map.MarkerClick += (object sender, GoogleMap.MarkerClickEventArgs e) =>
                 {
                     // With the default suppressed, the info window is shown and the camera is
@@ -222,13 +228,22 @@ namespace FitnessBandAndroid
             }
 
             Geocoder geocoder = new Geocoder(this);
-            IList<Address> addressList = await geocoder.GetFromLocationAsync(currentLocation.Latitude, currentLocation.Longitude, 10);
+            IList<Address> addressList;
+            try
+            {
+                addressList = await geocoder.GetFromLocationAsync(currentLocation.Latitude, currentLocation.Longitude, 10);
+            }
+            catch (Java.IO.IOException)
+            {
+                lblAddress.Text = "Unable to determine the address";
+                return;
+            }
 
             Address address = addressList.FirstOrDefault();
             if (address != null)
             {
                 StringBuilder devicelocation = new StringBuilder();
-                for (int i = 0; i < address.MaxAddressLineIndex; i++)
+                for (int i = 0; i <= address.MaxAddressLineIndex; i++)
                 {
                     devicelocation.Append(address.GetAddressLine(i))
                         .AppendLine(",");
