@@ -25,6 +25,10 @@ namespace FitnessBandAndroid
 		int hours;
 		int minutes;
 
+		public MoveTimePickerDialog ()
+		{
+		}
+
 		public MoveTimePickerDialog (MoveTimePickerProvider provider, Action<int, int> callback)
 		{
 			this.Provider = provider;
@@ -63,7 +67,14 @@ namespace FitnessBandAndroid
 		{
 			base.OnResume ();
 
-			SetupSpinners ();
+			if (Provider == null)
+			{
+				Dismiss ();
+				return;
+			}
+
+			if (hourSpinner.Adapter == null)
+				SetupSpinners ();
 		}
 
 		void SetupSpinners()
