@@ -88,6 +88,8 @@ namespace FitnessBandAndroid
             Log.Debug (TAG, "OnPause called, App is moving to background");
             base.OnPause ();
             // when app is pused, stop listening to the connection
+            if (binder != null)
+                binder.service.LocationChanged -= new EventHandler<Location>(HandleLocationChanged);
 
             UnbindService (this);
         }
@@ -106,7 +108,8 @@ namespace FitnessBandAndroid
         {
             base.OnDestroy ();
             Log.Debug (TAG, "OnDestroy called, App is Terminating");
-            binder.service.Stop (); // this stops the service when the app closes
+            if (binder != null)
+                binder.service.Stop (); // this stops the service when the app closes
         }
         #endregion
 
