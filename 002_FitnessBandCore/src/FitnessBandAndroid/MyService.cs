@@ -34,6 +34,7 @@ namespace FitnessBandAndroid
 
         public override void OnDestroy ()
         {
+            locMgr.RemoveUpdates (this);
             base.OnDestroy ();
             Logger.L ("OnDestroy");
         }
