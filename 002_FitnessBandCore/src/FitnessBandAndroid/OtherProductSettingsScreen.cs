@@ -74,6 +74,10 @@ namespace FitnessBandAndroid
                     GotUserDetails();
                 });
             }
+            else
+            {
+                pd.Hide();
+            }
 
             Activity.SetProximaTitle(Vernacular.Catalog.GetString("OTHER IFIT PRODUCTS"));
 
@@ -85,6 +89,11 @@ namespace FitnessBandAndroid
             base.OnPause();
 
             lstSettings.ItemClick -= ItemClicked;
+
+            if (pd != null)
+            {
+                pd.Dismiss();
+            }
         }
 
 
