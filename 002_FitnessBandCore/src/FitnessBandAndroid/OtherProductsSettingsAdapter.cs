@@ -130,12 +130,16 @@ namespace FitnessBandAndroid
 
         public void ToggleWearWithOutsideSwitch()
         {
+            WearWithOutside.CheckedChange -= HandleSwitchSwitched;
             WearWithOutside.Checked = !WearWithOutside.Checked;
+            WearWithOutside.CheckedChange += HandleSwitchSwitched;
         }
 
         public void ToggleWearWithEquipmentSwitch()
         {
+            WearWithEquipment.CheckedChange -= HandleSwitchSwitched;
             WearWithEquipment.Checked = !WearWithEquipment.Checked;
+            WearWithEquipment.CheckedChange += HandleSwitchSwitched;
         }
 
     }
