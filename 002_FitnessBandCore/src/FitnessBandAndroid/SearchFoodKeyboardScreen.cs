@@ -102,7 +102,7 @@ namespace FitnessBandAndroid
             };
 
 			barcodeEditText.EditorAction += async (sender, e) => {
-				if(barcodeEditText.Length() > 0 && (e.ActionId == ImeAction.Done || e.Event.Action == KeyEventActions.Up))
+				if(barcodeEditText.Length() > 0 && (e.ActionId == ImeAction.Done || (e.Event != null && e.Event.Action == KeyEventActions.Up)))
 				{
                     Activity.DismissKeyboardFromAllViews();
                     await LogNutritionScreen.DoSearchByBarcode(barcodeEditText.Text);
