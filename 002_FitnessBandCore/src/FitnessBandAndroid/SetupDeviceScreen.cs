@@ -210,6 +210,8 @@ namespace FitnessBandAndroid
 			int bandResource = 0;
 			double ratio = 0;
 			var indexPath = ConvertPositionToIndexPath (position);
+			logo.Tag = new Java.Lang.Integer (position);
+			band.Tag = new Java.Lang.Integer (position);
 
 			switch (indexPath.Row) {
 			case 0:
@@ -264,6 +266,7 @@ namespace FitnessBandAndroid
 				Bitmap logoBitmap = CrossImage.DecodeSampledBitmapFromResource (Context.Resources, logoResource, logo.Width, logo.Height);
 
 				new Android.OS.Handler (Application.Context.MainLooper).Post (() => {
+					if (logo.Tag == null || logo.Tag.ToString () != position.ToString ()) return;
 					LinearLayout.LayoutParams layout = (LinearLayout.LayoutParams)logo.LayoutParameters;
 					layout.Width = (int)(60.0 * ratio);
 					layout.Height = 60;
@@ -287,6 +290,7 @@ namespace FitnessBandAndroid
 				Bitmap bandBitmap = CrossImage.DecodeSampledBitmapFromResource (Context.Resources, bandResource, band.Width, band.Height);
 
 				new Android.OS.Handler (Application.Context.MainLooper).Post (() => {
+					if (band.Tag == null || band.Tag.ToString () != position.ToString ()) return;
 					band.SetImageBitmap (bandBitmap);
 				});
 			})).Start ();
