@@ -27,8 +27,25 @@ namespace FitnessBandAndroid
             _finishedAction = response;
         }
 
+        public SimpleTextEntryDialog ()
+        {
+        }
+
+        public override void OnSaveInstanceState (Bundle outState)
+        {
+            base.OnSaveInstanceState (outState);
+            outState.PutString ("labelText", _labelText);
+            outState.PutString ("hintText", _hintText);
+            outState.PutString ("defaultInput", _defaultInput);
+        }
+
         public override Dialog OnCreateDialog (Bundle savedInstanceState)
         {
+            if (savedInstanceState != null) {
+                _labelText = savedInstanceState.GetString ("labelText");
+                _hintText = savedInstanceState.GetString ("hintText");
+                _defaultInput = savedInstanceState.GetString ("defaultInput");
+            }
 
             AlertDialog.Builder builder = new AlertDialog.Builder (Activity);
 

@@ -47,6 +47,7 @@ namespace Android.Support.V4.App
 		public virtual View OnCreateView (LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) { return null; }
 		public virtual void OnViewCreated (View view, Bundle savedInstanceState) { }
 		public virtual void OnActivityCreated (Bundle savedInstanceState) { }
+		public virtual void OnSaveInstanceState (Bundle outState) { }
 		public virtual void OnStart () { }
 		public virtual void OnResume () { }
 		public virtual void OnPause () { }
