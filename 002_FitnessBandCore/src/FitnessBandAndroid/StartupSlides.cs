@@ -31,6 +31,9 @@ namespace FitnessBandAndroid
 
 			startupBackgroundImg.LayoutParameters = imageParams;
 
+			if (startupScreenLayout.FindViewById (1001) != null)
+				return;
+
 			var mount = new TextView (Activity);
 			mount.Id = 1001;
 			mount.Text = Catalog.GetString ("Eat up").ToUpper ();
@@ -122,7 +125,11 @@ namespace FitnessBandAndroid
 
 			startupBackgroundImg.LayoutParameters = layoutParameters;
 
+			if (startupScreenLayout.FindViewById (1001) != null)
+				return;
+
 			var mount = new TextView (Activity);
+			mount.Id = 1001;
 			mount.Text = Catalog.GetString ("Tap plus or minus to add or subtract calories").ToUpper ();
 			mount.Typeface = infoTextView.Typeface;
 			mount.TextSize = 14f; // Ugh, device independent pixels
@@ -153,6 +160,9 @@ namespace FitnessBandAndroid
 			base.OnResume ();
 
 			startupBackgroundImg.SetScaleType (ImageView.ScaleType.FitCenter);
+
+			if (startupScreenLayout.FindViewById (1001) != null)
+				return;
 
 			var gridLayout = MakeScreenDescriptions ();
 
