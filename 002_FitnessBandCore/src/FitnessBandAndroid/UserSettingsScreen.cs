@@ -78,7 +78,8 @@ namespace FitnessBandAndroid {
             BlockUI ();
             var response = await APIRequest.GetUserDetailsAsync();
             UnblockUI ();
-            RefreshContent ();
+            if (BusinessLayer.UserSession.User != null)
+                RefreshContent ();
         }
 
         void BlockUI(){
@@ -130,6 +131,8 @@ namespace FitnessBandAndroid {
         public override void OnPause ()
         {
             base.OnPause ();
+            if (progDialog != null)
+                progDialog.Dismiss ();
             if (Provider != null) {
                 if (Provider.User != null) {
                     if (Provider.IsDirty ()) {
