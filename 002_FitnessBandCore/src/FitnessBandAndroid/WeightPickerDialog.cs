@@ -20,11 +20,23 @@ namespace FitnessBandAndroid
 
 		Spinner weightSpinner;
 
+		public WeightPickerDialog()
+		{
+		}
+
 		public WeightPickerDialog(Action<double> callback, WeightPickerProvider provider)
 		{
 			Callback = callback;
 			Provider = provider;
 			Provider.Callbacks = this;
+			RetainInstance = true;
+		}
+
+		public override void OnDestroyView()
+		{
+			if (Dialog != null && RetainInstance)
+				Dialog.SetDismissMessage(null);
+			base.OnDestroyView();
 		}
 			
 		public override Dialog OnCreateDialog(Bundle savedInstanceState)
@@ -64,7 +76,13 @@ namespace FitnessBandAndroid
 		public override void OnResume()
 		{
 			base.OnResume();
-			SetupSpinners();
+			if (Provider == null)
+			{
+				Dismiss();
+				return;
+			}
+			if (weightSpinner.Adapter == null)
+				SetupSpinners();
 		}
 
 		void SetupSpinners()

@@ -53,6 +53,8 @@ namespace Android.App
 		public void SetTitle (string title) { Title = title; }
 		public void SetCancelable (bool flag) { Cancelable = flag; }
 		public void SetCanceledOnTouchOutside (bool cancel) { CanceledOnTouchOutside = cancel; }
+		/// <summary>The message sent on dismiss: none is sent here.</summary>
+		public void SetDismissMessage (Android.OS.Message msg) { }
 		public void SetContentView (int layoutResID) { SetContentView (LayoutInflater.From (Context).Inflate (layoutResID, null, false)); }
 		public void SetContentView (View view) { ContentView = view; }
 

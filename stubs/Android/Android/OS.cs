@@ -180,6 +180,8 @@ namespace Android.OS
 		public void RemoveCallbacksAndMessages (Java.Lang.Object token) { if (token == null) Looper.MainLooper.Remove (this); }
 	}
 
+	public class Message : Java.Lang.Object { }
+
 	public class Bundle : Java.Lang.Object
 	{
 		readonly Dictionary<string, object> values = new Dictionary<string, object> ();
