@@ -45,6 +45,7 @@ namespace FitnessBandAndroid {
                 this.Layout.WeightSum = 2;
 
                 HourPicker = view.FindViewById<NumberPicker> (Resource.Id.startTimeHours);
+                MinutePicker = null;
 
                 var btnCancel = view.FindViewById<Button> (Resource.Id.cancel);
                 btnCancel.Text = Catalog.GetString ("Cancel");
@@ -73,8 +74,10 @@ namespace FitnessBandAndroid {
             this.Hours = Provider.InitialHour;
             this.Minutes = Provider.InitialMinute;
 
-            MinutePicker = new NumberPicker(Activity);
-            Layout.AddView(MinutePicker);
+            if(MinutePicker == null) {
+                MinutePicker = new NumberPicker(Activity);
+                Layout.AddView(MinutePicker);
+            }
 
             for(int component = 0; component < this.Provider.GetComponentCount(); component++) {
                 var options = new string[Provider.GetRowCount(component)];
