@@ -152,7 +152,8 @@ namespace FitnessBandCore
 		{
 			//set static titles
 			aboutSections.Add("Compliance Symbols");
-			PackageInfo packInfo = this.context.PackageManager.GetPackageInfo (this.context.PackageName, 0);
+			Context ctx = this.context ?? Android.App.Application.Context;
+			PackageInfo packInfo = ctx.PackageManager.GetPackageInfo (ctx.PackageName, 0);
 			aboutSections.Add("App Version: " + packInfo.VersionName);
 			aboutSections.Add("Band Version: " + this._businessLayer.GetDeviceVersionNum());
 		}
