@@ -192,7 +192,7 @@ namespace FitnessBandCore
 
 			if (scrubberLabelLayoutParams.LeftMargin + textWidth > chart.Width) {
 				scrubLabel.Gravity = GravityFlags.Right;
-				scrubberLabelLayoutParams.LeftMargin = (int)(frac * 24 * chart.GetOffsetX()) - 11 - (int)textWidth;
+				scrubberLabelLayoutParams.LeftMargin = (int)(frac * 24 * chart.GetOffsetX()) - 11 - (int)textWidth + (int)chart.GetStartX();
 			} else {
 				scrubLabel.Gravity = GravityFlags.Left;
 			}
