@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Globalization;
 
 using Vernacular;
 using bellalio;
@@ -31,7 +32,7 @@ namespace FitnessBandCore
 		public List<ProfileHistoryResponse.Comment> Comments { get { 
 				List<ProfileHistoryResponse.Comment> comments = FeedItem.comments.comments; 
 				if (_isWorkoutItem) {
-					comments.Reverse ();
+					comments = Enumerable.Reverse (comments).ToList ();
 				}
 				return comments;
 			}
@@ -135,7 +136,7 @@ namespace FitnessBandCore
 				string text = string.Empty;
 				if (_isFoodItem) {
 					var foodItem = FeedItem.related.food.servings.serving.ElementAt (FeedItem.related.servingSize);
-					double totalFats = double.Parse (foodItem.fat);
+					double totalFats = double.Parse (foodItem.fat, CultureInfo.InvariantCulture);
 					double bandServings = FeedItem.related.servings;
 					text = (bandServings * totalFats).ToString ("#,0.#");
 					strings.Add (new StringWithDifferentFonts (text, "ProximaNova-Semibold", 17.0f, false, 0x424141, 255));
@@ -155,7 +156,7 @@ namespace FitnessBandCore
 				string text = string.Empty;
 				if (_isFoodItem) {
 					var foodItem = FeedItem.related.food.servings.serving.ElementAt (FeedItem.related.servingSize);
-					double totalProtein = double.Parse (foodItem.protein);
+					double totalProtein = double.Parse (foodItem.protein, CultureInfo.InvariantCulture);
 					double bandServings = FeedItem.related.servings;
 					text = (bandServings * totalProtein).ToString ("#,0.#");
 					strings.Add (new StringWithDifferentFonts (text, "ProximaNova-Semibold", 17.0f, false, 0x424141, 255));
@@ -173,7 +174,7 @@ namespace FitnessBandCore
 				string text = string.Empty;
 				if (_isFoodItem) {
 					var foodItem = FeedItem.related.food.servings.serving.ElementAt (FeedItem.related.servingSize);
-					double totalCarbs = double.Parse (foodItem.carbohydrate);
+					double totalCarbs = double.Parse (foodItem.carbohydrate, CultureInfo.InvariantCulture);
 					double bandServings = FeedItem.related.servings;
 					text = (bandServings * totalCarbs).ToString ("#,0.#");
 					strings.Add (new StringWithDifferentFonts (text, "ProximaNova-Semibold", 17.0f, false, 0x424141, 255));
@@ -207,7 +208,7 @@ namespace FitnessBandCore
 
 		public async Task<byte[]> GetProfilePictureBytes(string userId, string size)
 		{
-			byte[] profileBytes = _profileBytesCache.Get(userId);
+			byte[] profileBytes = _profileBytesCache.Get(userId + "|" + size);
 			if (profileBytes == null)
 			{
 				Uri profileUri = await APIRequest.GetUserProfileAsync(userId, size);
@@ -215,7 +216,7 @@ namespace FitnessBandCore
 				{
 					profileBytes = await DownloadHelper.DownloadBytesAsync(profileUri);
 				}
-				_profileBytesCache.Put(userId, profileBytes);
+				_profileBytesCache.Put(userId + "|" + size, profileBytes);
 			}
 			return profileBytes;
 		}
