@@ -23,10 +23,10 @@ namespace FitnessBandCore
 
         public FormTextFieldAutoCorrectionType AutoCorrectionType {
             get {
-                return CrossFormTextField.Convert(((TextView)this.TextField).InputType);
+                return CrossFormTextField.Convert(((TextView)this.TextField).InputType & (Android.Text.InputTypes.TextFlagNoSuggestions | Android.Text.InputTypes.TextFlagAutoCorrect));
             }
             set {
-                ((TextView)this.TextField).InputType |= CrossFormTextField.Convert(value);
+                ((TextView)this.TextField).InputType = (((TextView)this.TextField).InputType & ~(Android.Text.InputTypes.TextFlagNoSuggestions | Android.Text.InputTypes.TextFlagAutoCorrect)) | CrossFormTextField.Convert(value);
             }
         }
 
@@ -35,7 +35,7 @@ namespace FitnessBandCore
                 return CrossFormTextField.Convert(((TextView)this.TextField).ImeOptions);
             }
             set {
-                ((TextView)this.TextField).ImeOptions |= CrossFormTextField.Convert(value);
+                ((TextView)this.TextField).ImeOptions = (((TextView)this.TextField).ImeOptions & ~Android.Views.InputMethods.ImeAction.ImeMaskAction) | CrossFormTextField.Convert(value);
             }
         }
         #endregion

@@ -1,7 +1,7 @@
 // Stand-in for Android.Views.InputMethods: the soft keyboard, which has nothing to show here.
 namespace Android.Views.InputMethods
 {
-	public enum ImeAction { Unspecified = 0, None = 1, Go = 2, Search = 3, Send = 4, Next = 5, Done = 6 }
+	public enum ImeAction { Unspecified = 0, None = 1, Go = 2, Search = 3, Send = 4, Next = 5, Done = 6, ImeMaskAction = 255 }
 
 	public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1, NotAlways = 2 }
 
