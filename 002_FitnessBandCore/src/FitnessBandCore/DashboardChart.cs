@@ -15,6 +15,7 @@ namespace FitnessBandCore
 		private Context context;
 		public const int MAX_DOTS = 32;
 		public bool isAnimating = false;
+		private readonly object animationLock = new object();
 		private DashboardChartView chartView;
 		private CrossButton rightArrow;
 		private CrossButton leftArrow;
@@ -83,10 +84,12 @@ namespace FitnessBandCore
 		private void RunOnBackground(int dots) {
 			ThreadPool.QueueUserWorkItem (o => {
 
-				if(dots < 0) {
-					SetChartDotsAnimatedLessZeroFunc (dots);
-				} else {
-					SetChartDotsAnimatedNotLessZeroFunc (dots);
+				lock (animationLock) {
+					if(dots < 0) {
+						SetChartDotsAnimatedLessZeroFunc (dots);
+					} else {
+						SetChartDotsAnimatedNotLessZeroFunc (dots);
+					}
 				}
 			});
 		}
@@ -129,7 +132,7 @@ namespace FitnessBandCore
 
 		private void SetChartDotsAnimatedLessZeroFunc(int dots) {
 			isAnimating = true;
-			for (int i = 0; i >= dots && i >= -MAX_DOTS; i--) {
+			for (int i = 0; i >= dots && i >= -MAX_DOTS && chartView.DesignatedAmountofDots == dots; i--) {
 				chartView.CurrentNumOfDots = i; 
 				RunOnMainThread ();
 				System.Threading.Thread.Sleep (500 / Math.Abs (dots));
@@ -139,7 +142,7 @@ namespace FitnessBandCore
 
 		private void SetChartDotsAnimatedNotLessZeroFunc(int dots) {
 			isAnimating = true;
-			for (int i = 0; i <= dots && i<=MAX_DOTS; i++) {
+			for (int i = 0; i <= dots && i<=MAX_DOTS && chartView.DesignatedAmountofDots == dots; i++) {
 				chartView.CurrentNumOfDots = i;
 				RunOnMainThread ();
 				if (dots > 0) {
