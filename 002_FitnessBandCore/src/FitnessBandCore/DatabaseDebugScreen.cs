@@ -252,7 +252,7 @@ namespace FitnessBandCore
 			TextView tv16 = CreateLabel(45, header ? "Meters Walked" : "" + item.WalkMeters);
 
 
-			return LinearLayoutWithTextViews(gray, tv1, tv2, tv3, tv4, tv5, tv6, tv7, tv8, tv9, tv10, tv11, tv13, tv14, tv15, tv16);
+			return LinearLayoutWithTextViews(gray, tv1, tv2, tv3, tv4, tv5, tv6, tv7, tv8, tv9, tv10, tv11, tv12, tv13, tv14, tv15, tv16);
 		}
 
 		private View CreateCalConsumedRow(CalorieConsumedItem item, bool header, bool gray)
@@ -465,6 +465,11 @@ namespace FitnessBandCore
 			private readonly IOnDateSetListener listener;
 			public DateTime date;
 
+			public DatePickerDialogFragment()
+			{
+				this.date = DateTime.Now;
+			}
+
 			public DatePickerDialogFragment(Context context, DateTime date, IOnDateSetListener listener)
 			{
 				this.context = context;
@@ -474,7 +479,7 @@ namespace FitnessBandCore
 
 			public override Dialog OnCreateDialog(Bundle savedState)
 			{
-				return new DatePickerDialog(context, listener, date.Year, date.Month - 1, date.Day);
+				return new DatePickerDialog(context ?? Activity, listener, date.Year, date.Month - 1, date.Day);
 			}
 		}
 	}
