@@ -347,7 +347,8 @@ namespace FitnessBandCore
 
 				float y = 0;
 
-				offsetX = (canvas.GetWidth() - 2 * startX - dataPoints.Count * imgWidth) / (dataPoints.Count - 1) + imgWidth ;
+				if (dataPoints.Count > 1)
+					offsetX = (canvas.GetWidth() - 2 * startX - dataPoints.Count * imgWidth) / (dataPoints.Count - 1) + imgWidth ;
 				float x = startX + i * offsetX;
 
 				canvas.Save();
