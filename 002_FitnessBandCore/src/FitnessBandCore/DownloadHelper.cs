@@ -63,7 +63,8 @@ namespace FitnessBandCore
 					else
 						taskSource.SetResult (args.Result);
 				} finally {
-					webClient.Dispose ();
+					if (taskSource.Task.IsCompleted)
+						webClient.Dispose ();
 				}
 			};
 			webClient.DownloadDataAsync (uri);
@@ -79,7 +80,7 @@ namespace FitnessBandCore
 		}
 
 		static string UrlToFileName(Uri url) {
-			var filename = url.Host.Replace(".", "_") + url.AbsolutePath.Replace("/", "_");
+			var filename = url.Host.Replace(".", "_") + url.AbsolutePath.Replace("/", "_") + Uri.EscapeDataString(url.Query);
 			if(filename.Length > MaxFileNameLength)
 				filename = filename.Substring(filename.Length - MaxFileNameLength);
 			return filename;
