@@ -28,8 +28,8 @@ namespace FitnessBandCore
     {
       Id = response.id;
       FullName = response.name;
-      FirstName = response.name.Split(' ').First() ?? Vernacular.Catalog.GetString("Undefined");
-      LastName = response.name.Split(' ').Last() ?? Vernacular.Catalog.GetString("Undefined");
+      FirstName = response.name.Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries).FirstOrDefault() ?? Vernacular.Catalog.GetString("Undefined");
+      LastName = response.name.Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries).Skip(1).LastOrDefault() ?? Vernacular.Catalog.GetString("Undefined");
       UserName = response.username;
       IsFriend = true;
       MutualFriends = -1;
@@ -45,8 +45,8 @@ namespace FitnessBandCore
     {
       Id = response.id;
       FullName = response.name;
-      FirstName = response.name.Split(' ').First() ?? Vernacular.Catalog.GetString("Undefined");
-      LastName = response.name.Split(' ').Last() ?? Vernacular.Catalog.GetString("Undefined");
+      FirstName = response.name.Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries).FirstOrDefault() ?? Vernacular.Catalog.GetString("Undefined");
+      LastName = response.name.Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries).Skip(1).LastOrDefault() ?? Vernacular.Catalog.GetString("Undefined");
       MutualFriends = -1;
       UserName = response.username;
       IsFriend = isFriend;
