@@ -94,7 +94,12 @@ namespace FitnessBandCore
 		{	
 			// A null response is treated like a timeout: a dialog is shown and the current list
 			// stays.
-			var response = await TaskExtensions.TimeoutAfter(APIRequest.GetUserFollowingAsync(), TIMEOUT);
+			UserFollowingResponse response = null;
+			try {
+				response = await TaskExtensions.TimeoutAfter(APIRequest.GetUserFollowingAsync(), TIMEOUT);
+			} catch (TimeoutException e) {
+				APIRequest.LogTimeout ("FriendsScreen GetUserFollowingAsync", TIMEOUT);
+			}
 			if (response == null)
 			{
 				OnSearchTimedOut ();
