@@ -149,9 +149,7 @@ namespace FitnessBandCore
 			Refresher.Refresh += OnRefresh;
 			// Pull-to-refresh is enabled only when the first row is visible, so a downward swipe
 			// lower in the list scrolls instead of refreshing.
-			friendListView.Scroll += delegate (object sender, AbsListView.ScrollEventArgs e) {
-				Refresher.Enabled = e.FirstVisibleItem == 0;
-			};
+			friendListView.Scroll += OnListScroll;
 		}
 
 		void UnregisterListeners ()
@@ -162,9 +160,12 @@ namespace FitnessBandCore
 			addFriendButton.Click -= AddFriendClicked;
 			backButton.Click -= BackTouched;
 			Refresher.Refresh -= OnRefresh;
-			friendListView.Scroll -= delegate (object sender, AbsListView.ScrollEventArgs e) {
-				Refresher.Enabled = e.FirstVisibleItem == 0;
-			};
+			friendListView.Scroll -= OnListScroll;
+		}
+
+		private void OnListScroll (object sender, AbsListView.ScrollEventArgs e)
+		{
+			Refresher.Enabled = e.FirstVisibleItem == 0;
 		}
 
 
