@@ -114,6 +114,8 @@ namespace FitnessBandCore
 
     private void SetMapImage(string imageUrl)
     {
+      if (string.IsNullOrEmpty(imageUrl)) return;
+
       // Create a new thread to grab file.
       new System.Threading.Thread(new System.Threading.ThreadStart(() =>
       {
