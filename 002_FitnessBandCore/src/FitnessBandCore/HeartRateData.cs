@@ -110,7 +110,7 @@ namespace FitnessBandCore
 			var res = businessLayer.FitnessBandDataManager.GetHeartRateItems ( businessLayer.UserSession.UserId, startTime, endTime ).Where ( x => x.RelatedId == null ).ToArray ();
 			if ( heartRateItems != null)
 			{
-				if(day.Day == Date.Day && res.Count() == heartRateItems.Count())
+				if(day.Date == Date.Date && res.Count() == heartRateItems.Count())
 				{
 //					Check to see the start and end data have changed;
 					return false;
