@@ -42,7 +42,7 @@ namespace FitnessBandCore
 			if (section == 1) {
 				return " ";
 			}
-			return base.GetSectionFooterText (section);
+			return base.GetSectionHeaderText (section);
 		}
 
 		public override string GetSectionFooterText (int section)
