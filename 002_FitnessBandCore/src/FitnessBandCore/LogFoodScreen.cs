@@ -72,7 +72,7 @@ namespace FitnessBandCore
 			{
 				notSetup = false;
 				datePicker.UpdateDate(_viewModel.CurrentDate.Year, _viewModel.CurrentDate.Month, _viewModel.CurrentDate.Day);
-				datePicker.MaxDate = (long)DateTime.Now.Subtract (new DateTime (1970, 1, 1)).TotalMilliseconds;
+				datePicker.MaxDate = (long)DateTime.UtcNow.Subtract (new DateTime (1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
 				datePicker.DateTime = new DateTime(_viewModel.CurrentDate.Year, _viewModel.CurrentDate.Month, _viewModel.CurrentDate.Day, _viewModel.CurrentDate.Hour, _viewModel.CurrentDate.Minute, _viewModel.CurrentDate.Second, DateTimeKind.Local);
 			}
 		}

@@ -57,8 +57,8 @@ namespace Android.Widget
 		public void UpdateDate (int year, int month, int dayOfMonth)
 		{
 			var date = new DateTime (year, 1, 1).AddMonths (month).AddDays (dayOfMonth - 1);
-			var epoch = new DateTime (1970, 1, 1);
-			var max = MaxDate >= (DateTime.MaxValue - epoch).Ticks / TimeSpan.TicksPerMillisecond ? DateTime.MaxValue.Date : epoch.AddMilliseconds (MaxDate).Date;
+			var epoch = new DateTime (1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+			var max = MaxDate >= (DateTime.MaxValue - epoch).Ticks / TimeSpan.TicksPerMillisecond ? DateTime.MaxValue.Date : epoch.AddMilliseconds (MaxDate).ToLocalTime ().Date;
 			this.date = date > max ? max : date;
 			ShowDate ();
 			CalendarView.OnDateChange (DateTime.Year, DateTime.Month - 1, DateTime.Day);
