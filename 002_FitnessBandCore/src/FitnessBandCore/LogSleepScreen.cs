@@ -291,6 +291,10 @@ namespace FitnessBandCore
             {
                 Alert(Catalog.GetString("You cannot log more than 24 hours of sleep in a row. Please check your dates."), false);
             }
+            else if (AwakeAtTime > DateTime.Now)
+            {
+                Alert(Catalog.GetString("Cannot log sleep in the future."), false);
+            }
             else if (new List<SleepItem>(BusinessLayer.GetSleepItems(InBedTime, AwakeAtTime)).Count != 0)
             {
                 Alert(Catalog.GetString("Sleep has already been recorded during this time.", "Alerts the user that they cannot log more sleep for the given time, due to sleep already having been logged at that time."), false);
