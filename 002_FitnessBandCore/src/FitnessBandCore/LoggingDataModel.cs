@@ -125,7 +125,7 @@ namespace FitnessBandCore
 
                         foodItem.ServingId = foodDict["ServingId"];
                         foodItem.Servings = _foodItems[i].currentNumOfServings;
-                        if (_foodItems [i].currentMeal.Equals ("exercise"))
+                        if (_foodItems [i].currentMeal.Equals ("exercise") || _foodItems [i].currentMeal.Equals (Vernacular.Catalog.GetString("exercise")))
                             foodItem.Meal = Vernacular.Catalog.GetString("workout");
                         else
                             foodItem.Meal = _foodItems [i].currentMeal;
