@@ -234,7 +234,8 @@ namespace FitnessBandCore
 			}
 			RunOnMainThread (() => {
 				provider = new MessagesConversationListProvider (messages.Messages, messages.IsGroupMessage);
-				RefreshCurrentView ();
+				if (adapter != null)
+					RefreshCurrentView ();
 			});
 		}
 		#endregion
