@@ -112,7 +112,10 @@ namespace FitnessBandCore
                             {
                                 var firstName = response.user.FirstName ?? Vernacular.Catalog.GetString("undefined");
                                 var lastName = response.user.LastName ?? Vernacular.Catalog.GetString("undefined");
-                                ParticipantsNames[participant] = firstName + " " + lastName;
+                                lock (ParticipantsNames)
+                                {
+                                    ParticipantsNames[participant] = firstName + " " + lastName;
+                                }
                             }
                             else
                             {
