@@ -142,20 +142,19 @@ namespace FitnessBandCore
         {
             newMessageButton.Click += NewMessageClicked;
             Refresher.Refresh += OnRefresh;
-            messagesListView.Scroll += (object sender, ScrollEventArgs e) =>
-            {
-                Refresher.Enabled = e.FirstVisibleItem == 0;
-            };
+            messagesListView.Scroll += OnMessagesListScroll;
         }
 
         void UnregisterListeners()
         {
             newMessageButton.Click -= NewMessageClicked;
             Refresher.Refresh -= OnRefresh;
-            messagesListView.Scroll -= (object sender, ScrollEventArgs e) =>
-            {
-                Refresher.Enabled = e.FirstVisibleItem == 0;
-            };
+            messagesListView.Scroll -= OnMessagesListScroll;
+        }
+
+        private void OnMessagesListScroll(object sender, ScrollEventArgs e)
+        {
+            Refresher.Enabled = e.FirstVisibleItem == 0;
         }
 
         public void RefreshCurrentView()
@@ -297,6 +296,7 @@ namespace FitnessBandCore
                 _canRequestNextSegment = false;
 
                 await Task.Delay(2);
+                var model = this.model;
                 var startingpoint = _currentPositionAcquired;
 
                 for (int i = _currentPositionAcquired; i <= startingpoint + 10 && i < model.Messages.Count; i++)
