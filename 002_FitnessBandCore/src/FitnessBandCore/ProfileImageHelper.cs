@@ -54,7 +54,7 @@ namespace FitnessBandCore
 		async Task FetchPicture(CancellationToken ct)
 		{
 			var image = await _profileCache.GetProfileImageWithUserId (_userId, ct);
-			if (image != null) {
+			if (image != null && !ct.IsCancellationRequested) {
 				_imageView.Image = image;
 			}
 		}
