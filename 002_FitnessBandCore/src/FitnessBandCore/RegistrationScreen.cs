@@ -65,10 +65,10 @@ namespace FitnessBandCore
             this.loginButton.Text = Vernacular.Catalog.GetString("Sign In");
             this.signUpButton.Text = Vernacular.Catalog.GetString("Next");
 
-            ((TextView)passwordTextField.TextField).InputType = Android.Text.InputTypes.TextVariationPassword;
+            ((TextView)passwordTextField.TextField).InputType = Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationPassword;
             ((TextView)passwordTextField.TextField).TransformationMethod = new Android.Text.Method.PasswordTransformationMethod();
 
-            ((TextView)confirmPasswordTextField.TextField).InputType = Android.Text.InputTypes.TextVariationPassword;
+            ((TextView)confirmPasswordTextField.TextField).InputType = Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationPassword;
             ((TextView)confirmPasswordTextField.TextField).TransformationMethod = new Android.Text.Method.PasswordTransformationMethod();
 
 
@@ -107,9 +107,9 @@ namespace FitnessBandCore
                 ViewGroup current = this.View as ViewGroup;
                 for (int i = 0; i < current.ChildCount; i++)
                 {
-                    if (current.GetChildAt(i) is Android.OS.IBinder)
+                    if (current.GetChildAt(i).WindowToken != null)
                     {
-                        imm.HideSoftInputFromWindow(current.GetChildAt(i) as Android.OS.IBinder, 0);
+                        imm.HideSoftInputFromWindow(current.GetChildAt(i).WindowToken, 0);
                     }
                 }
             }
