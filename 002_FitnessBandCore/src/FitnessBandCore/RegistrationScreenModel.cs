@@ -107,14 +107,14 @@ namespace FitnessBandCore
         public bool ValidUserName()
         {
             Regex stripRegEx = new Regex("^[0-9a-zA-Z]{4,40}$", RegexOptions.IgnoreCase);
-            bool matches = stripRegEx.IsMatch(Username);
+            bool matches = Username != null && stripRegEx.IsMatch(Username);
             return matches;
         }
 
         public bool IsTwentyFourCharacterHexString()
         {
-            Regex stripRegEx = new Regex("^[0-9a-zA-Z]{24}$", RegexOptions.IgnoreCase);
-            bool matches = stripRegEx.IsMatch(Username);
+            Regex stripRegEx = new Regex("^[0-9a-fA-F]{24}$", RegexOptions.IgnoreCase);
+            bool matches = Username != null && stripRegEx.IsMatch(Username);
             return matches;
         }
 
