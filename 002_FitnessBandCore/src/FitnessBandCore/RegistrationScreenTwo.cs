@@ -84,8 +84,8 @@ namespace FitnessBandCore {
 			if (View is ViewGroup) {
 				ViewGroup vg = View as ViewGroup;
 				for (int index = 0; index < vg.ChildCount; index++) {
-					if (vg.GetChildAt (index) is Android.OS.IBinder) {
-						imm.HideSoftInputFromWindow (vg.GetChildAt (index) as Android.OS.IBinder, 0);
+					if (vg.GetChildAt (index).WindowToken != null) {
+						imm.HideSoftInputFromWindow (vg.GetChildAt (index).WindowToken, 0);
 					}
 				}
 			}
@@ -153,7 +153,7 @@ namespace FitnessBandCore {
 			if (mDatePicker == null) {
 				mDatePicker = new DatePicker(Activity);
 				var layoutParams = new LinearLayout.LayoutParams (ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
-				mDatePicker.MaxDate = (long)(DateTime.Now - new DateTime (1970, 1, 1)).TotalMilliseconds;
+				mDatePicker.MaxDate = (long)(DateTime.UtcNow - new DateTime (1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
 				mDatePicker.LayoutParameters = layoutParams;
 				mDatePicker.CalendarViewShown = false;
 				mDatePicker.UpdateDate (defaultDate.Year, defaultDate.Month - 1, defaultDate.Day);
@@ -277,7 +277,7 @@ namespace FitnessBandCore {
 				}
 				u.Gender = gender;
 			}
-			GenderButtonPressed (maleButton);
+			GenderButtonPressed (gender == "female" ? femaleButton : maleButton);
 		}
 
         // -- Generic Listeners -- #
