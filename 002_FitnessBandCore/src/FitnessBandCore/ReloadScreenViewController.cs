@@ -179,6 +179,7 @@ namespace FitnessBandCore
         {
             MessageManager.RemoveListener(this, "UPDATE_VIEW_DATA");
             MessageManager.RemoveListener(this, "SYNC_STATE_CHANGED");
+            MessageManager.RemoveListener(this, "FETCHING_INITIAL_WEB_DATA");
             MessageManager.RemoveListener(this, SyncMessageManagerConsts.FENREVIO_NEW_NOTIFICATION_MESSAGE);
         }
 
@@ -275,6 +276,10 @@ namespace FitnessBandCore
 
             public DateTime date;
 
+            public DatePickerDialogFragment()
+            {
+            }
+
             public DatePickerDialogFragment(Context context, DateTime date, DatePickerDialog.IOnDateSetListener listener)
             {
                 this.context = context;
@@ -284,9 +289,16 @@ namespace FitnessBandCore
 
             public override Dialog OnCreateDialog(Bundle savedState)
             {
-                var dialog = new DatePickerDialog(context, listener, date.Year, date.Month - 1, date.Day);
+                var dialog = new DatePickerDialog(context ?? Activity, listener, date.Year, date.Month - 1, date.Day);
 dialog.DatePicker.MaxDate = (long)((DateTime.Today.ToUniversalTime () - new DateTime (1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds);
                 return dialog;
+            }
+
+            public override void OnResume()
+            {
+                base.OnResume();
+                if (listener == null)
+                    Dismiss();
             }
 
             public override void Show (Android.Support.V4.App.FragmentManager manager, string tag)
