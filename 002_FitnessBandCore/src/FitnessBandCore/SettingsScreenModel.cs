@@ -16,7 +16,7 @@ namespace FitnessBandCore
 {
     public class SettingsScreenModel : ListScreenModel
     {
-        private static Context Context;
+        private Context Context;
         public static readonly string UserInitiatedLogout = "user_initiated";
         private const bool SHOULD_SHOW_DEBUG_ALWAYS = false;
         private AutomatedConnectionTest test;
