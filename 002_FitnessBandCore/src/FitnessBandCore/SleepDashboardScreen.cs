@@ -765,8 +765,8 @@ namespace FitnessBandCore
 		{
 			float hourRounded = (int)(touchedTime * 2) / 2.0f;
 			int startTime = (int)((DateTimeUtils.BeginningOfDayLocal(ReloadScreenViewController.CurrentDate) + ((hourRounded * 3600))) / 3600 * 3600);
-	        if (hourRounded >= 6 && frac <= 0.5){
-                startTime = startTime - 43200;
+	        if (touchedTime >= frac * 12 + 12){
+                startTime = startTime - 86400;
 	        }
 	        startTime = startTime - (startTime % 1800);
 			int endTime = startTime + 1799;
@@ -832,18 +832,19 @@ namespace FitnessBandCore
 			if (touchedTime >= 24.0f) {
 				touchedTime = touchedTime - 24;
 			}
-			if (!twentyFourHourClock && touchedTime >= 0f && touchedTime < 1)
-				touchedTime = touchedTime + 12;
+			float displayTime = touchedTime;
+			if (!twentyFourHourClock && displayTime >= 0f && displayTime < 1)
+				displayTime = displayTime + 12;
 
-			string amOrPm = twentyFourHourClock ? string.Empty : ((touchedTime >= 13.0f) ? "pm" : "am");
-			if (!twentyFourHourClock && touchedTime >= 13) {
-				touchedTime = touchedTime - 12;
+			string amOrPm = twentyFourHourClock ? string.Empty : ((touchedTime >= 12.0f) ? "pm" : "am");
+			if (!twentyFourHourClock && displayTime >= 13) {
+				displayTime = displayTime - 12;
 			}
-			else if (!twentyFourHourClock && touchedTime >= 0 && touchedTime < 1){
-				touchedTime = touchedTime + 12;
+			else if (!twentyFourHourClock && displayTime >= 0 && displayTime < 1){
+				displayTime = displayTime + 12;
 			}
 
-			int num = (int)(touchedTime * 60.0f);
+			int num = (int)(displayTime * 60.0f);
 
 			scrubTime = string.Format ("{0:D1}:{1:D2} {2}", num / 60, num % 60, amOrPm);
 		}
