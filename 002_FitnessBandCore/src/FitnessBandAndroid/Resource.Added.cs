@@ -181,6 +181,8 @@ namespace FitnessBandAndroid
 			public const int ic_third_trophy = 2130838178;
 			public const int list_play_24 = 2130838279;
 			public const int time_separator = 2130838280;
+			public const int WristIconOff = 2130838281;
+			public const int ClipIconOn = 2130838282;
 		}
 
 		public partial class Id

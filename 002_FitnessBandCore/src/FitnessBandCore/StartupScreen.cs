@@ -123,8 +123,8 @@ namespace FitnessBandCore
 			clipButton.Click += delegate {
 				if (wearAsWristBand) {
 					wearAsWristBand = false;
-					wristButton.SetImageResource (Resource.Drawable.ClipIconOff);
-					clipButton.SetImageResource (Resource.Drawable.WristIconOn);
+					wristButton.SetImageResource (Resource.Drawable.WristIconOff);
+					clipButton.SetImageResource (Resource.Drawable.ClipIconOn);
 				}
             };
 
