@@ -20,7 +20,7 @@ namespace FitnessBandCore
         #region IParcelable Implementation
         public int DescribeContents ()
         {
-            return 1;
+            return 0;
         }
 
         public void WriteToParcel (Parcel dest, ParcelableWriteFlags flags)
