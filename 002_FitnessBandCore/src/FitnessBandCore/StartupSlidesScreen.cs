@@ -174,10 +174,14 @@ namespace FitnessBandCore
                 ShowDialog(String.Empty, Vernacular.Catalog.GetString("Unfortunately your phone is not compatible with iFit smart fitness trackers."), new string[] {Vernacular.Catalog.GetString("OK"), Vernacular.Catalog.GetString("Get Help")}, bleDel);
             }
             RegisterClickListeners();
+            if (shouldAutoscroll && pager.Adapter != null) {
+                autoscrollTimer.Start();
+            }
         }
         protected override void OnDisappear(bool animated) {
             base.OnDisappear(animated);
             UnregisterClickListeners();
+            autoscrollTimer.Stop();
         }
 
         public void SignInClick (object sender, EventArgs e) {
