@@ -565,8 +565,8 @@ namespace FitnessBandCore
 				label.Text = TypeUnits (chartDataType) + ": " + FormatValue (selectedValue, chartDataType);
 				label.TextColor = CrossColor.Named424242;
 
-				goalView.Visibility = (selectedValue >= dailyGoal) ? true : false;
-				goalLabel.Text = Catalog.Format(Catalog.GetString("Goal: {0}%", "keep the semicolon. '{0}' is a placeholder, keep it. And '%' is just a percent sign"), Math.Round(selectedValue / dailyGoal, 2)* 100);
+				goalView.Visibility = (dailyGoal > 0 && selectedValue >= dailyGoal) ? true : false;
+				goalLabel.Text = Catalog.Format(Catalog.GetString("Goal: {0}%", "keep the semicolon. '{0}' is a placeholder, keep it. And '%' is just a percent sign"), dailyGoal > 0 ? Math.Round(selectedValue / dailyGoal, 2)* 100 : 0);
 			}
 		}
 
