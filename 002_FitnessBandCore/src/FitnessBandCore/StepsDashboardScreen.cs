@@ -296,7 +296,7 @@ namespace FitnessBandCore
 			{
 				if (todayuserdistanceinmiles >= 0.1)
 				{
-					leftGoalTitle.Add(new StringWithDifferentFonts(((float)todayuserdistanceinmiles).ToString("#.#"), "ProximaNova-Bold", 17.5f, false, 0x747474, 255));
+					leftGoalTitle.Add(new StringWithDifferentFonts(((float)todayuserdistanceinmiles).ToString("0.#"), "ProximaNova-Bold", 17.5f, false, 0x747474, 255));
 				}
 				else
 				{
@@ -310,7 +310,7 @@ namespace FitnessBandCore
 			{
 				if (todayuserdistance / 1000.0 >= 0.1)
 				{
-					leftGoalTitle.Add(new StringWithDifferentFonts((todayuserdistance / 1000.0).ToString("#.#"), "ProximaNova-Bold", 17.5f, false, 0x747474, 255));
+					leftGoalTitle.Add(new StringWithDifferentFonts((todayuserdistance / 1000.0).ToString("0.#"), "ProximaNova-Bold", 17.5f, false, 0x747474, 255));
 				}
 				else
 				{
