@@ -39,11 +39,13 @@ namespace FitnessBandCore
 
     public async static Task<string> GetSupportVideoUrl(){
 
-      BleConnectionManager.DownloaderWebClient client = new BleConnectionManager.DownloaderWebClient ();
-      var uri = new Uri ("http://downloads.example/track/device_support_video_urls.json");
-      client.Encoding = Encoding.UTF8;
+      string downloadedFile;
+      using (BleConnectionManager.DownloaderWebClient client = new BleConnectionManager.DownloaderWebClient ()) {
+        var uri = new Uri ("http://downloads.example/track/device_support_video_urls.json");
+        client.Encoding = Encoding.UTF8;
 
-      var downloadedFile =  await client.DownloadStringTaskAsync (uri); 
+        downloadedFile =  await client.DownloadStringTaskAsync (uri); 
+      }
 
       SupportVideoFile supportVideoUrlFile = JsonConvert.DeserializeObject<SupportVideoFile>(downloadedFile);
 
