@@ -55,7 +55,8 @@ namespace FitnessBandCore
         protected override void OnLayout(bool changed, int l, int t, int r, int b)
         {
             base.OnLayout(changed, l, t, r, b);
-            AnimateProgressBar(Percent / 100f, false, false);
+            if (anim == null || !anim.IsRunning)
+                AnimateProgressBar(Percent / 100f, false, false);
         }
 
         public void SetPercent(float percent, bool animated, bool longAnimation = false)

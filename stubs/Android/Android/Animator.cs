@@ -37,6 +37,7 @@ namespace Android.Animation
 		public void SetInterpolator (ITimeInterpolator value) { interpolator = value; }
 
 		public event EventHandler AnimationEnd;
+		public bool IsRunning { get { lock (this) return running; } }
 
 		public void Start ()
 		{
