@@ -75,9 +75,9 @@ namespace FitnessBandCore
       };
 
       screenObj2.CustomTeardown = (screen) => {
-        MessageManager.RemoveListener(this, "BLE_DEVICE_CONNECTED");
-        MessageManager.RemoveListener(this, "BLE_DEVICE_CONNECTION_ABORTED");
-        MessageManager.RemoveListener(this, "BLUETOOTH_TURNED_ON");
+        MessageManager.RemoveListener(screen, "BLE_DEVICE_CONNECTED");
+        MessageManager.RemoveListener(screen, "BLE_DEVICE_CONNECTION_ABORTED");
+        MessageManager.RemoveListener(screen, "BLUETOOTH_TURNED_ON");
       };
       screenObj2.largeNextBtnHidden = true;
       screenObj2.largeCancelBtnHidden = false;
