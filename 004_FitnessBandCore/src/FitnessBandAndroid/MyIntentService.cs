@@ -87,6 +87,11 @@ namespace FitnessBandAndroid
             string deviceId = intent.GetStringExtra("registration_id");
             string error = intent.GetStringExtra("error");
             string unregistered = intent.GetStringExtra("unregistered");
+            if (error != null)
+            {
+                Logger.L("AppInitialization", "registration error is " + error);
+                return;
+            }
             Logger.L("AppInitialization", "deviceId is " + deviceId);
             regID = deviceId;
 
@@ -147,7 +152,7 @@ namespace FitnessBandAndroid
 
         private void CleanUp()
         {
-            StopSelf();
+            MessageManager.RemoveListener(this, "BLE_DEVICE_CONNECTED");
         }
 
         protected void HandleMessage(Context context, Intent intent)
@@ -197,7 +202,7 @@ namespace FitnessBandAndroid
              
             if (description == "Sync your app")
             {
-                if (BusinessLayer == null || !BusinessLayer.IsAuthenticated() || BusinessLayer.UserSession.User.IsPushNoteOn == true)
+                if (BusinessLayer == null || !BusinessLayer.IsAuthenticated() || BusinessLayer.UserSession.User.IsPushNoteOn != true)
                     return;
             }
 
