@@ -102,6 +102,8 @@ namespace FitnessBandCore
 				string accessToken = SyncingLayer.Instance.UserSession.AccessToken;
 				var request = new GetFoodByIdRequest (accessToken, foodId);
 				request.Execute (tcs.SetResult);
+			} else {
+				tcs.SetResult (null);
 			}
 			return await tcs.Task;
 		}
@@ -113,6 +115,8 @@ namespace FitnessBandCore
 				string accessToken = SyncingLayer.Instance.UserSession.AccessToken;
 				var request = new ActivityLogsRequestCore (accessToken, before, after, type, workout_id);
 				request.ExecuteList (tcs.SetResult);
+			} else {
+				tcs.SetResult (null);
 			}
 			return await tcs.Task;
 		}
@@ -122,6 +126,10 @@ namespace FitnessBandCore
             if (SyncingLayer.Instance.IsAuthenticated())
             {
                 LogActivityRequest.GetActivityLog(SyncingLayer.Instance.UserSession.AccessToken, activityLogId, tcs.SetResult);
+            }
+            else
+            {
+                tcs.SetResult(null);
             }
             return await tcs.Task;
         }
@@ -362,6 +370,8 @@ namespace FitnessBandCore
 				request.Execute((response)=>{
 					tcs.SetResult(response);
 				});
+			} else {
+				tcs.SetResult(null);
 			}
 			return await tcs.Task;
 		}
@@ -375,6 +385,8 @@ namespace FitnessBandCore
 				request.Execute((response)=>{
 					tcs.SetResult(response);
 				});
+			} else {
+				tcs.SetResult(null);
 			}
 			return await tcs.Task;
 		}
@@ -400,6 +412,8 @@ namespace FitnessBandCore
 				request.Execute((response) => {
 					tcs.SetResult(response);
 				});
+			} else {
+				tcs.SetResult(null);
 			}
 			return await tcs.Task;
 		}
