@@ -27,7 +27,8 @@ public class BandCommunicationAnalytics
     {
         get
         {
-            return CrossPrefs.getString(PrefConsts.CONNECTED_DEVICE_TYPE) + " v" + SyncingLayer.Instance.GetDeviceVersionNum();
+            var type = CrossPrefs.getString(PrefConsts.CONNECTED_DEVICE_TYPE);
+            return string.IsNullOrEmpty(type) ? type : type + " v" + SyncingLayer.Instance.GetDeviceVersionNum();
         }
     }
 
