@@ -132,6 +132,8 @@ namespace FitnessBandCore
             Thread.Sleep(4000);
             FitnessBandSetting result = SyncingLayer.GetFitnessBandSetting();
             bool was1Created = result != null &&
+                   result.IsDateFormatDayMonth == setting.IsDateFormatDayMonth &&
+                   result.IsIdleTimeOn == setting.IsIdleTimeOn &&
                    result.Age == setting.Age &&
                    result.DisplayTimeout == setting.DisplayTimeout &&
                    result.GoalCaloriesBurned == setting.GoalCaloriesBurned &&
@@ -181,6 +183,8 @@ namespace FitnessBandCore
             Thread.Sleep(4000);
             result = SyncingLayer.GetFitnessBandSetting();
             bool was2Created = result != null &&
+                   result.IsDateFormatDayMonth == setting.IsDateFormatDayMonth &&
+                   result.IsIdleTimeOn == setting.IsIdleTimeOn &&
                    result.Age == setting.Age &&
                    result.DisplayTimeout == setting.DisplayTimeout &&
                    result.GoalCaloriesBurned == setting.GoalCaloriesBurned &&
