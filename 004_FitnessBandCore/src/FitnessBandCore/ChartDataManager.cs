@@ -255,9 +255,9 @@ namespace FitnessBandCore
         {
             lock (refreshLock)
             {
-                if (isRefreshing && msg != null)
+                if (isRefreshing)
                 {
-                    DateTime dt = (DateTime)msg;
+                    DateTime dt = (msg != null) ? (DateTime)msg : new DateTime(2000, 1, 1);
                     pendingRefreshDate = (dt < pendingRefreshDate) ? dt : pendingRefreshDate;
                     hasPendingRefresh = true;
                     return;
@@ -286,15 +286,18 @@ namespace FitnessBandCore
                         MessageManager.SendMessage("FINISHED_UPDATING_CHART_DATA", null);
                         Logger.L("SyncingLayer", "SENDING FINISHED_UPDATING_CHART_DATA");
                        
-                        lastRefresh = DateTime.Now;
-                        isRefreshing = false;
-
-                        if (hasPendingRefresh)
+                        lock (refreshLock)
                         {
-                            hasPendingRefresh = false;
-                            DateTime pendingRefresh = pendingRefreshDate;
-                            pendingRefreshDate = DateTime.Now.AddDays(-7);
-                            StartRefresh(pendingRefresh);
+                            lastRefresh = DateTime.Now;
+                            isRefreshing = false;
+
+                            if (hasPendingRefresh)
+                            {
+                                hasPendingRefresh = false;
+                                DateTime pendingRefresh = pendingRefreshDate;
+                                pendingRefreshDate = DateTime.Now.AddDays(-7);
+                                StartRefresh(pendingRefresh);
+                            }
                         }
                     }).Start();
                 }
@@ -601,6 +604,8 @@ namespace FitnessBandCore
 
                     tmpElevationByHour = new Dictionary<int, List<float>>();
                     tmpWorkoutBurnByHour = new Dictionary<int, List<float>>();
+                    tmpWorkoutTimeByHour = new Dictionary<int, List<float>>();
+                    tmpWorkoutDistanceByHour = new Dictionary<int, List<float>>();
 
                     foreach (WorkoutItem item in workoutItems)
                     {
