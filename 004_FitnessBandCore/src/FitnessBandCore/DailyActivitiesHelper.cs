@@ -109,7 +109,7 @@ namespace FitnessBandCore
             {
                 await semaphore.WaitAsync();
                 DateTime currentRequestEndDate = nextRequestEndDate;
-                DateTime currentRequestStartDate = numberOfEmptyResponses > 1 ? this.start : DateTimeUtils.Max(this.start, currentRequestEndDate.AddMonths(-MaxMonthsPerRequest));
+                DateTime currentRequestStartDate = Volatile.Read(ref numberOfEmptyResponses) > 1 ? this.start : DateTimeUtils.Max(this.start, currentRequestEndDate.AddMonths(-MaxMonthsPerRequest));
                 nextRequestEndDate = currentRequestStartDate;
                 fetchTasks.Add(Task.Run(async () =>
                 {
@@ -119,14 +119,17 @@ namespace FitnessBandCore
                         response = await APIRequest.GetDailyActivitiesRequestAsync(SyncingLayer.Instance.UserSession.AccessToken, currentRequestStartDate, currentRequestEndDate);
                         if (response != null && response.success && !DailyActivitiesHelper.ResponseHasData(response))
                         {
-                            numberOfEmptyResponses++;
+                            Interlocked.Increment(ref numberOfEmptyResponses);
                         }
-                        semaphore.Release();
                     }
                     catch (Exception exception)
                     {
                         Logger.L("FitnessBandSyncer", $"Something wrong happened in IFitClient.GetDailyActivities. Fail to fetch data between {currentRequestStartDate} and {currentRequestEndDate}");
                         Logger.L("FitnessBandSyncer", "Something wrong happened in IFitClient.GetDailyActivities. Exception: " + exception);
+                    }
+                    finally
+                    {
+                        semaphore.Release();
                     }
                     return response;
                 }));
