@@ -948,7 +948,7 @@ namespace FitnessBandCore
             List<HeartRateItem> heartRateItems = GetHeartRateItems(userId, startOfDay, endOfDay).Where(x => !x.SyncedFromWeb).ToList();
 
             List<DailyData.HourlyData> hourlies = new List<DailyData.HourlyData>();
-            int count = Math.Min(burnedItems.Count, Math.Min(distanceItems.Count, Math.Min(stepItems.Count, heartRateItems.Count)));
+            int count = Math.Min(burnedItems.Count, Math.Min(distanceItems.Count, stepItems.Count));
 
             for(int i=0; i<count; i++)
             {
@@ -956,7 +956,8 @@ namespace FitnessBandCore
                 hourly.CaloriesBurned = burnedItems[i].Calories;
                 hourly.DistanceMeters = distanceItems[i].Meters;
                 hourly.Step = stepItems[i].Steps;
-                hourly.HeartRateBpm = heartRateItems[i].HeartRateBpm;
+                if (i < heartRateItems.Count)
+                    hourly.HeartRateBpm = heartRateItems[i].HeartRateBpm;
                 hourly.Hour = i;
                 hourly.RunSteps = stepItems[i].RunSteps;
                 hourly.WalkSteps = stepItems[i].WalkSteps;
