@@ -97,6 +97,7 @@ namespace FitnessBandCore
 
         private int CalculateStride(double distance, int steps)
         {
+            if (steps == 0) return 0;
             int stride = (int) System.Math.Round(distance*100/steps, 0);
             return stride;
         }
