@@ -21,6 +21,7 @@ namespace FitnessBandCore
             SafeQuery<DistanceItem>("DELETE FROM DistanceItem WHERE StartTime < ?", unixTime);
             SafeQuery<CalorieBurnedItem>("DELETE FROM CalorieBurnedItem WHERE StartTime < ?", unixTime);
             SafeQuery<CalorieConsumedItem>("DELETE FROM CalorieConsumedItem WHERE Time < ?", unixTime);
+            SafeQuery<HeartRateItem>("DELETE FROM HeartRateItem WHERE StartTime < ?", unixTime);
 
             var workouts = SafeQuery<WorkoutItem>("SELECT * FROM WorkoutItem WHERE StartTime < ?", unixTime);
             foreach (var workout in workouts)
@@ -38,7 +39,7 @@ namespace FitnessBandCore
             var unixTime = DateTimeUtils.DateTimeToUnixTime(date);
 
             //check if data is already created
-            var activeTimeEntries = SafeQuery<ActiveTimeItem>("DELETE FROM ActiveTimeItem WHERE StartTime < ? AND UserId = ?", unixTime, userId);
+            var activeTimeEntries = SafeQuery<ActiveTimeItem>("SELECT * FROM ActiveTimeItem WHERE StartTime < ? AND UserId = ?", unixTime, userId);
             if (activeTimeEntries != null && activeTimeEntries.Count > 0)
             {
                 return;
@@ -188,9 +189,11 @@ namespace FitnessBandCore
             SafeInsertAll(heartRates);
         }
 
+        private static readonly Random PersonRng = new Random();
+
         private string RandomPerson()
         {
-            var rng = new Random(DateTime.Now.Millisecond);
+            var rng = PersonRng;
             var name = rng.Next();
             switch (name % 6)
             {
