@@ -445,6 +445,7 @@ namespace FitnessBandCore
 			}
 			set
 			{
+				SettingsDirty = true;
 				_isAlarmOn = value;
 			}
 		}
@@ -704,6 +705,7 @@ namespace FitnessBandCore
 			}
 			set
 			{
+				SettingsDirty = true;
 				_idleTimeHours = value;
 			}
 		}
@@ -998,7 +1000,7 @@ namespace FitnessBandCore
 
 		public DateTime GetDateTime()
 		{
-			if (IsValidTime)
+			if (IsValidTime && Day <= DateTime.DaysInMonth(2000 + YearSince2000, Month))
 			{
 				return new DateTime(2000 + YearSince2000, Month, Day, Hour, Minute, Second, DateTimeKind.Local);
 			}
