@@ -97,6 +97,7 @@ namespace FitnessBandCore
 
       NumDaysSynced = 0;
       hasRetriedDaily = false;
+      AllHourliesReceivedEveryDay.Clear();
 
       shouldSetValuesBackToDevice = false;
 
@@ -135,9 +136,9 @@ namespace FitnessBandCore
     void RequestDailyData(bool shouldRetry)
     {
       bool lastCall = !shouldRetry;
-      receivedDailyData = true;
-      ReceivedTodaysDailyData = true;
-      ReceivedAllHourliesFromToday = true;
+      receivedDailyData = false;
+      ReceivedTodaysDailyData = false;
+      ReceivedAllHourliesFromToday = false;
       Connection.RequestDailyData(delegate(DailyData data)
       {
         NumDaysSynced++;
@@ -202,15 +203,14 @@ namespace FitnessBandCore
 
       try
       {
-        string dataDateStr = (data.Year + 2000) + "." + data.Month + "." + data.Day;
-        DateTime dataDate = DateTime.Parse(dataDateStr);
+        DateTime dataDate = new DateTime(data.Year + 2000, data.Month, data.Day);
         if (allHourliesThere && (earliestEither.Subtract(dataDate).Days <= 0))
         {
           bellalio.Logger.L("FitnessBandSyncer", "Data Newer Than 30 Days");
           DataNewerThanThirtyDays = true;
         }
       }
-      catch (FormatException)
+      catch (ArgumentOutOfRangeException)
       {
 
       }
