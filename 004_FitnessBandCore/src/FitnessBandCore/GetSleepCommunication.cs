@@ -169,6 +169,7 @@ namespace FitnessBandCore
 						lastSleep = sleepCurr;
 					}
 					catch (ArgumentException) {
+						sleepNow = null;
 					}
 				}
 
