@@ -34,7 +34,7 @@ namespace FitnessBandCore
             int earliestDate = DataManager.GetEarliestActivityItemDate(UserId);
 
             // Go backwards for a slight performance enhancement
-            for (int startOfDay = currentDayBeginning; startOfDay > earliestDate; startOfDay -= SECONDS_IN_A_DAY)
+            for (int startOfDay = currentDayBeginning; startOfDay + SECONDS_IN_A_DAY > earliestDate; startOfDay -= SECONDS_IN_A_DAY)
             {
                 int endOfDay = startOfDay + SECONDS_IN_A_DAY;
                 IList<StepItem> steps = DataManager.GetStepItems(UserId, startOfDay, endOfDay);
@@ -46,18 +46,19 @@ namespace FitnessBandCore
                 {
                     DailyData.HourlyData hourlyData = new DailyData.HourlyData();
                     hourlyData.Hour = i;
+                    int hourStart = startOfDay + i * SECONDS_IN_AN_HOUR;
 
-                    if (i < calories.Count)
+                    if (calories.Any(c => c.StartTime >= hourStart && c.StartTime < hourStart + SECONDS_IN_AN_HOUR))
                     {
-                        hourlyData.CaloriesBurned = calories[i].Calories;
+                        hourlyData.CaloriesBurned = calories.First(c => c.StartTime >= hourStart && c.StartTime < hourStart + SECONDS_IN_AN_HOUR).Calories;
                     }
-                    if (i < distances.Count)
+                    if (distances.Any(d => d.StartTime >= hourStart && d.StartTime < hourStart + SECONDS_IN_AN_HOUR))
                     {
-                        hourlyData.DistanceMeters = distances[i].Meters;
+                        hourlyData.DistanceMeters = distances.First(d => d.StartTime >= hourStart && d.StartTime < hourStart + SECONDS_IN_AN_HOUR).Meters;
                     }
-                    if (i < steps.Count)
+                    if (steps.Any(s => s.StartTime >= hourStart && s.StartTime < hourStart + SECONDS_IN_AN_HOUR))
                     {
-                        hourlyData.Step = steps[i].Steps;
+                        hourlyData.Step = steps.First(s => s.StartTime >= hourStart && s.StartTime < hourStart + SECONDS_IN_AN_HOUR).Steps;
                     }
 
                     dailyData.Hourlies[i] = hourlyData;
@@ -70,7 +71,8 @@ namespace FitnessBandCore
                 {
                     for (int i = 0; i < dailyData.Hourlies.Count; i++)
                     {
-                        if (i < steps.Count)
+                        int hourStart = startOfDay + i * SECONDS_IN_AN_HOUR;
+                        if (steps.Any(s => s.StartTime >= hourStart && s.StartTime < hourStart + SECONDS_IN_AN_HOUR))
                         {
                             StepItem stepItem = new StepItem();
                             stepItem.StartTime = startOfDay + i * SECONDS_IN_AN_HOUR;
@@ -83,7 +85,7 @@ namespace FitnessBandCore
                             DataManager.SaveStepItem(stepItem);
                         }
 
-                        if (i < distances.Count)
+                        if (distances.Any(d => d.StartTime >= hourStart && d.StartTime < hourStart + SECONDS_IN_AN_HOUR))
                         {
                             DistanceItem distanceItem = new DistanceItem();
                             distanceItem.StartTime = startOfDay + i * SECONDS_IN_AN_HOUR;
@@ -96,7 +98,7 @@ namespace FitnessBandCore
                             DataManager.SaveDistanceItem(distanceItem);
                         }
 
-                        if (i < calories.Count)
+                        if (calories.Any(c => c.StartTime >= hourStart && c.StartTime < hourStart + SECONDS_IN_AN_HOUR))
                         {
                             CalorieBurnedItem calorieBurnedItem = new CalorieBurnedItem();
                             calorieBurnedItem.StartTime = startOfDay + i * SECONDS_IN_AN_HOUR;
