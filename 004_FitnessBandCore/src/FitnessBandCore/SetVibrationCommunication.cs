@@ -31,6 +31,8 @@ namespace FitnessBandCore
                 Logger.L("Bluetooth", log);
 
                 BluetoothCommManager.SendBytesToFitnessBand (Packets[0]);
+            } else {
+                Finish();
             }
         }
 
