@@ -162,7 +162,7 @@ namespace FitnessBandCore
             {
                 return false;
             }
-            return totalSleepHours[hour] == 1;
+            return totalSleepHours[hour] >= 1;
         }
 
         private static bool IncompleteSleepInHour(int hour, List<float> totalSleepHours)
