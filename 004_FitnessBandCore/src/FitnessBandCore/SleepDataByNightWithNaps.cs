@@ -57,7 +57,7 @@ namespace FitnessBandCore
             }
             else
             {
-				temp.sleepTotal =  GetTotalSleep(wakeUpHour, lengthHours, totalSleepHours) - temp.sleepAwakeTotal;
+				temp.sleepTotal =  GetTotalSleep(wakeUpHour, lengthHours, totalSleepHours) - GetTotalSleep(wakeUpHour, lengthHours, awakeSleepHours);
 			}
 			
             temp.sleepAwakeTotal =  GetTotalSleep(wakeUpHour, lengthHours, awakeSleepHours);
@@ -92,7 +92,7 @@ namespace FitnessBandCore
         {            
             for (int i = hour; i >= 12; i--) //this should move back to the previous afternoon
             {
-                if (totalSleepHours[i] == 0.0f || awakeSleepHours[hour] >= 0.999f)
+                if (totalSleepHours[i] == 0.0f || awakeSleepHours[i] >= 0.999f)
                 {
                     hour = i;
                     break;
