@@ -29,7 +29,7 @@ namespace FitnessBandCore
         public static readonly string CHAR_SYSTEM_ID = "00002a23-0000-1000-8000-00805f9b34fb";
         public static readonly string CHAR_FIRMWARE_VERSION = "00002a26-0000-1000-8000-00805f9b34fb";
         public static readonly string CHAR_HEART_RATE_MEASUREMENT = "00002a37-0000-1000-8000-00805f9b34fb";
-        public static readonly string CHAR_HR_SENSOR_LOCATION = "00002a26-0000-1000-8000-00805f9b34fb";
+        public static readonly string CHAR_HR_SENSOR_LOCATION = "00002a38-0000-1000-8000-00805f9b34fb";
         
         public static readonly string CHAR_COMMAND = "00001530-0000-1000-8000-00805f9b34fb";
         public static readonly string CHAR_TRANSFERS = "00001520-0000-1000-8000-00805f9b34fb";
