@@ -108,6 +108,8 @@ namespace alriNor
 
 		public bool SaveActivity(ActivityLog activity){
 			var user = CurrentUser ();
+			if (user == null)
+				return false;
 			var outsideActivity = SafeQuery<ActivityLog> ("SELECT * FROM ActivityLog WHERE Id = ?", activity.Id).FirstOrDefault ();
 
 			activity.UserId = user.Id;
@@ -125,7 +127,10 @@ namespace alriNor
 		}
 
 		public ActivityLog GetUnfinishedActivity(string activityType){
-			var param = new object[] { false, activityType, CurrentUser ()._pk };
+			var user = CurrentUser ();
+			if (user == null)
+				return null;
+			var param = new object[] { false, activityType, user.Id };
 			var outsideActivity = SafeQuery<ActivityLog> ("SELECT * FROM ActivityLog WHERE Finished = ? AND TYPE = ? AND UserId = ?", param).FirstOrDefault ();
 
 			if(outsideActivity != null)
@@ -143,6 +148,8 @@ namespace alriNor
 		public bool SavePersonal (Personal personal)
 		{
 			var user = CurrentUser ();
+			if (user == null)
+				return false;
 			var outsidePersonal = SafeQuery<Personal> ("SELECT * FROM Personal WHERE UserId = ?", user._pk).FirstOrDefault ();
 
 			personal.UserId = user._pk;
@@ -157,6 +164,8 @@ namespace alriNor
 		public bool SaveAccessToken (AccessToken token)
 		{
 			var user = CurrentUser ();
+			if (user == null)
+				return false;
 			var outsideToken = SafeQuery<AccessToken> ("SELECT * FROM AccessToken WHERE UserID = ?", user._pk).FirstOrDefault ();
 
 			token.UserId = user._pk;
@@ -303,7 +312,7 @@ namespace alriNor
 				try {
 					return this.GetWithChildren<T> (pk, recursive);
 				} catch (SQLiteException ex) {
-					return new T ();
+					return default (T);
 				}
 			}
 		}
