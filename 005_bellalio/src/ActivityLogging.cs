@@ -35,6 +35,7 @@ namespace bellalio
 				throw new ArgumentException ("parameters cannot be null " + this.GetType().Name);
 			}
 
+			Method = RestSharp.Method.POST;
 			RequestFormat = RestSharp.DataFormat.Json;
             var req = new LogActivityRequestBody() { access_token = accessToken, duration = duration, type = type, start = start, end = end };
             AddBody(req);
