@@ -103,14 +103,14 @@ namespace bellalio
 
 		public ActivityLogsRequestCore (string access_token , FilterType filter) : base (access_token, "v1/activity_logs","Bearer")
 		{
-			AddParameter ("type", filter.ToString().ToLower());
+			AddParameter ("type", filter.ToString().ToLowerInvariant());
 		}
 
 		public ActivityLogsRequestCore (string access_token , FilterType filter , int perPage , int page) : base (access_token ,"v1/activity_logs","Bearer")
 		{
 			AddParameter ("per_page", string.Empty + perPage);
 			AddParameter ("page",string.Empty + page);
-			AddParameter ("type", filter.ToString ().ToLower ());
+			AddParameter ("type", filter.ToString ().ToLowerInvariant ());
 		}
 
 		/// <summary>
@@ -124,7 +124,7 @@ namespace bellalio
 			if (filter != null && filter.Count > 0) {
 				string typeFilter = string.Empty;
 				for (int count = 0; count < filter.Count; count++) {
-					typeFilter += count == 0 ? filter [count].ToString ().ToLower () : ","+filter [count].ToString ().ToLower ();
+					typeFilter += count == 0 ? filter [count].ToString ().ToLowerInvariant () : ","+filter [count].ToString ().ToLowerInvariant ();
 				}
 				AddParameter ("type", typeFilter);
 			}
@@ -179,7 +179,7 @@ namespace bellalio
 			if (filter != null && filter.Count > 0) {
 				string typeFilter = string.Empty;
 				for (int count = 0; count < filter.Count; count++) {
-					typeFilter += count == 0 ? filter [count].ToString ().ToLower () : ","+filter [count].ToString ().ToLower ();
+					typeFilter += count == 0 ? filter [count].ToString ().ToLowerInvariant () : ","+filter [count].ToString ().ToLowerInvariant ();
 				}
 				AddParameter ("type", typeFilter);
 			}
