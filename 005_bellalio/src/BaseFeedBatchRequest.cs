@@ -106,7 +106,7 @@ namespace bellalio {
 								}
 							}
 
-							if (activityLogCall != null) {
+							if (activityLogCall != null && activityLogCall.res != null && activityLogCall.res.body != null) {
 								fitApiResponse.ActivityDuration = activityLogCall.res.body.duration;
 								fitApiResponse.ActivityEnd = DateTimeUtils.UnixTimeMilliToDateTime(activityLogCall.res.body.end);
 								fitApiResponse.ListWorkoutId = activityLogCall.res.body.list_workout_id;
@@ -274,7 +274,7 @@ namespace bellalio {
 			List<BaseFeedBatchResponse.ActivityLogRequest> nestedRequests = response [0].nested;
 			FeedBatchResponse.FeedItemUser feedItemUser = new FeedBatchResponse.FeedItemUser ();
 			foreach (BaseFeedBatchResponse.ActivityLogRequest nestedRequest in nestedRequests) {
-				if (nestedRequest.res.body.id.Equals (feedItemUserId)) {
+				if (nestedRequest.res != null && nestedRequest.res.body != null && nestedRequest.res.body.id != null && nestedRequest.res.body.id.Equals (feedItemUserId)) {
 					BaseFeedBatchResponse.ActivityLogBody nestedUserBody = nestedRequest.res.body;
 					feedItemUser.id = nestedUserBody.id;
 					feedItemUser.Firstname = nestedUserBody.firstname;
