@@ -61,7 +61,7 @@ namespace bellalio
 
             if (fragment != null)
             {
-                string tag = fragment.GetType().Name;
+                string tag = string.IsNullOrEmpty(customTag) ? fragment.GetType().Name : customTag;
 
                 var fragmentAlreadyActive = Activity.SupportFragmentManager.FindFragmentByTag(tag);
 
@@ -82,7 +82,7 @@ namespace bellalio
                 else
                 {
                     if (addToBackStack)
-                        fragmentTransaction.AddToBackStack(fragment.GetType().Name);
+                        fragmentTransaction.AddToBackStack(tag);
                 }
 
                 if (Activity.SupportFragmentManager.BackStackEntryCount != 0 && addAnimation != null)
@@ -103,12 +103,12 @@ namespace bellalio
             FragmentManager prevFragmentManager = Activity.SupportFragmentManager;
             if (!string.IsNullOrEmpty(screenTag))
             {
-                prevFragmentManager.PopBackStack(screenTag, 0);
+                prevFragmentManager.PopBackStackImmediate(screenTag, 0);
                 newScreenPosition = prevFragmentManager.BackStackEntryCount - 1;
             }
             else
             {
-                prevFragmentManager.PopBackStack();
+                prevFragmentManager.PopBackStackImmediate();
                 newScreenPosition = prevFragmentManager.BackStackEntryCount - 1;
             }
 
