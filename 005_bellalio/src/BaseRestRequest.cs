@@ -69,6 +69,11 @@ namespace bellalio
 		/// </summary>
 		int retries;
 
+		/// <summary>
+		/// The stream reader given to the last Execute call, reused when the request is rerun
+		/// </summary>
+		private Delegate responseCreator;
+
 		public static bool LogsEnabled { get; set;}
 
 		public BaseRestRequest (string clientUrl, string urlAdditions, Method method) : base (urlAdditions, method)
@@ -95,13 +100,16 @@ namespace bellalio
 		{
 			// A URL is found only if a constructor has already registered it; any other URL
 			// throws.
-			if (clients.ContainsKey (clientUrl))
+			lock (constructLock)
 			{
-				return clients [clientUrl];
-			}
-			else
-			{
-				throw new ArgumentException ("Client \"" + clientUrl + "\" does not exist. Use the same client that was used in the base class\' constructor.");
+				if (clients.ContainsKey (clientUrl))
+				{
+					return clients [clientUrl];
+				}
+				else
+				{
+					throw new ArgumentException ("Client \"" + clientUrl + "\" does not exist. Use the same client that was used in the base class\' constructor.");
+				}
 			}
 		}
 
@@ -158,6 +166,8 @@ namespace bellalio
 			if (ShouldOnlyExecuteOneAtATime () && !LockExecuting ())
 				return;
 			
+			responseCreator = createResponse;
+			
 			Logger.L (APIDebugLogTag, "URL + Resource: " + ClientUrl + Resource);
 			
 			foreach (var parameter in Parameters)
@@ -185,7 +195,7 @@ namespace bellalio
 					// With ResponseWriter set, RestSharp hands the raw response stream to this
 					// handler instead of buffering it, so responseData is filled during
 					// client.Execute below.
-					ResponseWriter += responseStream => { responseData = createResponse (responseStream); };
+					ResponseWriter = responseStream => { responseData = createResponse (responseStream); };
 					var executedResponse = client.Execute (this);
 
 					// Only an exact 200 status keeps the parsed data; any other code, such as 201
@@ -284,7 +294,7 @@ namespace bellalio
 					
 					// The rerun goes through Execute again, so throttling, logging and the
 					// unauthorized check all apply to it as well.
-					Execute<T> (callback);
+					Execute<T> (callback, responseCreator as Func<Stream, T>);
 				}, UserInfoRenewed);
 				
 				MessageManager.SendMessage (RenewUserInfoRequest, null);
@@ -345,11 +355,21 @@ namespace bellalio
 					// For subclasses that opt in, an empty body with a completed transport, for
 					// example a 204 reply, becomes a success response carrying the HTTP status
 					// code. The callback therefore gets non-null data.
-					response.Data = (T) Convert.ChangeType (new FenrevioResponse ()
+					var datalessResponse = new T () as FenrevioResponse;
+					if (datalessResponse != null)
 					{
-						success = true,
-						responseCode = response.StatusCode
-					}, typeof(T));
+						datalessResponse.success = true;
+						datalessResponse.responseCode = response.StatusCode;
+						response.Data = datalessResponse as T;
+					}
+					else
+					{
+						response.Data = (T) Convert.ChangeType (new FenrevioResponse ()
+						{
+							success = true,
+							responseCode = response.StatusCode
+						}, typeof(T));
+					}
 				}
 			}
 			
