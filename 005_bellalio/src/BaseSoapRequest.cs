@@ -54,6 +54,9 @@ namespace bellalio
 			catch (Exception e)
 			{
 				Console.WriteLine(e);
+				var webException = e as WebException;
+				if (webException != null && webException.Response != null)
+					webException.Response.Close();
 				// Null tells SendRequestAndGetBody to skip reading a body.
 				return null;
 			}
