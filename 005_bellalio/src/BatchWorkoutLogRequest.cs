@@ -84,7 +84,7 @@ namespace bellalio
                 parsedRes.MaxBpm = activity.summary.max_bpm;
                 parsedRes.Title = Char.ToUpper(activity.type[0]) + activity.type.Substring(1);
 
-                if (string.IsNullOrEmpty(activity.workout_id))
+                if (string.IsNullOrEmpty(activity.workout_id) && string.IsNullOrEmpty(activity.list_workout_id))
                 {
                     parsedRes.IsComplete = true;
                 }
