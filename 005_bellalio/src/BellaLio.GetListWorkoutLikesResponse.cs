@@ -7,8 +7,8 @@ namespace bellalio {
 
 	public class GetListWorkoutLikesResponse {
 		public class Comment {
-			string comment;
-			long date;
+			public string comment;
+			public long date;
 			public string type;
 		}
 
