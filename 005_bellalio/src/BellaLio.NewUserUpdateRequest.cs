@@ -7,6 +7,7 @@
 namespace bellalio {
   using System;
   using System.Collections.Generic;
+  using System.Globalization;
 
   public class MyFitnessPlanUserRequest : NewPutRequest {
     public MyFitnessPlanUserRequest(string accessToken, string userId, List<string> days,	int minWorkoutLength, int maxWorkoutLength, double targetWeightChange, double goalWeight, UserActivityLevel activityLevel, double weight = -1) :
@@ -34,12 +35,12 @@ namespace bellalio {
 
         string returnString = "{";
         if (days != null && days.Count > 0) { returnString += "\"workout_days\": " + Newtonsoft.Json.JsonConvert.SerializeObject(days) + ","; }
-        if (weight > 0) { returnString += "\"weight\": \"" + weight + "\","; }
+        if (weight > 0) { returnString += "\"weight\": \"" + weight.ToString(CultureInfo.InvariantCulture) + "\","; }
         if (minWorkoutLength > 0) { returnString += "\"preferred_workout_length_min\": " + minWorkoutLength + ","; }
         if (maxWorkoutLength > 0) { returnString += "\"preferred_workout_length_max\": \"" + maxWorkoutLength + "\","; }
         // Sent only for values from -1 to 2 inclusive, so 3 or -1.5 leaves the field out.
-        if (targetWeightChange <= 2 && targetWeightChange >= -1) { returnString += "\"target_weight_change\": \"" + targetWeightChange + "\","; }
-        if (goalWeight > 0) { returnString += "\"goal_weight\": \"" + goalWeight + "\","; }
+        if (targetWeightChange <= 2 && targetWeightChange >= -1) { returnString += "\"target_weight_change\": \"" + targetWeightChange.ToString(CultureInfo.InvariantCulture) + "\","; }
+        if (goalWeight > 0) { returnString += "\"goal_weight\": \"" + goalWeight.ToString(CultureInfo.InvariantCulture) + "\","; }
         if (!string.IsNullOrEmpty(al)) { returnString += "\"activity_level\": \"" + al + "\","; }
         // Every added field ends with a comma, so the last character is cut; with no fields the
         // string is just "{" and ends as "{}". For example, min length 30, level low and
