@@ -57,7 +57,7 @@ namespace bellalio
 
 		public void Clear (object rect = null)
 		{
-			this.Canvas.DrawColor(Color.Transparent);
+			this.Canvas.DrawColor(Color.Transparent, PorterDuff.Mode.Clear);
 		}
 
 		public void FlipImage (bool x, bool y)
