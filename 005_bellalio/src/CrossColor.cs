@@ -180,7 +180,7 @@ namespace bellalio
 
 		public static CrossColor Named99CCFF
 		{
-			get{ return FromRGB (153, 204, 0); }
+			get{ return FromRGB (153, 204, 255); }
 		}
 
 		public static CrossColor Named33CCFF
