@@ -4,7 +4,7 @@
  * constructor leaves TextView null, so it must be assigned, either directly or through an implicit
  * conversion, before any other member is used. Alignment is translated both ways between the
  * shared enum and Android's values. SafeSetText marshals text updates onto the UI thread through
- * the view's Activity.
+ * the view's Activity, or through the view itself when its context is not an Activity.
  */
 using System;
 using Android.App;
@@ -224,7 +224,11 @@ namespace bellalio
 			// thread, so this can be called from a background task.
 			if (TextView.Context != null)
 			{
-				(TextView.Context as Activity).RunOnUiThread(() => TextView.Text = text);
+				var activity = TextView.Context as Activity;
+				if (activity != null)
+					activity.RunOnUiThread(() => TextView.Text = text);
+				else
+					TextView.Post(() => TextView.Text = text);
 			}
 		}
 	}
