@@ -92,7 +92,7 @@ namespace bellalio
 		/// <returns>The y.</returns>
 		public float GetY()
 		{
-			return RectF.Bottom;
+			return RectF.Top;
 		}
 
 
