@@ -20,6 +20,7 @@ namespace bellalio
 	public class CrossSlider:ICrossView, ICrossSlider<SeekBar.ProgressChangedEventArgs>
 	{
 		private readonly Context _context;
+		private CrossColor _color;
 
 		public CrossSlider(SeekBar slider, Context context)
 		{
@@ -87,9 +88,13 @@ namespace bellalio
 		/// <value>The color.</value>
 		public CrossColor Color {			
 			get{ 
-				return (Slider.ProgressDrawable as ColorDrawable).Color;
+				ColorDrawable currentDrawable = Slider.ProgressDrawable as ColorDrawable;
+				if (currentDrawable != null)
+					return currentDrawable.Color;
+				return _color;
 			}		
 			set{ 
+				_color = value;
 				Drawable progressGradientDrawable = new SeekBarBackgroundDrawable(_context, CrossColor.NamedCECECE, 2);
 
 				ColorDrawable colorDrawable = new ColorDrawable(value);
