@@ -72,7 +72,7 @@ namespace bellalio
 			InputMethodManager imm = (InputMethodManager)view.View.Context.GetSystemService(Context.InputMethodService);
 			// Forced asks for the keyboard to show even though focus came from code rather than
 			// from a tap.
-			imm.ToggleSoftInput(ShowFlags.Forced,0);
+			imm.ShowSoftInput(TextField, ShowFlags.Forced);
 		}
 
 		public static implicit operator CrossTextField(EditText textField)
