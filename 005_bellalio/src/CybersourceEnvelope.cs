@@ -24,7 +24,7 @@ namespace bellalio
 		[XmlElement(Namespace = "http://schemas.xmlsoap.org/soap/envelope/", Order = 1)]
 		public CyberSourceHeader Header { get; set;}
 
-		[XmlElement(Namespace = "http://schemas.xmlsoap.org/soap/envelope/", Order = 1)]
+		[XmlElement(Namespace = "http://schemas.xmlsoap.org/soap/envelope/", Order = 2)]
 		public CyberSourceBody Body { get; set;}
 
 		public static CyberSourceEnvelope CreateEnvelope(CyberSourceMessage msg)
@@ -48,7 +48,7 @@ namespace bellalio
 			namespaces.Add("soapenv", "http://schemas.xmlsoap.org/soap/envelope/");
 			namespaces.Add("wsse", "http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-secext-1.0.xsd");
 			var xmlSerializer = new XmlSerializer(GetType());
-			var settings = new XmlWriterSettings {Indent = true, Encoding = Encoding.UTF8};
+			var settings = new XmlWriterSettings {Indent = true, Encoding = new UTF8Encoding(false)};
 			var memoryStream = new MemoryStream();
 			using(var writer = XmlWriter.Create(memoryStream, settings))
 			{
