@@ -11,6 +11,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace bellalio
@@ -194,7 +195,7 @@ namespace bellalio
 			PerServing perServing = new PerServing();
 			try
 			{
-				perServing.metric_serving_amount = Convert.ToDouble(details.metric_serving_amount);
+				perServing.metric_serving_amount = Convert.ToDouble(details.metric_serving_amount, CultureInfo.InvariantCulture);
 			}
 			catch (FormatException)
 			{
@@ -202,21 +203,22 @@ namespace bellalio
 			}
 			try
 			{
-				perServing.number_of_units = Convert.ToDouble(details.number_of_units);
+				perServing.number_of_units = Convert.ToDouble(details.number_of_units, CultureInfo.InvariantCulture);
 			}
 			catch (FormatException)
 			{
 				perServing.number_of_units = 0;
 			}
-			// multiplier stays 1.0 unless the serving covers more than one unit; then every
+			// multiplier stays 1.0 unless the serving covers more than one unit and has a metric
+			// amount; then every
 			// nutrient below is divided by metric amount per unit. Example: metric 240 with units
 			// 2 gives multiplier 120, so calories of 200 are stored as about 1.67.
-			if (perServing.number_of_units > 1) {
+			if (perServing.number_of_units > 1 && perServing.metric_serving_amount > 0) {
 				multiplier = perServing.metric_serving_amount / perServing.number_of_units;
 			}
 			try
 			{
-				perServing.calcium = Convert.ToDouble(details.calcium) / multiplier;
+				perServing.calcium = Convert.ToDouble(details.calcium, CultureInfo.InvariantCulture) / multiplier;
 			}
 			catch (FormatException)
 			{
@@ -225,7 +227,7 @@ namespace bellalio
 
 			try
 			{
-				perServing.calories = Convert.ToDouble(details.calories) / multiplier;
+				perServing.calories = Convert.ToDouble(details.calories, CultureInfo.InvariantCulture) / multiplier;
 			}
 			catch (FormatException)
 			{
@@ -234,7 +236,7 @@ namespace bellalio
 
 			try
 			{
-				perServing.carbohydrate = Convert.ToDouble(details.carbohydrate) / multiplier;
+				perServing.carbohydrate = Convert.ToDouble(details.carbohydrate, CultureInfo.InvariantCulture) / multiplier;
 			}
 			catch (FormatException)
 			{
@@ -243,7 +245,7 @@ namespace bellalio
 
 			try
 			{
-				perServing.cholesterol = Convert.ToDouble(details.cholesterol) / multiplier;
+				perServing.cholesterol = Convert.ToDouble(details.cholesterol, CultureInfo.InvariantCulture) / multiplier;
 			}
 			catch (FormatException)
 			{
@@ -252,7 +254,7 @@ namespace bellalio
 
 			try
 			{
-				perServing.fat = Convert.ToDouble(details.fat) / multiplier;
+				perServing.fat = Convert.ToDouble(details.fat, CultureInfo.InvariantCulture) / multiplier;
 			}
 			catch (FormatException)
 			{
@@ -261,7 +263,7 @@ namespace bellalio
 			
 			try
 			{
-				perServing.fiber = Convert.ToDouble(details.fiber) / multiplier;
+				perServing.fiber = Convert.ToDouble(details.fiber, CultureInfo.InvariantCulture) / multiplier;
 			}
 			catch (FormatException)
 			{
@@ -270,7 +272,7 @@ namespace bellalio
 
 			try
 			{
-				perServing.iron = Convert.ToDouble(details.iron) / multiplier;
+				perServing.iron = Convert.ToDouble(details.iron, CultureInfo.InvariantCulture) / multiplier;
 			}
 			catch (FormatException)
 			{
@@ -280,7 +282,7 @@ namespace bellalio
 			
 			try
 			{
-				perServing.monounsaturated_fat = Convert.ToDouble(details.monounsaturated_fat) / multiplier;
+				perServing.monounsaturated_fat = Convert.ToDouble(details.monounsaturated_fat, CultureInfo.InvariantCulture) / multiplier;
 			}
 			catch (FormatException)
 			{
@@ -289,7 +291,7 @@ namespace bellalio
 
 			try
 			{
-				perServing.polyunsaturated_fat = Convert.ToDouble(details.polyunsaturated_fat) / multiplier;
+				perServing.polyunsaturated_fat = Convert.ToDouble(details.polyunsaturated_fat, CultureInfo.InvariantCulture) / multiplier;
 			}
 			catch (FormatException)
 			{
@@ -298,7 +300,7 @@ namespace bellalio
 
 			try
 			{
-				perServing.potassium = Convert.ToDouble(details.potassium) / multiplier;
+				perServing.potassium = Convert.ToDouble(details.potassium, CultureInfo.InvariantCulture) / multiplier;
 			}
 			catch (FormatException)
 			{
@@ -307,7 +309,7 @@ namespace bellalio
 
 			try
 			{
-				perServing.protein = Convert.ToDouble(details.protein) / multiplier;
+				perServing.protein = Convert.ToDouble(details.protein, CultureInfo.InvariantCulture) / multiplier;
 			}
 			catch (FormatException)
 			{
@@ -316,7 +318,7 @@ namespace bellalio
 
 			try
 			{
-				perServing.saturated_fat = Convert.ToDouble(details.saturated_fat) / multiplier;
+				perServing.saturated_fat = Convert.ToDouble(details.saturated_fat, CultureInfo.InvariantCulture) / multiplier;
 			}
 			catch (FormatException)
 			{
@@ -325,7 +327,7 @@ namespace bellalio
 
 			try
 			{
-				perServing.sodium = Convert.ToDouble(details.sodium) / multiplier;
+				perServing.sodium = Convert.ToDouble(details.sodium, CultureInfo.InvariantCulture) / multiplier;
 			}
 			catch (FormatException)
 			{
@@ -334,7 +336,7 @@ namespace bellalio
 
 			try
 			{
-				perServing.sugar = Convert.ToDouble(details.sugar) / multiplier;
+				perServing.sugar = Convert.ToDouble(details.sugar, CultureInfo.InvariantCulture) / multiplier;
 			}
 			catch (FormatException)
 			{
@@ -343,7 +345,7 @@ namespace bellalio
 
 			try
 			{
-				perServing.trans_fat = Convert.ToDouble(details.trans_fat) / multiplier;
+				perServing.trans_fat = Convert.ToDouble(details.trans_fat, CultureInfo.InvariantCulture) / multiplier;
 			}
 			catch (FormatException)
 			{
@@ -353,7 +355,7 @@ namespace bellalio
 			
 			try
 			{
-				perServing.vitamin_a = Convert.ToDouble(details.vitamin_a) / multiplier;
+				perServing.vitamin_a = Convert.ToDouble(details.vitamin_a, CultureInfo.InvariantCulture) / multiplier;
 			}
 			catch (FormatException)
 			{
@@ -362,7 +364,7 @@ namespace bellalio
 
 			try
 			{
-				perServing.vitamin_c = Convert.ToDouble(details.vitamin_c) / multiplier;
+				perServing.vitamin_c = Convert.ToDouble(details.vitamin_c, CultureInfo.InvariantCulture) / multiplier;
 			}
 			catch (FormatException)
 			{
