@@ -25,10 +25,16 @@ namespace bellalio
 		public FoodSearchFormatted(FoodSearchResponse response)
 		{
 			this.foodDetails = new List<FoodDetails>();
+			if (response.foods == null || response.foods.foods == null) {
+				return;
+			}
 			this.max_results = response.foods.foods.max_results;
 			this.page_number = response.foods.foods.page_number;
 			this.total_results = response.foods.foods.total_results;
 			
+			if (response.foods.foods.food == null) {
+				return;
+			}
 			foreach (FoodSearchResponse.FoodsWrapper.Foods.Food food in response.foods.foods.food) {
 				FoodSearchFormatted.FoodDetails fd = new FoodSearchFormatted.FoodDetails();
 				fd.brand_name = food.brand_name;
