@@ -68,7 +68,7 @@ namespace bellalio
         #region protected functions
         protected static string UrlToFileName(Uri url)
         {
-            string ret_val = url.Host.Replace(".", "_") + url.AbsolutePath.Replace("/", "_");
+            string ret_val = url.Host.Replace(".", "_") + url.AbsolutePath.Replace("/", "_") + Uri.EscapeDataString(url.Query);
             // Limit size of file name due to compatibility issues
             if (ret_val.Length > MAX_FILE_NAME_LENGTH)
             {
@@ -121,7 +121,7 @@ namespace bellalio
             float bitmapRatio = ((float)bm.Width / bm.Height);
             float scaleFactor;
 
-            if (bitmapRatio > 1)//landscape
+            if (bitmapRatio > desiredWidth / desiredHeight)//wider than the target ratio
             {
                 scaleFactor = desiredHeight / bm.Height;
                 cropX = System.Math.Max(0, (int)((bm.Width - (desiredWidth / scaleFactor)) / 2));
@@ -301,12 +301,15 @@ namespace bellalio
             Bitmap bm = null;
 
             options.InSampleSize = 1;
+            long startPosition = stream?.CanSeek == true ? stream.Position : 0;
             bool try_again = false;
             do
             {
                 try
                 {
                     try_again = false;
+                    if (stream?.CanSeek == true)
+                        stream.Position = startPosition;
                     bm = BitmapFactory.DecodeStream(stream, rect, options);
                 }
                 catch (Java.Lang.OutOfMemoryError oomex)
@@ -519,6 +522,11 @@ namespace bellalio
             {
                 Logger.L(ex2.Message, "BitmapFromAssets", 66);
             }
+            finally
+            {
+                if (stream != null)
+                    stream.Dispose();
+            }
 
             return bitmap;
         }
@@ -560,6 +568,12 @@ namespace bellalio
                     opts.InSampleSize = opts.InSampleSize * 2;
                     try_again = opts.InSampleSize <= 64 && opts.InSampleSize > 0;
                     GC.Collect();
+                }
+                finally
+                {
+                    if (stream != null)
+                        stream.Dispose();
+                    stream = null;
                 }
             }
             while (try_again);
@@ -644,6 +658,7 @@ namespace bellalio
 				// when the download is successful we save the data as a byte array and send it back to our callback.
 				client.DownloadDataCompleted += (s, e) =>
 				{
+                    client.Dispose();
                     if (e.Error != null)
                     {
                         Logger.L(TAG, $"Received an error downloading image from url. Url: {url.AbsoluteUri}. Exception: {e.Error.Message}");
@@ -705,7 +720,14 @@ namespace bellalio
 				Logger.L(TAG, "Retreived from the storage: " + url.AbsoluteUri);
 				FileInputStream fis = new FileInputStream(file);
 				byte[] buffer = new byte[file.Length()];
-				fis.Read(buffer);
+				try
+				{
+					fis.Read(buffer);
+				}
+				finally
+				{
+					fis.Close();
+				}
 				callback(buffer);
 			}
 			else
@@ -715,6 +737,7 @@ namespace bellalio
 				// when the download is successful we save the data as a byte array and send it back to our callback.
 				client.DownloadDataCompleted += (s, e) =>
                 {
+                    client.Dispose();
                     if (e.Error != null)
                     {
                         Logger.L(TAG, $"Received an error downloading image from url. Url: {url.AbsoluteUri}. Exception: {e.Error.Message}");
