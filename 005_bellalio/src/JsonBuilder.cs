@@ -63,7 +63,7 @@ namespace bellalio
                 int.TryParse((String)reader.Value, out i);
                 return i;
             }
-            return (int)reader.Value;
+            return reader.Value == null ? 0 : (int)reader.Value;
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace bellalio
                 return i;
             }
 
-            return (long)reader.Value;
+            return reader.Value == null ? 0L : (long)reader.Value;
         }
 
         /// <summary>
