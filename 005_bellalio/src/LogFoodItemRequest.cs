@@ -14,7 +14,7 @@ namespace bellalio
 			this.AddParameter("access_token", accessToken);
 			this.AddParameter("userId", userId);
 			this.AddParameter("servingId", servingId);
-			this.AddParameter("servings", string.Empty + servings);
+			this.AddParameter("servings", servings.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			this.AddParameter("meal", meal);
 			this.AddParameter("foodId", foodId);
 			this.AddParameter("timestamp", timestamp);
