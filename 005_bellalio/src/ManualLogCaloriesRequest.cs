@@ -1,5 +1,6 @@
 using RestSharp;
 using System;
+using System.Globalization;
 
 namespace bellalio
 {
@@ -11,7 +12,7 @@ namespace bellalio
             this.RequestFormat = DataFormat.Json;
             this.AddBody(new
             {
-                date = date.ToString("yyyy-MM-dd"),
+                date = date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture),
                 meal = meal.ToString(),
                 source = "Core",
                 calories = calories
