@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Text;
 
 
 namespace bellalio
@@ -30,43 +32,43 @@ namespace bellalio
             var data = "{";
             if (!string.IsNullOrEmpty(gender))
             {
-                data += "\"gender\": \"" + gender + "\",";
+                data += "\"gender\": \"" + EscapeJson(gender) + "\",";
             }
             if (!string.IsNullOrEmpty(email))
             {
-                data += "\"email\": \"" + email + "\",";
+                data += "\"email\": \"" + EscapeJson(email) + "\",";
             }
             if (height > 0)
             {
-                data += "\"height\": " + height + ",";
+                data += "\"height\": " + height.ToString(CultureInfo.InvariantCulture) + ",";
             }
             if (!string.IsNullOrEmpty(timeZone))
             {
-                data += "\"timeZone\": \"" + timeZone + "\",";
+                data += "\"timeZone\": \"" + EscapeJson(timeZone) + "\",";
             }
             if (!string.IsNullOrEmpty(birthday))
             {
-                data += "\"birthday\": \"" + birthday + "\",";
+                data += "\"birthday\": \"" + EscapeJson(birthday) + "\",";
             }
             if (!string.IsNullOrEmpty(interest))
             {
-                data += "\"interest\": \"" + interest + "\",";
+                data += "\"interest\": \"" + EscapeJson(interest) + "\",";
             }
             if (!string.IsNullOrEmpty(userName))
             {
-                data += "\"username\": \"" + userName + "\",";
+                data += "\"username\": \"" + EscapeJson(userName) + "\",";
             }
             if (!string.IsNullOrEmpty(oldPassword))
             {
-                data += "\"oldpassword\": \"" + oldPassword + "\",";
+                data += "\"oldpassword\": \"" + EscapeJson(oldPassword) + "\",";
             }
             if (!string.IsNullOrEmpty(newPassword))
             {
-                data += "\"password\": \"" + newPassword + "\",";
+                data += "\"password\": \"" + EscapeJson(newPassword) + "\",";
             }
             if (goalWeight != 0)
             {
-                data += "\"goal_weight\": \"" + goalWeight + "\",";
+                data += "\"goal_weight\": \"" + goalWeight.ToString(CultureInfo.InvariantCulture) + "\",";
             }
             if (data.Length > 1) { 
             data = data.Substring(0, data.Length - 1);
@@ -91,6 +93,20 @@ namespace bellalio
 				return true;
 			}
 				return false;
+		}
+
+		private static string EscapeJson(string s) {
+			var sb = new StringBuilder();
+			foreach (char c in s) {
+				if (c == '"' || c == '\\') {
+					sb.Append('\\').Append(c);
+				} else if (c < ' ') {
+					sb.Append("\\u").Append(((int)c).ToString("x4"));
+				} else {
+					sb.Append(c);
+				}
+			}
+			return sb.ToString();
 		}
 	}
 }
