@@ -41,6 +41,6 @@ namespace bellalio
 
         }
 
-        public override int Opacity => -1;
+        public override int Opacity => (int)Format.Translucent;
     }
 }
