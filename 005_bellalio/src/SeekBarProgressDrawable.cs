@@ -1,6 +1,6 @@
 /*
- * Progress part of a seek-bar track. This ClipDrawable wraps another drawable and, on its first
- * draw, narrows its own bounds to a strip of the given dp thickness, centred vertically. It then
+ * Progress part of a seek-bar track. This ClipDrawable wraps another drawable and, when drawn with
+ * new bounds, narrows its own bounds to a strip of the given dp thickness, centred vertically. It then
  * lets ClipDrawable draw the wrapped drawable clipped to the current level.
  */
 using Android.Content;
@@ -31,9 +31,9 @@ namespace bellalio
 
         public override void Draw(Canvas canvas)
         {
-			// The strip is computed only once, from the bounds at the first draw; later draws use
-			// whatever bounds are current.
-			if(_rect == null)
+			// The strip is recomputed whenever the current bounds differ from the last strip,
+			// e.g. after a resize.
+			if(_rect == null || !_rect.Equals(Bounds))
             {
 				// Edges are truncated to whole pixels: with the centre at 50 and a 5.25 px
 				// thickness, the strip runs from 47 to 52.
@@ -51,6 +51,7 @@ namespace bellalio
         public override void SetAlpha(int alpha)
         {
             _paint.Alpha = alpha;
+            base.SetAlpha(alpha);
         }
 
         public override void SetColorFilter(ColorFilter cf)
