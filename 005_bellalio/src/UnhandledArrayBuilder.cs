@@ -16,12 +16,16 @@ namespace bellalio
         /// <param name="reader">Reader.</param>
         public override List<object> Build(JsonTextReader reader)
         {
-            reader.Read ();
+            if (!reader.Read ()) {
+                return null;
+            }
             while (reader.TokenType != JsonToken.EndArray) {
                 if (reader.TokenType == JsonToken.StartArray) {
                     new UnhandledArrayBuilder ().Build (reader);
                 }
-                reader.Read ();
+                if (!reader.Read ()) {
+                    break;
+                }
             }
             return null;
         }
