@@ -19,6 +19,8 @@ namespace bellalio
             reader.Read ();
             if (reader.TokenType == JsonToken.StartObject) {
                 new UnhandledObjectBuilder ().Build (reader);
+            } else if (reader.TokenType == JsonToken.StartArray) {
+                reader.Skip ();
             }
         }
     }
