@@ -152,13 +152,14 @@ namespace bellalio
 
 		static int HoursFromTime (double hours)
 		{
-			int h = (int)Math.Floor (hours);
+			int h = (int)Math.Floor (Math.Round (hours * MINUTES_PER_HOUR) / MINUTES_PER_HOUR);
 			return h;
 		}
 		
 		static int MinutesFromTime (double hours)
 		{
-			int m = (int)Math.Round ((hours - Math.Floor (hours)) * MINUTES_PER_HOUR);
+			double totalMinutes = Math.Round (hours * MINUTES_PER_HOUR);
+			int m = (int)(totalMinutes - Math.Floor (totalMinutes / MINUTES_PER_HOUR) * MINUTES_PER_HOUR);
 			return m;
 		}
 
