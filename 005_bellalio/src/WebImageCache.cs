@@ -104,15 +104,20 @@ namespace bellalio
 			}
 
 
-			var bmp = await ImageHelper.GetImageAtUrlAsync(url);
-
-
-			// The slot is freed before post-processing, so slow processing does not hold up other
-			// downloads.
-			_semaphore.Release();
+			CrossImage downloaded;
+			try
+			{
+				downloaded = new CrossImage(await ImageHelper.GetImageAtUrlAsync(url));
+			}
+			finally
+			{
+				// The slot is freed before post-processing, so slow processing does not hold up other
+				// downloads.
+				_semaphore.Release();
+			}
 
 			// postProcess is called on every download, so it must not be null.
-			var image = postProcess(new CrossImage(bmp));
+			var image = postProcess(downloaded);
 
 			// Two callers that miss on the same URL both download it, and the later Put replaces
 			// the earlier image.
