@@ -95,9 +95,8 @@ namespace bellalioandroid
         {
             var scale = context.Resources.DisplayMetrics.ScaledDensity;
             var sizeToFit = true;
-            // The cast binds to the density alone and truncates it before the multiply: a scaled
-            // density of 2.625 gives 2 × 8 = 16 px.
-            var minTextSize = (int)scale * DEFAULT_MIN_TEXT_SIZE;
+            // The density is multiplied as a float: a scaled density of 2.625 gives 2.625 × 8 = 21 px.
+            var minTextSize = scale * DEFAULT_MIN_TEXT_SIZE;
             var precision = PRECISION;
             TextPaint = new TextPaint();
 
@@ -367,8 +366,13 @@ namespace bellalioandroid
                         maxLineWidth = layout.GetLineWidth(i);
                 }
 
-                if (maxLineWidth <= targetWidth)  // If we currently fit the text on the same number of lines as we have, no changes need to happen
+                if (lineCount == maxLines && maxLineWidth <= targetWidth)  // If we currently fit the text on the same number of lines as we have, no changes need to happen
                     return paint.TextSize;
+            }
+
+            if ((high - low) < precision)  // We've reached our minimum precision without finding a fit, so stop looking for one
+            {
+                return low;
             }
 
             // Too many lines: search the smaller half.
