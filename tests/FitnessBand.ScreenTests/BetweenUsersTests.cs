@@ -136,7 +136,7 @@ namespace FitnessBand.Tests
 			Assert.Empty (device.UiErrors);
 		}
 
-		/// <summary>Cy's reported day and logged food show in the news feed of Ann, who follows him; a food's detail takes her comment.</summary>
+		/// <summary>Cy's reported day and logged food show in the news feed of Ann, who follows him; a food's detail takes her comment, and a workout's lists her comments newest first.</summary>
 		[Fact]
 		public void TheNewsFeedShowsAFriendsDayAndFoodAndTakesAComment ()
 		{
@@ -162,6 +162,20 @@ namespace FitnessBand.Tests
 			Until (device, s => s.Contains ("#CommunityScreen_List") && !s.Contains ("dialog:"));
 			device.Tap ("Banana");
 			Until (device, s => s.Contains ("#CommentTextView \"Nice breakfast!\"") && s.Contains ("#UsernameTextView \"Ann Runner\""));
+			device.Back ();
+
+			// A workout's detail lists its comments newest first, however often the list reads them.
+			foreach (var comment in new[] { "Good run!", "Keep it up!" }) {
+				Until (device, s => s.Contains ("#CommunityScreen_List") && !s.Contains ("dialog:"));
+				device.Tap ("Cy Runner completed a workout");
+				Until (device, s => s.Contains ("#CommentTextField"));
+				device.Type ("CommentTextField", comment);
+				device.Tap ("SendCommentButton");
+			}
+			Until (device, s => s.Contains ("#CommunityScreen_List") && !s.Contains ("dialog:"));
+			device.Tap ("Cy Runner completed a workout");
+			var detail = Until (device, s => s.Contains ("#CommentTextView \"Good run!\"") && s.Contains ("#CommentTextView \"Keep it up!\""));
+			Assert.True (detail.IndexOf ("\"Keep it up!\"") < detail.IndexOf ("\"Good run!\""), detail);
 			Assert.Empty (device.UiErrors);
 		}
 
