@@ -36,6 +36,9 @@ namespace FitnessBand.Tests
 				foreach (var shown in new[] { "#fnameTF \"\" hint=\"First Name\" error=\"Name cannot be empty\"", "#lnameTF \"\" hint=\"Last Name\" error=\"Name cannot be empty\"",
 				                              "#emailTF \"not-an-email\" error=\"Invalid email\"", "#confirmPasswordTF \"s3cret??\" error=\"Passwords do not match\"" })
 					Assert.Contains (shown, screen);
+				device.Type ("usernameTF", "abcdefghijklmnopqrstuvwx");    // 24 letters, no hex string
+				device.Tap ("signUpActionButton");
+				Assert.DoesNotContain ("24-Character hex strings not allowed", device.Screen ());
 
 				foreach (var (field, text) in new[] { ("fnameTF", "New"), ("lnameTF", "Comer"), ("emailTF", "newcomer@example.org"), ("usernameTF", "takenname"), ("confirmPasswordTF", "s3cret!!") })
 					device.Type (field, text);
