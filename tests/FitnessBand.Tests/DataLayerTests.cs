@@ -108,6 +108,27 @@ namespace FitnessBand.Tests
 			}
 		}
 
+		/// <summary>Once after a sync, past hours with giant negative values are set to zero in their own hours; a day's first hour with data need not be midnight.</summary>
+		[Fact]
+		public void ThePastDataFixerZeroesAGiantNegativeHourWhereItStands ()
+		{
+			var day = new DateTime (2024, 6, 20, 0, 0, 0, DateTimeKind.Local);
+			var data = layer.FitnessBandDataManager;
+			foreach (var hour in new[] { 8, 9 }) {
+				int start = day.AddHours (hour).DateTimeToUnixTime (), value = hour == 8 ? 500 : -60000;
+				data.SaveStepItem (new StepItem { UserId = UserId, StartTime = start, EndTime = start + 3600, Steps = value });
+				data.SaveDistanceItem (new DistanceItem { UserId = UserId, StartTime = start, EndTime = start + 3600, Meters = value });
+				data.SaveCalorieBurnedItem (new CalorieBurnedItem { UserId = UserId, StartTime = start, EndTime = start + 3600, Calories = value });
+			}
+			UserPrefs.PutBool ("PAST_DATA_FIXER_HAS_BEEN_RUN", false);
+
+			new GiantNegativeValuesPastDataFixer (data, UserId).FixPastData ();
+
+			var steps = data.GetStepItems (UserId, day, day.AddDays (1)).OrderBy (x => x.StartTime);
+			Assert.Equal (new[] { day.AddHours (8).DateTimeToUnixTime (), day.AddHours (9).DateTimeToUnixTime () }, steps.Select (x => x.StartTime));
+			Assert.Equal (new[] { 500, 0 }, steps.Select (x => x.Steps));
+		}
+
 		[Fact]
 		public void SleepItemsFoldIntoTheNightAndTheAxisCountsSleepFromBeforeBedtime ()
 		{
