@@ -170,6 +170,31 @@ namespace FitnessBand.Tests
 			}
 		}
 
+		/// <summary>The Axis's night starts after the last hour awake before bedtime: an evening nap before it is not the bedtime.</summary>
+		[Fact]
+		public void TheAxisNightStartsAfterAnHourAwakeBeforeBedtime ()
+		{
+			var night = new DateTime (2024, 6, 9, 0, 0, 0, DateTimeKind.Local);    // before the other night: only the latest sleep gets its closing awake mark
+			var setting = layer.GetFitnessBandSetting ();
+			setting.ToBedHour = 22;
+			setting.WakeUpHour = 7;
+			layer.FitnessBandDataManager.SaveFitnessBandSetting (setting);
+			layer.SleepDataReceived (new List<SleepItem> {
+				Sleep (night.AddHours (-5), 1, SleepItem.TYPE_LIGHT),    // a nap at 19:00 the evening before
+				Sleep (night.AddHours (-4), 1, SleepItem.TYPE_AWAKE),
+				Sleep (night.AddHours (-3), 9.5, SleepItem.TYPE_LIGHT),    // 21:00 to 06:30
+			});
+			var chart = layer.ChartDataManager;
+			chart.Refresh (new[] { ChartDataManager.SLEEP });
+			var deviceType = CrossPrefs.getString (PrefConsts.CONNECTED_DEVICE_TYPE);
+			try {
+				CrossPrefs.putString (PrefConsts.CONNECTED_DEVICE_TYPE, "axis");
+				Assert.Equal (21f, SleepDataByNight.GetNightData (chart, night).sleepToBed);
+			} finally {
+				CrossPrefs.putString (PrefConsts.CONNECTED_DEVICE_TYPE, deviceType);
+			}
+		}
+
 		[Fact]
 		public void AnActivityLogRoundTripsWithItsStatsAndEventAndARecursiveDeleteTakesThemAll ()
 		{
