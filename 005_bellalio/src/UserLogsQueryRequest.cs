@@ -25,7 +25,7 @@ namespace bellalio
 			if (after != null) {
 				AddParameter ("after", after.Value);
 			}
-			AddParameter ("type", type.ToString ().ToLower ());
+			AddParameter ("type", type.ToString ().ToLowerInvariant ());
 		}
 
 		public void Execute(Action<List<NewUserLogResponse>> callback)
