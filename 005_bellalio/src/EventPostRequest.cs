@@ -57,7 +57,7 @@ namespace bellalio
 					date = newDate,
 					id,
 					order,
-					type = mealType.ToString ().ToLower ()
+					type = mealType.ToString ().ToLowerInvariant ()
 				});
 				break;
 			case EventType.MEAL:
@@ -65,7 +65,7 @@ namespace bellalio
 					date = newDate,
 					id,
 					order,
-					type = mealType.ToString ().ToLower ()
+					type = mealType.ToString ().ToLowerInvariant ()
 				});
 				break;
 			}
