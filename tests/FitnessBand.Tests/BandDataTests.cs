@@ -1,6 +1,7 @@
 // What the band's data rests on: the sleep states as the app stores them, a band day that changes
 // between syncs across a restart, and a logged workout and food the web sync gives back.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -138,6 +139,34 @@ namespace FitnessBand.Tests
 				Assert.False (eaten.Deleted);
 				Assert.True (eaten.Calories > 0);
 			} finally {
+				Done (loopback);
+			}
+		}
+
+		/// <summary>With a decimal comma the food's amounts are read, and its servings sent, as the service writes them.</summary>
+		[Fact]
+		public void ALoggedFoodKeepsItsServingsAndCaloriesWithADecimalComma ()
+		{
+			TestApp.Init ();
+			string loopback = CrossPrefs.getString ("api:baseUrl");
+			var app = SyncingLayer.Instance;
+			var culture = CultureInfo.CurrentCulture;
+			try {
+				SignedUp ();
+				CultureInfo.CurrentCulture = new CultureInfo ("de-DE");
+				var apple = TestApp.Wait<FoodDetailResponse> (cb => new FoodDetailRequest (app.UserSession.AccessToken, "1001").Execute (cb), 30000);
+				var foods = new FoodsToLog ();
+				foods.AddFoodToLog (new FoodDetailFormatted (apple));
+				foods.FoodItems [0].currentNumOfServings = 1.5f;
+				foods.LogFood (BusinessLayer.Instance);
+				string userId = app.UserSession.UserId;
+				Assert.Equal (78, app.FitnessBandDataManager.GetCalorieConsumedItems (userId, DateTimeUtils.BeginningOfDayLocal (DateTime.Now), DateTimeUtils.EndOfDayLocal (DateTime.Now)).Single ().Calories);    // 52 a serving of 100 g, 1.5 servings
+				Assert.True (SpinWait.SpinUntil (() => app.FitnessBandDataManager.GetUnsyncedCalorieConsumeItems (userId).Count == 0, 30000));
+
+				Assert.True (TestApp.Wait<DailyActivitiesResponse> (cb => app.SyncDataFromWeb (cb, DateTime.Today), 30000).success);
+				Assert.Equal (1.5f, app.FitnessBandDataManager.GetFoodItems (userId, DateTime.Now).Single ().Servings);
+			} finally {
+				CultureInfo.CurrentCulture = culture;
 				Done (loopback);
 			}
 		}
