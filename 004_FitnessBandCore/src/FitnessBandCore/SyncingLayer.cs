@@ -2545,7 +2545,7 @@ namespace FitnessBandCore {
 						// users don't really expect a response item to be null
 						double weight = 0;
 						if (weightResponse != null && weightResponse.Count > 0) {
-							Double.TryParse(weightResponse[0].value, out weight);
+							Double.TryParse(weightResponse[0].value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out weight);
 						}
 						
 						if (ShouldUseLastSavedWeight(weight)) {
@@ -3263,7 +3263,7 @@ namespace FitnessBandCore {
 
 					if (response[0] != null && session.User != null) {
 						Double weight;
-						Double.TryParse(response[0].value, out weight);
+						Double.TryParse(response[0].value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out weight);
 						session.User.WeightKg = weight;
 					}
 
