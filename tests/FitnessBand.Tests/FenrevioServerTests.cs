@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -52,6 +53,32 @@ namespace FitnessBand.Tests
 				Assert.Empty (app.UserSession.AccessToken);
 			} finally {
 				TestApp.SignOutOnceIdle ();    // the server stays up: the app may still be talking to it
+				CrossPrefs.putString ("api:baseUrl", loopback);
+			}
+		}
+
+		/// <summary>In Turkish (dotless i, decimal comma) the weight log still comes back, read as the service writes it.</summary>
+		[Fact]
+		public void TheWeightLogComesBackInTurkish ()
+		{
+			TestApp.Init ();
+			string url = TestApp.StartServer (Path.Combine (Path.GetTempPath (), "fenrevio-test-" + Guid.NewGuid ().ToString ("N") + ".db"));
+			string loopback = CrossPrefs.getString ("api:baseUrl");
+			CrossPrefs.putString ("api:baseUrl", url);
+			var app = SyncingLayer.Instance;
+			var culture = CultureInfo.CurrentCulture;
+			try {
+				Assert.True (TestApp.Wait<UserRegistrationResponse> (cb => app.CreateAccount ("cem.runner", "cem@example.org", "s3cret!", "Cem", "Runner", cb), 30000).success);
+				CultureInfo.CurrentCulture = new CultureInfo ("tr-TR");
+				var user = app.UserSession.User;
+				user.WeightKg = 70.5;
+				TestApp.Wait<UserDetailsResponse> (cb => app.UpdateUserDetails (user, cb), 30000);
+				var weights = TestApp.Wait<System.Collections.Generic.List<NewUserLogResponse>> (cb => app.GetLastWeight (cb));
+				Assert.Equal ("70.5", weights [0].value);
+				Assert.Equal (70.5, app.UserSession.User.WeightKg);
+			} finally {
+				CultureInfo.CurrentCulture = culture;
+				TestApp.SignOutOnceIdle ();
 				CrossPrefs.putString ("api:baseUrl", loopback);
 			}
 		}
