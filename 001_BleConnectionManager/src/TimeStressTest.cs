@@ -67,6 +67,9 @@ namespace BleConnectionManager
 
 		public override void OnTimeReceived (WearableTime time)
 		{
+			if (IsTimedOut) {
+				return;
+			}
 			NumberOfGetTimes++;
 			TimeoutCancel.Cancel ();
 			Results.Times.Add (time);
