@@ -177,7 +177,7 @@ namespace FitnessBandAndroid
         async Task SearchBarEdited(object sender, TextView.EditorActionEventArgs e)
         {
             if (_foodSearchEditText.Text.Length > 0 &&
-                (e.ActionId == ImeAction.Done || e.Event.Action == KeyEventActions.Up))
+                (e.ActionId == ImeAction.Done || (e.Event != null && e.Event.Action == KeyEventActions.Up)))
             {
                 // get rid of keyboard
                 ((LogNutritionActivity)Context).DismissKeyboardFromAllViews();
