@@ -73,7 +73,7 @@ namespace FitnessBandAndroid
 
 			Activity.RunOnUiThread (() =>
 			{
-				pd.Hide();
+				pd.Dismiss();
 				FragmentManager.PopBackStack();
 			});
 		}
