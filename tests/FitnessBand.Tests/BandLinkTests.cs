@@ -185,6 +185,21 @@ namespace FitnessBand.Tests
 			Assert.False (connection.IsConnected);
 		}
 
+		/// <summary>A band that names itself "Classic", with no space in its name, is found and listed by that name, as the device picker shows it.</summary>
+		[Fact]
+		public void ABandNamedClassicWithoutASpaceIsListedByItsName ()
+		{
+			var band = TestApp.LoadBand ();
+			band.Name = "Classic";
+			var recorder = new BandRecorder ();
+			var scanner = new BleScanner ();
+			scanner.Whitelist_Add_UUID (Java.Util.UUID.FromString (BleScanner.FIT_PRO_UUID));
+			Assert.True (scanner.Scan (5, recorder));
+			var device = recorder.Next<BleDevice> ();
+			scanner.StopScan ();
+			Assert.StartsWith ("Classic 1A2B ", device.ToString ());
+		}
+
 		[Fact]
 		public void AnUnknownDayIsAnError ()
 		{
