@@ -25,9 +25,21 @@ namespace FitnessBandAndroid
 
 		readonly FirmwareUpdater firmwareUpdater;
 
+		public FirmwareUpdateDialog()
+		{
+		}
+
 		public FirmwareUpdateDialog(FirmwareUpdater firmwareUpdater)
 		{
 			this.firmwareUpdater = firmwareUpdater;
+			RetainInstance = true;
+		}
+
+		public override void OnDestroyView()
+		{
+			if (Dialog != null && RetainInstance)
+				Dialog.SetDismissMessage(null);
+			base.OnDestroyView();
 		}
 
 		public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -56,6 +68,12 @@ namespace FitnessBandAndroid
 		{
 			base.OnResume();
 
+			if (firmwareUpdater == null)
+			{
+				Dismiss();
+				return;
+			}
+
 			firmwareUpdater.OnUpdateProgressText += HandleUpdateProgressText;
 			firmwareUpdater.OnUpdateProgressPercent += HandleUpdateProgressPercent;
 			firmwareUpdater.OnFailedUpdate += HandleFailedUpdateEvent;
@@ -70,6 +88,8 @@ namespace FitnessBandAndroid
 		{
 			base.OnPause();
 			Activity.Window.ClearFlags(WindowManagerFlags.KeepScreenOn);
+			if (firmwareUpdater == null)
+				return;
 
 			firmwareUpdater.OnUpdateProgressText -= HandleUpdateProgressText;
 			firmwareUpdater.OnUpdateProgressPercent -= HandleUpdateProgressPercent;
