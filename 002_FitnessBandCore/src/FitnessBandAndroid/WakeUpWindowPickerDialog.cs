@@ -24,6 +24,10 @@ namespace FitnessBandAndroid
 		
 		private int selectedWindow;
 		
+		public WakeUpWindowPickerDialog ()
+		{
+		}
+		
 		public WakeUpWindowPickerDialog (WakeUpWindowPickerProvider provider, Action<int> callback) : base()
 		{
 			Provider = provider;
@@ -61,6 +65,11 @@ namespace FitnessBandAndroid
 		public override void OnResume()
 		{
 			base.OnResume ();
+			
+			if (Provider == null) {
+				Dismiss ();
+				return;
+			}
 			
 			SetupSpinners ();
 		}
