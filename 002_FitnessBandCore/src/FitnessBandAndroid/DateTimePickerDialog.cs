@@ -19,6 +19,10 @@ namespace FitnessBandAndroid
 		int Hour, Minute;
 		bool EnforceNoFuture;
 
+		public DateTimePickerDialog ()
+		{
+		}
+
 		public DateTimePickerDialog (DateTime initialDate, EventHandler<DateTime> callback, bool enforcePresent = false)
 		{
 			Date = initialDate;
@@ -67,6 +71,13 @@ namespace FitnessBandAndroid
 			Button SetButton = view.FindViewById<Button>(Resource.Id.date_picker_button_set);
 			SetButton.Text = Catalog.GetString("Set");
 			SetButton.Click += OnSetClick;
+		}
+
+		public override void OnResume()
+		{
+			base.OnResume();
+			if (Callback == null)
+				Dismiss ();
 		}
 
 		/// <summary>
