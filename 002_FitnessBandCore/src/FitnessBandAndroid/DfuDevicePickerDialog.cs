@@ -28,6 +28,10 @@ namespace FitnessBandAndroid
 		List<BleDevice> devices;
 		Action onDismiss; 
 
+		public DfuDevicePickerDialog()
+		{
+		}
+
 		public DfuDevicePickerDialog(FirmwareUpdater firmwareUpdater, List<BleDevice> devices, Action onDismiss)
 		{
 			IsDismissed = false;
@@ -48,6 +52,12 @@ namespace FitnessBandAndroid
 			Dialog.SetTitle(Catalog.GetString("Select A Device"));
 
 			list = view.FindViewById<ListView>(Resource.Id.listView);
+
+			if (devices == null)
+			{
+				Dismiss();
+				return;
+			}
 
 			var deviceNames = devices.Select(d => String.Format("Device:{0}, PairKey:{1}",d.Name, d.pairKey)).ToList();
 			var adapter = new ArrayAdapter<string>(Activity, Android.Resource.Layout.SimpleListItem1, deviceNames);
