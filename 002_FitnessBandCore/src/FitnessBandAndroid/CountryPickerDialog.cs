@@ -22,6 +22,10 @@ namespace FitnessBandAndroid
 
 		Spinner spinner;
 
+		public CountryPickerDialog()
+		{
+		}
+
 		public CountryPickerDialog(CountryPickerProvider provider, Action<FenrevioCountry> callback)
 		{
 			Provider = provider;
@@ -65,6 +69,11 @@ namespace FitnessBandAndroid
 		public override void OnResume()
 		{
 			base.OnResume();
+			if (Provider == null)
+			{
+				Dismiss();
+				return;
+			}
 			SetupSpinners();
 		}
 
