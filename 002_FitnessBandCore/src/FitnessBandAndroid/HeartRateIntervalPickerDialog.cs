@@ -19,6 +19,10 @@ namespace FitnessBandAndroid
 		private int selectedInterval;
 		private Spinner intervalSpinner;
 
+		public HeartRateIntervalPickerDialog ()
+		{
+		}
+
 		public HeartRateIntervalPickerDialog (Action<int> callback, HeartRateIntervalPickerProvider provider)
 		{
 			Callback = callback;
@@ -56,6 +60,11 @@ namespace FitnessBandAndroid
 		public override void OnResume ()
 		{
 			base.OnResume ();
+
+			if (Provider == null) {
+				Dismiss ();
+				return;
+			}
 
 			SetupSpinners ();
 		}
