@@ -108,6 +108,27 @@ namespace FitnessBand.Tests
 			}
 		}
 
+		/// <summary>Once after a sync, past hours with giant negative values are set to zero in their own hours; a day's first hour with data need not be midnight.</summary>
+		[Fact]
+		public void ThePastDataFixerZeroesAGiantNegativeHourWhereItStands ()
+		{
+			var day = new DateTime (2024, 6, 20, 0, 0, 0, DateTimeKind.Local);
+			var data = layer.FitnessBandDataManager;
+			foreach (var hour in new[] { 8, 9 }) {
+				int start = day.AddHours (hour).DateTimeToUnixTime (), value = hour == 8 ? 500 : -60000;
+				data.SaveStepItem (new StepItem { UserId = UserId, StartTime = start, EndTime = start + 3600, Steps = value });
+				data.SaveDistanceItem (new DistanceItem { UserId = UserId, StartTime = start, EndTime = start + 3600, Meters = value });
+				data.SaveCalorieBurnedItem (new CalorieBurnedItem { UserId = UserId, StartTime = start, EndTime = start + 3600, Calories = value });
+			}
+			UserPrefs.PutBool ("PAST_DATA_FIXER_HAS_BEEN_RUN", false);
+
+			new GiantNegativeValuesPastDataFixer (data, UserId).FixPastData ();
+
+			var steps = data.GetStepItems (UserId, day, day.AddDays (1)).OrderBy (x => x.StartTime);
+			Assert.Equal (new[] { day.AddHours (8).DateTimeToUnixTime (), day.AddHours (9).DateTimeToUnixTime () }, steps.Select (x => x.StartTime));
+			Assert.Equal (new[] { 500, 0 }, steps.Select (x => x.Steps));
+		}
+
 		[Fact]
 		public void SleepItemsFoldIntoTheNightAndTheAxisCountsSleepFromBeforeBedtime ()
 		{
@@ -144,6 +165,31 @@ namespace FitnessBand.Tests
 				Assert.Equal (30.5f, withNaps.sleepWakeUp, 2);
 				Assert.Equal (7f, withNaps.sleepLightTotal, 2);
 				Assert.Equal (2f, withNaps.sleepDeepTotal, 2);
+			} finally {
+				CrossPrefs.putString (PrefConsts.CONNECTED_DEVICE_TYPE, deviceType);
+			}
+		}
+
+		/// <summary>The Axis's night starts after the last hour awake before bedtime: an evening nap before it is not the bedtime.</summary>
+		[Fact]
+		public void TheAxisNightStartsAfterAnHourAwakeBeforeBedtime ()
+		{
+			var night = new DateTime (2024, 6, 9, 0, 0, 0, DateTimeKind.Local);    // before the other night: only the latest sleep gets its closing awake mark
+			var setting = layer.GetFitnessBandSetting ();
+			setting.ToBedHour = 22;
+			setting.WakeUpHour = 7;
+			layer.FitnessBandDataManager.SaveFitnessBandSetting (setting);
+			layer.SleepDataReceived (new List<SleepItem> {
+				Sleep (night.AddHours (-5), 1, SleepItem.TYPE_LIGHT),    // a nap at 19:00 the evening before
+				Sleep (night.AddHours (-4), 1, SleepItem.TYPE_AWAKE),
+				Sleep (night.AddHours (-3), 9.5, SleepItem.TYPE_LIGHT),    // 21:00 to 06:30
+			});
+			var chart = layer.ChartDataManager;
+			chart.Refresh (new[] { ChartDataManager.SLEEP });
+			var deviceType = CrossPrefs.getString (PrefConsts.CONNECTED_DEVICE_TYPE);
+			try {
+				CrossPrefs.putString (PrefConsts.CONNECTED_DEVICE_TYPE, "axis");
+				Assert.Equal (21f, SleepDataByNight.GetNightData (chart, night).sleepToBed);
 			} finally {
 				CrossPrefs.putString (PrefConsts.CONNECTED_DEVICE_TYPE, deviceType);
 			}
