@@ -441,11 +441,11 @@ namespace BleConnectionManager
             }
 		}
 
-        public virtual void SetBasicInfoCmds(List<CorsolaCmd> cmds)
+        public virtual void SetBasicInfoCmds(List<ConsoleFieldCommand> cmds)
         {
         }
 
-        public virtual void SetBasicInfoCmds(params CorsolaCmd[] cmds)
+        public virtual void SetBasicInfoCmds(params ConsoleFieldCommand[] cmds)
         {
         }
 

@@ -1,6 +1,6 @@
 /*
  * The band link's console and streaming side. A band can be linked to a treadmill console: the
- * app's console messages (Gardevoir's bytes) go through the band as op 0x04 of the band protocol,
+ * app's console messages (ConsoleMessages' bytes) go through the band as op 0x04 of the band protocol,
  * [0x04, 0, message number, part, part count, console message]; the band passes the message to its
  * console and answers [0x04, 0, the same number, part, part count, the console's reply], or with
  * no data when no console is linked. GetConsole gives the RealConsole over this link, or a
@@ -77,22 +77,22 @@ namespace BleConnectionManager
             });
         }
 
-        public void GetValues(params CorsolaCmd[] cmds)
+        public void GetValues(params ConsoleFieldCommand[] cmds)
         {
             GetConsole(c => c.GetValues(cmds));
         }
 
-        public void SetValues(params Tuple<CorsolaCmd, object>[] tuples)
+        public void SetValues(params Tuple<ConsoleFieldCommand, object>[] tuples)
         {
             GetConsole(c => c.SetValues(tuples));
         }
 
-        public override void SetBasicInfoCmds(List<CorsolaCmd> cmds)
+        public override void SetBasicInfoCmds(List<ConsoleFieldCommand> cmds)
         {
             GetConsole(c => c.SetBasicInfoCmds(cmds));
         }
 
-        public override void SetBasicInfoCmds(params CorsolaCmd[] cmds)
+        public override void SetBasicInfoCmds(params ConsoleFieldCommand[] cmds)
         {
             GetConsole(c => c.SetBasicInfoCmds(cmds));
         }
@@ -179,16 +179,16 @@ namespace BleConnectionManager
         /// A treadmill at rest, for the mock console: warm-up and cool-down of three minutes, and a
         /// weight until the app sets WeightKg.
         /// </summary>
-        private static Dictionary<Venumsaur, object> MockConsoleValues()
+        private static Dictionary<ConsoleField, object> MockConsoleValues()
         {
-            return new Dictionary<Venumsaur, object>
+            return new Dictionary<ConsoleField, object>
             {
-                { Venumsaur.SystemMode, PokeBall.Idle },
-                { Venumsaur.Kph, 0d },
-                { Venumsaur.Grade, 0d },
-                { Venumsaur.WeightKg, 70d },
-                { Venumsaur.WarmupTimeout, 180 },
-                { Venumsaur.CooldownTimeout, 180 }
+                { ConsoleField.SystemMode, ConsoleSystemMode.Idle },
+                { ConsoleField.Kph, 0d },
+                { ConsoleField.Grade, 0d },
+                { ConsoleField.WeightKg, 70d },
+                { ConsoleField.WarmupTimeout, 180 },
+                { ConsoleField.CooldownTimeout, 180 }
             };
         }
 
@@ -240,7 +240,7 @@ namespace BleConnectionManager
                 connection.ForEachListener(l => l.OnEquipmentInfoReceived(equipment));
             }
 
-            public void OnInfoReceived(Dictionary<Venumsaur, object> info)
+            public void OnInfoReceived(Dictionary<ConsoleField, object> info)
             {
             }
         }

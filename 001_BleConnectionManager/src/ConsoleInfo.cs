@@ -12,14 +12,14 @@ namespace BleConnectionManager
 		public ConsoleInfo()
 		{
 			SupportedCommands = new HashSet<byte>();
-			SupportedVenumsaurs = new HashSet<Venumsaur>();
+			SupportedConsoleFields = new HashSet<ConsoleField>();
 			SpeedGradeLimits = new List<Tuple<double, double>>();
 			SubDevices = new HashSet<int>();
 		}
 
 		public bool HasBeenInitialized { get; set; }
 		public HashSet<byte> SupportedCommands { get; set; }
-		public HashSet<Venumsaur> SupportedVenumsaurs { get; set; }
+		public HashSet<ConsoleField> SupportedConsoleFields { get; set; }
 		public List<Tuple<double, double>> SpeedGradeLimits { get; set; }
 		public HashSet<int> SubDevices { get; set; }
 		public int ModelNumber { get; set; }

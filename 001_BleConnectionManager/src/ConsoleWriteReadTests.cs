@@ -10,7 +10,7 @@ namespace BleConnectionManager{
 		private BleConnectionWearable _connection;
 		private MachineLimits _machineLimits;
 		private List<List<ITestCommand>> _commandLists;
-		private Action<Dictionary<Venumsaur,object>> _handleInfo;
+		private Action<Dictionary<ConsoleField,object>> _handleInfo;
 		private List<string> _fails;
 		private int _testGroup=0;
 		private int _testIndex = 0;
@@ -36,21 +36,21 @@ namespace BleConnectionManager{
 		}
 		private void GetMachineLimits(){
 			_machineLimits = new MachineLimits (){ 
-				Kph = _consoleInfo.SupportedVenumsaurs.Contains (Venumsaur.Kph),
-				Incline = _consoleInfo.SupportedVenumsaurs.Contains (Venumsaur.Grade),
-				Resistance = _consoleInfo.SupportedVenumsaurs.Contains (Venumsaur.Resistance),
+				Kph = _consoleInfo.SupportedConsoleFields.Contains (ConsoleField.Kph),
+				Incline = _consoleInfo.SupportedConsoleFields.Contains (ConsoleField.Grade),
+				Resistance = _consoleInfo.SupportedConsoleFields.Contains (ConsoleField.Resistance),
 				MinKph = 1,
 				MinResistance=0
 			};
-			var cmds = new List<CorsolaCmd> ();
+			var cmds = new List<ConsoleFieldCommand> ();
 			if(_machineLimits.Kph)
-				cmds.Add (Gardevoir.MaxKph);
+				cmds.Add (ConsoleMessages.MaxKph);
 			if(_machineLimits.Incline){
-				cmds.Add(Gardevoir.MaxGrade);
-				cmds.Add(Gardevoir.MinGrade);
+				cmds.Add(ConsoleMessages.MaxGrade);
+				cmds.Add(ConsoleMessages.MinGrade);
 			}
 			if(_machineLimits.Resistance){
-				cmds.Add(Gardevoir.MaxResistance);
+				cmds.Add(ConsoleMessages.MaxResistance);
 			}
 			_handleInfo = HandleLimitsInfo;
 			
@@ -58,23 +58,23 @@ namespace BleConnectionManager{
 		}
 
 
-		private void HandleLimitsInfo(Dictionary<Venumsaur,object> info){
+		private void HandleLimitsInfo(Dictionary<ConsoleField,object> info){
 			bool hasStuff = false;
 			foreach (var v in info) {
 				switch(v.Key){
-				case Venumsaur.MaxKph:
+				case ConsoleField.MaxKph:
 					hasStuff=true;
 					_machineLimits.MaxKph=(double)v.Value;
 					break;
-				case Venumsaur.MaxGrade:
+				case ConsoleField.MaxGrade:
 					hasStuff=true;
 					_machineLimits.MaxIncline =(double)v.Value;
 					break;
-				case Venumsaur.MinGrade:
+				case ConsoleField.MinGrade:
 					hasStuff=true;
 					_machineLimits.MinIncline =(double)v.Value;
 					break;
-				case Venumsaur.MaxResistance:
+				case ConsoleField.MaxResistance:
 					hasStuff=true;
 					_machineLimits.MaxResistance =(double)v.Value;
 					break;
@@ -87,13 +87,13 @@ namespace BleConnectionManager{
 		private void SetupCommands(){
 			_commandLists = new List<List<ITestCommand>> ();
 			if (_machineLimits.Kph) {
-				_commandLists.Add (new List<ITestCommand> () { new TestDoubleCommand(Gardevoir.Kph,1,_machineLimits.MinKph,_machineLimits.MaxKph) });
+				_commandLists.Add (new List<ITestCommand> () { new TestDoubleCommand(ConsoleMessages.Kph,1,_machineLimits.MinKph,_machineLimits.MaxKph) });
 			}
 			if (_machineLimits.Incline) {
-				_commandLists.Add (new List<ITestCommand> () { new TestDoubleCommand(Gardevoir.Grade,0,_machineLimits.MinIncline,_machineLimits.MaxIncline) });
+				_commandLists.Add (new List<ITestCommand> () { new TestDoubleCommand(ConsoleMessages.Grade,0,_machineLimits.MinIncline,_machineLimits.MaxIncline) });
 			}
 			if (_machineLimits.Resistance) {
-				_commandLists.Add (new List<ITestCommand> () { new TestDoubleCommand(Gardevoir.Resistance,0,_machineLimits.MinResistance,_machineLimits.MaxResistance) });
+				_commandLists.Add (new List<ITestCommand> () { new TestDoubleCommand(ConsoleMessages.Resistance,0,_machineLimits.MinResistance,_machineLimits.MaxResistance) });
 			}
 			PerformTests ();
 		}
@@ -106,7 +106,7 @@ namespace BleConnectionManager{
 			_connection.SetValues( GetNextTestCommands ());
 		}
 		
-		private void HandleTestInfo(Dictionary<Venumsaur,object> info){
+		private void HandleTestInfo(Dictionary<ConsoleField,object> info){
 			if(_isFromResetVal){
 				
 				_isFromResetVal=false;
@@ -153,36 +153,36 @@ namespace BleConnectionManager{
 			
 		}
 
-		private Tuple<CorsolaCmd,object>[] GetNextTestCommands(){
-			var cmds = new List<Tuple<CorsolaCmd,object>> ();
+		private Tuple<ConsoleFieldCommand,object>[] GetNextTestCommands(){
+			var cmds = new List<Tuple<ConsoleFieldCommand,object>> ();
 			foreach (var cmd in _commandLists[_testGroup]) {
 				object val = cmd.GetNextValue();
-				cmds.Add(new Tuple<CorsolaCmd,object>(cmd.Cmd,val));
+				cmds.Add(new Tuple<ConsoleFieldCommand,object>(cmd.Cmd,val));
 			}
 			return cmds.ToArray ();
 		}
 
-		private List<Tuple<Venumsaur,object>> GetExpectedTestValues(){
-			var cmds = new List<Tuple<Venumsaur,object>> ();
+		private List<Tuple<ConsoleField,object>> GetExpectedTestValues(){
+			var cmds = new List<Tuple<ConsoleField,object>> ();
 			foreach (var cmd in _commandLists[_testGroup]) {
 				object val = cmd.GetValue();
-				cmds.Add(new Tuple<Venumsaur,object>(cmd.Cmd.Id,val));
+				cmds.Add(new Tuple<ConsoleField,object>(cmd.Cmd.Id,val));
 			}
 			return cmds;
 		}
 		
-		private CorsolaCmd[] GetReadCommands(){
+		private ConsoleFieldCommand[] GetReadCommands(){
 			var cmds = GetExpectedTestValues();
-			CorsolaCmd[] newCmds = new CorsolaCmd[cmds.Count];
+			ConsoleFieldCommand[] newCmds = new ConsoleFieldCommand[cmds.Count];
 			for (int i=0; i<cmds.Count; i++) {
-				newCmds[i]=(CorsolaCmd)cmds[i].Item1;
+				newCmds[i]=(ConsoleFieldCommand)cmds[i].Item1;
 			}
 			return newCmds;
 		}
-		private Tuple<CorsolaCmd,object>[] GetInitialValueCommands(){
-			var cmds = new List<Tuple<CorsolaCmd,object>> ();
+		private Tuple<ConsoleFieldCommand,object>[] GetInitialValueCommands(){
+			var cmds = new List<Tuple<ConsoleFieldCommand,object>> ();
 			foreach (var cmd in _commandLists[_testGroup]) {
-				cmds.Add(new Tuple<CorsolaCmd,object>(cmd.Cmd,cmd.GetDefaultValue()));
+				cmds.Add(new Tuple<ConsoleFieldCommand,object>(cmd.Cmd,cmd.GetDefaultValue()));
 			}
 			return cmds.ToArray ();
 		}
@@ -205,7 +205,7 @@ namespace BleConnectionManager{
 			
 		}
 
-		public void OnInfoReceived(Dictionary<Venumsaur,object> info){
+		public void OnInfoReceived(Dictionary<ConsoleField,object> info){
 			if (_handleInfo == null)
 				return;
 			_handleInfo.Invoke (info);
@@ -222,7 +222,7 @@ namespace BleConnectionManager{
 		
 	}
 	public class TestDoubleCommand : ITestCommand{
-		public TestDoubleCommand(CorsolaCmd cmd,double initialValue,double minValue,double maxValue,Func<double,double,double,double> nextValFunc=null){
+		public TestDoubleCommand(ConsoleFieldCommand cmd,double initialValue,double minValue,double maxValue,Func<double,double,double,double> nextValFunc=null){
 			Cmd = cmd;
 			_initialValue = initialValue;
 			_minValue = minValue;
@@ -230,7 +230,7 @@ namespace BleConnectionManager{
 			_currentValue = initialValue;
 			_nextValFunc = nextValFunc;
 		}
-		public CorsolaCmd Cmd{get;set;}
+		public ConsoleFieldCommand Cmd{get;set;}
 		private double _initialValue;
 		private double _minValue;
 		private double _maxValue;

@@ -26,28 +26,28 @@ namespace BleConnectionManager
         public double cooldownCalories;
         public int mode;
 
-        public Plusle pulse;
+        public ConsolePulse pulse;
 
         public EquipmentBasicInfo()
         {
           
         }
 
-        public virtual Dictionary<Venumsaur, object> ToDict()
+        public virtual Dictionary<ConsoleField, object> ToDict()
         {
-            Dictionary<Venumsaur, object> dict = new Dictionary<Venumsaur, object>();
-            dict.Add(Venumsaur.Grade, grade);
-            dict.Add(Venumsaur.Distance, distanceMeters);
-            dict.Add(Venumsaur.WarmupDistance, warmupDistanceMeters);
-            dict.Add(Venumsaur.CooldownDistance, cooldownDistanceMeters);
-            dict.Add(Venumsaur.RunningTime, runningTimeSeconds);
-            dict.Add(Venumsaur.WarmupTime, warmupTimeSeconds);
-            dict.Add(Venumsaur.CooldownTime, cooldownTimeSeconds);
-            dict.Add(Venumsaur.Calories, calories);
-            dict.Add(Venumsaur.WarmupCalories, warmupCalories);
-            dict.Add(Venumsaur.CooldownCalories, cooldownCalories);
-            dict.Add(Venumsaur.SystemMode, mode);
-            dict.Add(Venumsaur.Pulse, pulse);
+            Dictionary<ConsoleField, object> dict = new Dictionary<ConsoleField, object>();
+            dict.Add(ConsoleField.Grade, grade);
+            dict.Add(ConsoleField.Distance, distanceMeters);
+            dict.Add(ConsoleField.WarmupDistance, warmupDistanceMeters);
+            dict.Add(ConsoleField.CooldownDistance, cooldownDistanceMeters);
+            dict.Add(ConsoleField.RunningTime, runningTimeSeconds);
+            dict.Add(ConsoleField.WarmupTime, warmupTimeSeconds);
+            dict.Add(ConsoleField.CooldownTime, cooldownTimeSeconds);
+            dict.Add(ConsoleField.Calories, calories);
+            dict.Add(ConsoleField.WarmupCalories, warmupCalories);
+            dict.Add(ConsoleField.CooldownCalories, cooldownCalories);
+            dict.Add(ConsoleField.SystemMode, mode);
+            dict.Add(ConsoleField.Pulse, pulse);
 
             return dict;
         }

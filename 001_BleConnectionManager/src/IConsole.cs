@@ -14,13 +14,13 @@ namespace BleConnectionManager
 		ConsoleInfo ConsoleInfo { get; }
 		bool GetConsoleInfo();
 		bool GetBasicInfo();
-		bool GetValues(params CorsolaCmd[] cmds);
-		bool SetValue(CorsolaCmd cmd, object val);
-		bool SetValues(params Tuple<CorsolaCmd, object>[] tuples);
+		bool GetValues(params ConsoleFieldCommand[] cmds);
+		bool SetValue(ConsoleFieldCommand cmd, object val);
+		bool SetValues(params Tuple<ConsoleFieldCommand, object>[] tuples);
 		bool SetKph(double kph);
 		bool SetGrade(double grade);
 		bool SetResistance(int resistance);
-		void SetBasicInfoCmds(List<CorsolaCmd> cmds);
-		void SetBasicInfoCmds(params CorsolaCmd[] cmds);
+		void SetBasicInfoCmds(List<ConsoleFieldCommand> cmds);
+		void SetBasicInfoCmds(params ConsoleFieldCommand[] cmds);
 	}
 }

@@ -10,6 +10,6 @@ namespace BleConnectionManager
 	{
 		void OnConsoleInfoReceived(ConsoleInfo info);
 		void OnBasicInfoReceived(EquipmentBasicInfo info);
-		void OnInfoReceived(Dictionary<Venumsaur, object> info);
+		void OnInfoReceived(Dictionary<ConsoleField, object> info);
 	}
 }

@@ -1,5 +1,5 @@
 /*
- * The link RealConsole talks to its console over: sends one console message (Gardevoir's bytes) and
+ * The link RealConsole talks to its console over: sends one console message (ConsoleMessages' bytes) and
  * calls back with the console's reply. A null message sends nothing. BleConnectionWearable is one,
  * through the band.
  */

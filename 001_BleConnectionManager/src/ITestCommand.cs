@@ -7,7 +7,7 @@ namespace FitProTest.Treadmill
 {
 	public interface ITestCommand
 	{
-		CorsolaCmd Cmd { get; set; }
+		ConsoleFieldCommand Cmd { get; set; }
 		object GetDefaultValue();
 		object GetValue();
 		object GetNextValue();

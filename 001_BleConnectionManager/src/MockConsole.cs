@@ -10,7 +10,7 @@ namespace BleConnectionManager
 	public abstract class MockConsole : IConsole
 	{
 		protected List<IConsoleCallback> ConsoleCallbacks = new List<IConsoleCallback>();
-		protected Dictionary<Venumsaur, object> Values = new Dictionary<Venumsaur, object>();
+		protected Dictionary<ConsoleField, object> Values = new Dictionary<ConsoleField, object>();
 
 		private Timer _warmUpTimer;
 		private Timer _runningTimer;
@@ -22,12 +22,12 @@ namespace BleConnectionManager
 
 		#region IConsole implementation
 
-		virtual public bool SetValue(CorsolaCmd cmd, object val)
+		virtual public bool SetValue(ConsoleFieldCommand cmd, object val)
 		{
 			return true;
 		}
 
-		virtual public bool SetValues(params Tuple<CorsolaCmd, object>[] tuples)
+		virtual public bool SetValues(params Tuple<ConsoleFieldCommand, object>[] tuples)
 		{
 			return true;
 		}
@@ -38,11 +38,11 @@ namespace BleConnectionManager
 
 		abstract public bool GetBasicInfo();
 
-		abstract public void SetBasicInfoCmds(List<CorsolaCmd> cmds);
+		abstract public void SetBasicInfoCmds(List<ConsoleFieldCommand> cmds);
 
-		abstract public void SetBasicInfoCmds(params CorsolaCmd[] cmds);
+		abstract public void SetBasicInfoCmds(params ConsoleFieldCommand[] cmds);
 
-		abstract public bool GetValues(params CorsolaCmd[] cmds);
+		abstract public bool GetValues(params ConsoleFieldCommand[] cmds);
 
 		abstract public bool SetGrade(double grade);
 
@@ -122,88 +122,88 @@ namespace BleConnectionManager
 
 		private void IncrementWarmUp(object sender, ElapsedEventArgs e)
 		{
-			if (!Values.ContainsKey(Venumsaur.WarmupDistance))
+			if (!Values.ContainsKey(ConsoleField.WarmupDistance))
 			{
-				Values[Venumsaur.WarmupDistance] = 0d;
+				Values[ConsoleField.WarmupDistance] = 0d;
 			}
 
-			if (!Values.ContainsKey(Venumsaur.WarmupTime))
+			if (!Values.ContainsKey(ConsoleField.WarmupTime))
 			{
-				Values[Venumsaur.WarmupTime] = 0;
+				Values[ConsoleField.WarmupTime] = 0;
 			}
 
-			if (!Values.ContainsKey(Venumsaur.WarmupCalories))
+			if (!Values.ContainsKey(ConsoleField.WarmupCalories))
 			{
-				Values[Venumsaur.WarmupCalories] = 0d;
+				Values[ConsoleField.WarmupCalories] = 0d;
 			}
 
-			if (!Values.ContainsKey(Venumsaur.Kph))
+			if (!Values.ContainsKey(ConsoleField.Kph))
 			{
-				Values[Venumsaur.Kph] = 0d;
+				Values[ConsoleField.Kph] = 0d;
 			}
 
-			double mps = KphToMps((double)Values[Venumsaur.Kph]);
-			Values[Venumsaur.WarmupTime] = (int)Values[Venumsaur.WarmupTime] + 1;
-			Values[Venumsaur.WarmupDistance] = (double)Values[Venumsaur.WarmupDistance] + mps;
-			double calories = TreadmillCalories(mps, (double)Values[Venumsaur.Grade], 1, (double)Values[Venumsaur.WeightKg]);
-			Values[Venumsaur.WarmupCalories] = (double)Values[Venumsaur.WarmupCalories] + calories;
+			double mps = KphToMps((double)Values[ConsoleField.Kph]);
+			Values[ConsoleField.WarmupTime] = (int)Values[ConsoleField.WarmupTime] + 1;
+			Values[ConsoleField.WarmupDistance] = (double)Values[ConsoleField.WarmupDistance] + mps;
+			double calories = TreadmillCalories(mps, (double)Values[ConsoleField.Grade], 1, (double)Values[ConsoleField.WeightKg]);
+			Values[ConsoleField.WarmupCalories] = (double)Values[ConsoleField.WarmupCalories] + calories;
 
-			if ((int)Values[Venumsaur.WarmupTime] > (int)Values[Venumsaur.WarmupTimeout])
+			if ((int)Values[ConsoleField.WarmupTime] > (int)Values[ConsoleField.WarmupTimeout])
 			{
-				SetValue((CorsolaCmd)Venumsaur.SystemMode, PokeBall.Running);
+				SetValue((ConsoleFieldCommand)ConsoleField.SystemMode, ConsoleSystemMode.Running);
 			}
 		}
 
 		private void IncrementRunning(object sender, ElapsedEventArgs e)
 		{
-			if (!Values.ContainsKey(Venumsaur.Distance))
+			if (!Values.ContainsKey(ConsoleField.Distance))
 			{
-				Values[Venumsaur.Distance] = 0d;
+				Values[ConsoleField.Distance] = 0d;
 			}
 
-			if (!Values.ContainsKey(Venumsaur.RunningTime))
+			if (!Values.ContainsKey(ConsoleField.RunningTime))
 			{
-				Values[Venumsaur.RunningTime] = 0;
+				Values[ConsoleField.RunningTime] = 0;
 			}
 
-			if (!Values.ContainsKey(Venumsaur.Calories))
+			if (!Values.ContainsKey(ConsoleField.Calories))
 			{
-				Values[Venumsaur.Calories] = 0d;
+				Values[ConsoleField.Calories] = 0d;
 			}
 
-			double mps = KphToMps((double)Values[Venumsaur.Kph]);
-			Values[Venumsaur.RunningTime] = (int)Values[Venumsaur.RunningTime] + 1;
-			Values[Venumsaur.Distance] = (double)Values[Venumsaur.Distance] + mps;
-			double calories = TreadmillCalories(mps, (double)Values[Venumsaur.Grade], 1, (double)Values[Venumsaur.WeightKg]);
-			Values[Venumsaur.Calories] = (double)Values[Venumsaur.Calories] + calories;
+			double mps = KphToMps((double)Values[ConsoleField.Kph]);
+			Values[ConsoleField.RunningTime] = (int)Values[ConsoleField.RunningTime] + 1;
+			Values[ConsoleField.Distance] = (double)Values[ConsoleField.Distance] + mps;
+			double calories = TreadmillCalories(mps, (double)Values[ConsoleField.Grade], 1, (double)Values[ConsoleField.WeightKg]);
+			Values[ConsoleField.Calories] = (double)Values[ConsoleField.Calories] + calories;
 		}
 
 		private void IncrementCoolDown(object sender, ElapsedEventArgs e)
 		{
-			if (!Values.ContainsKey(Venumsaur.CooldownDistance))
+			if (!Values.ContainsKey(ConsoleField.CooldownDistance))
 			{
-				Values[Venumsaur.CooldownDistance] = 0d;
+				Values[ConsoleField.CooldownDistance] = 0d;
 			}
 
-			if (!Values.ContainsKey(Venumsaur.CooldownTime))
+			if (!Values.ContainsKey(ConsoleField.CooldownTime))
 			{
-				Values[Venumsaur.CooldownTime] = 0;
+				Values[ConsoleField.CooldownTime] = 0;
 			}
 
-			if (!Values.ContainsKey(Venumsaur.CooldownCalories))
+			if (!Values.ContainsKey(ConsoleField.CooldownCalories))
 			{
-				Values[Venumsaur.CooldownCalories] = 0d;
+				Values[ConsoleField.CooldownCalories] = 0d;
 			}
 
-			double mps = KphToMps((double)Values[Venumsaur.Kph]);
-			Values[Venumsaur.CooldownTime] = (int)Values[Venumsaur.CooldownTime] + 1;
-			Values[Venumsaur.CooldownDistance] = (double)Values[Venumsaur.CooldownDistance] + mps;
-			double calories = TreadmillCalories(mps, (double)Values[Venumsaur.Grade], 1, (double)Values[Venumsaur.WeightKg]);
-			Values[Venumsaur.CooldownCalories] = (double)Values[Venumsaur.CooldownCalories] + calories;
+			double mps = KphToMps((double)Values[ConsoleField.Kph]);
+			Values[ConsoleField.CooldownTime] = (int)Values[ConsoleField.CooldownTime] + 1;
+			Values[ConsoleField.CooldownDistance] = (double)Values[ConsoleField.CooldownDistance] + mps;
+			double calories = TreadmillCalories(mps, (double)Values[ConsoleField.Grade], 1, (double)Values[ConsoleField.WeightKg]);
+			Values[ConsoleField.CooldownCalories] = (double)Values[ConsoleField.CooldownCalories] + calories;
 
-			if ((int)Values[Venumsaur.CooldownTime] > (int)Values[Venumsaur.CooldownTimeout])
+			if ((int)Values[ConsoleField.CooldownTime] > (int)Values[ConsoleField.CooldownTimeout])
 			{
-				SetValue((CorsolaCmd)Venumsaur.SystemMode, PokeBall.Result);
+				SetValue((ConsoleFieldCommand)ConsoleField.SystemMode, ConsoleSystemMode.Result);
 			}
 		}
 

@@ -7,7 +7,7 @@ namespace BleConnectionManager
 {
     public class MockTreadmillConsole : MockConsole
     {
-        public MockTreadmillConsole(Dictionary<Venumsaur, object> values)
+        public MockTreadmillConsole(Dictionary<ConsoleField, object> values)
         {
             Values = values;
         }
@@ -36,37 +36,37 @@ namespace BleConnectionManager
         public override bool GetBasicInfo()
         {
             TreadmillBasicInfo basicInfo = new TreadmillBasicInfo();
-            foreach (KeyValuePair<Venumsaur, object> p in Values)
+            foreach (KeyValuePair<ConsoleField, object> p in Values)
             {
                 switch (p.Key)
                 {
-                    case Venumsaur.Kph:
+                    case ConsoleField.Kph:
                         basicInfo.kph = Convert.ToDouble(p.Value); break;
-                    case Venumsaur.Grade:
+                    case ConsoleField.Grade:
                         basicInfo.grade = Convert.ToDouble(p.Value); break;
-                    case Venumsaur.Distance:
+                    case ConsoleField.Distance:
                         basicInfo.distanceMeters = Convert.ToDouble(p.Value); break;
-                    case Venumsaur.RunningTime:
+                    case ConsoleField.RunningTime:
                         basicInfo.runningTimeSeconds = Convert.ToDouble(p.Value); break;
-                    case Venumsaur.SystemMode:
+                    case ConsoleField.SystemMode:
                         basicInfo.mode = Convert.ToInt16(p.Value); break;
-                    case Venumsaur.Calories:
+                    case ConsoleField.Calories:
                         basicInfo.calories = Convert.ToDouble(p.Value); break;
-                    case Venumsaur.SystemUnits:
+                    case ConsoleField.SystemUnits:
                         break;
-                    case Venumsaur.Gender:
+                    case ConsoleField.Gender:
                         break;
-                    case Venumsaur.Pulse:
-                        basicInfo.pulse = (Plusle)p.Value; break;
-                    case Venumsaur.VerticalMetersNet:
+                    case ConsoleField.Pulse:
+                        basicInfo.pulse = (ConsolePulse)p.Value; break;
+                    case ConsoleField.VerticalMetersNet:
                         basicInfo.verticalMetersNet = Convert.ToDouble(p.Value); break;
-                    case Venumsaur.VerticalMetersGain:
+                    case ConsoleField.VerticalMetersGain:
                         basicInfo.verticalMetersGain = Convert.ToDouble(p.Value); break;
-                    case Venumsaur.CooldownTime:
+                    case ConsoleField.CooldownTime:
                         basicInfo.runningTimeSeconds = Convert.ToDouble(p.Value); break;
-                    case Venumsaur.CooldownDistance:
+                    case ConsoleField.CooldownDistance:
                         basicInfo.distanceMeters = Convert.ToDouble(p.Value); break;
-                    case Venumsaur.CooldownCalories:
+                    case ConsoleField.CooldownCalories:
                         basicInfo.calories = Convert.ToDouble(p.Value); break;
                 }
             }
@@ -83,18 +83,18 @@ namespace BleConnectionManager
         }
 
 
-        public override void SetBasicInfoCmds(System.Collections.Generic.List<CorsolaCmd> cmds)
+        public override void SetBasicInfoCmds(System.Collections.Generic.List<ConsoleFieldCommand> cmds)
         {
 
         }
 
-        public override void SetBasicInfoCmds(params CorsolaCmd[] cmds)
+        public override void SetBasicInfoCmds(params ConsoleFieldCommand[] cmds)
         {
 
         }
 
 
-        public override bool GetValues(params CorsolaCmd[] cmds)
+        public override bool GetValues(params ConsoleFieldCommand[] cmds)
         {
             foreach (IConsoleCallback c in ConsoleCallbacks.ToArray())
             {
@@ -110,48 +110,48 @@ namespace BleConnectionManager
 
         public override bool SetKph(double kph)
         {
-            Values[Venumsaur.Kph] = kph;
+            Values[ConsoleField.Kph] = kph;
             return true;
         }
 
 
         public override bool SetGrade(double grade)
         {
-            Values[Venumsaur.Grade] = grade;
+            Values[ConsoleField.Grade] = grade;
             return true;
         }
 
 
         public override bool SetResistance(int resistance)
         {
-            Values[Venumsaur.Resistance] = resistance;
+            Values[ConsoleField.Resistance] = resistance;
             return true;
         }
 
 
-        public override bool SetValue(CorsolaCmd cmd, object val)
+        public override bool SetValue(ConsoleFieldCommand cmd, object val)
         {
             Values[cmd.Id] = val;
 
-            if (cmd.Id == Venumsaur.SystemMode)
+            if (cmd.Id == ConsoleField.SystemMode)
             {
-                switch ((PokeBall)val)
+                switch ((ConsoleSystemMode)val)
                 {
-                    case PokeBall.Idle: break;
-                    case PokeBall.WarmUp:
+                    case ConsoleSystemMode.Idle: break;
+                    case ConsoleSystemMode.WarmUp:
                         StartWarmUp();
                         break;
-                    case PokeBall.Pause:
-                    case PokeBall.SafetyKeyRemoved:
+                    case ConsoleSystemMode.Pause:
+                    case ConsoleSystemMode.SafetyKeyRemoved:
                         PauseWorkout();
                         break;
-                    case PokeBall.Running:
+                    case ConsoleSystemMode.Running:
                         StartRunning();
                         break;
-                    case PokeBall.Result:
+                    case ConsoleSystemMode.Result:
                         WorkoutResults();
                         break;
-                    case PokeBall.CoolDown:
+                    case ConsoleSystemMode.CoolDown:
                         StartCoolDown();
                         break;
                 }

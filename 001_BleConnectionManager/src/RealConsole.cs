@@ -20,8 +20,8 @@ namespace BleConnectionManager
 				consoleCallbacks.Add(callback);
 		}
 
-		public HashSet<Venumsaur> SupportedVenumsaurs{
-			get{ return _consoleInfo.SupportedVenumsaurs;}
+		public HashSet<ConsoleField> SupportedConsoleFields{
+			get{ return _consoleInfo.SupportedConsoleFields;}
 		}
 		public ConsoleInfo ConsoleInfo{
 			get{ return _consoleInfo; }
@@ -29,68 +29,68 @@ namespace BleConnectionManager
 		public bool GetBasicInfo(){
 			if (!_consoleInfo.HasBeenInitialized)
 				return false;
-			var myBasicInfoCmds = (CorsolaCmd[])basicInfoCorsolaCmds.Clone ();
+			var myBasicInfoCmds = (ConsoleFieldCommand[])basicInfoConsoleFieldCommands.Clone ();
 							
-			var bytes = Gardevoir.GetBytesForBle(Electrike.Current,myBasicInfoCmds);
+			var bytes = ConsoleMessages.GetBytesForBle(ConsoleEquipment.Current,myBasicInfoCmds);
 
 			HandleMessage (bytes, (str => {
 				TreadmillBasicInfo info=new TreadmillBasicInfo();
-				var data = Gardevoir.DecodeBytesFromBle(myBasicInfoCmds, ((MemoryStream)str.BaseStream).ToArray());
+				var data = ConsoleMessages.DecodeBytesFromBle(myBasicInfoCmds, ((MemoryStream)str.BaseStream).ToArray());
 				foreach(var entry in data){
 					switch(entry.Key){
-					case Venumsaur.Kph:
+					case ConsoleField.Kph:
 						info.kph =Convert.ToDouble(entry.Value);
 						break;
-					case Venumsaur.Grade:
+					case ConsoleField.Grade:
 						info.grade =Convert.ToDouble(entry.Value);
 						break;
 						
-					case Venumsaur.AvgGrade:
+					case ConsoleField.AvgGrade:
 						info.avgGrade =Convert.ToDouble(entry.Value);
 						break;
 						
-					case Venumsaur.Distance:
+					case ConsoleField.Distance:
 						info.distanceMeters =Convert.ToDouble(entry.Value);
 						break;
-					case Venumsaur.RunningTime:
+					case ConsoleField.RunningTime:
 						info.runningTimeSeconds =Convert.ToDouble(entry.Value);
 						break;
 						
-					case Venumsaur.SystemMode:
+					case ConsoleField.SystemMode:
 						info.mode =Convert.ToInt16(entry.Value);
 						break;
 						
-					case Venumsaur.Calories:
+					case ConsoleField.Calories:
 						info.calories =Convert.ToDouble(entry.Value);
 						break;
 						
-					case Venumsaur.SystemUnits:
+					case ConsoleField.SystemUnits:
 						break;
 						
-					case Venumsaur.Gender:
+					case ConsoleField.Gender:
 						break;
 						
-					case Venumsaur.Pulse:
-						info.pulse =(Plusle)entry.Value;
+					case ConsoleField.Pulse:
+						info.pulse =(ConsolePulse)entry.Value;
 						break;
 						
-					case Venumsaur.VerticalMetersNet:
+					case ConsoleField.VerticalMetersNet:
 						info.verticalMetersNet =Convert.ToDouble(entry.Value);
 						break;
 						
-					case Venumsaur.VerticalMetersGain:
+					case ConsoleField.VerticalMetersGain:
 						info.verticalMetersGain =Convert.ToDouble(entry.Value);
 						break;
 						
-					case Venumsaur.CooldownTime:
+					case ConsoleField.CooldownTime:
 						info.runningTimeSeconds =Convert.ToDouble(entry.Value);
 						break;
 						
-					case Venumsaur.CooldownDistance:
+					case ConsoleField.CooldownDistance:
 						info.distanceMeters =Convert.ToDouble(entry.Value);
 						break;
 						
-					case Venumsaur.CooldownCalories:
+					case ConsoleField.CooldownCalories:
 						info.calories =Convert.ToDouble(entry.Value);
 						break;
 						
@@ -119,7 +119,7 @@ namespace BleConnectionManager
 		private void GetMachineInfo(){
 			 
 					
-			HandleMessage (Gardevoir.GetMachineInfoBytesForBle (), (reader => {
+			HandleMessage (ConsoleMessages.GetMachineInfoBytesForBle (), (reader => {
 				
 				var HardwareCommVersion = reader.ReadUInt16();
 				var MinProtocolVersion= reader.ReadByte();
@@ -146,15 +146,15 @@ namespace BleConnectionManager
 				_consoleInfo.McuName = mcu.ToString ();
 				
 				
-				GetSupportedCorsolaCmds ();
+				GetSupportedConsoleFieldCommands ();
 
 			}), (() => {
 				GetMachineInfo (); 
 			}));
 		}
-		private void GetSupportedCorsolaCmds(){
+		private void GetSupportedConsoleFieldCommands(){
 			
-			HandleMessage (Gardevoir.GetSupportedCorsolaCmdsBytesForBle (), (reader => {
+			HandleMessage (ConsoleMessages.GetSupportedConsoleFieldCommandsBytesForBle (), (reader => {
 				_consoleInfo.SoftwareVersion= reader.ReadByte ();
 				_consoleInfo.HardwareVersion = reader.ReadByte ();
 				_consoleInfo.SerialNumber = reader.ReadUInt32 ();
@@ -162,15 +162,15 @@ namespace BleConnectionManager
 				
 				byte venumsaurByteCount = reader.ReadByte ();
 
-				Type venumsaurType = typeof (Venumsaur);     
+				Type venumsaurType = typeof (ConsoleField);     
 				for (int i = 0; i < venumsaurByteCount; i++){
 					byte venumsaurB = reader.ReadByte ();
 					for (int j = 0; j < 8; j++)	{
 						if ((venumsaurB & (1 << j)) != 0){
 							try{
-								Venumsaur venumsaur = (Venumsaur)(i * 8 + j);
+								ConsoleField venumsaur = (ConsoleField)(i * 8 + j);
 								if (Enum.IsDefined(venumsaurType, venumsaur)) {
-									_consoleInfo.SupportedVenumsaurs.Add (venumsaur);   
+									_consoleInfo.SupportedConsoleFields.Add (venumsaur);   
 								}
 							}
 							catch{
@@ -179,15 +179,15 @@ namespace BleConnectionManager
 						}
 					}
 				}
-				basicInfoCorsolaCmds = FilterCommands (Gardevoir.TreadmillBasicInfo);
+				basicInfoConsoleFieldCommands = FilterCommands (ConsoleMessages.TreadmillBasicInfo);
 				GetVersionInfo ();
 			}), (() => {
-				GetSupportedCorsolaCmds ();
+				GetSupportedConsoleFieldCommands ();
 			}));
 		}
 
 		private void GetVersionInfo(){
-			HandleMessage (Gardevoir.GetVersionInfoBytesForBle (), (reader => {
+			HandleMessage (ConsoleMessages.GetVersionInfoBytesForBle (), (reader => {
 				_consoleInfo.MasterLibraryVersion= reader.ReadByte ();
 				_consoleInfo.MasterLibraryBuild= reader.ReadUInt16 ();
 				
@@ -198,7 +198,7 @@ namespace BleConnectionManager
 		}
 
 		private void UnlockMachine(){
-			HandleMessage (Gardevoir.GetVerificationBytesForBle(_consoleInfo.SerialNumber, _consoleInfo.PartNumber, _consoleInfo.ModelNumber, _consoleInfo.MasterLibraryVersion), (reader =>{
+			HandleMessage (ConsoleMessages.GetVerificationBytesForBle(_consoleInfo.SerialNumber, _consoleInfo.PartNumber, _consoleInfo.ModelNumber, _consoleInfo.MasterLibraryVersion), (reader =>{
 				Console.WriteLine("Results: We're unlocked!!");
 				GetSubDevices ();
 
@@ -209,7 +209,7 @@ namespace BleConnectionManager
 		}
 
 		private void GetSubDevices(){
-			HandleMessage (Gardevoir.GetSubDevicesBytesForBle (), (reader => {
+			HandleMessage (ConsoleMessages.GetSubDevicesBytesForBle (), (reader => {
 				byte count= reader.ReadByte ();
 				for (int i = 0; i < count; i++) {
 					_consoleInfo.SubDevices.Add ((int)reader.ReadByte ());
@@ -222,11 +222,11 @@ namespace BleConnectionManager
 		}
 
 		private void GetSupportedCommands(){
-			HandleMessage (Gardevoir.GetSupportedCommandsBytesForBle (), (reader => {
+			HandleMessage (ConsoleMessages.GetSupportedCommandsBytesForBle (), (reader => {
 				for (Int32 i = 4; i < reader.BaseStream.Length-1; i++) {
 					_consoleInfo.SupportedCommands.Add (reader.ReadByte ());
 				}
-				if (_consoleInfo.SupportedCommands.Contains (146) && _consoleInfo.SupportedVenumsaurs.Contains (Venumsaur.Grade)) {
+				if (_consoleInfo.SupportedCommands.Contains (146) && _consoleInfo.SupportedConsoleFields.Contains (ConsoleField.Grade)) {
 					GetMachineLimits ();
 				}
 				else {
@@ -243,7 +243,7 @@ namespace BleConnectionManager
 
 		private void GetMachineLimits(){
 
-			HandleMessage (Gardevoir.GetMachineLimitsBytesForBle (), (reader => {
+			HandleMessage (ConsoleMessages.GetMachineLimitsBytesForBle (), (reader => {
 								
 				var limits = new List<Tuple<double, double>> ();
 				byte count = reader.ReadByte ();
@@ -276,8 +276,8 @@ namespace BleConnectionManager
 				Console.WriteLine("Output ({0}): {1}", _created,BitConverter.ToString(r));
 				MemoryStream mstr= new MemoryStream(r);
 				
-				Electrike.Current = (byte) mstr.ReadByte();
-				ConsoleInfo.DeviceId =Electrike.Current;
+				ConsoleEquipment.Current = (byte) mstr.ReadByte();
+				ConsoleInfo.DeviceId =ConsoleEquipment.Current;
 				
 				var msgType =mstr.ReadByte ();
 				var machineType= mstr.ReadByte ();
@@ -317,21 +317,21 @@ namespace BleConnectionManager
 		public bool SetKph(double kph){
 			if (!_consoleInfo.HasBeenInitialized)
 				return false;
-			return this.SetValue(Gardevoir.Kph,ClampKph(kph));
+			return this.SetValue(ConsoleMessages.Kph,ClampKph(kph));
 		}
 		public bool SetGrade(double grade){
 			if (!_consoleInfo.HasBeenInitialized)
 				return false;
-			return this.SetValue(Gardevoir.Grade,grade);
+			return this.SetValue(ConsoleMessages.Grade,grade);
 		}
 		
 		public bool SetResistance(int resistance){
 			if (!_consoleInfo.HasBeenInitialized)
 				return false;
-			return this.SetValue(Gardevoir.Resistance,resistance);
+			return this.SetValue(ConsoleMessages.Resistance,resistance);
 		}
 
-		public bool GetValues(params CorsolaCmd[] commands){
+		public bool GetValues(params ConsoleFieldCommand[] commands){
 			if (!_consoleInfo.HasBeenInitialized)
 				return false;
 			commands = FilterCommands (commands);
@@ -340,13 +340,13 @@ namespace BleConnectionManager
 				return true;
 			}
 			
-			var bytes = Gardevoir.GetBytesForBle(Electrike.Current,commands);
+			var bytes = ConsoleMessages.GetBytesForBle(ConsoleEquipment.Current,commands);
 			
 			
 			HandleMessage(bytes, (str=>{
-				var data=Gardevoir.DecodeBytesFromBle (commands,((MemoryStream)str.BaseStream).ToArray());
-				if(data.ContainsKey(Venumsaur.Grade))
-					lastIncline = (double)data[Venumsaur.Grade];
+				var data=ConsoleMessages.DecodeBytesFromBle (commands,((MemoryStream)str.BaseStream).ToArray());
+				if(data.ContainsKey(ConsoleField.Grade))
+					lastIncline = (double)data[ConsoleField.Grade];
 				foreach (var cb in consoleCallbacks.ToArray()) {
 					if (cb != null)
 						cb.OnInfoReceived (data);
@@ -355,27 +355,27 @@ namespace BleConnectionManager
 			return true;
 		}
 
-		public bool SetValue(CorsolaCmd cmd,object val){
+		public bool SetValue(ConsoleFieldCommand cmd,object val){
 			if (!_consoleInfo.HasBeenInitialized)
 				return false;
 			if (ShouldSkip (cmd)) {
 				fitProComm.sendAndReceiveMsg (null, null);
 				return true;
 			}
-			var myBasicInfoCmds = (CorsolaCmd[])basicInfoCorsolaCmds.Clone ();
+			var myBasicInfoCmds = (ConsoleFieldCommand[])basicInfoConsoleFieldCommands.Clone ();
 			
 			
-			var bytes = Gardevoir.GetBytesForBle(Electrike.Current,myBasicInfoCmds,cmd,val);
+			var bytes = ConsoleMessages.GetBytesForBle(ConsoleEquipment.Current,myBasicInfoCmds,cmd,val);
 
 			HandleMessage (bytes, (str => {
-				var data = Gardevoir.DecodeBytesFromBle (myBasicInfoCmds, ((MemoryStream)str.BaseStream).ToArray ());
+				var data = ConsoleMessages.DecodeBytesFromBle (myBasicInfoCmds, ((MemoryStream)str.BaseStream).ToArray ());
 
 				consoleCallbacks.ToList ().ForEach (x => x.OnInfoReceived (data));
 				
 			}),null);
 			return true;
 		}
-		public bool SetValues(params Tuple<CorsolaCmd,object>[] tuples){
+		public bool SetValues(params Tuple<ConsoleFieldCommand,object>[] tuples){
 			if (!_consoleInfo.HasBeenInitialized)
 				return false;
 			tuples = FilterCommands (tuples);
@@ -383,12 +383,12 @@ namespace BleConnectionManager
 				fitProComm.sendAndReceiveMsg (null, null);
 				return true;
 			}
-			var myBasicInfoCmds = (CorsolaCmd[])basicInfoCorsolaCmds.Clone ();		
+			var myBasicInfoCmds = (ConsoleFieldCommand[])basicInfoConsoleFieldCommands.Clone ();		
 			
-			var bytes = Gardevoir.GetBytesForBle(myBasicInfoCmds,tuples);
+			var bytes = ConsoleMessages.GetBytesForBle(myBasicInfoCmds,tuples);
 			
 			HandleMessage (bytes, (str => {
-				var data = Gardevoir.DecodeBytesFromBle (myBasicInfoCmds, ((MemoryStream)str.BaseStream).ToArray ());
+				var data = ConsoleMessages.DecodeBytesFromBle (myBasicInfoCmds, ((MemoryStream)str.BaseStream).ToArray ());
 				
 				consoleCallbacks.ToList ().ForEach (x => x.OnInfoReceived (data));
 				
@@ -396,25 +396,25 @@ namespace BleConnectionManager
 			return true;
 		}
 
-		public void SetBasicInfoCmds(List<CorsolaCmd> cmds){
-			basicInfoCorsolaCmds = FilterCommands (cmds.ToArray ());
+		public void SetBasicInfoCmds(List<ConsoleFieldCommand> cmds){
+			basicInfoConsoleFieldCommands = FilterCommands (cmds.ToArray ());
 		}
-		public void SetBasicInfoCmds(params CorsolaCmd[] cmds){
-			basicInfoCorsolaCmds = FilterCommands (cmds);
+		public void SetBasicInfoCmds(params ConsoleFieldCommand[] cmds){
+			basicInfoConsoleFieldCommands = FilterCommands (cmds);
 		}
 	
-		public virtual bool ShouldSkip(CorsolaCmd cmd){
-			return !_consoleInfo.SupportedVenumsaurs.Contains (cmd.Id);
+		public virtual bool ShouldSkip(ConsoleFieldCommand cmd){
+			return !_consoleInfo.SupportedConsoleFields.Contains (cmd.Id);
 		}
-		protected virtual CorsolaCmd[] FilterCommands(params CorsolaCmd[] commands){
-			return commands.Where (x => _consoleInfo.SupportedVenumsaurs.Contains (x.Id)).ToArray ();
+		protected virtual ConsoleFieldCommand[] FilterCommands(params ConsoleFieldCommand[] commands){
+			return commands.Where (x => _consoleInfo.SupportedConsoleFields.Contains (x.Id)).ToArray ();
 		}
-		protected virtual Tuple<CorsolaCmd, object>[] FilterCommands(params Tuple<CorsolaCmd, object>[] commands){
+		protected virtual Tuple<ConsoleFieldCommand, object>[] FilterCommands(params Tuple<ConsoleFieldCommand, object>[] commands){
 			if (_consoleInfo != null && _consoleInfo.SoftwareVersion < 74) {
 				//1.7 has issue with setting units. skip that Command
-				return commands.Where (x => _consoleInfo.SupportedVenumsaurs.Contains (x.Item1.Id) && x.Item1.Id != Venumsaur.SystemUnits).ToArray ();
+				return commands.Where (x => _consoleInfo.SupportedConsoleFields.Contains (x.Item1.Id) && x.Item1.Id != ConsoleField.SystemUnits).ToArray ();
 			}
-			return commands.Where (x => _consoleInfo.SupportedVenumsaurs.Contains (x.Item1.Id)).ToArray ();
+			return commands.Where (x => _consoleInfo.SupportedConsoleFields.Contains (x.Item1.Id)).ToArray ();
 		}
 		
 
@@ -427,7 +427,7 @@ namespace BleConnectionManager
 						
 		private ConsoleInfo _consoleInfo;
 		private bool _isGettingMachineInfo;
-		private CorsolaCmd[] basicInfoCorsolaCmds = Gardevoir.TreadmillBasicInfo;
+		private ConsoleFieldCommand[] basicInfoConsoleFieldCommands = ConsoleMessages.TreadmillBasicInfo;
 
 
 		private List<IConsoleCallback> consoleCallbacks=new List<IConsoleCallback>();

@@ -19,12 +19,12 @@ namespace BleConnectionManager
          
         }
 
-        public override Dictionary<Venumsaur, object> ToDict()
+        public override Dictionary<ConsoleField, object> ToDict()
         {
-            Dictionary<Venumsaur, object> dict = base.ToDict();
-            dict[Venumsaur.Kph] = kph;
-            dict[Venumsaur.VerticalMetersGain] = verticalMetersGain;
-            dict[Venumsaur.VerticalMetersNet] = verticalMetersNet;
+            Dictionary<ConsoleField, object> dict = base.ToDict();
+            dict[ConsoleField.Kph] = kph;
+            dict[ConsoleField.VerticalMetersGain] = verticalMetersGain;
+            dict[ConsoleField.VerticalMetersNet] = verticalMetersNet;
 
             return dict;
         }

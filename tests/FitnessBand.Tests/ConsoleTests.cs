@@ -1,4 +1,4 @@
-// The treadmill console and the app's Bluetooth self-tests: the mock treadmill's workout, the self-tests (BleTests) against the simulated band, Gardevoir's reply decoding.
+// The treadmill console and the app's Bluetooth self-tests: the mock treadmill's workout, the self-tests (BleTests) against the simulated band, ConsoleMessages' reply decoding.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -40,8 +40,8 @@ namespace FitnessBand.Tests
 	{
 		sealed class Values : IConsoleCallback
 		{
-			public Dictionary<Venumsaur, object> Last;
-			public void OnInfoReceived (Dictionary<Venumsaur, object> info) { Last = new Dictionary<Venumsaur, object> (info); }
+			public Dictionary<ConsoleField, object> Last;
+			public void OnInfoReceived (Dictionary<ConsoleField, object> info) { Last = new Dictionary<ConsoleField, object> (info); }
 			public void OnBasicInfoReceived (EquipmentBasicInfo info) { }
 			public void OnConsoleInfoReceived (ConsoleInfo info) { }
 		}
@@ -55,33 +55,33 @@ namespace FitnessBand.Tests
 			Assert.IsType<MockTreadmillConsole> (console);
 			var values = new Values ();
 			console.AddConsoleCallback (values);
-			console.SetValue (Venumsaur.WarmupTimeout, 0);
-			console.SetValue (Venumsaur.CooldownTimeout, 0);
-			console.SetValue (Venumsaur.WeightKg, 80d);
+			console.SetValue (ConsoleField.WarmupTimeout, 0);
+			console.SetValue (ConsoleField.CooldownTimeout, 0);
+			console.SetValue (ConsoleField.WeightKg, 80d);
 			console.SetKph (7.2);
 
 			// Warm-up turns into running after its timeout (a second), cool-down into the result.
-			console.SetValue (Venumsaur.SystemMode, PokeBall.WarmUp);
+			console.SetValue (ConsoleField.SystemMode, ConsoleSystemMode.WarmUp);
 			Thread.Sleep (3500);
-			console.SetValue (Venumsaur.SystemMode, PokeBall.CoolDown);
+			console.SetValue (ConsoleField.SystemMode, ConsoleSystemMode.CoolDown);
 			Thread.Sleep (2500);
 			console.GetValues ();
 			var v = values.Last;
-			Assert.Equal (PokeBall.Result, v [Venumsaur.SystemMode]);
-			Assert.Equal (1, v [Venumsaur.WarmupTime]);
-			Assert.InRange ((int)v [Venumsaur.RunningTime], 1, 3);
-			Assert.Equal (1, v [Venumsaur.CooldownTime]);
+			Assert.Equal (ConsoleSystemMode.Result, v [ConsoleField.SystemMode]);
+			Assert.Equal (1, v [ConsoleField.WarmupTime]);
+			Assert.InRange ((int)v [ConsoleField.RunningTime], 1, 3);
+			Assert.Equal (1, v [ConsoleField.CooldownTime]);
 			// 7.2 kph is 2 m/s; running at 0% grade burns (0.2 * 2 + 0.0583333) * 80 kg / 1000 * 5 kcal a second.
-			Assert.Equal (2.0, (double)v [Venumsaur.WarmupDistance], 6);
-			Assert.Equal (2.0 * (int)v [Venumsaur.RunningTime], (double)v [Venumsaur.Distance], 6);
-			Assert.Equal (0.4583333 * 0.4 * (int)v [Venumsaur.RunningTime], (double)v [Venumsaur.Calories], 6);
-			Assert.Equal (0.4583333 * 0.4, (double)v [Venumsaur.CooldownCalories], 6);
+			Assert.Equal (2.0, (double)v [ConsoleField.WarmupDistance], 6);
+			Assert.Equal (2.0 * (int)v [ConsoleField.RunningTime], (double)v [ConsoleField.Distance], 6);
+			Assert.Equal (0.4583333 * 0.4 * (int)v [ConsoleField.RunningTime], (double)v [ConsoleField.Calories], 6);
+			Assert.Equal (0.4583333 * 0.4, (double)v [ConsoleField.CooldownCalories], 6);
 
 			// The result stops the clock.
 			Thread.Sleep (1200);
 			console.GetValues ();
-			Assert.Equal (v [Venumsaur.RunningTime], values.Last [Venumsaur.RunningTime]);
-			Assert.Equal (v [Venumsaur.CooldownTime], values.Last [Venumsaur.CooldownTime]);
+			Assert.Equal (v [ConsoleField.RunningTime], values.Last [ConsoleField.RunningTime]);
+			Assert.Equal (v [ConsoleField.CooldownTime], values.Last [ConsoleField.CooldownTime]);
 		}
 
 		[Fact]
@@ -145,14 +145,14 @@ namespace FitnessBand.Tests
 		{
 			// [device, length, command, status 0x02], kph 8.50 (u16 x100), grade -2.00 (s16 x100), checksum.
 			byte[] reply = { 4, 9, 0x02, 0x02, 0x52, 0x03, 0x38, 0xFF, 0x9D };
-			var values = Gardevoir.DecodeBytesFromBle (new [] { Gardevoir.Kph, Gardevoir.Grade, Gardevoir.MaxKph }, reply);
-			Assert.Equal (8.5, values [Venumsaur.Kph]);
-			Assert.Equal (-2.0, values [Venumsaur.Grade]);
-			Assert.False (values.ContainsKey (Venumsaur.MaxKph));
+			var values = ConsoleMessages.DecodeBytesFromBle (new [] { ConsoleMessages.Kph, ConsoleMessages.Grade, ConsoleMessages.MaxKph }, reply);
+			Assert.Equal (8.5, values [ConsoleField.Kph]);
+			Assert.Equal (-2.0, values [ConsoleField.Grade]);
+			Assert.False (values.ContainsKey (ConsoleField.MaxKph));
 
 			// Writing kph 8.5 and a field the app may not write (left out), reading grade.
-			byte[] request = Gardevoir.GetBytesForBle (new [] { Gardevoir.Grade }, new [] { Tuple.Create (Gardevoir.Kph, (object)8.5), Tuple.Create (Gardevoir.MaxKph, (object)20.0) });
-			Assert.Equal (new byte[] { 4, 10, 0x02, 1, (byte)Venumsaur.Kph, 0x52, 0x03, 1, (byte)Venumsaur.Grade, 0x68 }, request);
+			byte[] request = ConsoleMessages.GetBytesForBle (new [] { ConsoleMessages.Grade }, new [] { Tuple.Create (ConsoleMessages.Kph, (object)8.5), Tuple.Create (ConsoleMessages.MaxKph, (object)20.0) });
+			Assert.Equal (new byte[] { 4, 10, 0x02, 1, (byte)ConsoleField.Kph, 0x52, 0x03, 1, (byte)ConsoleField.Grade, 0x68 }, request);
 		}
 	}
 }

@@ -1,7 +1,7 @@
 // Stand-in for a treadmill console linked to the simulated band: the equipment at the other end of
 // the band protocol's op 0x04 (see BleConnectionWearableConsole). The band passes each console
 // message on and sends back the console's reply, or no data when no console is linked (Treadmill
-// null). The console speaks the message format documented at the top of Gardevoir: it describes
+// null). The console speaks the message format documented at the top of ConsoleMessages: it describes
 // itself (machine info, fields and commands supported, version, sub-devices, speed limits), takes
 // field commands once the verification matches its serial, part, model and library version, keeps
 // the fields written to it and answers reads with the values it holds. It does not move: values
@@ -40,7 +40,7 @@ namespace Android.Bluetooth
 			const byte CmdFields = 0x02, CmdSupportedFields = 0x80, CmdMachineInfo = 0x81, CmdSubDevices = 0x82,
 				CmdVersion = 0x84, CmdSupportedCommands = 0x88, CmdVerification = 0x90, CmdLimits = 0x92;
 
-			/// <summary>The fields by name (the app's Venumsaur): number, bytes, scale, signed.</summary>
+			/// <summary>The fields by name (the app's ConsoleField): number, bytes, scale, signed.</summary>
 			static readonly Dictionary<string, (byte number, int length, double scale, bool signed)> Layout = new Dictionary<string, (byte, int, double, bool)> {
 				{ "Kph", (0, 2, 100, false) }, { "Grade", (1, 2, 100, true) }, { "Resistance", (2, 1, 1, false) },
 				{ "Distance", (3, 4, 1, false) }, { "RunningTime", (4, 4, 1, false) }, { "Calories", (5, 2, 1, false) },

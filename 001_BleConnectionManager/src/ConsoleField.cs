@@ -1,11 +1,11 @@
 /*
  * The treadmill console's fields (speed, grade, totals, mode, limits...). Each value is the field's
- * number in the console's messages and its bit in the supported-fields bitmap (Gardevoir has the
- * field's bytes; ConsoleInfo.SupportedVenumsaurs the console's own).
+ * number in the console's messages and its bit in the supported-fields bitmap (ConsoleMessages has the
+ * field's bytes; ConsoleInfo.SupportedConsoleFields the console's own).
  */
 namespace BleConnectionManager
 {
-	public enum Venumsaur
+	public enum ConsoleField
 	{
 		Kph = 0,
 		Grade = 1,

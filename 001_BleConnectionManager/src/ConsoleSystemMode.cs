@@ -1,10 +1,10 @@
 /*
- * The console's system mode (Venumsaur.SystemMode): a workout goes Idle, WarmUp, Running, CoolDown,
+ * The console's system mode (ConsoleField.SystemMode): a workout goes Idle, WarmUp, Running, CoolDown,
  * Result; Pause and SafetyKeyRemoved stop it for a while. The value is the mode's byte.
  */
 namespace BleConnectionManager
 {
-	public enum PokeBall
+	public enum ConsoleSystemMode
 	{
 		Idle = 0,
 		WarmUp = 1,

@@ -3,13 +3,13 @@ using System;
 
 namespace BleConnectionManager
 {
-    public class Plusle
+    public class ConsolePulse
     {
-        public Plusle()
+        public ConsolePulse()
         {
 
         }
-        public PlusleSrc Src { get; set; }
+        public ConsolePulseSource Src { get; set; }
         public int Pulse { get; set; }
         public int Average { get; set; }
         public int Count { get; set; }

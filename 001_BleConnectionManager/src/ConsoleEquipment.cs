@@ -1,6 +1,6 @@
 namespace BleConnectionManager
 {
-    public static class Electrike
+    public static class ConsoleEquipment
     {
         public static readonly byte Treadmill = 4;
 

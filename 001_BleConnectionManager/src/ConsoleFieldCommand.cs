@@ -2,16 +2,16 @@ using System;
 
 namespace BleConnectionManager
 {
-    public class CorsolaCmd
+    public class ConsoleFieldCommand
     {
-        public static implicit operator CorsolaCmd(Venumsaur venum)
+        public static implicit operator ConsoleFieldCommand(ConsoleField venum)
         {
-            return Gardevoir.Commands[venum];
+            return ConsoleMessages.Commands[venum];
         }
 
-        public CorsolaCmd(Venumsaur id, bool canWrite, int length, Func<byte[], int, object> fromBytes, Func<object, byte[]> toBytes = null)
+        public ConsoleFieldCommand(ConsoleField id, bool canWrite, int length, Func<byte[], int, object> fromBytes, Func<object, byte[]> toBytes = null)
         {
-            Gardevoir.Commands[id] = this;
+            ConsoleMessages.Commands[id] = this;
             Id = id;
             CanWrite = canWrite;
             Length = length;
@@ -21,7 +21,7 @@ namespace BleConnectionManager
                 throw new ArgumentException("Error: You must provide a \"toBytes\" method if \"canWrite\" is true");
         }
 
-        public Venumsaur Id { get; private set; }
+        public ConsoleField Id { get; private set; }
         public bool CanWrite { get; private set; }
         public int Length { get; private set; }
         public Func<byte[], int, object> FromBytes { get; private set; }
