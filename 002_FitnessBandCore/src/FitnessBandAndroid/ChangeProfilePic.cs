@@ -1,4 +1,4 @@
-// The "Change Pic" prototype page of MainMenuScreenModel (ListScreen.cs): takes a picture with the
+// The "Change Pic" prototype page of MainMenuScreenModel (MainMenuScreen.cs): takes a picture with the
 // camera or picks one from the gallery and shows it in the page (layout ChangeProfilePicScreen).
 using Android.App;
 using Android.Content;
