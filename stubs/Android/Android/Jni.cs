@@ -1,4 +1,4 @@
-// Stand-in for the JNI half of Android.Runtime that generated binding code (003_HockeyApp) calls:
+// Stand-in for the JNI half of Android.Runtime that generated binding code (src/HockeyApp, src/Net/Hockeyapp) calls:
 // JNIEnv, JValue, JNINativeWrapper, TypeManager and JavaArray<T>. There is no Java VM, so every
 // class, method and field lookup finds nothing, calls return defaults, and none of them throws.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for java.lang.Class and java.util.Date, as far as the binding code (003_HockeyApp) names
+// Stand-in for java.lang.Class and java.util.Date, as far as the binding code (src/HockeyApp, src/Net/Hockeyapp) names
 // them (return types of UpdateManagerListener), and java.util.Locale's default language (the
 // machine's culture). Partial, so other parts of the stand-in may add to them.
 namespace Java.Lang

@@ -1,5 +1,5 @@
 // Stands in for SQLiteNetExtensions' relationship attributes (the library's own CascadeOperation,
-// EnclosedType and ITextBlobSerializer are compiled from 004_FitnessBandCore/src/SQLiteNetExtensions).
+// EnclosedType and ITextBlobSerializer are compiled from src/SQLiteNetExtensions).
 // A relationship property is an IgnoreAttribute to sqlite-net, so CreateTable leaves it out; the
 // *WithChildren extension methods fill and write it through the child's [ForeignKey] column.
 using System;
