@@ -116,36 +116,9 @@ namespace FitnessBand.Tests
 			}
 		}
 
+		/// <summary>A logged food keeps its servings and calories through the web sync, also where numbers are written with a decimal comma.</summary>
 		[Fact]
 		public void ALoggedFoodStaysLoggedAfterTheWebSync ()
-		{
-			TestApp.Init ();
-			string loopback = CrossPrefs.getString ("api:baseUrl");
-			var app = SyncingLayer.Instance;
-			try {
-				SignedUp ();
-				var apple = TestApp.Wait<FoodDetailResponse> (cb => new FoodDetailRequest (app.UserSession.AccessToken, "1001").Execute (cb), 30000);
-				var foods = new FoodsToLog ();
-				foods.AddFoodToLog (new FoodDetailFormatted (apple));
-				foods.FoodItems [0].currentNumOfServings = 1.5f;
-				foods.LogFood (BusinessLayer.Instance);
-				string userId = app.UserSession.UserId;
-				Assert.True (SpinWait.SpinUntil (() => app.FitnessBandDataManager.GetUnsyncedCalorieConsumeItems (userId).Count == 0, 30000));    // food/log took it
-
-				Assert.True (TestApp.Wait<DailyActivitiesResponse> (cb => app.SyncDataFromWeb (cb, DateTime.Today), 30000).success);
-				var food = app.FitnessBandDataManager.GetFoodItems (userId, DateTime.Now).Single ();
-				Assert.Equal (("Apple", 1.5f), (food.FoodName, food.Servings));
-				var eaten = app.FitnessBandDataManager.GetCalorieConsumedItems (userId, DateTimeUtils.BeginningOfDayLocal (DateTime.Now), DateTimeUtils.EndOfDayLocal (DateTime.Now)).Single ();
-				Assert.False (eaten.Deleted);
-				Assert.True (eaten.Calories > 0);
-			} finally {
-				Done (loopback);
-			}
-		}
-
-		/// <summary>With a decimal comma the food's amounts are read, and its servings sent, as the service writes them.</summary>
-		[Fact]
-		public void ALoggedFoodKeepsItsServingsAndCaloriesWithADecimalComma ()
 		{
 			TestApp.Init ();
 			string loopback = CrossPrefs.getString ("api:baseUrl");
@@ -161,10 +134,14 @@ namespace FitnessBand.Tests
 				foods.LogFood (BusinessLayer.Instance);
 				string userId = app.UserSession.UserId;
 				Assert.Equal (78, app.FitnessBandDataManager.GetCalorieConsumedItems (userId, DateTimeUtils.BeginningOfDayLocal (DateTime.Now), DateTimeUtils.EndOfDayLocal (DateTime.Now)).Single ().Calories);    // 52 a serving of 100 g, 1.5 servings
-				Assert.True (SpinWait.SpinUntil (() => app.FitnessBandDataManager.GetUnsyncedCalorieConsumeItems (userId).Count == 0, 30000));
+				Assert.True (SpinWait.SpinUntil (() => app.FitnessBandDataManager.GetUnsyncedCalorieConsumeItems (userId).Count == 0, 30000));    // food/log took it
 
 				Assert.True (TestApp.Wait<DailyActivitiesResponse> (cb => app.SyncDataFromWeb (cb, DateTime.Today), 30000).success);
-				Assert.Equal (1.5f, app.FitnessBandDataManager.GetFoodItems (userId, DateTime.Now).Single ().Servings);
+				var food = app.FitnessBandDataManager.GetFoodItems (userId, DateTime.Now).Single ();
+				Assert.Equal (("Apple", 1.5f), (food.FoodName, food.Servings));
+				var eaten = app.FitnessBandDataManager.GetCalorieConsumedItems (userId, DateTimeUtils.BeginningOfDayLocal (DateTime.Now), DateTimeUtils.EndOfDayLocal (DateTime.Now)).Single ();
+				Assert.False (eaten.Deleted);
+				Assert.True (eaten.Calories > 0);
 			} finally {
 				CultureInfo.CurrentCulture = culture;
 				Done (loopback);
