@@ -210,9 +210,9 @@ namespace bellalio
 				perServing.number_of_units = 0;
 			}
 			// multiplier stays 1.0 unless the serving covers more than one unit and has a metric
-			// amount; then every
-			// nutrient below is divided by metric amount per unit. Example: metric 240 with units
-			// 2 gives multiplier 120, so calories of 200 are stored as about 1.67.
+			// amount; then every nutrient below is divided by metric amount per unit. Example:
+			// metric 240 with units 2 gives multiplier 120, so calories of 200 are stored as about
+			// 1.67.
 			if (perServing.number_of_units > 1 && perServing.metric_serving_amount > 0) {
 				multiplier = perServing.metric_serving_amount / perServing.number_of_units;
 			}
