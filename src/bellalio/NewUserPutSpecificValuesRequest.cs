@@ -1,6 +1,6 @@
 using System;
 using System.Globalization;
-using System.Text;
+using Newtonsoft.Json;
 
 
 namespace bellalio
@@ -32,11 +32,11 @@ namespace bellalio
             var data = "{";
             if (!string.IsNullOrEmpty(gender))
             {
-                data += "\"gender\": \"" + EscapeJson(gender) + "\",";
+                data += "\"gender\": " + JsonConvert.ToString(gender) + ",";
             }
             if (!string.IsNullOrEmpty(email))
             {
-                data += "\"email\": \"" + EscapeJson(email) + "\",";
+                data += "\"email\": " + JsonConvert.ToString(email) + ",";
             }
             if (height > 0)
             {
@@ -44,27 +44,27 @@ namespace bellalio
             }
             if (!string.IsNullOrEmpty(timeZone))
             {
-                data += "\"timeZone\": \"" + EscapeJson(timeZone) + "\",";
+                data += "\"timeZone\": " + JsonConvert.ToString(timeZone) + ",";
             }
             if (!string.IsNullOrEmpty(birthday))
             {
-                data += "\"birthday\": \"" + EscapeJson(birthday) + "\",";
+                data += "\"birthday\": " + JsonConvert.ToString(birthday) + ",";
             }
             if (!string.IsNullOrEmpty(interest))
             {
-                data += "\"interest\": \"" + EscapeJson(interest) + "\",";
+                data += "\"interest\": " + JsonConvert.ToString(interest) + ",";
             }
             if (!string.IsNullOrEmpty(userName))
             {
-                data += "\"username\": \"" + EscapeJson(userName) + "\",";
+                data += "\"username\": " + JsonConvert.ToString(userName) + ",";
             }
             if (!string.IsNullOrEmpty(oldPassword))
             {
-                data += "\"oldpassword\": \"" + EscapeJson(oldPassword) + "\",";
+                data += "\"oldpassword\": " + JsonConvert.ToString(oldPassword) + ",";
             }
             if (!string.IsNullOrEmpty(newPassword))
             {
-                data += "\"password\": \"" + EscapeJson(newPassword) + "\",";
+                data += "\"password\": " + JsonConvert.ToString(newPassword) + ",";
             }
             if (goalWeight != 0)
             {
@@ -93,20 +93,6 @@ namespace bellalio
 				return true;
 			}
 				return false;
-		}
-
-		private static string EscapeJson(string s) {
-			var sb = new StringBuilder();
-			foreach (char c in s) {
-				if (c == '"' || c == '\\') {
-					sb.Append('\\').Append(c);
-				} else if (c < ' ') {
-					sb.Append("\\u").Append(((int)c).ToString("x4"));
-				} else {
-					sb.Append(c);
-				}
-			}
-			return sb.ToString();
 		}
 	}
 }
