@@ -48,17 +48,20 @@ namespace FitnessBandCore
                     hourlyData.Hour = i;
                     int hourStart = startOfDay + i * SECONDS_IN_AN_HOUR;
 
-                    if (calories.Any(c => c.StartTime >= hourStart && c.StartTime < hourStart + SECONDS_IN_AN_HOUR))
+                    CalorieBurnedItem calorie = calories.FirstOrDefault(c => StartsInHour(c.StartTime, hourStart));
+                    if (calorie != null)
                     {
-                        hourlyData.CaloriesBurned = calories.First(c => c.StartTime >= hourStart && c.StartTime < hourStart + SECONDS_IN_AN_HOUR).Calories;
+                        hourlyData.CaloriesBurned = calorie.Calories;
                     }
-                    if (distances.Any(d => d.StartTime >= hourStart && d.StartTime < hourStart + SECONDS_IN_AN_HOUR))
+                    DistanceItem distance = distances.FirstOrDefault(d => StartsInHour(d.StartTime, hourStart));
+                    if (distance != null)
                     {
-                        hourlyData.DistanceMeters = distances.First(d => d.StartTime >= hourStart && d.StartTime < hourStart + SECONDS_IN_AN_HOUR).Meters;
+                        hourlyData.DistanceMeters = distance.Meters;
                     }
-                    if (steps.Any(s => s.StartTime >= hourStart && s.StartTime < hourStart + SECONDS_IN_AN_HOUR))
+                    StepItem step = steps.FirstOrDefault(s => StartsInHour(s.StartTime, hourStart));
+                    if (step != null)
                     {
-                        hourlyData.Step = steps.First(s => s.StartTime >= hourStart && s.StartTime < hourStart + SECONDS_IN_AN_HOUR).Steps;
+                        hourlyData.Step = step.Steps;
                     }
 
                     dailyData.Hourlies[i] = hourlyData;
@@ -72,7 +75,7 @@ namespace FitnessBandCore
                     for (int i = 0; i < dailyData.Hourlies.Count; i++)
                     {
                         int hourStart = startOfDay + i * SECONDS_IN_AN_HOUR;
-                        if (steps.Any(s => s.StartTime >= hourStart && s.StartTime < hourStart + SECONDS_IN_AN_HOUR))
+                        if (steps.Any(s => StartsInHour(s.StartTime, hourStart)))
                         {
                             StepItem stepItem = new StepItem();
                             stepItem.StartTime = startOfDay + i * SECONDS_IN_AN_HOUR;
@@ -85,7 +88,7 @@ namespace FitnessBandCore
                             DataManager.SaveStepItem(stepItem);
                         }
 
-                        if (distances.Any(d => d.StartTime >= hourStart && d.StartTime < hourStart + SECONDS_IN_AN_HOUR))
+                        if (distances.Any(d => StartsInHour(d.StartTime, hourStart)))
                         {
                             DistanceItem distanceItem = new DistanceItem();
                             distanceItem.StartTime = startOfDay + i * SECONDS_IN_AN_HOUR;
@@ -98,7 +101,7 @@ namespace FitnessBandCore
                             DataManager.SaveDistanceItem(distanceItem);
                         }
 
-                        if (calories.Any(c => c.StartTime >= hourStart && c.StartTime < hourStart + SECONDS_IN_AN_HOUR))
+                        if (calories.Any(c => StartsInHour(c.StartTime, hourStart)))
                         {
                             CalorieBurnedItem calorieBurnedItem = new CalorieBurnedItem();
                             calorieBurnedItem.StartTime = startOfDay + i * SECONDS_IN_AN_HOUR;
@@ -115,6 +118,11 @@ namespace FitnessBandCore
 
             UserPrefs.PutBool(PAST_DATA_FIXER_HAS_BEEN_RUN, true);
             GiantNegativeValuesPastDataFixer.IsRunning = false;
+        }
+
+        private static bool StartsInHour(int startTime, int hourStart)
+        {
+            return startTime >= hourStart && startTime < hourStart + SECONDS_IN_AN_HOUR;
         }
 
         private static bool IsRunning = false;
