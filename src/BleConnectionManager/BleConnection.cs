@@ -55,11 +55,11 @@ namespace BleConnectionManager
                 }
                 lock (writeQueue)
                 {
+                    isWriting = false;
                     if (writeQueue.Count > 0)
                     {
                         WriteBytes w = writeQueue.Dequeue();
                         
-                        isWriting = false;
                         SendBytesToDevice(w.bytes, w.characteristic, WriteWithResponse);
                     }
                 }

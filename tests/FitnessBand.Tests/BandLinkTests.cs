@@ -180,6 +180,11 @@ namespace FitnessBand.Tests
 			Assert.True (recorder.Quiet (1000));
 			Assert.Equal (0, connection.NumPacketsReturned);
 
+			Thread.Sleep (10000);    // each of the request's two packets goes unacknowledged and times out (5 s); the link then writes again once the band answers
+			band.Silent = false;
+			connection.GetVersion ();
+			Assert.Equal ("2.3.1", recorder.Next<WearableVersion> ().act2ReleaseVersion);
+
 			band.DropLink ();
 			Assert.Equal ("disconnected", recorder.Next<string> ());
 			Assert.False (connection.IsConnected);

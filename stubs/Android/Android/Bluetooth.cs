@@ -250,7 +250,8 @@ namespace Android.Bluetooth
 			byte[] value = (byte[])characteristic.GetValue ().Clone ();
 			Queue (() => {
 				Device.Band.Write (characteristic.Uuid.ToString (), value);
-				callback.OnCharacteristicWrite (this, characteristic, GattStatus.Success);
+				if (!Device.Band.Silent)
+					callback.OnCharacteristicWrite (this, characteristic, GattStatus.Success);
 			});
 			return true;
 		}

@@ -82,7 +82,7 @@ namespace Android.Bluetooth
 		[JsonIgnore]
 		public DateTime Clock { get { return DateTime.Now + clockOffset; } }
 
-		/// <summary>While true the band takes requests but answers none.</summary>
+		/// <summary>While true the band takes requests but answers none, not even a write's acknowledgement.</summary>
 		[JsonIgnore]
 		public bool Silent { get; set; }
 
