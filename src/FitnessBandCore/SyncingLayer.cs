@@ -1923,7 +1923,7 @@ namespace FitnessBandCore {
 
 			try
 			{
-				await tcs.Task.TimeoutAfter(10000);
+				await tcs.Task.TimeoutAfter(10000).ConfigureAwait(false);
 			}
 			catch (TimeoutException)
 			{
@@ -1933,7 +1933,7 @@ namespace FitnessBandCore {
 
 		public async void RenewAccessTokenAsync(Semaphore semaphore)
 		{
-			await RenewAccessTokenAsync();
+			await RenewAccessTokenAsync().ConfigureAwait(false);
 			semaphore.Release();
 		}
 
