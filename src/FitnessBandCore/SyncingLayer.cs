@@ -2895,6 +2895,10 @@ namespace FitnessBandCore {
 						FitnessBandDataManager.SaveCalorieBurnedItem (cbi);
 					}
 					foreach (CalorieConsumedItem cci in calCons) {
+						// an item with a food was not sent: the food sync sends it
+						if (FitnessBandDataManager.GetFoodItem (cci.Id) != null) {
+							continue;
+						}
 						cci.SyncedToWeb = (!cci.UpdateWeb && logResponse.success) || updateResponse.success;
 						cci.UpdateWeb = (cci.UpdateWeb && !updateResponse.success);
 						FitnessBandDataManager.SaveCalorieConsumedItem (cci);

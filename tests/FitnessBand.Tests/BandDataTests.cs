@@ -142,6 +142,18 @@ namespace FitnessBand.Tests
 				var eaten = app.FitnessBandDataManager.GetCalorieConsumedItems (userId, DateTimeUtils.BeginningOfDayLocal (DateTime.Now), DateTimeUtils.EndOfDayLocal (DateTime.Now)).Single ();
 				Assert.False (eaten.Deleted);
 				Assert.True (eaten.Calories > 0);
+
+				// a food logged while the web is out of reach is sent by the food sync, not marked sent by the day's sync
+				Thread.Sleep (1100);
+				CrossPrefs.putString ("api:baseUrl", "http://127.0.0.1:9/");
+				foods.AddFoodToLog (new FoodDetailFormatted (apple));
+				foods.LogFood (BusinessLayer.Instance);
+				CrossPrefs.putString ("api:baseUrl", Url);
+				bool FoodUnsent () => app.FitnessBandDataManager.GetUnsyncedCalorieConsumeItems (userId).Any (c => app.FitnessBandDataManager.GetFoodItem (c.Id) != null);
+				Assert.NotNull (TestApp.Wait<FenrevioResponse> (cb => app.SyncDataToWeb (cb), 30000));
+				Assert.True (FoodUnsent ());
+				app.SyncLoggedFoodToWeb ();
+				Assert.True (SpinWait.SpinUntil (() => !FoodUnsent (), 30000));
 			} finally {
 				CultureInfo.CurrentCulture = culture;
 				Done (loopback);
