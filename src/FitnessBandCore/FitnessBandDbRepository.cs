@@ -75,6 +75,7 @@ namespace FitnessBandCore
 				CreateTable<GoalData>();
 				CreateTable<FitnessPlan>();
 				CreateTable<CalendarItem>();
+				CreateTable<Achievement>();
 
 			}
 		}
@@ -1217,18 +1218,18 @@ namespace FitnessBandCore
 				item.SyncedToWeb = true;
 			}
 
-			// if it's already saved on the device, preserve the state of the local item.
-			if (!shouldOverride && item.SyncedFromWeb)
-			{
-				item.SyncedFromWeb = tmp.SyncedFromWeb;
-				item.SyncedToDevice = tmp.SyncedToDevice;
-			}
-
 			// local always overrides web for now
 			if (!shouldOverride && caloriesDifferent && item.SyncedFromWeb)
 			{
 				item.Calories = tmp.Calories;
 				item.UpdateWeb = true;
+			}
+
+			// if it's already saved on the device, preserve the state of the local item.
+			if (!shouldOverride && item.SyncedFromWeb)
+			{
+				item.SyncedFromWeb = tmp.SyncedFromWeb;
+				item.SyncedToDevice = tmp.SyncedToDevice;
 			}
 
 			if (caloriesDifferent || tmp.HasMixedValues)
@@ -1336,9 +1337,9 @@ namespace FitnessBandCore
 		//
 		public IEnumerable<Achievement> GetAchievements(string userId)
 		{
-			const string sql = "SELECT * FROM Achievement";
+			const string sql = "SELECT * FROM Achievement WHERE UserId = ?";
 
-			var list = SafeQuery<Achievement>(sql);
+			var list = SafeQuery<Achievement>(sql, userId);
 
 			return list;
 		}

@@ -263,5 +263,28 @@ namespace FitnessBand.Tests
 				Assert.Equal (new[] { 10000f, 8f }, manager.GetStatGoals ().Select (g => g.UserTarget));
 			}
 		}
+
+		/// <summary>The web's calories for an item logged here differ: the local calories stay and go to the web as an update.</summary>
+		[Fact]
+		public void TheWebsCaloriesForAnItemLoggedHereDoNotReplaceTheLocalOnes ()
+		{
+			using (var db = OwnDatabase ()) {
+				db.SaveCalorieConsumedItem (new CalorieConsumedItem { UserId = UserId, Time = 3600, Calories = 300 });
+				db.SaveCalorieConsumedItem (new CalorieConsumedItem { UserId = UserId, Time = 3600, Calories = 500, UniqueId = "web-1", SyncedFromWeb = true, SyncedToWeb = true });
+				var item = db.GetCalorieConsumedItem ("web-1");
+				Assert.Equal ((300, true), (item.Calories, item.UpdateWeb));
+			}
+		}
+
+		/// <summary>Achievements are kept, each user's apart.</summary>
+		[Fact]
+		public void AchievementsAreKeptForEachUserApart ()
+		{
+			using (var db = OwnDatabase ()) {
+				Assert.Equal (1, db.SaveAchievement (new Achievement { UserId = UserId, Name = "First 10k" }));
+				db.SaveAchievement (new Achievement { UserId = "someone-else", Name = "Marathon" });
+				Assert.Equal ("First 10k", db.GetAchievements (UserId).Single ().Name);
+			}
+		}
 	}
 }
