@@ -11,7 +11,7 @@ namespace bellalio
 		public NewConsoleGetRequest(
 			string accessToken,
 			string softwareNumber)
-			: base(accessToken, "/v1/consoles/{software_number}", "Basic {0}") 
+			: base(accessToken, "/v1/consoles/{software_number}", "Basic") 
 		{
 			base.RequestFormat = DataFormat.Json;
 

@@ -6,7 +6,7 @@ namespace bellalio
     {
         private const string BASIC_CLIENT_AUTH = "YOUR_BASIC_CLIENT_AUTH";
         public NewMediaRequest(string ids)
-            : base(BASIC_CLIENT_AUTH, "v1/audio_clips", "Basic {0}")
+            : base(BASIC_CLIENT_AUTH, "v1/audio_clips", "Basic")
         {
             this.AddParameter("ids", ids);
         }
