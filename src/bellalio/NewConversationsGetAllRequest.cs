@@ -12,11 +12,11 @@ namespace bellalio
         {
         }
 
-        public static void GetAllConversations(string accessToken, Action<NewConversationResponse> callback)
+        public static void GetAllConversations(string accessToken, Action<List<NewConversationResponse>> callback)
         {
             NewConversationsGetAllRequest request = new NewConversationsGetAllRequest(accessToken);
 
-             request.Execute<NewConversationResponse>(callback);
+             request.Execute<List<NewConversationResponse>>(callback);
         }
 
         public void Execute(Action<List<NewConversationResponse>> callback)
