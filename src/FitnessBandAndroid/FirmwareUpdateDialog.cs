@@ -208,7 +208,7 @@ namespace FitnessBandAndroid
 
 		void UpdateProgress(string text, int percent)
 		{
-			Activity.RunOnUiThread(() =>
+			Activity?.RunOnUiThread(() =>
 			{
 				textView.Text = text;
 				var animation = ObjectAnimator.OfInt(progressBar, "Progress", percent);
@@ -222,7 +222,7 @@ namespace FitnessBandAndroid
 		{
 			var title = firmwareUpdater.GetTitle(FirmwareUpdater.FinishedState.Successful);
 			var note = firmwareUpdater.GetMessage(FirmwareUpdater.FinishedState.Successful);
-			Activity.RunOnUiThread(() =>
+			Activity?.RunOnUiThread(() =>
 			{
 				var builder = new AlertDialog.Builder(Activity);
 				builder.SetTitle(title);
