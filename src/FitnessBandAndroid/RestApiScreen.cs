@@ -237,6 +237,11 @@ namespace FitnessBandAndroid
 		{
 			UserDetailsRequest getRequest = new UserDetailsRequest (userId);
 			getRequest.Execute (delegate(UserDetailsResponse detailsResp) {
+				if(detailsResp == null || detailsResp.user == null)
+				{
+					this.Toaster("UserDetailsResponse was null");
+					return;
+				}
 				UserDetailsResponse.User user = detailsResp.user;			
 				user.personal.firstname = "asdf";
 				user.personal.lastname = "jkl;";
@@ -264,6 +269,11 @@ namespace FitnessBandAndroid
 		{
 			WorkoutRequest workoutRequest = new WorkoutRequest (userId, accessToken, wid);
 			workoutRequest.Execute (delegate(WorkoutResponse workoutResponse) {
+				if(workoutResponse == null || workoutResponse.results == null)
+				{
+					this.Toaster("WorkoutResponse was null");
+					return;
+				}
 				CreateWorkoutRequestObject.Workout workout = new CreateWorkoutRequestObject.Workout();
 				workout.title = "A sample workout";
 				workout.description = "A sample workout description";
@@ -419,13 +429,16 @@ namespace FitnessBandAndroid
 					this.Toaster("WorkoutResponse was null");
 					return;
 				}
-				routeId = response.results.geo.routeId;
-				RunOnUiThread(() => {
-					foreach(Button button in routeIdDependentBtns)
-					{
-						button.Enabled = true;
-					}					
-				});
+				if(response.results != null && response.results.geo != null)
+				{
+					routeId = response.results.geo.routeId;
+					RunOnUiThread(() => {
+						foreach(Button button in routeIdDependentBtns)
+						{
+							button.Enabled = true;
+						}					
+					});
+				}
 				String respString = response.error;
 				if(response.results != null && response.success)
 				{
