@@ -21,6 +21,9 @@ namespace FitnessBandAndroid {
         
         private NumberPicker picker;
 
+        public ActivityTypePickerDialog() {
+        }
+
         public ActivityTypePickerDialog(ActivityTypePickerProvider provider, Action<PossibleActivitiesResponse> callback) {
             this.Provider = provider;
             this.Callback = callback;
@@ -60,6 +63,10 @@ namespace FitnessBandAndroid {
 
         public override void OnResume() {
             base.OnResume();
+            if (Provider == null) {
+                Dismiss();
+                return;
+            }
             
             this.SetupPicker();
         }
