@@ -41,6 +41,7 @@ namespace FitnessBandAndroid
 
 			MessageManager.AddListener(this, OnDeviceConnected, "BLE_DEVICE_CONNECTED");
 			MessageManager.AddListener(this, OnDeviceDiscovered, "BLE_DEVICE_DISCOVERED");
+			MessageManager.AddListener(this, OnDeviceConnectFailed, "BLE_DEVICE_CONNECT_FAILED");
 
 		}
 
@@ -51,6 +52,7 @@ namespace FitnessBandAndroid
 			list.ItemClick -= ItemSelected;
 			MessageManager.RemoveListener (this, "BLE_DEVICE_CONNECTED");
 			MessageManager.RemoveListener (this, "BLE_DEVICE_DISCOVERED");
+			MessageManager.RemoveListener (this, "BLE_DEVICE_CONNECT_FAILED");
 		}
 
 		void ItemSelected (object sender, AdapterView.ItemClickEventArgs e)
@@ -76,6 +78,11 @@ namespace FitnessBandAndroid
 				pd.Dismiss();
 				FragmentManager.PopBackStack();
 			});
+		}
+
+		void OnDeviceConnectFailed(object obj)
+		{
+			Activity.RunOnUiThread (() => pd.Dismiss());
 		}
 
 
