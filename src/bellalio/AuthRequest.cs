@@ -1,13 +1,13 @@
 /*
  * Builds the password-grant sign-in request to oauth/password, sending username, password, grant
- * type, client ID and client secret as parameters. A null or empty username or password throws
- * ArgumentException.
+ * type, client ID and client secret as form parameters in the body of a POST. A null or empty
+ * username or password throws ArgumentException.
  */
 using RestSharp;
 
 namespace bellalio
 {
-	public class AuthRequest : FenrevioGetRequest
+	public class AuthRequest : FenrevioPostRequest
 	{
 		public void Execute(System.Action<AuthResponse> callback)
 		{

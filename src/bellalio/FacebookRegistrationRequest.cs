@@ -1,13 +1,13 @@
 /*
  * Registers a new account from a username, a password and a Facebook token, all required and sent
- * as query parameters of a GET. The reply is deserialized as UserRegistrationResponse.
+ * as form parameters in the body of a POST. The reply is deserialized as UserRegistrationResponse.
  */
 using RestSharp;
 using System;
 
 namespace bellalio
 {
-    public class FacebookRegistrationRequest : FenrevioGetRequest
+    public class FacebookRegistrationRequest : FenrevioPostRequest
     {
         public FacebookRegistrationRequest(string username, string password, 
             string facebookAccessToken) : 

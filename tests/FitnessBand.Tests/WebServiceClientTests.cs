@@ -221,6 +221,23 @@ namespace FitnessBand.Tests
 			first.ReleaseLockAndSendMessage ("TEST_RELEASED", null);
 		}
 
+		/// <summary>The password sign-in goes in a POST's body, a Basic request's header holds its credentials, and the conversations come back as the list the web sends.</summary>
+		[Fact]
+		public void RequestsAreSentAndReadAsTheWebServiceSpeaks ()
+		{
+			server.Answer = r => (200, "{\"success\":true}");
+			TestApp.Wait<AuthResponse> (cb => new AuthRequest ("sam", "secret12").Execute (cb));
+			var signIn = server.Requests.Single (r => r.Url.AbsolutePath == "/oauth/password");
+			Assert.Equal (("POST", ""), (signIn.HttpMethod, signIn.Url.Query));
+
+			TestApp.Wait<List<NewMediaResponse>> (cb => new NewMediaRequest ("a1").Execute (cb));
+			Assert.Equal ("Basic YOUR_BASIC_CLIENT_AUTH", server.Requests.Single (r => r.Url.AbsolutePath == "/v1/audio_clips").Headers ["Authorization"]);
+
+			server.Answer = r => (200, "[{\"id\":\"c1\"},{\"id\":\"c2\"}]");
+			var conversations = TestApp.Wait<List<NewConversationResponse>> (cb => NewConversationsGetAllRequest.GetAllConversations ("t", cb));
+			Assert.Equal (new[] { "c1", "c2" }, conversations.Select (c => c.id));
+		}
+
 		[Fact]
 		public void AnEmptyBodyOnADatalessRequestIsASuccess ()
 		{
