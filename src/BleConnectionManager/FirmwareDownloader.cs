@@ -99,7 +99,7 @@ namespace BleConnectionManager
                     }
                 };
 
-            Uri uri = new Uri((bellalio.CrossPrefs.getString("firmware:baseUrl") ?? "http://firmware.example/") + "wearable/versions.json");
+            Uri uri = new Uri((bellalio.CrossPrefs.getString("firmware:baseUrl") ?? "https://firmware.example/") + "wearable/versions.json");
 
             // Specify that the response string is UTF8 encoded. 
             client.Encoding = Encoding.UTF8;

@@ -37,7 +37,7 @@ namespace FitnessBandCore
                 }
             };
 
-            Uri uri = new Uri((CrossPrefs.getString("firmware:baseUrl") ?? "http://versions.example/") + "wearable/latest_app_versions.json");
+            Uri uri = new Uri((CrossPrefs.getString("firmware:baseUrl") ?? "https://versions.example/") + "wearable/latest_app_versions.json");
 
             wc.Encoding = Encoding.UTF8;
             wc.DownloadStringAsync(uri);
