@@ -107,7 +107,16 @@ namespace bellalio
 
 		public void SetImage(CrossImage img, CrossButtonState state)
 		{
-			Button.SetBackgroundDrawable (new BitmapDrawable (Button.Resources, img.Image));
+			var image = new BitmapDrawable (Button.Resources, img.Image);
+			if (state == CrossButtonState.Normal) {
+				Button.SetBackgroundDrawable (image);
+				return;
+			}
+			// the highlighted image shows while the button is pressed, over the background it has
+			var states = new StateListDrawable ();
+			states.AddState (new int[] { Android.Resource.Attribute.StatePressed }, image);
+			states.AddState (new int[0], Button.Background);
+			Button.SetBackgroundDrawable (states);
 		}
 	}
 }

@@ -400,6 +400,13 @@ namespace Android.Graphics.Drawables
 		public override int IntrinsicHeight { get { return Bitmap?.Height ?? -1; } }
 	}
 
+	/// <summary>A drawable for each set of view states (kept in order, as Android picks the first that matches); nothing is drawn.</summary>
+	public class StateListDrawable : Drawable
+	{
+		public System.Collections.Generic.List<(int[] StateSet, Drawable Drawable)> States { get; } = new System.Collections.Generic.List<(int[], Drawable)> ();
+		public void AddState (int[] stateSet, Drawable drawable) { States.Add ((stateSet, drawable)); }
+	}
+
 	/// <summary>A gradient between colours (kept); nothing is drawn.</summary>
 	public class GradientDrawable : Drawable
 	{

@@ -25,6 +25,11 @@ namespace Android
 			}
 		}
 
+		public sealed class Attribute
+		{
+			public const int StatePressed = 16842919;
+		}
+
 		public sealed class Drawable
 		{
 			public const int DividerHorizontalDark = 17301522;
