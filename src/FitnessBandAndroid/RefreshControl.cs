@@ -105,7 +105,7 @@ namespace FitnessBandAndroid
 							var progress = ((prevY - this.StartPosition) / (this.GoalPosition - this.StartPosition));
 
 							if (this.ProgressUpdatedEvent != null) {
-								if (this.progressSegment < 1 || progress % this.progressSegment == 0) {
+								if (this.progressSegment < 1 || (int)(progress * 100) % this.progressSegment == 0) {
 									this.ProgressUpdatedEvent (progress);
 								}
 
