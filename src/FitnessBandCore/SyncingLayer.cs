@@ -2781,6 +2781,8 @@ namespace FitnessBandCore {
 			}
 
 			IList<CalorieConsumedItem> calCons = FitnessBandDataManager.GetUnsyncedCalorieConsumeItems (userId);
+			// only these are marked sent: an item with a food is left to the food sync
+			var sentCalCons = new List<CalorieConsumedItem> ();
 			foreach (CalorieConsumedItem cci in calCons) {
 				// If there is an associated food item skip syncing this calorie consumed item
 				FoodItem food = FitnessBandDataManager.GetFoodItem (cci.Id);
@@ -2788,6 +2790,7 @@ namespace FitnessBandCore {
 					var updateItem = new DailyActivitiesLogBody.CaloriesConsumed();
 					updateItem.amount = cci.Calories;
 					updateItem.timeStamp = cci.Time * 1000L;
+					sentCalCons.Add (cci);
 
 					if (cci.UpdateWeb) {
 						updateBody.caloriesConsumed.Add(updateItem);
@@ -2894,11 +2897,7 @@ namespace FitnessBandCore {
 						cbi.UpdateWeb = (cbi.UpdateWeb && !updateResponse.success) || cbi.IsCurrentHour;
 						FitnessBandDataManager.SaveCalorieBurnedItem (cbi);
 					}
-					foreach (CalorieConsumedItem cci in calCons) {
-						// an item with a food was not sent: the food sync sends it
-						if (FitnessBandDataManager.GetFoodItem (cci.Id) != null) {
-							continue;
-						}
+					foreach (CalorieConsumedItem cci in sentCalCons) {
 						cci.SyncedToWeb = (!cci.UpdateWeb && logResponse.success) || updateResponse.success;
 						cci.UpdateWeb = (cci.UpdateWeb && !updateResponse.success);
 						FitnessBandDataManager.SaveCalorieConsumedItem (cci);
