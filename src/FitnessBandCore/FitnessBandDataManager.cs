@@ -323,186 +323,193 @@ namespace FitnessBandCore
             List<HeartRateItem> oldHeartRates = new List<HeartRateItem>();
             
             FitnessBandRepository.SafeBeginTransaction();
-
-            int earliestATI = FitnessBandRepository.GetEarliestActiveTimeItemDate(userId);
-            Logger.L("FitnessBandDataManager", "Saving ActiveTimeItems earliestAti:" + earliestATI);
-            foreach (var atiResponse in response.active)
+            try
             {
-                ActiveTimeItem item = new ActiveTimeItem(atiResponse);
-                if (item.StartTime < earliestATI)
+                int earliestATI = FitnessBandRepository.GetEarliestActiveTimeItemDate(userId);
+                Logger.L("FitnessBandDataManager", "Saving ActiveTimeItems earliestAti:" + earliestATI);
+                foreach (var atiResponse in response.active)
                 {
-                    item.IsCurrentHour = item.EndTime > unixNow;
-                    oldATIs.Add(item);
-                }
-                else
-                {
-                    SaveActiveTimeItem(item);
-                }
-            }
-
-            int earliestCBI = FitnessBandRepository.GetEarliestCalorieBurnedItemDate(userId);
-            Logger.L("FitnessBandDataManager", "Saving CalorieBurnedItems earlieastCbi:" + earliestCBI);
-            foreach (var cbiResponse in response.caloriesBurned)
-            {
-                CalorieBurnedItem item = new CalorieBurnedItem(cbiResponse) {SyncedToDevice = deleted};
-                if (item.StartTime < earliestCBI)
-                {
-                    if (item.RelatedId == null)
-                        item.IsCurrentHour = item.EndTime > unixNow;
-                    oldCBIs.Add(item);
-                }
-                else if (item.RelatedId != null)
-                {
-                    FitnessBandRepository.SaveCalorieBurnedItemWithId(item, false);
-                }
-                else
-                {
-                    FitnessBandRepository.SaveCalorieBurnedItem(item);
-                }
-            }
-
-            bool deletedCals = CheckForCalsInClear(response.caloriesConsumed);
-
-            int earliestCCI = FitnessBandRepository.GetEarliestCalorieConsumedItemDate(userId);
-            int earliestFood = FitnessBandRepository.GetEarliestFoodItemDate(userId);
-            Logger.L("FitnessBandDataManager", "Saving CalorieConsumedItems earliestCci: " + earliestCCI + " earliestFood:" + earliestFood);
-            foreach (var cciResponse in response.caloriesConsumed)
-            {
-                CalorieConsumedItem item = new CalorieConsumedItem(cciResponse){SyncedToDevice = deletedCals};
-                if (item.Time < earliestCCI)
-                {
-                    oldCCIs.Add(item);
-                }
-                else
-                {
-                    FitnessBandRepository.SaveCalorieConsumedItem(item);
-                }
-
-                if (item.Id != 0 && cciResponse.related != null)
-                {
-                    FoodItem foodItem = new FoodItem(cciResponse, item);
-                    if (foodItem.UnixTime < earliestFood)
-                        oldFoodItems.Add(foodItem);
-                    else
-                        FitnessBandRepository.SaveFoodItem(foodItem);
-                }
-            }
-
-            int earliestDistance = FitnessBandRepository.GetEarliestDistanceItemDate(userId);
-            Logger.L("FitnessBandDataManager", "Saving DistanceItems earliestDistance:" + earliestDistance);
-            foreach (var distanceResponse in response.distance)
-            {
-                DistanceItem item = new DistanceItem(distanceResponse) {SyncedToDevice = deleted};
-                if (item.StartTime < earliestDistance)
-                {
-                    if (item.RelatedId == null)
-                        item.IsCurrentHour = item.EndTime > unixNow;
-                    oldDistances.Add(item);
-                }
-                else if (item.RelatedId != null)
-                {
-                    FitnessBandRepository.SaveDistanceItemWithId(item, false);
-                }
-                else
-                {
-                    FitnessBandRepository.SaveDistanceItem(item);
-                }
-            }
-
-            int earliestSleep = FitnessBandRepository.GetEarliestSleepItemDate(userId);
-            Logger.L("FitnessBandDataManager", "Saving SleepItems earliestSleep:" + earliestSleep);
-            foreach (var sleepResponse in response.sleep)
-            {
-                SleepItem item = new SleepItem(sleepResponse);
-
-                if (string.IsNullOrEmpty(item.Type))
-                    item.Type = SleepItem.TYPE_LIGHT;
-
-                if (item.StartTime < earliestSleep)
-                {
-                    item.IsCurrentHour = item.EndTime > unixNow;
-                    oldSleeps.Add(item);
-                }
-                else
-                {
-                    FitnessBandRepository.SaveSleepItem(item);
-                }
-            }
-
-            int earliestStep = FitnessBandRepository.GetEarliestStepItemDate(userId);
-            Logger.L("FitnessBandDataManager", "Saving StepItems earliestStep:" + earliestStep);
-            StepItem lastStep = null;
-            int duplicateStepsCount = 0;
-            bool firstSync = SyncingLayer.Instance.FitnessBandDataManager.GetLatestWebSyncLog(userId) == null;
-            foreach (var stepResponse in response.steps)
-            {
-                StepItem item = new StepItem(stepResponse) {SyncedToDevice = deleted};
-                if (lastStep != null
-                    && item.StartTime == lastStep.StartTime
-                    && item.EndTime == lastStep.EndTime
-                    && item.UserId == lastStep.UserId)
-                {
-                    duplicateStepsCount++;
-                }
-                else 
-                {
-                    if (duplicateStepsCount > 0)
+                    ActiveTimeItem item = new ActiveTimeItem(atiResponse);
+                    if (item.StartTime < earliestATI)
                     {
-                        string msg = string.Format("Duplicate Step Item - " + (firstSync ? "FIRST_SYNC" : "DELTA_SYNC") + " - " +
-                                                   "Start Time: {0}\tEnd Time: {1}\tCount: {2}",
-                                                    lastStep.StartTime, lastStep.EndTime, duplicateStepsCount);
-                        Logger.L("DuplicateStepItems", msg);
-                        GAUtil.LogEvent("DUPLICATE_STEPS", firstSync ? "FIRST_SYNC" : "DELTA_SYNC", AppUtil.GetVersion(), duplicateStepsCount);
+                        item.IsCurrentHour = item.EndTime > unixNow;
+                        oldATIs.Add(item);
                     }
-                    duplicateStepsCount = 0;
+                    else
+                    {
+                        SaveActiveTimeItem(item);
+                    }
                 }
+
+                int earliestCBI = FitnessBandRepository.GetEarliestCalorieBurnedItemDate(userId);
+                Logger.L("FitnessBandDataManager", "Saving CalorieBurnedItems earlieastCbi:" + earliestCBI);
+                foreach (var cbiResponse in response.caloriesBurned)
+                {
+                    CalorieBurnedItem item = new CalorieBurnedItem(cbiResponse) {SyncedToDevice = deleted};
+                    if (item.StartTime < earliestCBI)
+                    {
+                        if (item.RelatedId == null)
+                            item.IsCurrentHour = item.EndTime > unixNow;
+                        oldCBIs.Add(item);
+                    }
+                    else if (item.RelatedId != null)
+                    {
+                        FitnessBandRepository.SaveCalorieBurnedItemWithId(item, false);
+                    }
+                    else
+                    {
+                        FitnessBandRepository.SaveCalorieBurnedItem(item);
+                    }
+                }
+
+                bool deletedCals = CheckForCalsInClear(response.caloriesConsumed);
+
+                int earliestCCI = FitnessBandRepository.GetEarliestCalorieConsumedItemDate(userId);
+                int earliestFood = FitnessBandRepository.GetEarliestFoodItemDate(userId);
+                Logger.L("FitnessBandDataManager", "Saving CalorieConsumedItems earliestCci: " + earliestCCI + " earliestFood:" + earliestFood);
+                foreach (var cciResponse in response.caloriesConsumed)
+                {
+                    CalorieConsumedItem item = new CalorieConsumedItem(cciResponse){SyncedToDevice = deletedCals};
+                    if (item.Time < earliestCCI)
+                    {
+                        oldCCIs.Add(item);
+                    }
+                    else
+                    {
+                        FitnessBandRepository.SaveCalorieConsumedItem(item);
+                    }
+
+                    if (item.Id != 0 && cciResponse.related != null)
+                    {
+                        FoodItem foodItem = new FoodItem(cciResponse, item);
+                        if (foodItem.UnixTime < earliestFood)
+                            oldFoodItems.Add(foodItem);
+                        else
+                            FitnessBandRepository.SaveFoodItem(foodItem);
+                    }
+                }
+
+                int earliestDistance = FitnessBandRepository.GetEarliestDistanceItemDate(userId);
+                Logger.L("FitnessBandDataManager", "Saving DistanceItems earliestDistance:" + earliestDistance);
+                foreach (var distanceResponse in response.distance)
+                {
+                    DistanceItem item = new DistanceItem(distanceResponse) {SyncedToDevice = deleted};
+                    if (item.StartTime < earliestDistance)
+                    {
+                        if (item.RelatedId == null)
+                            item.IsCurrentHour = item.EndTime > unixNow;
+                        oldDistances.Add(item);
+                    }
+                    else if (item.RelatedId != null)
+                    {
+                        FitnessBandRepository.SaveDistanceItemWithId(item, false);
+                    }
+                    else
+                    {
+                        FitnessBandRepository.SaveDistanceItem(item);
+                    }
+                }
+
+                int earliestSleep = FitnessBandRepository.GetEarliestSleepItemDate(userId);
+                Logger.L("FitnessBandDataManager", "Saving SleepItems earliestSleep:" + earliestSleep);
+                foreach (var sleepResponse in response.sleep)
+                {
+                    SleepItem item = new SleepItem(sleepResponse);
+
+                    if (string.IsNullOrEmpty(item.Type))
+                        item.Type = SleepItem.TYPE_LIGHT;
+
+                    if (item.StartTime < earliestSleep)
+                    {
+                        item.IsCurrentHour = item.EndTime > unixNow;
+                        oldSleeps.Add(item);
+                    }
+                    else
+                    {
+                        FitnessBandRepository.SaveSleepItem(item);
+                    }
+                }
+
+                int earliestStep = FitnessBandRepository.GetEarliestStepItemDate(userId);
+                Logger.L("FitnessBandDataManager", "Saving StepItems earliestStep:" + earliestStep);
+                StepItem lastStep = null;
+                int duplicateStepsCount = 0;
+                bool firstSync = SyncingLayer.Instance.FitnessBandDataManager.GetLatestWebSyncLog(userId) == null;
+                foreach (var stepResponse in response.steps)
+                {
+                    StepItem item = new StepItem(stepResponse) {SyncedToDevice = deleted};
+                    if (lastStep != null
+                        && item.StartTime == lastStep.StartTime
+                        && item.EndTime == lastStep.EndTime
+                        && item.UserId == lastStep.UserId)
+                    {
+                        duplicateStepsCount++;
+                    }
+                    else 
+                    {
+                        if (duplicateStepsCount > 0)
+                        {
+                            string msg = string.Format("Duplicate Step Item - " + (firstSync ? "FIRST_SYNC" : "DELTA_SYNC") + " - " +
+                                                       "Start Time: {0}\tEnd Time: {1}\tCount: {2}",
+                                                        lastStep.StartTime, lastStep.EndTime, duplicateStepsCount);
+                            Logger.L("DuplicateStepItems", msg);
+                            GAUtil.LogEvent("DUPLICATE_STEPS", firstSync ? "FIRST_SYNC" : "DELTA_SYNC", AppUtil.GetVersion(), duplicateStepsCount);
+                        }
+                        duplicateStepsCount = 0;
+                    }
                     
                 
-                if (item.StartTime < earliestStep)
-                {
-                    if (item.RelatedId == null)
-                        item.IsCurrentHour = item.EndTime > unixNow;
-                    oldSteps.Add(item);
-                }
-                else if (item.RelatedId != null)
-                {
-                    FitnessBandRepository.SaveStepItemWithId(item, false);
-                }
-                else
-                {
-                    FitnessBandRepository.SaveStepItem(item);
-                }
+                    if (item.StartTime < earliestStep)
+                    {
+                        if (item.RelatedId == null)
+                            item.IsCurrentHour = item.EndTime > unixNow;
+                        oldSteps.Add(item);
+                    }
+                    else if (item.RelatedId != null)
+                    {
+                        FitnessBandRepository.SaveStepItemWithId(item, false);
+                    }
+                    else
+                    {
+                        FitnessBandRepository.SaveStepItem(item);
+                    }
 
-                lastStep = item;
-            }
+                    lastStep = item;
+                }
             
-            int earliestHearRate = FitnessBandRepository.GetEarliestHeartRateItemDate(userId);
-            Logger.L("FitnessBandDataManager", "Saving HeartRateItems earliestHeartRate:" + earliestHearRate);
-            foreach (var heartRateResponse in response.heartRate)
-            {
-                HeartRateItem item = new HeartRateItem(heartRateResponse){ SyncedToDevice = deleted };
-                if(item.StartTime < earliestHearRate)
+                int earliestHearRate = FitnessBandRepository.GetEarliestHeartRateItemDate(userId);
+                Logger.L("FitnessBandDataManager", "Saving HeartRateItems earliestHeartRate:" + earliestHearRate);
+                foreach (var heartRateResponse in response.heartRate)
                 {
-                    oldHeartRates.Add(item);
+                    HeartRateItem item = new HeartRateItem(heartRateResponse){ SyncedToDevice = deleted };
+                    if(item.StartTime < earliestHearRate)
+                    {
+                        oldHeartRates.Add(item);
+                    }
+                    else if(item.RelatedId != null)
+                    {
+                        FitnessBandRepository.SaveHeartRateItemWithId(item, false);
+                    }
+                    else
+                    {
+                        FitnessBandRepository.SaveHeartRateItem(item);
+                    }
                 }
-                else if(item.RelatedId != null)
-                {
-                    FitnessBandRepository.SaveHeartRateItemWithId(item, false);
-                }
-                else
-                {
-                    FitnessBandRepository.SaveHeartRateItem(item);
-                }
-            }
 
-            FitnessBandRepository.SaveActiveTimeItems(oldATIs);
-            FitnessBandRepository.SaveCalorieBurnedItems(oldCBIs);
-            FitnessBandRepository.SaveCalorieConsumedItems(oldCCIs);
-            FitnessBandRepository.SaveFoodItems(oldFoodItems);
-            FitnessBandRepository.SaveDistanceItems(oldDistances);
-            FitnessBandRepository.SaveSleepItems(oldSleeps);
-            FitnessBandRepository.SaveStepItems(oldSteps);
-            FitnessBandRepository.SaveHeartRateItems(oldHeartRates);
+                FitnessBandRepository.SaveActiveTimeItems(oldATIs);
+                FitnessBandRepository.SaveCalorieBurnedItems(oldCBIs);
+                FitnessBandRepository.SaveCalorieConsumedItems(oldCCIs);
+                FitnessBandRepository.SaveFoodItems(oldFoodItems);
+                FitnessBandRepository.SaveDistanceItems(oldDistances);
+                FitnessBandRepository.SaveSleepItems(oldSleeps);
+                FitnessBandRepository.SaveStepItems(oldSteps);
+                FitnessBandRepository.SaveHeartRateItems(oldHeartRates);
+            }
+            catch
+            {
+                FitnessBandRepository.SafeRollback();
+                throw;
+            }
 
             FitnessBandRepository.SafeCommit();
         }
@@ -768,149 +775,157 @@ namespace FitnessBandCore
             }
 
             FitnessBandRepository.SafeBeginTransaction();
-            Logger.L("FitnessBandDataManager", "SaveDailyData(): Begin Bulk Transation");
+            try
+            {
+                Logger.L("FitnessBandDataManager", "SaveDailyData(): Begin Bulk Transation");
            
-            data.UserId = userId;
-            SaveDailyDataItem(data);
+                data.UserId = userId;
+                SaveDailyDataItem(data);
 
-            DateTime dataDate = data.GetDate();
+                DateTime dataDate = data.GetDate();
 
-            if (! skipHourlies)
-            {
-                ActiveTimeItem ati = new ActiveTimeItem();
-                ati.ActiveMinutes = data.ActiveHours * 60 + data.ActiveMinutes;
-                ati.EndTime = (dataDate.AddDays(1)).DateTimeToUnixTime();
-                ati.InactiveMinutes = 24 * 60 - ati.ActiveMinutes;
-                ati.StartTime = dataDate.DateTimeToUnixTime();
-                ati.UserId = userId;
-                FitnessBandRepository.SaveActiveTimeItem(ati);
-            }
-
-            DateTime today = DateTime.Today;
-            if (data.Day != today.Day || data.Month != today.Month || (2000 + data.Year) != today.Year)
-            {
-                //Calorie items that we sync to the device should be left alone, we will adjust if user deletes an item
-                List<CalorieConsumedItem> cciData = new List<CalorieConsumedItem>(FitnessBandRepository.GetCalorieConsumedItemsSyncedToDevice(userId, data.GetDate()));
-                int deviceCals = 0;
-                foreach (var cciItem in cciData)
+                if (! skipHourlies)
                 {
-                    deviceCals += cciItem.Calories;
+                    ActiveTimeItem ati = new ActiveTimeItem();
+                    ati.ActiveMinutes = data.ActiveHours * 60 + data.ActiveMinutes;
+                    ati.EndTime = (dataDate.AddDays(1)).DateTimeToUnixTime();
+                    ati.InactiveMinutes = 24 * 60 - ati.ActiveMinutes;
+                    ati.StartTime = dataDate.DateTimeToUnixTime();
+                    ati.UserId = userId;
+                    FitnessBandRepository.SaveActiveTimeItem(ati);
                 }
 
-                int diffCals = data.CaloriesConsumed - deviceCals;
-                if (diffCals > 0)
+                DateTime today = DateTime.Today;
+                if (data.Day != today.Day || data.Month != today.Month || (2000 + data.Year) != today.Year)
                 {
-                    CalorieConsumedItem cciDiff = new CalorieConsumedItem();
-                    cciDiff.Time = new DateTime(data.Year + 2000, data.Month, data.Day, 12, 0, 0, DateTimeKind.Local).DateTimeToUnixTime();
-                    cciDiff.Calories = diffCals;
-                    cciDiff.UserId = userId;
-                    cciDiff.SyncedToWeb = false;
-                    cciDiff.SyncedToDevice = true;
-                    cciDiff.FromBand = true;
-                    Logger.L("FitnessBandDataManager", "Created a new calorie consumed item: " + diffCals + " cals");
-
-                    SaveCalorieConsumedItem(cciDiff);
-                }
-
-                if (diffCals < 0 && "axis".Equals(CrossPrefs.getString(PrefConsts.CONNECTED_DEVICE_TYPE)))
-                {
-                    Logger.L("FitnessBandDataManager", "Calories In on device is less than in database. Zero out cals consumed from band.");
-
-                    //This is only supported on Axis b/c zero cal values crash CBZippy
-                    int caloriesToRemove = -diffCals;
-
-                    var consumedItemsFromBand = cciData.Where(x => x.FromBand).OrderByDescending(x => x.Time);
-                    foreach (var cciItem in consumedItemsFromBand)
+                    //Calorie items that we sync to the device should be left alone, we will adjust if user deletes an item
+                    List<CalorieConsumedItem> cciData = new List<CalorieConsumedItem>(FitnessBandRepository.GetCalorieConsumedItemsSyncedToDevice(userId, data.GetDate()));
+                    int deviceCals = 0;
+                    foreach (var cciItem in cciData)
                     {
-                        int removedAmt = Math.Min(caloriesToRemove, cciItem.Calories);
-                        cciItem.Calories -= removedAmt;
-                        cciItem.SyncedToWeb = false;
-                        cciItem.SyncedToDevice = false;
-                        SaveCalorieConsumedItem(cciItem);
-                        caloriesToRemove -= removedAmt;
-                        if (caloriesToRemove <= 0)
-                            break;
+                        deviceCals += cciItem.Calories;
+                    }
+
+                    int diffCals = data.CaloriesConsumed - deviceCals;
+                    if (diffCals > 0)
+                    {
+                        CalorieConsumedItem cciDiff = new CalorieConsumedItem();
+                        cciDiff.Time = new DateTime(data.Year + 2000, data.Month, data.Day, 12, 0, 0, DateTimeKind.Local).DateTimeToUnixTime();
+                        cciDiff.Calories = diffCals;
+                        cciDiff.UserId = userId;
+                        cciDiff.SyncedToWeb = false;
+                        cciDiff.SyncedToDevice = true;
+                        cciDiff.FromBand = true;
+                        Logger.L("FitnessBandDataManager", "Created a new calorie consumed item: " + diffCals + " cals");
+
+                        SaveCalorieConsumedItem(cciDiff);
+                    }
+
+                    if (diffCals < 0 && "axis".Equals(CrossPrefs.getString(PrefConsts.CONNECTED_DEVICE_TYPE)))
+                    {
+                        Logger.L("FitnessBandDataManager", "Calories In on device is less than in database. Zero out cals consumed from band.");
+
+                        //This is only supported on Axis b/c zero cal values crash CBZippy
+                        int caloriesToRemove = -diffCals;
+
+                        var consumedItemsFromBand = cciData.Where(x => x.FromBand).OrderByDescending(x => x.Time);
+                        foreach (var cciItem in consumedItemsFromBand)
+                        {
+                            int removedAmt = Math.Min(caloriesToRemove, cciItem.Calories);
+                            cciItem.Calories -= removedAmt;
+                            cciItem.SyncedToWeb = false;
+                            cciItem.SyncedToDevice = false;
+                            SaveCalorieConsumedItem(cciItem);
+                            caloriesToRemove -= removedAmt;
+                            if (caloriesToRemove <= 0)
+                                break;
+                        }
                     }
                 }
-            }
 
-            if (!skipHourlies)
-            {
-                int unixNow = DateTime.Now.DateTimeToUnixTime();
-                for (int i = 0; i < data.Hourlies.Count; i++)
+                if (!skipHourlies)
                 {
-                    DailyData.HourlyData hourly = data.Hourlies[i];
-                    if (hourly == null)
-                        continue;
+                    int unixNow = DateTime.Now.DateTimeToUnixTime();
+                    for (int i = 0; i < data.Hourlies.Count; i++)
+                    {
+                        DailyData.HourlyData hourly = data.Hourlies[i];
+                        if (hourly == null)
+                            continue;
 
-                    Logger.L("FitnessBandDataManager", string.Format("Saving - {0} hour: {1}, calories burned: {2}, distance: {3}, distanceRan: {4}, distanceWalked: {5}, steps: {6}, stepsRan: {7}, stepsWalked: {8}",
-                        dataDate.ToString("dd MMM yyyy"), hourly.Hour, hourly.CaloriesBurned, hourly.DistanceMeters, hourly.DistanceMetersRan, hourly.DistanceMetersWalked, hourly.Step, hourly.RunSteps, hourly.WalkSteps));
+                        Logger.L("FitnessBandDataManager", string.Format("Saving - {0} hour: {1}, calories burned: {2}, distance: {3}, distanceRan: {4}, distanceWalked: {5}, steps: {6}, stepsRan: {7}, stepsWalked: {8}",
+                            dataDate.ToString("dd MMM yyyy"), hourly.Hour, hourly.CaloriesBurned, hourly.DistanceMeters, hourly.DistanceMetersRan, hourly.DistanceMetersWalked, hourly.Step, hourly.RunSteps, hourly.WalkSteps));
 
-                    StepItem stepItem = new StepItem();
-                    stepItem.StartTime = dataDate.AddHours(i).DateTimeToUnixTime();
-                    stepItem.EndTime = stepItem.StartTime + 60 * 60;
-                    stepItem.Steps = hourly.Step;
-                    stepItem.RunSteps = hourly.RunSteps;
-                    stepItem.WalkSteps = hourly.WalkSteps;
-                    stepItem.UserId = userId;
-                    stepItem.SyncedToDevice = true;
-                    stepItem.SyncedFromDevice = true;
+                        StepItem stepItem = new StepItem();
+                        stepItem.StartTime = dataDate.AddHours(i).DateTimeToUnixTime();
+                        stepItem.EndTime = stepItem.StartTime + 60 * 60;
+                        stepItem.Steps = hourly.Step;
+                        stepItem.RunSteps = hourly.RunSteps;
+                        stepItem.WalkSteps = hourly.WalkSteps;
+                        stepItem.UserId = userId;
+                        stepItem.SyncedToDevice = true;
+                        stepItem.SyncedFromDevice = true;
                     
-                    stepItem.WebDiffValue = hourly.WebDiffSteps;
-                    stepItem.StepsMissingFromHourOnBand = hourly.StepsMissingFromHourOnBand;
-                    stepItem.RunStepsMissingFromHourOnBand = hourly.RunStepsMissingFromHourOnBand;
-                    stepItem.WalkStepsMissingFromHourOnBand = hourly.WalkStepsMissingFromHourOnBand;
+                        stepItem.WebDiffValue = hourly.WebDiffSteps;
+                        stepItem.StepsMissingFromHourOnBand = hourly.StepsMissingFromHourOnBand;
+                        stepItem.RunStepsMissingFromHourOnBand = hourly.RunStepsMissingFromHourOnBand;
+                        stepItem.WalkStepsMissingFromHourOnBand = hourly.WalkStepsMissingFromHourOnBand;
 
-                    DistanceItem distanceItem = new DistanceItem();
-                    distanceItem.StartTime = dataDate.AddHours(i).DateTimeToUnixTime();
-                    distanceItem.EndTime = distanceItem.StartTime + 60 * 60;
-                    distanceItem.Meters = hourly.DistanceMeters;
-                    distanceItem.UserId = userId;
-                    distanceItem.SyncedToDevice = true;
-                    distanceItem.SyncedFromDevice = true;
-                    distanceItem.RunMeters = hourly.DistanceMetersRan;
-                    distanceItem.WalkMeters = hourly.DistanceMetersWalked;
+                        DistanceItem distanceItem = new DistanceItem();
+                        distanceItem.StartTime = dataDate.AddHours(i).DateTimeToUnixTime();
+                        distanceItem.EndTime = distanceItem.StartTime + 60 * 60;
+                        distanceItem.Meters = hourly.DistanceMeters;
+                        distanceItem.UserId = userId;
+                        distanceItem.SyncedToDevice = true;
+                        distanceItem.SyncedFromDevice = true;
+                        distanceItem.RunMeters = hourly.DistanceMetersRan;
+                        distanceItem.WalkMeters = hourly.DistanceMetersWalked;
 
-                    distanceItem.WebDiffValue = hourly.WebDiffDistance;
-                    distanceItem.MetersMissingFromHourOnBand = hourly.DistanceMetersMissingFromHourOnBand;
-                    distanceItem.RunMetersMissingFromHourOnBand = hourly.DistanceMetersRanMissingFromHourOnBand;
-                    distanceItem.WalkMetersMissingFromHourOnBand = hourly.DistanceMetersWalkedMissingFromHourOnBand;
+                        distanceItem.WebDiffValue = hourly.WebDiffDistance;
+                        distanceItem.MetersMissingFromHourOnBand = hourly.DistanceMetersMissingFromHourOnBand;
+                        distanceItem.RunMetersMissingFromHourOnBand = hourly.DistanceMetersRanMissingFromHourOnBand;
+                        distanceItem.WalkMetersMissingFromHourOnBand = hourly.DistanceMetersWalkedMissingFromHourOnBand;
 
 
-                    CalorieBurnedItem burnedItem = new CalorieBurnedItem();
-                    burnedItem.StartTime = dataDate.AddHours(i).DateTimeToUnixTime();
-                    burnedItem.EndTime = burnedItem.StartTime + 60 * 60;
-                    burnedItem.BurnType = CalorieBurnedItem.TYPE_METABOLIC;
-                    burnedItem.Calories = hourly.CaloriesBurned;
-                    burnedItem.UserId = userId;
-                    burnedItem.SyncedToDevice = true;
-                    burnedItem.SyncedFromDevice = true;
+                        CalorieBurnedItem burnedItem = new CalorieBurnedItem();
+                        burnedItem.StartTime = dataDate.AddHours(i).DateTimeToUnixTime();
+                        burnedItem.EndTime = burnedItem.StartTime + 60 * 60;
+                        burnedItem.BurnType = CalorieBurnedItem.TYPE_METABOLIC;
+                        burnedItem.Calories = hourly.CaloriesBurned;
+                        burnedItem.UserId = userId;
+                        burnedItem.SyncedToDevice = true;
+                        burnedItem.SyncedFromDevice = true;
 
-                    burnedItem.WebDiffValue = hourly.WebDiffCalsBurned;
-                    burnedItem.CaloriesMissingFromHourOnBand = hourly.CaloriesBurnedMissingFromHourOnBand;
+                        burnedItem.WebDiffValue = hourly.WebDiffCalsBurned;
+                        burnedItem.CaloriesMissingFromHourOnBand = hourly.CaloriesBurnedMissingFromHourOnBand;
 
-                    if(stepItem.StartTime <= unixNow)
-                    {
-                        SaveStepItem(stepItem, false, true);
-                        SaveDistanceItem(distanceItem, false, true);
-                        SaveCalorieBurnedItem(burnedItem, false, true);
+                        if(stepItem.StartTime <= unixNow)
+                        {
+                            SaveStepItem(stepItem, false, true);
+                            SaveDistanceItem(distanceItem, false, true);
+                            SaveCalorieBurnedItem(burnedItem, false, true);
+                        }
                     }
                 }
-            }
 
-            if (data.HeartRateData != null)
-            {
-                int unixNow = DateTime.Now.DateTimeToUnixTime();
-                var pastHearts = data.HeartRateData.HeartRates.Where(hr => hr.StartTime < unixNow && hr.HeartRateBpm > 10);
-                
-                foreach (var item in pastHearts)
+                if (data.HeartRateData != null)
                 {
-                    item.UserId = userId;
-                    SaveHeartRateItem(item, false, true);
+                    int unixNow = DateTime.Now.DateTimeToUnixTime();
+                    var pastHearts = data.HeartRateData.HeartRates.Where(hr => hr.StartTime < unixNow && hr.HeartRateBpm > 10);
+                
+                    foreach (var item in pastHearts)
+                    {
+                        item.UserId = userId;
+                        SaveHeartRateItem(item, false, true);
+                    }
                 }
-            }
 
-            Logger.L("FitnessBandDataManager", "SaveDailyData(): Commit Bulk Transation");
+                Logger.L("FitnessBandDataManager", "SaveDailyData(): Commit Bulk Transation");
+            }
+            catch
+            {
+                FitnessBandRepository.SafeRollback();
+                throw;
+            }
             FitnessBandRepository.SafeCommit();
         }
 

@@ -3175,13 +3175,39 @@ namespace FitnessBandCore
 			{
 				System.Threading.Thread.Sleep(100);
 			}
-			BeginTransaction();
+			try
+			{
+				BeginTransaction();
+			}
+			catch
+			{
+				semaphore.Release();
+				throw;
+			}
 		}
 
 		public void SafeCommit()
 		{
-			Commit();
-			semaphore.Release();
+			try
+			{
+				Commit();
+			}
+			finally
+			{
+				semaphore.Release();
+			}
+		}
+
+		public void SafeRollback()
+		{
+			try
+			{
+				Rollback();
+			}
+			finally
+			{
+				semaphore.Release();
+			}
 		}
 
 	}

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using alriNor;
 using bellalio;
 using FitnessBandCore;
@@ -76,6 +77,14 @@ namespace FitnessBand.Tests
 
 			Assert.Equal (5316, Saved (date)?.Step);
 			Assert.Equal (5316, chart.GetValueForDay (date, ChartDataManager.STEPS));
+
+			// a web day whose logged food comes without the food is not saved, and the band's next day still is
+			layer.FitnessBandDataManager.SaveCalorieConsumedItem (new CalorieConsumedItem { UserId = UserId, Time = date.DateTimeToUnixTime (), Calories = 100 });
+			long noon = date.AddHours (12).DateTimeToUnixTime () * 1000L;
+			TestApp.Server.Answer = r => (200, "{\"success\":true,\"caloriesConsumed\":[{\"_id\":\"w1\",\"userId\":\"" + UserId + "\",\"value\":90,\"startTime\":" + noon + ",\"endTime\":" + noon + ",\"related\":{\"foodId\":1001,\"servingId\":1,\"servings\":1}}]}");
+			Assert.Null (TestApp.Wait<DailyActivitiesResponse> (cb => layer.SyncDataFromWeb (date, date.AddDays (1), cb)));
+			Assert.True (Task.Run (() => layer.DailyDataReceived (BandDay (date.AddDays (1), 200, 150, 90), true)).Wait (10000));
+			Assert.Equal (5076, Saved (date.AddDays (1))?.Step);
 		}
 
 		[Fact]
