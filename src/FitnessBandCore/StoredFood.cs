@@ -1,9 +1,15 @@
 using System;
+using bellalio;
 
 namespace FitnessBandCore
 {
     public class StoredFood
     {
+        public StoredFood ()
+        {
+
+        }
+
         public String FoodUserID { get; set; }
 
         public String FoodName { get; set; }
@@ -14,8 +20,10 @@ namespace FitnessBandCore
 
         public Double LastLoggedInUTC { get; set; }
 
-        public int NumberOfTimesLogged { get; internal set; }
+        public int NumberOfTimesLogged { get; set; }
 
         public Boolean existsOnServer { get; set; }
+
+        public int ModelVersion { get; set; }
     }
 }
