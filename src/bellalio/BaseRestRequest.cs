@@ -162,8 +162,9 @@ namespace bellalio
 		{
 			// A refused throttled request returns here without starting a thread or invoking the
 			// callback, so the caller gets no response at all. Because of the short-circuit,
-			// LockExecuting, which records a timestamp, runs only for requests that opt in.
-			if (ShouldOnlyExecuteOneAtATime () && !LockExecuting ())
+			// LockExecuting, which records a timestamp, runs only for requests that opt in, and
+			// not for a rerun after a renewal, which belongs to the run that took the slot.
+			if (retries == 0 && ShouldOnlyExecuteOneAtATime () && !LockExecuting ())
 				return;
 			
 			responseCreator = createResponse;
@@ -292,8 +293,8 @@ namespace bellalio
 						}
 					}
 					
-					// The rerun goes through Execute again, so throttling, logging and the
-					// unauthorized check all apply to it as well.
+					// The rerun goes through Execute again, so logging and the unauthorized
+					// check apply to it as well; the throttle does not, as retries is now above 0.
 					Execute<T> (callback, responseCreator as Func<Stream, T>);
 				}, UserInfoRenewed);
 				

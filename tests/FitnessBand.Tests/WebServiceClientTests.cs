@@ -186,6 +186,14 @@ namespace FitnessBand.Tests
 				Assert.True (gaveUp.Wait (10000));
 				var tokens = server.Requests.Where (r => r.Url.AbsolutePath.Contains ("weight/range")).Select (r => r.QueryString ["access_token"] + "|" + r.Headers ["Authorization"]).ToList ();
 				Assert.Equal (new[] { "old|", "renewed1|Bearer renewed1", "renewed2|Bearer renewed2" }, tokens);
+
+				// a throttled request is run again after the renewal, within its 15 seconds, and answered
+				int detailCalls = 0;
+				server.Answer = r => (200, r.Url.AbsolutePath.EndsWith ("user/u1/detail") && Interlocked.Increment (ref detailCalls) == 1 ? "Unauthorized" : "{\"success\":true}");
+				var details = new UserDetailsRequest ("u1");
+				TestApp.Wait<UserDetailsResponse> (cb => details.ExecuteWithLock ((r, locker) => cb (r)));
+				details.ReleaseLockAndSendMessage ("TEST_RELEASED", null);
+				Assert.Equal (2, detailCalls);
 			} finally {
 				MessageManager.RemoveListener (owner, BaseRestRequest.RenewUserInfoRequest);
 				MessageManager.RemoveListener (owner, BaseRestRequest.UnauthorizedRequest);
