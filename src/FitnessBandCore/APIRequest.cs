@@ -339,9 +339,9 @@ namespace FitnessBandCore
 			});
 			return await tcs.Task;
 		}
-        public static async Task<UserFollowingResponse> GetUserFollowingByIdAsync(string userId)
+        public static async Task<NewUserFollowingResponse> GetUserFollowingByIdAsync(string userId)
         {
-            var tcs = new TaskCompletionSource<UserFollowingResponse>();
+            var tcs = new TaskCompletionSource<NewUserFollowingResponse>();
 			SyncingLayer.Instance.GetUserFollowingById(userId, response =>
 			{
 				tcs.SetResult(response);

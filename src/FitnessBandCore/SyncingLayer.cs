@@ -3410,11 +3410,11 @@ namespace FitnessBandCore {
 			}
 		}
 		
-		public void GetUserFollowingById (string id, Action<UserFollowingResponse> callback)
+		public void GetUserFollowingById (string id, Action<NewUserFollowingResponse> callback)
 		{
 			if (IsAuthenticated())
 			{
-				new UserFollowingRequest(UserSession.AccessToken).Execute (callback);
+				new NewUserFollowingRequest(UserSession.AccessToken, id).Execute (callback);
 			}
 			else if (callback != null)
 			{

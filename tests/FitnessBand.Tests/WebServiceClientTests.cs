@@ -229,7 +229,7 @@ namespace FitnessBand.Tests
 			first.ReleaseLockAndSendMessage ("TEST_RELEASED", null);
 		}
 
-		/// <summary>The password sign-in goes in a POST's body, a Basic request's header holds its credentials, and the conversations come back as the list the web sends.</summary>
+		/// <summary>The password sign-in goes in a POST's body, a Basic request's header holds its credentials, the conversations come back as the list the web sends, and another user's following list is asked for by their id.</summary>
 		[Fact]
 		public void RequestsAreSentAndReadAsTheWebServiceSpeaks ()
 		{
@@ -244,6 +244,13 @@ namespace FitnessBand.Tests
 			server.Answer = r => (200, "[{\"id\":\"c1\"},{\"id\":\"c2\"}]");
 			var conversations = TestApp.Wait<List<NewConversationResponse>> (cb => NewConversationsGetAllRequest.GetAllConversations ("t", cb));
 			Assert.Equal (new[] { "c1", "c2" }, conversations.Select (c => c.id));
+
+			var session = FitnessBandCore.SyncingLayer.Instance.UserSession;
+			string token = session.AccessToken;
+			session.AccessToken = "t";
+			TestApp.Wait<NewUserFollowingResponse> (cb => FitnessBandCore.SyncingLayer.Instance.GetUserFollowingById ("u42", cb));
+			session.AccessToken = token;
+			Assert.Single (server.Requests, r => r.Url.AbsolutePath == "/v1/users/u42/following");
 		}
 
 		[Fact]
