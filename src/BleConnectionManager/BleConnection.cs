@@ -126,6 +126,10 @@ namespace BleConnectionManager
                 btGatt.Close();
                 btGatt = null;
             }
+            else
+            {
+                gatt.Close();
+            }
             OnDeviceDisconnected();
         }
 
